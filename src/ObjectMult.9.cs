@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using Pathfinding.Serialization.JsonFx;
+
+public partial class ObjectMult : NetworkBehaviour {
+}
