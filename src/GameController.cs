@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using Pathfinding;
 using UnityEngine;
 using UnityEngine.UI;
-using XInputDotNetPure;
 using System;
-using Pathfinding.Serialization.JsonFx;
 using Rewired;
 using UnityEngine.Networking;
-using TwitchChatter;
 
 public class GameController : MonoBehaviour
 {
@@ -53,6 +50,7 @@ public class GameController : MonoBehaviour
 	public RandomSelection rnd;
     public float timeSinceLoad;
     public bool cinematic;
+    public bool movementStyle;
 
     static public int testGlobal;
     public int testGlobal2;

@@ -506,7 +506,7 @@ public class LaserEmitter : ObjectReal
 
 					if (myAgent != null)
 					{
-						gc.OwnCheck(myAgent, laser.gameObject, "Security");
+						gc.OwnCheck(myAgent, laser.gameObject, "Security", 0);
 					}
 				}
 			}

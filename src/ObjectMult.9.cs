@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using Pathfinding.Serialization.JsonFx;
 
 public partial class ObjectMult : NetworkBehaviour {
 }

@@ -15,7 +15,7 @@ public class Relationship
 	public float relHate;
 	public float relHateBeforeRage;
 	public string relBeforeRageOtherAgent;
-	public int relStrikes;
+	public float relStrikes;
 	public Vector3 lastSawPosition;
 	public float lastSawAngle;
 	public float distance;

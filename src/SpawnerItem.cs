@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using tk2dRuntime.TileMap;
 
 public class SpawnerItem : Spawner
 {

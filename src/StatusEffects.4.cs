@@ -30,7 +30,7 @@ public partial class StatusEffects : MonoBehaviour
 				myBitingAgent.worldSpaceGUI.HideEverything();
 				myBitingAgent.mainGUI.invInterface.HideTarget();
 			}
-			this.gc.playerControl.cantPressGameplayButtonsP[myBitingAgent.isPlayer - 1] = true;
+			this.gc.playerControl.cantPressGameplayButtonsP[myBitingAgent.isPlayer - 1] = 1;
 		}
 		// myTime counts ticks between drains. It is 0 on the first pass, is set to 3 after a
 		// drain, and drops by 1 per tick, so a drain happens every third 0.1 s tick. That gives +2
@@ -129,7 +129,7 @@ public partial class StatusEffects : MonoBehaviour
 		myBitingAgent.agentHitboxScript.UpdateAnim();
 		if (myBitingAgent.isPlayer > 0)
 		{
-			this.gc.playerControl.cantPressGameplayButtonsP[myBitingAgent.isPlayer - 1] = false;
+			this.gc.playerControl.cantPressGameplayButtonsP[myBitingAgent.isPlayer - 1] = 0;
 		}
 	}
 

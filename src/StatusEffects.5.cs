@@ -654,7 +654,7 @@ public partial class StatusEffects : MonoBehaviour
 							this.agent.movement.RotateToObject(biteTarget);
 							// The hate is applied and both links are set before the Bite coroutine
 							// starts, so the coroutine sees a linked pair.
-							biteTarget.relationships.SetRelHate(this.agent, 15, false);
+							biteTarget.relationships.SetRelHate(this.agent, 15);
 							this.agent.bitingAgent = biteTarget;
 							biteTarget.gettingBitByAgent = this.agent;
 							this.gc.audioHandler.Play(this.agent, "Bite");
@@ -692,7 +692,7 @@ public partial class StatusEffects : MonoBehaviour
 							// The arrest runs as a 2-second Operating action on the target; both
 							// agents stop pathing, and the target is woken and kept from sleeping.
 							this.agent.StartCoroutine(arrestTarget.Operating(this.agent, null, 2f, true, "Arresting"));
-							arrestTarget.relationships.SetRelHate(this.agent, 15, false);
+							arrestTarget.relationships.SetRelHate(this.agent, 15);
 							this.agent.arrestingAgent = arrestTarget;
 							arrestTarget.gettingArrestedByAgent = this.agent;
 							this.agent.pathing = 0;

@@ -714,7 +714,7 @@ public class Tutorial : MonoBehaviour {
         invItem.SetupDetails(false);
         // Places the item somewhere around the player, passing 0.32 and 0.96 as the distance
         // arguments.
-        Item item = gc.spawnerMain.SpawnItem(gc.tileInfo.FindLocationNearLocation(agent.tr.position, agent, 0.32F, 0.96F), invItem);
+        Item item = gc.spawnerMain.SpawnItem(gc.tileInfo.FindLocationNearLocation(agent.tr.position, agent, 0.32F, 0.96F, true, false), invItem);
         // Passes false so the player is able to pick up the spawned item.
         item.SetCantPickUp(false);
         gc.spawnerMain.SpawnParticleEffect("Spawn", item.tr.position);

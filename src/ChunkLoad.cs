@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Component of the GameController object that GameController only fetches; the chunks are laid
+/// out by LoadLevel.
+/// </summary>
+public class ChunkLoad : MonoBehaviour
+{
+}

@@ -1,0 +1,12 @@
+namespace Google2u
+{
+		/// <summary>
+		/// Same columns as AgentNameDBRow (ID, English): the ID is discarded and the English text kept.
+		/// </summary>
+		[System.Serializable]
+		public class ItemNameDBRow : AgentNameDBRow
+		{
+			public ItemNameDBRow(string __STRING_ID, string __English) : base(__STRING_ID, __English) {
+			}
+		}
+}

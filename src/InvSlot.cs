@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A slot of the inventory screen (slotType "Player" for the player's own items, "Chest" for the
+/// open chest's or shop's) or of the quest sheet (showing an item, an agent or an object). Its
+/// ItemImage child shows the item. Choosing a player slot uses or equips its item; choosing a chest
+/// slot takes its item.
+/// </summary>
+public class InvSlot : MonoBehaviour
+{
+	public static bool autoSort;
+
+	GameController gc;
+	public Transform tr;
+	public InvInterface invInterface;
+	public InvDatabase database;
+	public string slotType = "Player";
+	public int slotNum;
+	public InvItem item;
+	public Image itemImage;
+	public Agent slotAgent;
+	public ObjectReal slotObject;
+
+	void Awake()
+	{
+		gc = GameController.gameController;
+		tr = transform;
+		itemImage = tr.FindChild("ItemImage").GetComponent<Image>();
+	}
+
+	public void UpdateSlot()
+	{
+		bool hasItem = item != null && item.invItemName != null;
+		itemImage.enabled = hasItem;
+
+		if (hasItem)
+			itemImage.sprite = item.itemIcon;
+	}
+
+	/// <summary>
+	/// The player chose this slot.
+	/// </summary>
+	public void PressedSlot()
+	{
+		if (item == null || item.invItemName == null)
+			return;
+
+		if (slotType == "Chest")
+			MoveFromChestToInventory();
+		else
+			invInterface.selectedSlot = this;
+
+		invInterface.RefreshSlots();
+	}
+
+	public void UseSlotItem()
+	{
+		PlayfieldObject targetObject = invInterface.mainGUI.targetObject;
+
+		if (invInterface.agent.worldSpaceGUI.openedUseOn && targetObject != null)
+		{
+			if (targetObject.playerHasUsableItem(item))
+				targetObject.UseItemOnObject(item, slotNum, "Combine", targetObject.useOnType);
+		}
+		else if (item.isWeapon)
+			database.EquipWeapon(item);
+		else if (item.isArmor)
+			database.EquipArmor(item);
+		else if (item.isArmorHead)
+			database.EquipArmorHead(item);
+		else
+			item.UseItem();
+	}
+
+	/// <summary>
+	/// Moves the item from the chest into the agent's inventory; false when there is no room.
+	/// </summary>
+	public bool MoveFromChestToInventory()
+	{
+		Agent agent = invInterface.agent;
+
+		if (!agent.inventory.hasEmptySlotForItem(item))
+		{
+			agent.SayDialogue("InventoryFull");
+			return false;
+		}
+
+		InvItem takenItem = item;
+		database.DestroyItem(takenItem);
+		agent.inventory.AddItemAtEmptySlot(takenItem, true, false);
+		item = null;
+		return true;
+	}
+}

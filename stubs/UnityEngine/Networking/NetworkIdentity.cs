@@ -1,0 +1,23 @@
+// Stand-in for UNET's NetworkIdentity: gives its object a net id (on NetworkServer.Spawn or when first asked)
+// and says whether the object is the local player's and whether this process has authority over it.
+namespace UnityEngine.Networking
+{
+	public sealed class NetworkIdentity : MonoBehaviour
+	{
+		uint m_NetId;
+
+		/// <summary>Set by the host on the local player's objects.</summary>
+		public bool isLocalPlayer;
+		/// <summary>The host owns every object, so it has authority unless told otherwise.</summary>
+		public bool hasAuthority = true;
+
+		public NetworkInstanceId netId
+		{
+			get
+			{
+				m_NetId = NetworkServer.Register(this, m_NetId);
+				return new NetworkInstanceId(m_NetId);
+			}
+		}
+	}
+}
