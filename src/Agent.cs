@@ -137,7 +137,7 @@ public class Agent : PlayfieldObject
 	[SyncVar] public bool tripped;
 	[SyncVar] public bool disappeared;
 	[SyncVar] public bool isOperating;
-	[SyncVar] public float influenceAngle;
+	[SyncVar] public byte influenceAngle;
 	[SyncVar] public int syncRotation;
 	public bool agentActive = true;
 	public bool ghost;
@@ -257,7 +257,7 @@ public class Agent : PlayfieldObject
 	public List<DangerRel> dangerRels = new List<DangerRel>();
 	public float previousAngle;
 	public float previousPreviousAngle;
-	public float previousInfluenceAngle;
+	public byte previousInfluenceAngle;
 	public Vector3 previousPosition;
 	public Quaternion previousRotation;
 	public bool previousWalking;
@@ -297,6 +297,13 @@ public class Agent : PlayfieldObject
 		wholeBody = Part<WholeBody>();
 		agentHealthBar = Part<AgentHealthBar>();
 		agentMouseBox = Part<AgentMouseBox>();
+		foreach (InvDatabase database in GetComponentsInChildren<InvDatabase>(true))
+		{
+			if (database.CompareTag("SpecialInvDatabase"))
+			{
+				specialInvDatabase = database;
+			}
+		}
 		talkTextTemplate = Part<TalkText>();
 		if (talkTextTemplate != null)
 		{
@@ -328,7 +335,14 @@ public class Agent : PlayfieldObject
 		if (agentHealthBar != null)
 		{
 			agentHealthBar.agent = this;
+			agentHealthBar.playfieldObject = this;
 		}
+		playerIndicator = Part<PlayerIndicator>();
+		if (playerIndicator != null)
+		{
+			playerIndicator.agent = this;
+		}
+		lightReal = Part<LightReal>();
 		if (gc != null)
 		{
 			spriteAnimConfig = gc.GetComponent<SpriteAnimConfig>();
@@ -583,7 +597,7 @@ public class Agent : PlayfieldObject
 		{
 			return;
 		}
-		if (want == "Flee")
+		if (want == "Flee" || want == "FleeDanger")
 		{
 			Flee();
 			return;
@@ -593,14 +607,9 @@ public class Agent : PlayfieldObject
 			FollowEmployer();
 			return;
 		}
-		if (main.SubGoals.Count == 0)
+		if (main.SubGoals.Count == 0 && (goalDetails == null || goalDetails.order == string.Empty))
 		{
-			Goal sub = MakeDefaultGoal(want);
-			if (sub == null)
-			{
-				return;
-			}
-			brain.AddSubgoal(main, sub);
+			brain.AddSubgoal(main, MakeDefaultGoal(want));
 		}
 		brain.ActivateIfInactive(main);
 		brain.ProcessSubgoals(main);
@@ -670,15 +679,35 @@ public class Agent : PlayfieldObject
 			lostOpponentTime = 0f;
 			return FightOrFlee(foe, foeRel);
 		}
-		if (job == "Follow" && employer != null && !employer.dead)
+		if (FindDanger() != null)
 		{
-			return "Follow";
+			return "FleeDanger";
+		}
+		if (employer != null && !employer.dead && !string.IsNullOrEmpty(job))
+		{
+			return job;
 		}
 		if (wanderFarDest != Vector3.zero)
 		{
 			return "WanderFar";
 		}
+		if (isPlayer > 0)
+		{
+			return "Wander";
+		}
 		return string.IsNullOrEmpty(defaultGoal) ? "Guard" : defaultGoal;
+	}
+
+	Danger FindDanger()
+	{
+		foreach (Danger danger in dangersAvoid)
+		{
+			if (danger != null && !danger.noFlee)
+			{
+				return danger;
+			}
+		}
+		return null;
 	}
 
 	bool CanFight(Agent other)
@@ -701,16 +730,22 @@ public class Agent : PlayfieldObject
 	}
 
 	/// <summary>
-	/// Runs to a spot away from the opponent, picking a new one on arrival or every few seconds.
+	/// Runs to a spot away from the opponent (or the danger in reach), picking a new one on
+	/// arrival or every few seconds.
 	/// </summary>
 	void Flee()
 	{
 		fleeRepathTime -= Time.deltaTime;
-		if (fleeRepathTime <= 0f || pathing == 0 || pathing == 2 || Vector2.Distance(tr.position, finalDestPosition) < 0.64f)
+		if (fleeRepathTime <= 0f || Vector2.Distance(tr.position, finalDestPosition) < 0.64f)
 		{
-			fleeRepathTime = 3f;
+			fleeRepathTime = pathing == 2 ? 0.5f : 3f;
+			Danger danger = inFleeCombat ? null : FindDanger();
+			if (danger == null && opponent == null)
+			{
+				return;
+			}
+			finalDestPosition = danger != null ? gc.tileInfo.FindFleeDangerLocation(this, danger, false) : gc.tileInfo.FindFleeAgentLocation(this, opponent);
 			finalDestObject = null;
-			finalDestPosition = gc.tileInfo.FindFleeAgentLocation(this, opponent);
 			pathing = 1;
 			hasFled = true;
 		}
@@ -1069,6 +1104,47 @@ public class Agent : PlayfieldObject
 	}
 
 	// ---------------------------------------------------------------- interaction
+
+	/// <summary>
+	/// Talking to an agent: AgentInteractions decides what it offers and shows the buttons.
+	/// </summary>
+	public override void Interact(Agent agent)
+	{
+		MainGUI myMainGUI = mainGUI;
+		WorldSpaceGUI myWorldSpaceGUI = worldSpaceGUI;
+		base.Interact(agent);
+		if (isPlayer > 0)
+		{
+			mainGUI = myMainGUI;
+			worldSpaceGUI = myWorldSpaceGUI;
+		}
+		if (agentInteractions != null)
+		{
+			agentInteractions.Interact(this, agent);
+		}
+	}
+
+	public override void DetermineButtons()
+	{
+		base.DetermineButtons();
+		if (agentInteractions != null)
+		{
+			agentInteractions.DetermineButtons(this, interactingAgent);
+		}
+	}
+
+	public override void PressedButton(string buttonText, int buttonPrice)
+	{
+		base.PressedButton(buttonText, buttonPrice);
+		if (buttonText == "Done")
+		{
+			StopInteraction();
+		}
+		else if (agentInteractions != null)
+		{
+			agentInteractions.PressedButton(this, interactingAgent, buttonText, buttonPrice);
+		}
+	}
 
 	public override void StopInteraction()
 	{
@@ -1440,7 +1516,7 @@ public class Agent : PlayfieldObject
 		set { SetSyncVar(value, ref isOperating, 1u << 21); }
 	}
 
-	public float NetworkinfluenceAngle
+	public byte NetworkinfluenceAngle
 	{
 		get { return influenceAngle; }
 		set { SetSyncVar(value, ref influenceAngle, 1u << 22); }
@@ -1476,7 +1552,7 @@ public class Agent : PlayfieldObject
 		if ((mask & 1u << 19) != 0) { writer.Write(tripped); wrote = true; }
 		if ((mask & 1u << 20) != 0) { writer.Write(disappeared); wrote = true; }
 		if ((mask & 1u << 21) != 0) { writer.Write(isOperating); wrote = true; }
-		if ((mask & 1u << 22) != 0) { writer.Write(influenceAngle); wrote = true; }
+		if ((mask & 1u << 22) != 0) { writer.WritePackedUInt32(influenceAngle); wrote = true; }
 		if ((mask & 1u << 23) != 0) { writer.WritePackedUInt32((uint)syncRotation); wrote = true; }
 		return wrote;
 	}
@@ -1497,7 +1573,7 @@ public class Agent : PlayfieldObject
 		if ((mask & 1u << 19) != 0) { tripped = reader.ReadBoolean(); }
 		if ((mask & 1u << 20) != 0) { disappeared = reader.ReadBoolean(); }
 		if ((mask & 1u << 21) != 0) { isOperating = reader.ReadBoolean(); }
-		if ((mask & 1u << 22) != 0) { influenceAngle = reader.ReadSingle(); }
+		if ((mask & 1u << 22) != 0) { influenceAngle = (byte)reader.ReadPackedUInt32(); }
 		if ((mask & 1u << 23) != 0) { syncRotation = (int)reader.ReadPackedUInt32(); }
 	}
 }

@@ -5,8 +5,10 @@ using UnityEngine;
 /// <summary>
 /// An item in an inventory (or the description of one lying in the world). Its properties come
 /// from its name through the item table in Resources/ItemData.txt (SetupDetails); the rest is the
-/// state of this one stack: count, contents, owner, slot.
+/// state of this one stack: count, contents, owner, slot. Serializable as in the engine, so an
+/// InvItem field of a prefab's component (InvDatabase.money) is copied with it.
 /// </summary>
+[Serializable]
 public class InvItem
 {
 	public GameController gc;

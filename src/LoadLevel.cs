@@ -229,8 +229,8 @@ public class LoadLevel : MonoBehaviour
 		yield return null;
 		yield return null;
 
-		gc.tileInfo.DeterminePrivateProperty();
-		gc.tileInfo.DeterminePrisons();
+		Safely(gc.tileInfo.DeterminePrivateProperty, "DeterminePrivateProperty");
+		Safely(gc.tileInfo.DeterminePrisons, "DeterminePrisons");
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
 			Agent agent = gc.agentList[i];
@@ -262,17 +262,22 @@ public class LoadLevel : MonoBehaviour
 			}
 		}
 
-		ScanPathfinding();
+		Safely(ScanPathfinding, "ScanPathfinding");
 		PlacePlayers(placed);
 		if (gc.minimap != null)
 		{
-			gc.minimap.UpdateMiniMap();
+			Safely(gc.minimap.UpdateMiniMap, "UpdateMiniMap");
 		}
 		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
 		{
-			gc.levelFeelingsScript.StartLevelFeelings();
+			Safely(gc.levelFeelingsScript.StartLevelFeelings, "StartLevelFeelings");
 		}
 
+		// The exit checks for itself whether the floor is done, so it can be walked into from now on.
+		if (gc.exitPoint != null && gc.exitPoint.GetComponent<BoxCollider2D>() != null)
+		{
+			gc.exitPoint.GetComponent<BoxCollider2D>().enabled = true;
+		}
 		gc.loadComplete = true;
 		loadingLevel = false;
 		for (int i = 0; i < gc.playerAgentList.Count; i++)
@@ -285,9 +290,24 @@ public class LoadLevel : MonoBehaviour
 		}
 		if (gc.levelType == "Tutorial" && gc.tutorial != null)
 		{
-			gc.tutorial.StartCinematics();
+			Safely(gc.tutorial.StartCinematics, "StartCinematics");
 		}
 		Debug.Log("Level loaded: " + gc.floorName + " (" + gc.levelType + "), " + placed.Count + " chunks, " + gc.agentList.Count + " agents, " + gc.objectRealList.Count + " objects, " + gc.itemList.Count + " items");
+	}
+
+	/// <summary>
+	/// Runs one level-wide pass, logging a failure instead of leaving the floor half loaded.
+	/// </summary>
+	private void Safely(Action pass, string passName)
+	{
+		try
+		{
+			pass();
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(passName + " failed: " + e);
+		}
 	}
 
 	private void ScanPathfinding()
@@ -1014,6 +1034,37 @@ public class LoadLevel : MonoBehaviour
 			pc.chunk.importantObjects.Add(objectReal);
 		}
 		SetFields(objectReal, fields);
+		bool wallN = WallOrOpening(x, y + 1);
+		bool wallS = WallOrOpening(x, y - 1);
+		bool wallE = WallOrOpening(x + 1, y);
+		bool wallW = WallOrOpening(x - 1, y);
+		if (objectReal.destroyIfBetweenWalls && ((wallN && wallS) || (wallE && wallW)))
+		{
+			Destroy(objectReal.gameObject);
+			return;
+		}
+		// Objects meant to stand against a wall move toward the wall they turn their back on.
+		if (objectReal.shiftTowardWalls && !objectName.StartsWith("Door") && objectName != "Window")
+		{
+			Vector3 shifted = objectReal.transform.position;
+			if (objectReal.direction == "S" && wallN)
+			{
+				shifted.y += objectReal.shiftAmountN != 99f ? objectReal.shiftAmountN : 0.16f;
+			}
+			else if (objectReal.direction == "N" && wallS)
+			{
+				shifted.y -= objectReal.shiftAmountS != 99f ? objectReal.shiftAmountS : 0.16f;
+			}
+			else if (objectReal.direction == "E" && wallW)
+			{
+				shifted.x -= objectReal.shiftAmountEW != 99f ? objectReal.shiftAmountEW : 0.16f;
+			}
+			else if (objectReal.direction == "W" && wallE)
+			{
+				shifted.x += objectReal.shiftAmountEW != 99f ? objectReal.shiftAmountEW : 0.16f;
+			}
+			objectReal.transform.position = shifted;
+		}
 	}
 
 	private void PlacePatrolPoint(PlacedChunk pc, int x, int y, int patrolNum, int pointNum)

@@ -85,6 +85,8 @@ public class PlayfieldObject : NetworkBehaviour
 	public string operatingBarType;
 	public OperatingBar operatingBar;
 	public string useOnType;
+	bool showingBigImage;
+	bool showingScrollingMenu;
 	public List<string> buttons = new List<string>();
 	public List<int> buttonPrices = new List<int>();
 	public List<string> buttonsExtra = new List<string>();
@@ -279,8 +281,18 @@ public class PlayfieldObject : NetworkBehaviour
 			{
 				myAgent.mainGUI.HideInventory();
 			}
+			if (showingBigImage && myAgent.mainGUI.openedBigImage)
+			{
+				myAgent.mainGUI.HideBigImage();
+			}
+			if (showingScrollingMenu && myAgent.mainGUI.openedScrollingMenu)
+			{
+				myAgent.mainGUI.HideScrollingMenu();
+			}
 		}
 		useOnType = null;
+		showingBigImage = false;
+		showingScrollingMenu = false;
 		interactingAgent = null;
 		operatingAgent = null;
 		if (gc != null && gc.serverPlayer && someoneInteracting)
@@ -431,7 +443,7 @@ public class PlayfieldObject : NetworkBehaviour
 		{
 			operatingBar.dTr.localScale = new Vector3(progress, 1f, 1f);
 		}
-		if (operatingBar.myText != null)
+		if (operatingBar.myText != null && gc.nameDB != null)
 		{
 			operatingBar.myText.text = gc.nameDB.GetName(operatingBarType, "Interface");
 		}
@@ -477,6 +489,10 @@ public class PlayfieldObject : NetworkBehaviour
 		if (interactingAgent.isPlayer > 0)
 		{
 			interactingAgent.worldSpaceGUI.HideObjectButtons();
+			if (interactingAgent.mainGUI.openedInventory)
+			{
+				interactingAgent.mainGUI.HideInventory();
+			}
 			interactingAgent.mainGUI.invInterface.chestDatabase = objectInvDatabase;
 			interactingAgent.mainGUI.ShowInventory();
 		}
@@ -508,6 +524,7 @@ public class PlayfieldObject : NetworkBehaviour
 		{
 			menu.OpenScrollingMenu(menuType, this, interactingAgent);
 			interactingAgent.mainGUI.openedScrollingMenu = true;
+			showingScrollingMenu = true;
 		}
 	}
 
@@ -544,6 +561,8 @@ public class PlayfieldObject : NetworkBehaviour
 			}
 		}
 		interactingAgent.mainGUI.openedBigImage = true;
+		interactingAgent.mainGUI.showingInterface = true;
+		showingBigImage = true;
 	}
 
 	// ---------------------------------------------------------------- money
@@ -897,8 +916,9 @@ public class PlayfieldObject : NetworkBehaviour
 	}
 
 	/// <summary>
-	/// Final removal. Broken objects stay listed as destroyed without their extras; items leave
-	/// the world; pooled things (bullets, explosions, fires, bombs) go back to their pool.
+	/// Final removal. Broken objects stay listed as destroyed without their extras; everything
+	/// else leaves the game's lists, pooled things (bullets, explosions, fires, bombs) going back
+	/// to their pool.
 	/// </summary>
 	public virtual void DestroyMe()
 	{
@@ -917,6 +937,8 @@ public class PlayfieldObject : NetworkBehaviour
 			}
 			return;
 		}
+		gc.playfieldObjectDic.Remove(UID);
+		gc.importantObjectList.Remove(this);
 		if (this is Bullet)
 		{
 			Bullet bullet = (Bullet)this;
@@ -942,8 +964,6 @@ public class PlayfieldObject : NetworkBehaviour
 			gc.itemDic.Remove(item.itemID);
 			gc.itemList.Remove(item);
 		}
-		gc.playfieldObjectDic.Remove(UID);
-		gc.importantObjectList.Remove(this);
 		Destroy(gameObject);
 	}
 

@@ -30,7 +30,7 @@ public class SaveGameData
 	public bool[] pantsless;
 	public bool[] scary;
 	public bool[] confused;
-	public bool[] hardToSeeFromDistance;
+	public float[] hardToSeeFromDistance;
 	public float[] timeSinceLastTookDrugs;
 
 	public int[] enduranceStatDefault;

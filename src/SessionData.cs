@@ -35,7 +35,7 @@ public class SessionData : MonoBehaviour
 	public bool[] pantsless;
 	public bool[] scary;
 	public bool[] confused;
-	public bool[] hardToSeeFromDistance;
+	public float[] hardToSeeFromDistance;
 	public float[] timeSinceLastTookDrugs;
 
 	public int[] enduranceStatDefault;
@@ -121,7 +121,7 @@ public class SessionData : MonoBehaviour
 			pantsless = new bool[20];
 			scary = new bool[20];
 			confused = new bool[20];
-			hardToSeeFromDistance = new bool[20];
+			hardToSeeFromDistance = new float[20];
 			timeSinceLastTookDrugs = new float[20];
 			enduranceStatDefault = new int[20];
 			enduranceStatMod = new int[20];

@@ -17,11 +17,8 @@ namespace UnityEngine
 		string m_Text = string.Empty;
 		string m_Error;
 
-		public readonly string url;
-
 		public WWW(string url)
 		{
-			this.url = url;
 			Uri target;
 			string problem = MapToThisMachine(url, out target);
 			if (problem != null)

@@ -1,6 +1,7 @@
 // The Unity player loop, headless (no Unity counterpart; the host steps it): `Engine.Step(deltaTime)`
 // runs one frame (Start, FixedUpdate steps with Physics2D.Simulate, Update, coroutines, Invokes,
-// LateUpdate, end-of-frame coroutines, deferred destroys, scene load); `Engine.Reset()` clears the world.
+// LateUpdate, end-of-frame coroutines, deferred destroys, scene load); `Engine.Reset()` clears the world;
+// `BeginSceneLoad`/`EndSceneLoad` hold Awake back while the host lays out a scene.
 // Also the registries and the message machinery (found by reflection, cached per type) of the core types.
 using System;
 using System.Collections;
@@ -89,6 +90,7 @@ namespace UnityEngine
 			pendingDestroys.Clear();
 			byName.Clear();
 			pendingScene = null;
+			sceneLoading = false;
 			Time.Reset();
 			Input.Reset();
 			Resources.Reset();
@@ -191,9 +193,29 @@ namespace UnityEngine
 			foreach (Transform c in root.transform.children) Subtree(c.go, list);
 		}
 
+		static bool sceneLoading;
+
+		// While a scene is being laid out, components don't wake; EndSceneLoad wakes them all once
+		// the whole scene exists, the given types first (Unity's script execution order).
+		public static void BeginSceneLoad()
+		{
+			sceneLoading = true;
+		}
+
+		public static void EndSceneLoad(params Type[] firstTypes)
+		{
+			sceneLoading = false;
+			List<MonoBehaviour> waking = behaviours.FindAll(mb => !mb.awoken);
+			foreach (Type type in firstTypes)
+				foreach (MonoBehaviour mb in waking)
+					if (type.IsInstanceOfType(mb)) AwakeAndEnable(mb);
+			foreach (MonoBehaviour mb in waking)
+				AwakeAndEnable(mb);
+		}
+
 		internal static void AwakeAndEnable(MonoBehaviour mb)
 		{
-			if (mb.destroyed || !mb.go.activeInHierarchy) return;
+			if (sceneLoading || mb.destroyed || !mb.go.activeInHierarchy) return;
 			if (!mb.awoken)
 			{
 				mb.awoken = true;

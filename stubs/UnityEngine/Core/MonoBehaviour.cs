@@ -31,7 +31,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (Coroutine c in Engine.coroutines)
-				if (c.owner == this && ReferenceEquals(c.routine, routine)) c.Stop();
+				if (ReferenceEquals(c.owner, this) && ReferenceEquals(c.routine, routine)) c.Stop();
 		}
 
 		public void StopCoroutine(Coroutine routine)

@@ -2,9 +2,6 @@
 // the handler interfaces, ExecuteEvents (calls a handler on each matching component of an object) and
 // the input modules. Pointer hits on the screen are not computed (nothing is drawn); the host or the game
 // delivers events through ExecuteEvents.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour
@@ -17,11 +14,7 @@ namespace UnityEngine.EventSystems
 		static EventSystem currentSystem;
 		GameObject selected;
 
-		public static EventSystem current
-		{
-			get { return currentSystem != null ? currentSystem : null; }
-			set { currentSystem = value; }
-		}
+		public static EventSystem current { get { return currentSystem != null ? currentSystem : null; } }
 
 		public EventSystem() { if (currentSystem == null) currentSystem = this; }
 
@@ -63,10 +56,7 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		readonly EventSystem system;
-		public bool used;
-		public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
-		public void Use() { used = true; }
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
@@ -74,7 +64,6 @@ namespace UnityEngine.EventSystems
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
 		public InputButton button;
-		public Vector2 position;
 		public Vector2 scrollDelta;
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
@@ -84,8 +73,6 @@ namespace UnityEngine.EventSystems
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
@@ -97,8 +84,6 @@ namespace UnityEngine.EventSystems
 		public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
 		public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
 		public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
-		public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
-		public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
 		public static readonly EventFunction<IScrollHandler> scrollHandler = (h, d) => h.OnScroll((PointerEventData)d);
 		public static readonly EventFunction<ISelectHandler> selectHandler = (h, d) => h.OnSelect(d);
 		public static readonly EventFunction<IDeselectHandler> deselectHandler = (h, d) => h.OnDeselect(d);

@@ -7,21 +7,17 @@ namespace UnityEngine
 	public static class Random
 	{
 		static uint s0, s1, s2, s3;
-		static int lastSeed;
 
 		static Random() { InitState(Environment.TickCount); }
 
 		public static void InitState(int seed)
 		{
-			lastSeed = seed;
 			s0 = (uint)seed;
 			s1 = s0 * 1812433253u + 1u;
 			s2 = s1 * 1812433253u + 1u;
 			s3 = s2 * 1812433253u + 1u;
 			if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
 		}
-
-		public static int seed { get { return lastSeed; } set { InitState(value); } }
 
 		static uint Next()
 		{

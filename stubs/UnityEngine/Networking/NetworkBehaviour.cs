@@ -1,8 +1,9 @@
 // Stand-in for UNET's NetworkBehaviour, in one process. The game runs as host: isServer/isClient follow
 // NetworkServer.active/NetworkClient.active; isLocalPlayer and hasAuthority live on the object's NetworkIdentity
-// (added when first needed, as UNET's RequireComponent would). Send...Internal read the finished message back
-// (length slot, message type, id hash, target net id) and call the handler registered for that id on the target
-// object's NetworkBehaviour of the registered class, with a reader over the arguments.
+// (added when first needed, as UNET's RequireComponent would); NetworkIdentity.isServer = false makes an object
+// act as a remote client's copy. Send...Internal read the finished message back (length slot, message type,
+// id hash, target net id) and call the handler registered for that id on the target object's NetworkBehaviour
+// of the registered class, with a reader over the arguments.
 using System;
 using System.Collections.Generic;
 
@@ -26,7 +27,14 @@ namespace UnityEngine.Networking
 
 		uint m_SyncVarDirtyBits;
 
-		public bool isServer { get { return NetworkServer.active; } }
+		public bool isServer
+		{
+			get
+			{
+				NetworkIdentity identity = GetComponent<NetworkIdentity>();
+				return NetworkServer.active && (identity == null || identity.isServer);
+			}
+		}
 		public bool isClient { get { return NetworkClient.active; } }
 
 		public bool isLocalPlayer

@@ -10,6 +10,9 @@ namespace UnityEngine.Networking
 		public bool isLocalPlayer;
 		/// <summary>The host owns every object, so it has authority unless told otherwise.</summary>
 		public bool hasAuthority = true;
+		/// <summary>While a server runs, the object is the server's copy; false makes it act as a remote client's
+		/// copy, whose commands travel as messages.</summary>
+		public bool isServer = true;
 
 		public NetworkInstanceId netId
 		{

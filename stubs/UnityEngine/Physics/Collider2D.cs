@@ -74,12 +74,5 @@ namespace UnityEngine
 		}
 
 		public bool OverlapPoint(Vector2 point) { return Live && WorldShape().Contains(point); }
-
-		public bool IsTouching(Collider2D other)
-		{
-			if (!Live || other == null || !other.Live) return false;
-			Vector2 n;
-			return Shape2D.Depth(WorldShape(), other.WorldShape(), out n) >= 0f;
-		}
 	}
 }

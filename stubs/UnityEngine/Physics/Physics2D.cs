@@ -97,7 +97,6 @@ namespace UnityEngine
 				h.distance = t;
 				h.point = origin + dir * t;
 				h.normal = n;
-				h.centroid = h.point;
 				h.fraction = distance > 0f ? t / distance : 0f;
 				hits.Add(h);
 			}
@@ -248,7 +247,7 @@ namespace UnityEngine
 				else
 				{
 					if (b.Dynamic) b.angularVelocity *= 1f / (1f + step * b.angularDrag);
-					if (b.angularVelocity != 0f && !b.freezeRotation) b.SetAngle(b.rotation + b.angularVelocity * step);
+					if (b.angularVelocity != 0f) b.SetAngle(b.rotation + b.angularVelocity * step);
 				}
 			}
 
@@ -409,8 +408,6 @@ namespace UnityEngine
 			Collision2D col = new Collision2D();
 			col.collider = other;
 			col.otherCollider = self;
-			Rigidbody2D rs = self.destroyed ? null : self.attachedRigidbody, ro = other.destroyed ? null : other.attachedRigidbody;
-			col.relativeVelocity = (ro is null ? Vector2.zero : ro.velocity) - (rs is null ? Vector2.zero : rs.velocity);
 			return col;
 		}
 

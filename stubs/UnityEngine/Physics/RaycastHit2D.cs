@@ -7,11 +7,9 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Vector2 point;
 		public Vector2 normal;
-		public Vector2 centroid;
 		public float distance;
 		public float fraction;
 
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }

@@ -7,8 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force = 0, Impulse = 1 }
-	public enum CollisionDetectionMode2D { None = 0, Discrete = 0, Continuous = 1 }
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+	public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
 
 	public class Rigidbody2D : Component
 	{
@@ -19,9 +18,7 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public float gravityScale = 1f;
 		public bool isKinematic;
-		public bool freezeRotation;
 		public CollisionDetectionMode2D collisionDetectionMode;
 
 		internal Vector2 force;
@@ -34,12 +31,6 @@ namespace UnityEngine
 		internal bool Live { get { return !destroyed && !(go is null) && !go.destroyed && go.activeInHierarchy; } }
 		internal bool Dynamic { get { return !isKinematic; } }
 		internal float InvMass { get { return isKinematic || mass <= 0f ? 0f : 1f / mass; } }
-
-		public RigidbodyType2D bodyType
-		{
-			get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-			set { isKinematic = value != RigidbodyType2D.Dynamic; }
-		}
 
 		public Vector2 position
 		{

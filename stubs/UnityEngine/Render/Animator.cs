@@ -14,7 +14,6 @@ namespace UnityEngine
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void Play(string stateName) { currentState = stateName; playing = true; }
-		public void Play(string stateName, int layer) { Play(stateName); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
 		public void Stop() { playing = false; }
 

@@ -13,13 +13,9 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public float maxDistance = 500f;
-		public bool loop;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
 	}
 }

@@ -48,6 +48,5 @@ namespace UnityEngine
 			float y = ((p.y - c.y) / (2f * orthographicSize) + 0.5f) * pixelHeight;
 			return new Vector3(x, y, p.z - c.z);
 		}
-
 	}
 }

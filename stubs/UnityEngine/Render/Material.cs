@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Material and Shader (headless): a material keeps its shader, colour and
-// the float/colour properties set on it; Shader.Find gives one shader object per name.
+// Stand-in for UnityEngine's Material and Shader (headless): a material keeps its shader, colour and the
+// float properties set on it; Shader.Find gives one shader object per name.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,18 +21,14 @@ namespace UnityEngine
 		public Shader shader;
 		public Color color = Color.white;
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Material() { }
-		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 		public Material(Material source)
 		{
 			shader = source.shader;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			name = source.name;
 			floats = new Dictionary<string, float>(source.floats);
-			colors = new Dictionary<string, Color>(source.colors);
 		}
 
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }

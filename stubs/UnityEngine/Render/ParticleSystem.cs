@@ -7,14 +7,11 @@ namespace UnityEngine
 		public float emissionRate = 10f;
 		public bool isPlaying = true;
 		internal bool emissionEnabled = true;
-		internal float shapeLength = 5f, shapeRadius = 1f, shapeAngle = 25f, shapeArc = 360f;
+		internal float shapeLength = 5f, shapeRadius = 1f;
 
 		public void Play() { isPlaying = true; }
-		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Stop(bool withChildren) { isPlaying = false; }
 		public bool IsAlive() { return isPlaying; }
-		public bool IsAlive(bool withChildren) { return isPlaying; }
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 		public ShapeModule shape { get { return new ShapeModule(this); } }

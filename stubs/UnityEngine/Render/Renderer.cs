@@ -24,8 +24,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; ownMaterial = true; }
 		}
 
-
-
 		public virtual Bounds bounds
 		{
 			get

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Text and Image (headless): keep what is set
-// (text, sprite, colour, alignment...); draw nothing.
+// (text, sprite, colour, alignment); draw nothing.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -8,6 +8,7 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 
+		// A graphic lives on a RectTransform (added in place of the plain Transform if missing).
 		public RectTransform rectTransform
 		{
 			get
@@ -16,12 +17,9 @@ namespace UnityEngine.UI
 				return rt ?? gameObject.AddComponent<RectTransform>();
 			}
 		}
-
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Text : MaskableGraphic
 	{
@@ -31,15 +29,6 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-		public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-
 		public Sprite sprite;
-
 	}
-}
-
-namespace UnityEngine
-{
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 }

@@ -14,8 +14,5 @@ namespace UnityEngine
 		}
 
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
-
-
-		public enum Axis { Horizontal = 0, Vertical = 1 }
 	}
 }

@@ -13,12 +13,10 @@ namespace UnityEngine.UI
 		public Sprite disabledSprite;
 	}
 
-	public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler, IPointerEnterHandler, IPointerExitHandler
+	public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
 	{
 		public bool interactable = true;
 		public SpriteState spriteState;
-
-		public bool IsInteractable() { return interactable && enabled; }
 
 		public virtual void Select()
 		{
@@ -26,11 +24,8 @@ namespace UnityEngine.UI
 			if (es != null) es.SetSelectedGameObject(gameObject);
 		}
 
-
 		public virtual void OnSelect(BaseEventData eventData) { }
 		public virtual void OnDeselect(BaseEventData eventData) { }
-		public virtual void OnPointerEnter(PointerEventData eventData) { }
-		public virtual void OnPointerExit(PointerEventData eventData) { }
 	}
 
 	public class Button : Selectable { }
@@ -42,14 +37,18 @@ namespace UnityEngine.UI
 		public float value { get { return val; } set { val = Mathf.Clamp01(value); } }
 	}
 
+	// Focused (typed into) from its selection until it is deselected.
 	public class InputField : Selectable
 	{
 		public string text = "";
-
-		public bool isFocused { get { return isSelected && focused; } }
 		bool focused;
 
-		public override void Select() { focused = true; base.Select(); }
+		public bool isFocused
+		{
+			get { return focused && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject; }
+		}
+
+		public override void OnSelect(BaseEventData eventData) { focused = true; }
 		public override void OnDeselect(BaseEventData eventData) { focused = false; }
 	}
 }

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the Unity player's part: lays out the scene (Scene), steps the player loop at 60 frames a
+/// second, turns typed commands into device state, and prints what the game shows: its log and, on
+/// request, a text view of the screen.
+/// </summary>
+public class GameHost
+{
+	public const float frameTime = 1f / 60f;
+
+	public HostOptions options;
+	public TextWriter output;
+	public List<string> log = new List<string>();
+
+	// Buttons and keys held by "hold", with the frames left.
+	Dictionary<string, int> held = new Dictionary<string, int>();
+
+	public GameHost(HostOptions options, TextWriter output)
+	{
+		this.options = options;
+		this.output = output;
+	}
+
+	public GameController gc { get { return GameController.gameController; } }
+
+	/// <summary>
+	/// Loads the game's scene and runs it until the floor has loaded.
+	/// </summary>
+	public void Start()
+	{
+		if (options.dataPath != null)
+		{
+			Directory.CreateDirectory(options.dataPath);
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.GetFullPath(options.dataPath));
+		}
+
+		Engine.Reset();
+		UnityEngine.Random.InitState(options.seed);
+		Debug.logHandler = message => { log.Add(message); output.WriteLine("log: " + message); };
+		SceneManager.sceneLoader = sceneName => Scene.Build(sceneName, options);
+		Scene.Build("MainGame", options);
+		RunUntilLoaded();
+	}
+
+	/// <summary>
+	/// Steps until the game says the floor is loaded (or gives up after a minute of game time).
+	/// </summary>
+	public bool RunUntilLoaded()
+	{
+		for (int i = 0; i < 3600; i++)
+		{
+			Step();
+
+			if (gc != null && gc.loadComplete && gc.playerAgent != null)
+			{
+				output.WriteLine("Loaded " + gc.levelType + " floor " + gc.sessionDataBig.curLevel + " (" + gc.floorName + ")");
+				return true;
+			}
+		}
+
+		output.WriteLine("The floor did not finish loading.");
+		return false;
+	}
+
+	public void Step()
+	{
+		foreach (string name in held.Keys.ToList())
+		{
+			if (--held[name] < 0)
+			{
+				SetInput(name, false);
+				held.Remove(name);
+			}
+		}
+
+		Engine.Step(frameTime);
+	}
+
+	public void Step(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+			Step();
+	}
+
+	// A name is a key (KeyCode), a mouse button (Mouse0..2) or a named button or action.
+	void SetInput(string name, bool down)
+	{
+		KeyCode key;
+
+		if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
+			Input.SetMouseButton(name[5] - '0', down);
+		else if (Enum.TryParse(name, out key))
+			Input.SetKey(key, down);
+		else
+			Input.SetButton(name, down);
+	}
+
+	public void Hold(string name, int frames)
+	{
+		SetInput(name, true);
+		held[name] = frames;
+	}
+
+	/// <summary>
+	/// Points the mouse at a place in the world.
+	/// </summary>
+	public void Aim(float x, float y)
+	{
+		Camera camera = gc.playerAgent.agentCamera.actualCamera.ScreenCamera;
+		Input.SetMousePosition(camera.WorldToScreenPoint(new Vector3(x, y, 0f)));
+	}
+
+	/// <summary>
+	/// Pushes an interface button (or inventory slot) that is showing, by its object's name.
+	/// </summary>
+	public bool Click(string name)
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+		{
+			if (go.name != name || !go.activeInHierarchy)
+				continue;
+
+			ButtonHelper buttonHelper = go.GetComponent<ButtonHelper>();
+			if (buttonHelper != null)
+			{
+				if (buttonHelper.scrollingMenu != null)
+					buttonHelper.PressedScrollingMenuButton();
+				else
+					buttonHelper.PushButton();
+				return true;
+			}
+
+			InvSlot invSlot = go.GetComponent<InvSlot>();
+			if (invSlot != null)
+			{
+				invSlot.PressedSlot();
+				return true;
+			}
+		}
+
+		return false;
+	}
+
+	/// <summary>
+	/// Runs one typed command; false on quit.
+	/// </summary>
+	public bool Command(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return true;
+
+		try
+		{
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					Step(words.Length > 1 ? int.Parse(words[1]) : 1);
+					break;
+				case "hold":
+					Hold(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+					Step(words.Length > 2 ? int.Parse(words[2]) : 1);
+					break;
+				case "press":
+					Hold(words[1], 1);
+					Step(2);
+					break;
+				case "aim":
+					Aim(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+					Step();
+					break;
+				case "click":
+					if (!Click(words[1]))
+						output.WriteLine("No button " + words[1] + " is showing.");
+					Step(2);
+					break;
+				case "show":
+					output.Write(Screen());
+					break;
+				default:
+					output.WriteLine("Commands: wait N, hold NAME N, press NAME, aim X Y, click NAME, show, quit");
+					break;
+			}
+		}
+		catch (Exception e)
+		{
+			output.WriteLine("error: " + e.Message);
+		}
+
+		return true;
+	}
+
+	/// <summary>
+	/// The text view of the screen.
+	/// </summary>
+	public string Screen()
+	{
+		StringBuilder text = new StringBuilder();
+		Agent player = gc.playerAgent;
+		text.AppendLine("== " + gc.floorName + " (" + gc.levelType + "), time " + UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture));
+		text.AppendLine(ScreenView.Player(player));
+		text.Append(ScreenView.Nearby(player, 4f));
+		text.Append(ScreenView.Interfaces(player));
+		return text.ToString();
+	}
+}

@@ -1,0 +1,284 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Google2u;
+using Pathfinding;
+using Rewired.UI.ControlMapper;
+using static Build;
+
+/// <summary>
+/// Lays out the game's scenes as the Unity scene files would: the objects that the game finds by
+/// name, with the components it gets from them and the values its inspector sets. "MainGame" is
+/// the floor; "BetweenLevels" only loads the next floor.
+/// </summary>
+public static class Scene
+{
+	public static void Build(string sceneName, HostOptions options)
+	{
+		Engine.BeginSceneLoad();
+
+		if (sceneName == "BetweenLevels")
+			Go("BetweenLevels", (Transform)null, typeof(BetweenLevels));
+		else
+			MainGame(options);
+
+		Engine.EndSceneLoad(typeof(GameController));
+	}
+
+	static void MainGame(HostOptions options)
+	{
+		GameObject gcObject = Go("GameController", (Transform)null, typeof(GameController), typeof(RandomSelection), typeof(SaveLoad), typeof(SaveGame),
+			typeof(Unlocks), typeof(NameDB), typeof(SpawnerMain), typeof(PlayerControl), typeof(LoadLevel), typeof(ChunkLoad), typeof(TileInfo),
+			typeof(TileLogic), typeof(Quests), typeof(AudioHandler), typeof(AudioSource), typeof(MouseCursorSet), typeof(Stats), typeof(Cinematics),
+			typeof(Tutorial), typeof(AnalyticsFunctions), typeof(LevelFeelings), typeof(TwitchFunctions), typeof(SpriteAnimConfig), typeof(Multiplayer));
+		GameController gc = gcObject.GetComponent<GameController>();
+		gc.version = "1.0";
+		gc.versionDate = "2026";
+		gc.levelType = options.levelType;
+		gc.coopMode = options.coop;
+		gc.debugMode = options.debug;
+		gc.seedNum = options.seed;
+		gc.player1Joy = false;
+		gc.lightingType = "Full";
+		gc.selectedTimeScale = 1f;
+		gc.mainTimeScale = 1f;
+		Prefabs.Fill(gcObject.GetComponent<SpawnerMain>(), gcObject.GetComponent<LoadLevel>(), gcObject);
+
+		KeepBetweenFloors(Go("SessionData", (Transform)null, typeof(SessionData)));
+		KeepBetweenFloors(Go("SessionDataBig", (Transform)null, typeof(SessionDataBig)));
+		Go("Google2uDatabase", (Transform)null, typeof(AgentNameDB), typeof(ItemNameDB), typeof(ObjectNameDB), typeof(StatusEffectNameDB),
+			typeof(InterfaceNameDB), typeof(DialogueNameDB), typeof(DescriptionNameDB), typeof(UnlockNameDB));
+		Go("A*", (Transform)null, typeof(AstarPath));
+		Go("EventSystem", (Transform)null, typeof(EventSystem), typeof(MyInputModule));
+
+		foreach (string nest in new[] { "Agents", "Items", "Wreckages", "ObjectReals", "PatrolPoints", "Bullets", "Explosions", "Fires", "Gases",
+			"BombsFalling", "Noises", "Lights", "ParticleEffects", "Spawners", "SoundHelpers", "Walls", "Holes", "Dangers", "Chunks", "FloorPenalties",
+			"AgentHealthBarNest", "OperatingBarNest", "PlayerIndicatorNest" })
+			Go(nest, (Transform)null);
+
+		foreach (string tileMap in new[] { "TileMapWalls", "TileMapWallTops", "TileMapShadows", "TileMapOverlays", "TileMapFloors", "TileMapFloors2", "TileMapFloors3", "TileMapFloors4" })
+			Go(tileMap, (Transform)null, typeof(tk2dTileMap));
+
+		Go("FloorCover", (Transform)null, typeof(MeshRenderer), typeof(tk2dSprite));
+		Text("FPSCounter", (GameObject)null, typeof(FPSCounter));
+		Text("VersionText", (GameObject)null);
+		Text("VersionText2", (GameObject)null);
+
+		foreach (string container in new[] { "CameraContainer", "CameraContainerS1", "CameraContainerS2" })
+		{
+			GameObject cameraContainer = Go(container, (Transform)null, typeof(Rigidbody2D));
+			cameraContainer.GetComponent<Rigidbody2D>().isKinematic = true;
+			GameObject camera = Go("Camera", cameraContainer, typeof(Camera), typeof(tk2dCamera), typeof(CameraScript));
+			if (container == "CameraContainer")
+				camera.tag = "MainCamera";
+		}
+
+		for (int player = 1; player <= 2; player++)
+		{
+			Go("Target" + player, (Transform)null, typeof(Target));
+			Sprite("Sprite", Go("TargetImage" + player, (Transform)null, typeof(TargetImage)));
+			Sprite("Sprite", Go("TargetImageThrow" + player, (Transform)null, typeof(TargetImage)));
+		}
+
+		foreach (string worldSpace in new[] { "WorldSpaceGUIMain", "WorldSpaceGUIP1", "WorldSpaceGUIP2", "WorldSpaceGUIAlt" })
+			Go("ObjectInfoNest", Go("Scaler", Go(worldSpace, (Transform)null)));
+
+		DialogueBox("DialogueBox");
+		DialogueBox("DialogueBox2");
+		MainGUI("MainGUI", null);
+		WorldSpaceGUI("WorldSpaceGUI", null);
+		NonClickableGUI("NonClickableGUI", null);
+
+		if (options.coop)
+		{
+			GameObject player2GUI = Go("Player2GUI", (Transform)null);
+			MainGUI("MainGUI2", player2GUI).SetActive(false);
+			WorldSpaceGUI("WorldSpaceGUI2", player2GUI).SetActive(false);
+			NonClickableGUI("NonClickableGUI2", player2GUI).SetActive(false);
+		}
+	}
+
+	static void KeepBetweenFloors(GameObject go)
+	{
+		// The floors after the first find these already kept; the new copies remove themselves.
+	}
+
+	static void DialogueBox(string name)
+	{
+		GameObject box = Go(name, (Transform)null, typeof(DialogueBox));
+		Text("Text", box);
+		GameObject bigSlot = Go("BigSlot", box);
+		GameObject slotAgent = Go("SlotAgent", bigSlot);
+		GameObject head = Go("Head", slotAgent);
+		foreach (string part in new[] { "Hair", "FacialHair", "HeadPiece", "Eyes", "Head" })
+			Go(part, head, typeof(Image));
+		Go("Body", slotAgent, typeof(Image));
+		Text("Text", bigSlot);
+		GameObject instructionText = Go("InstructionText", box);
+		Text("InstructionText1", instructionText);
+		Go("InstructionTextImage1", instructionText, typeof(Image));
+	}
+
+	static GameObject MainGUI(string name, GameObject parent)
+	{
+		GameObject mainGUI = Go(name, parent, typeof(Canvas), typeof(MainGUI));
+
+		GameObject inventory = Tagged(Go("Inventory", mainGUI, typeof(InvInterface)), "Inventory");
+		GameObject slots = Go("Slots", inventory);
+		for (int i = 1; i <= 20; i++)
+			Go("ItemImage", Go("InvSlot" + i, slots, typeof(InvSlot)), typeof(Image));
+		GameObject chestSlots = Go("ChestSlots", inventory);
+		for (int i = 1; i <= 5; i++)
+			Go("ItemImage", Go("ChestSlot" + i, chestSlots, typeof(InvSlot)), typeof(Image)).transform.parent.GetComponent<InvSlot>().slotType = "Chest";
+		for (int i = 1; i <= 4; i++)
+			Button("ItemButton" + i, inventory, typeof(ButtonHelper));
+		Go("DraggedItem", inventory, typeof(Image));
+		foreach (string tooltip in new[] { "Tooltip", "TooltipWorldSpace" })
+		{
+			GameObject tooltipGo = Go(tooltip, inventory);
+			Text("Name", tooltipGo);
+			Text("Description", tooltipGo);
+			Text("Price", tooltipGo);
+		}
+		GameObject cursorText = Go("CursorText", inventory);
+		Text("Text", cursorText);
+		Go("CursorTextBackground2", cursorText, typeof(Image));
+
+		GameObject characterSheet = Go("CharacterSheet", mainGUI, typeof(CharacterSheet));
+		characterSheet.GetComponent<CharacterSheet>().statsScreenGO = Go("StatsScreen", Prefabs.holder, typeof(StatsScreen));
+		Text("Text", Go("ScrollView", characterSheet, typeof(ScrollRect)));
+		Go("Scrollbar", characterSheet, typeof(Scrollbar));
+		GameObject instructionText = Go("InstructionText", characterSheet);
+		Text("InstructionText1", instructionText);
+		Go("InstructionTextImage1", instructionText, typeof(Image));
+
+		Go("CharacterSelect", mainGUI, typeof(CharacterSelect));
+		QuestSheet(mainGUI);
+
+		GameObject scrollingMenu = Go("ScrollingMenu", mainGUI, typeof(ScrollingMenu));
+		for (int i = 1; i <= 12; i++)
+			Button("ScrollingButton" + i, scrollingMenu, typeof(ButtonHelper));
+		Text("DetailsText", scrollingMenu);
+
+		GameObject bigImage = Go("BigImage", mainGUI, typeof(BigImage));
+		Text("Text", bigImage);
+		Go("Image", bigImage, typeof(Image));
+
+		Go("Toolbar", mainGUI);
+		Go("Fader", mainGUI, typeof(Image), typeof(Animator), typeof(Fader));
+		Go("Fader2", mainGUI, typeof(Image), typeof(Animator), typeof(Fader));
+		Text("Text", Go("ProTipPanel", Go("ProTip", mainGUI, typeof(ProTip)), typeof(Animator)));
+		Text("Text", Go("QuestNotification", mainGUI, typeof(QuestNotification)));
+		GameObject skipCutscene = Go("SkipCutscene", mainGUI);
+		Text("InstructionText1", skipCutscene);
+		Go("InstructionTextImage1", skipCutscene, typeof(Image));
+
+		foreach (string menuName in new[] { "MainMenu", "DemoMenu" })
+		{
+			GameObject menu = Go(menuName, mainGUI, typeof(MenuGUI));
+			Text("InstructionText", menu);
+			menu.GetComponent<MenuGUI>().controlMapper = Go("ControlMapper", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
+			menu.GetComponent<MenuGUI>().controlMapper2 = Go("ControlMapper2", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
+			menu.SetActive(false);
+		}
+
+		Go("Movie", mainGUI, typeof(Movie));
+		GameObject chatlog = Go("Chatlog", mainGUI, typeof(Chatlog));
+		Text("ChatlogText", Go("ChatlogContent", Go("ChatlogScrollView", chatlog)));
+		Go("ChatlogScrollbar", chatlog, typeof(Scrollbar));
+		Go("ChatlogInput", chatlog, typeof(InputField));
+		return mainGUI;
+	}
+
+	static void QuestSheet(GameObject mainGUI)
+	{
+		GameObject questSheet = Go("QuestSheet", mainGUI, typeof(Canvas), typeof(CanvasGroup), typeof(QuestSheet));
+
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject slot = Go("QuestSlot" + i, questSheet, typeof(QuestSlot));
+			Go("QuestBackground", slot, typeof(Image));
+			Text("QuestText", slot);
+			Go("QuestColorIndicator", slot);
+			Go("FakeSlot", slot, typeof(Selectable));
+			Button("QuestActionButton", slot, typeof(ButtonHelper));
+		}
+
+		GameObject slotBig = Go("QuestSlotBig", questSheet, typeof(QuestSlotBig));
+		Go("QuestBackground", slotBig, typeof(Image));
+		Text("QuestTitle", slotBig);
+		Text("QuestDescription", slotBig);
+		Go("Blocker", questSheet);
+		GameObject instructionText = Go("InstructionText", questSheet);
+		for (int i = 1; i <= 3; i++)
+		{
+			Text("InstructionText" + i, instructionText);
+			Go("InstructionTextImage" + i, instructionText, typeof(Image));
+		}
+		Text("Text", Go("LevelNumText", questSheet));
+	}
+
+	static GameObject WorldSpaceGUI(string name, GameObject parent)
+	{
+		GameObject worldSpaceGUI = Go(name, parent, typeof(WorldSpaceGUI));
+		GameObject scaler = Go("Scaler", worldSpaceGUI);
+		GameObject objectButtons = Go("ObjectButtons", scaler);
+		for (int i = 1; i <= 8; i++)
+			Button("ObjectButton" + i, objectButtons, typeof(ButtonHelper));
+		Text("Text", Go("ObjectNameDisplay", scaler));
+		GameObject weaponSelection = Go("WeaponSelection", scaler, typeof(CanvasGroup));
+		Go("WeaponSelectBox", weaponSelection, typeof(Image));
+		for (int i = 1; i <= 5; i++)
+			Go("WeaponSelectImage" + i, weaponSelection, typeof(Image), typeof(CanvasGroup), typeof(WeaponSelectImage));
+		Go("TalkTextNest", worldSpaceGUI);
+		Go("StatusEffectTextNest", worldSpaceGUI);
+		return worldSpaceGUI;
+	}
+
+	static GameObject NonClickableGUI(string name, GameObject parent)
+	{
+		GameObject nonClickableGUI = Go(name, parent, typeof(NonClickableGUI));
+
+		GameObject healthBar = Go("HealthBar", nonClickableGUI, typeof(HealthBar));
+		Go("HealthBarDynamic", healthBar, typeof(Image));
+		Text("HealthBarText", healthBar);
+
+		GameObject skillBarHolder = Go("SkillBarHolder", nonClickableGUI);
+		GameObject skillBar = Go("SkillBar", skillBarHolder, typeof(SkillBar));
+		Go("Face", skillBar, typeof(Image));
+		Go("SkillBarStatic", skillBar, typeof(Image));
+		Go("SkillBarDynamic", skillBar, typeof(Image));
+		Text("SkillBarText", skillBar);
+		Text("Text", Go("SkillBarDynamicText", Go("SkillBarDynamicTextHolder", skillBar), typeof(Animator)));
+		Text("SkillBarLevelNum", skillBarHolder);
+
+		Text("Text", Go("StatusEffectList", Go("StatusEffectDisplay", nonClickableGUI), typeof(StatusEffectDisplay)));
+		Text("Text", Go("TraitDisplay", nonClickableGUI, typeof(StatusEffectDisplay)));
+
+		GameObject buffDisplay = Go("BuffDisplay", nonClickableGUI, typeof(BuffDisplay));
+		GameObject moneySlot = Go("MoneySlot", buffDisplay, typeof(MoneySlot));
+		Go("Image", moneySlot, typeof(Image));
+		Text("Text", moneySlot);
+		GameObject equippedItemSlot = Go("EquippedItemSlot", Prefabs.holder, typeof(Image), typeof(EquippedItemSlot));
+		buffDisplay.GetComponent<BuffDisplay>().equippedItemSlotPrefab = equippedItemSlot;
+
+		if (name == "NonClickableGUI")
+		{
+			foreach (string minimapName in new[] { "Minimap", "MinimapBig" })
+			{
+				GameObject minimap = Go(minimapName, nonClickableGUI, typeof(Image), typeof(Minimap));
+				Go("MinimapImage", minimap, typeof(Image));
+				foreach (string marker in new[] { "PlayerMarker", "PlayerMarker2", "PlayerMarker3", "PlayerMarker4", "PlayerMarker5" })
+					Go(marker, minimap, typeof(Image));
+				Go("StartingChunk", minimap, typeof(Image));
+				Go("EndingChunk", minimap, typeof(Image));
+			}
+
+			GameObject clock = Go("Clock", nonClickableGUI, typeof(CanvasGroup), typeof(Clock));
+			Text("Text", clock);
+		}
+
+		return nonClickableGUI;
+	}
+}

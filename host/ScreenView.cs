@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// What the screen shows, as text: the player, what is near, and the interfaces that are open.
+/// </summary>
+public static class ScreenView
+{
+	static string F(float value)
+	{
+		return value.ToString("0.00", CultureInfo.InvariantCulture);
+	}
+
+	public static string At(Transform tr)
+	{
+		return "(" + F(tr.position.x) + ", " + F(tr.position.y) + ")";
+	}
+
+	public static string Player(Agent agent)
+	{
+		InvDatabase inventory = agent.inventory;
+		string text = "Player " + agent.isPlayer + " " + agent.agentName + " at " + At(agent.tr)
+			+ ", health " + F(agent.health) + "/" + F(agent.healthMax)
+			+ ", money " + (inventory.money != null ? inventory.money.invItemCount : 0)
+			+ ", weapon " + (inventory.equippedWeapon != null ? inventory.equippedWeapon.invItemName + " x" + inventory.equippedWeapon.invItemCount : "none");
+
+		if (inventory.equippedArmor != null)
+			text += ", armor " + inventory.equippedArmor.invItemName;
+
+		if (agent.dead)
+			text += ", DEAD";
+
+		List<string> effects = agent.statusEffects.StatusEffectList.Select(s => s.statusEffectName).ToList();
+		effects.AddRange(agent.statusEffects.TraitList.Select(t => t.traitName + "(trait)"));
+
+		if (effects.Count > 0)
+			text += "\n  effects: " + string.Join(", ", effects);
+
+		return text;
+	}
+
+	/// <summary>
+	/// Agents, objects and items within range, nearest first.
+	/// </summary>
+	public static string Nearby(Agent player, float range)
+	{
+		GameController gc = GameController.gameController;
+		List<KeyValuePair<float, string>> found = new List<KeyValuePair<float, string>>();
+
+		foreach (Agent agent in gc.agentList)
+		{
+			if (agent != player && agent.gameObject.activeInHierarchy)
+				Add(found, player, agent.tr, "agent " + agent.agentName + (agent.dead ? " (dead)" : " (" + agent.relationships.GetRel(player) + ", health " + F(agent.health) + ")"), range);
+		}
+
+		foreach (ObjectReal objectReal in gc.objectRealList)
+		{
+			if (objectReal != null && objectReal.gameObject.activeInHierarchy)
+				Add(found, player, objectReal.tr, "object " + objectReal.objectName + (objectReal.destroyed ? " (broken)" : string.Empty), range);
+		}
+
+		foreach (Item item in gc.itemList)
+		{
+			if (item != null && item.gameObject.activeInHierarchy && item.invItem != null)
+				Add(found, player, item.tr, "item " + item.invItem.invItemName + " x" + item.invItem.invItemCount, range);
+		}
+
+		StringBuilder text = new StringBuilder();
+
+		foreach (KeyValuePair<float, string> entry in found.OrderBy(e => e.Key))
+			text.AppendLine("  " + entry.Value);
+
+		return text.ToString();
+	}
+
+	static void Add(List<KeyValuePair<float, string>> found, Agent player, Transform tr, string what, float range)
+	{
+		float distance = Vector2.Distance(player.tr.position, tr.position);
+
+		if (distance <= range)
+			found.Add(new KeyValuePair<float, string>(distance, what + " at " + At(tr) + ", " + F(distance) + " away"));
+	}
+
+	/// <summary>
+	/// The open screens with their buttons and slots, and the texts being said.
+	/// </summary>
+	public static string Interfaces(Agent player)
+	{
+		GameController gc = GameController.gameController;
+		StringBuilder text = new StringBuilder();
+		MainGUI mainGUI = player.mainGUI;
+		WorldSpaceGUI worldSpaceGUI = player.worldSpaceGUI;
+
+		if (worldSpaceGUI.openedObjectButtons)
+		{
+			text.AppendLine("Buttons:");
+
+			foreach (ButtonHelper button in worldSpaceGUI.objectButtonList.Where(b => b.gameObject.activeSelf))
+				text.AppendLine("  [" + button.name + "] " + button.myText.text);
+		}
+
+		if (mainGUI.openedInventory)
+		{
+			text.AppendLine("Inventory:" + (worldSpaceGUI.openedUseOn ? " (choose an item to use)" : string.Empty));
+
+			foreach (InvSlot slot in mainGUI.invInterface.Slots.Where(s => s.item != null && s.item.invItemName != null))
+				text.AppendLine("  [" + slot.name + "] " + slot.slotType + " " + slot.item.invItemName + " x" + slot.item.invItemCount + (slot.item.equipped ? " (equipped)" : string.Empty));
+		}
+
+		if (mainGUI.openedCharacterSheet)
+			text.AppendLine("Character sheet open");
+
+		if (mainGUI.openedQuestSheet)
+			text.AppendLine("Quest sheet open");
+
+		if (mainGUI.openedScrollingMenu)
+			text.AppendLine("Menu: " + mainGUI.scrollingMenuScript.menuType);
+
+		if (gc.menuGUI.onMenu)
+			text.AppendLine("Main menu open");
+
+		if (gc.dialogueBox.gameObject.activeSelf)
+			text.AppendLine("Dialogue: " + gc.dialogueBox.myText.text);
+
+		foreach (Agent agent in gc.agentList)
+		{
+			if (agent.talkText != null && agent.talkText.gameObject.activeInHierarchy && agent.talkText.myText.text != string.Empty)
+				text.AppendLine("  " + agent.agentName + " says: " + agent.talkText.myText.text);
+		}
+
+		foreach (Quest quest in gc.quests.mainQuestList)
+			text.AppendLine("Quest: " + quest.questType + " " + quest.questStatus);
+
+		return text.ToString();
+	}
+}
