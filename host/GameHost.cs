@@ -43,7 +43,10 @@ public class GameHost
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.GetFullPath(options.dataPath));
 		}
 
+		// A new start of the program: the session's kept objects begin anew.
 		Engine.Reset();
+		SessionData.sessionData = null;
+		SessionDataBig.sessionDataBig = null;
 		UnityEngine.Random.InitState(options.seed);
 		Debug.logHandler = message => { log.Add(message); output.WriteLine("log: " + message); };
 		SceneManager.sceneLoader = sceneName => Scene.Build(sceneName, options);

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game through the host, in a data folder of its own, as `dotnet run --project host`
+/// does; the log and the printed screens are kept.
+/// </summary>
+public class GameRun
+{
+	public GameHost host;
+	public StringWriter output = new StringWriter();
+	public string dataPath;
+
+	public GameRun(int seed = 1, string levelType = "Normal")
+	{
+		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		host = new GameHost(new HostOptions { seed = seed, dataPath = dataPath, levelType = levelType }, output);
+		host.Start();
+	}
+
+	public GameController gc { get { return GameController.gameController; } }
+	public Agent player { get { return gc.playerAgent; } }
+
+	public void Do(params string[] commands)
+	{
+		foreach (string command in commands)
+			host.Command(command);
+	}
+}
