@@ -48,6 +48,8 @@ public class GameHost
 		SessionData.sessionData = null;
 		SessionDataBig.sessionDataBig = null;
 		UnityEngine.Random.InitState(options.seed);
+		UnityEngine.Networking.NetworkServer.active = true;
+		UnityEngine.Networking.NetworkClient.active = true;
 		Debug.logHandler = message => { log.Add(message); output.WriteLine("log: " + message); };
 		SceneManager.sceneLoader = sceneName => Scene.Build(sceneName, options);
 		Scene.Build("MainGame", options);
@@ -65,6 +67,7 @@ public class GameHost
 
 			if (gc != null && gc.loadComplete && gc.playerAgent != null)
 			{
+				gc.playerAgent.GetComponent<UnityEngine.Networking.NetworkIdentity>().isLocalPlayer = true;
 				output.WriteLine("Loaded " + gc.levelType + " floor " + gc.sessionDataBig.curLevel + " (" + gc.floorName + ")");
 				return true;
 			}
