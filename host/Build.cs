@@ -46,7 +46,8 @@ public static class Build
 				field.SetValue(obj, Array.CreateInstance(type.GetElementType(), 0));
 			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				field.SetValue(obj, Activator.CreateInstance(type));
-			else if (type.IsClass && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+			// A Quest field (questGiverQuest, destroyForQuest, ...) stays null until a quest names it.
+			else if (type.IsClass && type.IsSerializable && type != typeof(Quest) && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object value = Activator.CreateInstance(type);
 				field.SetValue(obj, value);

@@ -45,6 +45,7 @@ public class GameHost
 
 		// A new start of the program: the session's kept objects begin anew.
 		Engine.Reset();
+		Application.quitRequested = false;
 		SessionData.sessionData = null;
 		SessionDataBig.sessionDataBig = null;
 		UnityEngine.Random.InitState(options.seed);
@@ -68,6 +69,7 @@ public class GameHost
 			if (gc != null && gc.loadComplete && gc.playerAgent != null)
 			{
 				gc.playerAgent.GetComponent<UnityEngine.Networking.NetworkIdentity>().isLocalPlayer = true;
+				KeyboardPlayer();
 				output.WriteLine("Loaded " + gc.levelType + " floor " + gc.sessionDataBig.curLevel + " (" + gc.floorName + ")");
 				return true;
 			}
@@ -75,6 +77,17 @@ public class GameHost
 
 		output.WriteLine("The floor did not finish loading.");
 		return false;
+	}
+
+	// Player 1 plays on the keyboard, as if chosen on the menu: this floor's player and the later
+	// floors' (GameController reads the choice from SessionDataBig once a game has started).
+	void KeyboardPlayer()
+	{
+		gc.sessionDataBig.startedGame = true;
+		gc.sessionDataBig.coopMode = gc.coopMode;
+		gc.sessionDataBig.player1Controller = "Keyboard";
+		gc.playerAgent.controllerTypeSpecific = "Keyboard";
+		gc.playerControl.RealStart();
 	}
 
 	public void Step()
@@ -151,9 +164,29 @@ public class GameHost
 				invSlot.PressedSlot();
 				return true;
 			}
+
+			Button button = go.GetComponent<Button>();
+			if (button != null && button.interactable)
+			{
+				button.onClick.Invoke();
+				return true;
+			}
 		}
 
 		return false;
+	}
+
+	/// <summary>
+	/// Types text into an input field that is showing, by its object's name.
+	/// </summary>
+	public bool Type(string name, string text)
+	{
+		InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == name && f.gameObject.activeInHierarchy);
+
+		if (field != null)
+			field.text = text;
+
+		return field != null;
 	}
 
 	/// <summary>
@@ -192,11 +225,16 @@ public class GameHost
 						output.WriteLine("No button " + words[1] + " is showing.");
 					Step(2);
 					break;
+				case "type":
+					if (!Type(words[1], string.Join(" ", words.Skip(2))))
+						output.WriteLine("No input field " + words[1] + " is showing.");
+					Step();
+					break;
 				case "show":
 					output.Write(Screen());
 					break;
 				default:
-					output.WriteLine("Commands: wait N, hold NAME N, press NAME, aim X Y, click NAME, show, quit");
+					output.WriteLine("Commands: wait N, hold NAME N, press NAME, aim X Y, click NAME, type NAME TEXT, show, quit");
 					break;
 			}
 		}
@@ -205,7 +243,7 @@ public class GameHost
 			output.WriteLine("error: " + e.Message);
 		}
 
-		return true;
+		return !Application.quitRequested;
 	}
 
 	/// <summary>

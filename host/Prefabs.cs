@@ -31,6 +31,10 @@ public static class Prefabs
 			typeof(Movement), typeof(Brain), typeof(Relationships), typeof(StatusEffects), typeof(Combat), typeof(InvDatabase), typeof(PathfindingAI),
 			typeof(Seeker), typeof(SkillPoints), typeof(AgentInteractions), typeof(GoalDetails), typeof(AgentCamera), typeof(SpecialAbilityIndicator)), "Agent");
 		agent.layer = 10;
+		Movement movement = agent.GetComponent<Movement>();
+		movement.myLayerMaskEfficient = (1 << 8) | (1 << 9);
+		movement.myLayerMaskItemsCanPass = movement.myLayerMaskAllObjectsAndDoors = (1 << 8) | (1 << 9) | (1 << 30);
+		movement.myLayerMask = movement.myLayerMaskAllObjects = (1 << 8) | (1 << 9) | (1 << 10) | (1 << 30);
 		Rigidbody2D rb = agent.GetComponent<Rigidbody2D>();
 		rb.mass = 0.5f;
 		rb.drag = 10f;
@@ -50,6 +54,7 @@ public static class Prefabs
 		GameObject meleeHitbox = Tagged(Sprite("MeleeHitbox", meleeArm1, typeof(BoxCollider2D), typeof(MeleeHitbox), typeof(GraphUpdateScene)), "MeleeHitbox");
 		meleeHitbox.transform.localPosition = new Vector3(0.48f, 0f, 0f);
 		meleeHitbox.layer = 23;
+		meleeHitbox.GetComponent<MeleeHitbox>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
 		Sprite("MeleeArm2", melee);
 		Sprite("MeleeHitboxH", Sprite("MeleeArm1H", melee));
 		Sprite("MeleeArm2H", melee);
@@ -67,10 +72,11 @@ public static class Prefabs
 		GameObject interactionHelper = Go("InteractionHelper", agent, typeof(CircleCollider2D), typeof(InteractionHelper));
 		interactionHelper.GetComponent<CircleCollider2D>().radius = 0.48f;
 		interactionHelper.transform.localPosition = new Vector3(0.32f, 0f, 0f);
-		Go("WallDestroyDetector", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector));
-		Go("WallDestroyDetector2", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector2));
+		Go("WallDestroyDetector", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector)).GetComponent<CircleCollider2D>().isTrigger = true;
+		agent.GetComponentInChildren<WallDestroyDetector>(true).myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
+		Go("WallDestroyDetector2", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector2)).GetComponent<CircleCollider2D>().isTrigger = true;
 		Go("NoiseSeeker", agent, typeof(Seeker), typeof(NoiseSeeker));
-		Go("DangerDetector", agent, typeof(Seeker), typeof(CircleCollider2D), typeof(DangerDetector));
+		Go("DangerDetector", agent, typeof(Seeker), typeof(CircleCollider2D), typeof(DangerDetector)).GetComponent<CircleCollider2D>().isTrigger = true;
 
 		GameObject healthBar = Go("AgentHealthBar", agent, typeof(Canvas), typeof(CanvasGroup), typeof(AgentHealthBar));
 		Go("HealthBarStatic", healthBar, typeof(Image));
@@ -117,6 +123,7 @@ public static class Prefabs
 		GameObject image = Tagged(Sprite("ItemImage", item, typeof(BoxCollider2D), typeof(ObjectSprite), typeof(ItemHitbox)), "ItemImage");
 		image.GetComponent<BoxCollider2D>().isTrigger = true;
 		Sprite("Sprite", image);
+		Sprite("Highlight", image);
 		return item;
 	}
 
@@ -126,11 +133,16 @@ public static class Prefabs
 	/// </summary>
 	public static GameObject ObjectReal(Type type)
 	{
-		GameObject obj = Tagged(Make(type.Name, type, typeof(NetworkIdentity), typeof(ObjectMult), typeof(BoxCollider2D), typeof(GraphUpdateScene), typeof(InvDatabase)), "ObjectReal");
+		GameObject obj = Tagged(Make(type.Name, type, typeof(NetworkIdentity), typeof(ObjectMult), typeof(BoxCollider2D), typeof(GraphUpdateScene), typeof(InvDatabase), typeof(Animator)), "ObjectReal");
 		obj.layer = 30;
 		obj.GetComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		// Floor objects (OnFloor) and the start marker are walked over: their root collider is a trigger.
+		if (type == typeof(StartingPoint) || type == typeof(Mine) || type == typeof(SwitchFloor) || type == typeof(TrapDoor) || type == typeof(FlameGrate) || type == typeof(GasVent) || type == typeof(Laser) || type == typeof(DartTrap))
+			obj.GetComponent<BoxCollider2D>().isTrigger = true;
 		GameObject sprite = Tagged(Sprite("ObjectSprite", obj, typeof(BoxCollider2D), typeof(ObjectSprite)), "ObjectRealSprite");
 		sprite.GetComponent<BoxCollider2D>().isTrigger = true;
+		// The start marker is invisible: bullets and swings pass it.
+		sprite.GetComponent<MeshRenderer>().enabled = type != typeof(StartingPoint);
 		Sprite("Highlight", sprite);
 		Sprite("AttachmentImage", obj);
 		Go("LightObstacleSprite", Go("LightObstacle", obj, typeof(SpriteRenderer)), typeof(LightObstacleSprite));
@@ -152,26 +164,39 @@ public static class Prefabs
 		{
 			for (int i = 0; i < 8; i++)
 				Go("BeamDirHelper", Go("Beam" + i, obj));
+			obj.GetComponent<SecurityCam>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
+			obj.GetComponent<SecurityCam>().myLayerMaskEfficient = (1 << 8) | (1 << 9);
 		}
 
+		if (type == typeof(Turret))
+			obj.GetComponent<Turret>().myLayerMaskEfficient = (1 << 8) | (1 << 9);
+
+		// The prefab's references between the door (window) and its helpers, which the server's
+		// copies keep.
 		if (type == typeof(Door))
 		{
-			DoorHelper(obj, "DoorHelper", typeof(DoorHelper));
-			DoorHelper(obj, "DoorHelper2", typeof(DoorHelper2));
+			Door door = obj.GetComponent<Door>();
+			door.doorHelper = Get<DoorHelper>(DoorHelper(obj, "DoorHelper", typeof(DoorHelper)));
+			door.doorHelper2 = Get<DoorHelper2>(DoorHelper(obj, "DoorHelper2", typeof(DoorHelper2)));
+			((DoorHelper)door.doorHelper).door = door;
+			((DoorHelper2)door.doorHelper2).door = door;
 		}
 		else if (type == typeof(Window))
 		{
-			DoorHelper(obj, "WindowHelper", typeof(WindowHelper));
+			Window window = obj.GetComponent<Window>();
+			window.windowHelper = Get<WindowHelper>(DoorHelper(obj, "WindowHelper", typeof(WindowHelper)));
+			window.windowHelper.window = window;
 		}
 
 		return obj;
 	}
 
-	static void DoorHelper(GameObject door, string name, Type type)
+	static GameObject DoorHelper(GameObject door, string name, Type type)
 	{
 		GameObject helper = Go(name, door, type, typeof(NetworkIdentity), typeof(ObjectMult), typeof(BoxCollider2D));
 		helper.GetComponent<BoxCollider2D>().isTrigger = true;
 		Tagged(Sprite("ObjectSprite", helper, typeof(BoxCollider2D), typeof(ObjectSprite)), "ObjectRealSprite").GetComponent<BoxCollider2D>().isTrigger = true;
+		return helper;
 	}
 
 	public static GameObject Wall(string name, int layer)
@@ -179,8 +204,31 @@ public static class Prefabs
 		GameObject wall = Tagged(Make(name, typeof(BoxCollider2D), typeof(GraphUpdateScene)), "Wall");
 		wall.layer = layer;
 		wall.GetComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		// A front face's collider starts 0.12 below the tile's middle (where TileInfo.SetWallNearFrontY's
+		// wall shapes start), so what hangs on it (cameras, turrets) is not inside it.
+		if (name.EndsWith("Front"))
+		{
+			wall.GetComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.44f);
+			wall.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.1f);
+		}
 		Go("LightObstacle", wall, typeof(SpriteRenderer));
 		return wall;
+	}
+
+	/// <summary>
+	/// A quest's map marker: its sprite first, the two map pictures and the label naming the action.
+	/// </summary>
+	public static GameObject QuestMarker()
+	{
+		QuestMarker marker = Get<QuestMarker>(Make("QuestMarker", typeof(QuestMarker)));
+		Sprite("MarkerSprite", marker.gameObject);
+		marker.smallImage = Get<Image>(Go("SmallImage", marker.gameObject, typeof(Image)));
+		marker.smallImage2 = Get<Image>(Go("SmallImage2", marker.gameObject, typeof(Image)));
+		marker.questMarkerText = Get<QuestMarkerText>(Go("QuestMarkerText", marker.gameObject, typeof(Canvas), typeof(CanvasGroup), typeof(QuestMarkerText)));
+		marker.questMarkerText.questMarker = marker;
+		marker.questMarkerText.myText = Get<Text>(Text("Text", marker.questMarkerText.gameObject));
+		marker.questMarkerText.canvasGroup = Get<CanvasGroup>(marker.questMarkerText.gameObject);
+		return marker.gameObject;
 	}
 
 	/// <summary>
@@ -193,16 +241,26 @@ public static class Prefabs
 
 		spawnerMain.agentPrefab = Agent();
 		spawnerMain.itemPrefab = Item();
+		parent.GetComponent<Quests>().questMarkerPrefab = QuestMarker();
 
 		GameObject bullet = Tagged(Make("Bullet", typeof(Bullet), typeof(NetworkIdentity), typeof(Rigidbody2D), typeof(Movement)), "Bullet");
 		GameObject bulletSprite = Tagged(Sprite("BulletSprite", bullet, typeof(BoxCollider2D), typeof(BulletHitbox)), "BulletHitbox");
 		bulletSprite.GetComponent<BoxCollider2D>().isTrigger = true;
 		bulletSprite.GetComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
 		Go("DirHelper", bullet);
+		GameObject bulletCollider = Go("BulletCollider", bullet, typeof(BoxCollider2D), typeof(BulletCollider));
+		bulletCollider.GetComponent<BoxCollider2D>().isTrigger = true;
+		bulletCollider.GetComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
+		// The bullet's ray stops at walls and at the object and agent sprites (layer 0); its line of sight at walls.
+		bullet.GetComponent<Bullet>().myLayerMask = (1 << 0) | (1 << 8) | (1 << 9);
+		bulletSprite.GetComponent<BulletHitbox>().myLayerMask = (1 << 8) | (1 << 9);
 		spawnerMain.bulletPrefab = bullet;
 
-		GameObject explosion = Tagged(Make("Explosion", typeof(Explosion), typeof(NetworkIdentity), typeof(CircleCollider2D)), "Explosion");
+		GameObject explosion = Tagged(Make("Explosion", typeof(Explosion), typeof(NetworkIdentity), typeof(CircleCollider2D), typeof(Rigidbody2D)), "Explosion");
 		explosion.GetComponent<CircleCollider2D>().isTrigger = true;
+		explosion.GetComponent<Rigidbody2D>().isKinematic = true;
+		explosion.GetComponent<Explosion>().myLayerMask = (1 << 8) | (1 << 9);
+		explosion.GetComponent<Explosion>().myLayerMaskOther = (1 << 8) | (1 << 9) | (1 << 30);
 		Go("ExplosionImage", explosion, typeof(Animator));
 		spawnerMain.explosionPrefab = explosion;
 

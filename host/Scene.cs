@@ -44,6 +44,9 @@ public static class Scene
 		gc.selectedTimeScale = 1f;
 		gc.mainTimeScale = 1f;
 		Prefabs.Fill(gcObject.GetComponent<SpawnerMain>(), gcObject.GetComponent<LoadLevel>(), gcObject);
+		// Unchecked in the scene: the level loader turns them on (the tutorial on a tutorial floor) once the player exists.
+		gcObject.GetComponent<Cinematics>().enabled = false;
+		gcObject.GetComponent<Tutorial>().enabled = false;
 
 		KeepBetweenFloors(Go("SessionData", (Transform)null, typeof(SessionData)));
 		KeepBetweenFloors(Go("SessionDataBig", (Transform)null, typeof(SessionDataBig)));
@@ -114,6 +117,11 @@ public static class Scene
 		foreach (string part in new[] { "Hair", "FacialHair", "HeadPiece", "Eyes", "Head" })
 			Go(part, head, typeof(Image));
 		Go("Body", slotAgent, typeof(Image));
+		Go("Arm1", Go("Arms", slotAgent), typeof(Image));
+		Go("Arm2", slotAgent, typeof(Image));
+		GameObject legs = Go("Legs", slotAgent);
+		Go("Leg1", legs, typeof(Image));
+		Go("Leg2", legs, typeof(Image));
 		Text("Text", bigSlot);
 		GameObject instructionText = Go("InstructionText", box);
 		Text("InstructionText1", instructionText);
@@ -166,7 +174,7 @@ public static class Scene
 		Go("Image", bigImage, typeof(Image));
 
 		Go("Toolbar", mainGUI);
-		Go("Fader", mainGUI, typeof(Image), typeof(Animator), typeof(Fader));
+		Go("Fader", mainGUI, typeof(Image), typeof(Animator), typeof(Fader), typeof(FaderClips));
 		Go("Fader2", mainGUI, typeof(Image), typeof(Animator), typeof(Fader));
 		Text("Text", Go("ProTipPanel", Go("ProTip", mainGUI, typeof(ProTip)), typeof(Animator)));
 		Text("Text", Go("QuestNotification", mainGUI, typeof(QuestNotification)));
@@ -178,17 +186,44 @@ public static class Scene
 		{
 			GameObject menu = Go(menuName, mainGUI, typeof(MenuGUI));
 			Text("InstructionText", menu);
+			MenuGUI menuGUI = menu.GetComponent<MenuGUI>();
+			foreach (string buttonName in new[] { "StartNewGame", "GiveFeedback", "Quit" })
+				Button(buttonName, menu, typeof(MenuButtonHelper));
+			MenuButton(menu, "StartNewGame").onClick.AddListener(menuGUI.StartNewGame);
+			MenuButton(menu, "Quit").onClick.AddListener(menuGUI.Quit);
 			menu.GetComponent<MenuGUI>().controlMapper = Go("ControlMapper", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
 			menu.GetComponent<MenuGUI>().controlMapper2 = Go("ControlMapper2", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
 			menu.SetActive(false);
 		}
 
+		FeedbackForm(mainGUI, mainGUI.transform.Find("MainMenu").gameObject);
 		Go("Movie", mainGUI, typeof(Movie));
 		GameObject chatlog = Go("Chatlog", mainGUI, typeof(Chatlog));
 		Text("ChatlogText", Go("ChatlogContent", Go("ChatlogScrollView", chatlog)));
 		Go("ChatlogScrollbar", chatlog, typeof(Scrollbar));
 		Go("ChatlogInput", chatlog, typeof(InputField));
 		return mainGUI;
+	}
+
+	static Button MenuButton(GameObject menu, string name)
+	{
+		return menu.transform.Find(name).GetComponent<Button>();
+	}
+
+	// The feedback form, opened from the main menu's GiveFeedback button in place of the menu.
+	static void FeedbackForm(GameObject mainGUI, GameObject mainMenu)
+	{
+		GameObject formGo = Go("FeedbackForm", mainGUI, typeof(FeedbackForm));
+		FeedbackForm form = formGo.GetComponent<FeedbackForm>();
+		form.mainMenu = mainMenu;
+		Text("FeedbackStatus", formGo);
+		Go("FeedbackName", formGo, typeof(InputField));
+		Go("FeedbackEmail", formGo, typeof(InputField));
+		Go("FeedbackInput", Go("Viewport", Go("Scroll View", formGo)), typeof(InputField));
+		Button("FeedbackSendButton", formGo).GetComponent<Button>().onClick.AddListener(form.SubmitFeedback);
+		Button("FeedbackCloseButton", formGo).GetComponent<Button>().onClick.AddListener(() => { formGo.SetActive(false); mainMenu.SetActive(true); });
+		formGo.SetActive(false);
+		MenuButton(mainMenu, "GiveFeedback").onClick.AddListener(() => { formGo.SetActive(true); form.JustOpened(); mainMenu.SetActive(false); });
 	}
 
 	static void QuestSheet(GameObject mainGUI)
@@ -229,8 +264,8 @@ public static class Scene
 		Text("Text", Go("ObjectNameDisplay", scaler));
 		GameObject weaponSelection = Go("WeaponSelection", scaler, typeof(CanvasGroup));
 		Go("WeaponSelectBox", weaponSelection, typeof(Image));
-		for (int i = 1; i <= 5; i++)
-			Go("WeaponSelectImage" + i, weaponSelection, typeof(Image), typeof(CanvasGroup), typeof(WeaponSelectImage));
+		for (int i = 1; i <= 9; i++)
+			Text("Text", Go("WeaponSelectImage" + i, weaponSelection, typeof(Image), typeof(CanvasGroup), typeof(WeaponSelectImage)));
 		Go("TalkTextNest", worldSpaceGUI);
 		Go("StatusEffectTextNest", worldSpaceGUI);
 		return worldSpaceGUI;

@@ -26,7 +26,8 @@ public static class ScreenView
 		string text = "Player " + agent.isPlayer + " " + agent.agentName + " at " + At(agent.tr)
 			+ ", health " + F(agent.health) + "/" + F(agent.healthMax)
 			+ ", money " + (inventory.money != null ? inventory.money.invItemCount : 0)
-			+ ", weapon " + (inventory.equippedWeapon != null ? inventory.equippedWeapon.invItemName + " x" + inventory.equippedWeapon.invItemCount : "none");
+			+ ", weapon " + (inventory.equippedWeapon != null ? inventory.equippedWeapon.invItemName + " x" + inventory.equippedWeapon.invItemCount : "none")
+			+ (agent.targetImage != null ? ", aim " + At(agent.targetImage.tr) : string.Empty);
 
 		if (inventory.equippedArmor != null)
 			text += ", armor " + inventory.equippedArmor.invItemName;
@@ -108,22 +109,51 @@ public static class ScreenView
 			text.AppendLine("Inventory:" + (worldSpaceGUI.openedUseOn ? " (choose an item to use)" : string.Empty));
 
 			foreach (InvSlot slot in mainGUI.invInterface.Slots.Where(s => s.item != null && s.item.invItemName != null))
-				text.AppendLine("  [" + slot.name + "] " + slot.slotType + " " + slot.item.invItemName + " x" + slot.item.invItemCount + (slot.item.equipped ? " (equipped)" : string.Empty));
+				text.AppendLine("  [" + slot.name + "] " + slot.slotType + " " + slot.item.invItemName + " x" + slot.item.invItemCount + (slot.item.equipped ? " (equipped)" : string.Empty)
+					+ (slot == mainGUI.invInterface.selectedSlot ? " (chosen: [ItemButton1] use/equip, [ItemButton2] drop, [ItemButton3] throw, [ItemButton4] put back)" : string.Empty));
 		}
 
 		if (mainGUI.openedCharacterSheet)
-			text.AppendLine("Character sheet open");
+		{
+			text.AppendLine("Character sheet open: " + player.skillBar.transform.Find("SkillBarText").GetComponent<Text>().text);
+			text.AppendLine(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheet.transform.Find("ScrollView/Text").GetComponent<Text>().text, "<[^>]*>", string.Empty).TrimEnd());
+		}
 
 		if (mainGUI.openedQuestSheet)
+		{
 			text.AppendLine("Quest sheet open");
 
+			foreach (QuestSlot slot in mainGUI.questSheetScript.questSlot.Where(s => s.quest != null))
+				text.AppendLine("  [" + slot.name + "] " + slot.questText.text.Replace("\n", ", ") + (slot.questActionButtonGo.activeSelf ? " [QuestActionButton]" : string.Empty));
+		}
+
+		if (mainGUI.openedBigImage)
+			text.AppendLine("Big image: " + mainGUI.bigImageScript.myText.text.Replace("\n", " "));
+
 		if (mainGUI.openedScrollingMenu)
+		{
 			text.AppendLine("Menu: " + mainGUI.scrollingMenuScript.menuType);
 
+			foreach (ButtonHelper button in mainGUI.scrollingMenuScript.buttonsList.Where(b => b.gameObject.activeSelf))
+				text.AppendLine("  [" + button.name + "] " + button.myText.text);
+		}
+
 		if (gc.menuGUI.onMenu)
+		{
 			text.AppendLine("Main menu open");
 
-		if (gc.dialogueBox.gameObject.activeSelf)
+			foreach (MenuButtonHelper button in gc.menuGUI.GetComponentsInChildren<MenuButtonHelper>())
+				text.AppendLine("  [" + button.name + "] " + button.myText.text + (gc.menuGUI.curSelected == button.selectable ? " (selected)" : string.Empty));
+		}
+
+		FeedbackForm feedbackForm = mainGUI.GetComponentInChildren<FeedbackForm>();
+		if (feedbackForm != null && feedbackForm.gameObject.activeInHierarchy)
+			text.AppendLine("Feedback form: " + feedbackForm.transform.Find("FeedbackStatus").GetComponent<Text>().text);
+
+		foreach (OperatingBar bar in gc.operatingBarNest.GetComponentsInChildren<OperatingBar>())
+			text.AppendLine("Operating bar: " + (bar.myText != null ? bar.myText.text : string.Empty) + " " + (bar.activeTime * 100f).ToString("0") + "%");
+
+		if (gc.dialogueBox.gameObject.activeSelf && gc.dialogueBox.myText != null)
 			text.AppendLine("Dialogue: " + gc.dialogueBox.myText.text);
 
 		foreach (Agent agent in gc.agentList)
@@ -133,7 +163,8 @@ public static class ScreenView
 		}
 
 		foreach (Quest quest in gc.quests.mainQuestList)
-			text.AppendLine("Quest: " + quest.questType + " " + quest.questStatus);
+			text.AppendLine("Quest: " + quest.questType + " " + quest.questStatus + " " + quest.questTargetName1 + string.Concat(quest.lineQuestMarkers
+				.Where(m => m != null && m.mySprite.color.a > 0f).Select(m => ", marker " + m.mySprite.CurrentSprite.name + " over " + m.tr.parent.name + " " + At(m.tr.parent))));
 
 		return text.ToString();
 	}

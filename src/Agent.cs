@@ -427,7 +427,8 @@ public class Agent : PlayfieldObject
 		}
 		startingAngle = tr.eulerAngles.z;
 		SetupRelationships();
-		if (isPlayer == 0 && gc.agentList.Contains(this))
+		// Players are active too (cameras and turrets watch active agents); only NPCs think (Update).
+		if (gc.agentList.Contains(this) && !objectAgent)
 		{
 			brain.active = true;
 		}
@@ -999,6 +1000,11 @@ public class Agent : PlayfieldObject
 		}
 		if (causer != null && causer != this && !dead)
 		{
+			// An attack on someone who was at peace with the attacker is a crime: the law nearby is told.
+			if (relationships.GetRel(causer) != "Hateful" && causer.relationships.GetRel(this) != "Hateful")
+			{
+				gc.EnforcerAlertAttack(causer, this, 7.4f);
+			}
 			relationships.AddRelHate(causer, Mathf.Clamp(damage, 5, 200));
 		}
 	}
@@ -1187,6 +1193,10 @@ public class Agent : PlayfieldObject
 		if (text == agentName + "_" + type)
 		{
 			text = gc.nameDB.GetName("NA_" + type, "Dialogue");
+		}
+		if (text == "NA_" + type)
+		{
+			text = gc.nameDB.GetName(type, "Dialogue");
 		}
 		return text;
 	}

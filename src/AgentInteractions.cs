@@ -66,6 +66,11 @@ public class AgentInteractions : MonoBehaviour
 		{
 			myAgent.movement.RotateToObject(interactingAgent.go);
 		}
+		if (gc.quests.ShowQuestOffer(myAgent, interactingAgent))
+		{
+			myAgent.StopInteraction();
+			return;
+		}
 		myAgent.ShowObjectButtons();
 	}
 
@@ -313,7 +318,7 @@ public class AgentInteractions : MonoBehaviour
 		{
 			return false;
 		}
-		if (myAgent.specialInvDatabase != null || myAgent.slaveOwners.Count > 0 || myAgent.prisoner != interactingAgent.prisoner)
+		if ((myAgent.specialInvDatabase != null && !myAgent.specialInvDatabase.isEmpty()) || myAgent.slaveOwners.Count > 0 || myAgent.prisoner != interactingAgent.prisoner)
 		{
 			return false;
 		}

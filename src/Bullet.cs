@@ -285,8 +285,10 @@ public class Bullet : PlayfieldObject
         Vector2 playerI = Vector2.zero;
         Vector2 intersectPos = Vector2.zero;
 
-
-
+        // A spray from an object (a fire spewer) has no agent to aim from, so it gets no stopping point.
+        if (agent == null) {
+            return intersectPos;
+        }
 
         if (agent.controllerType == "Keyboard") {
             playerI = agent.agentCamera.actualCamera.ScreenCamera.ScreenToWorldPoint(Input.mousePosition) - agent.tr.position;

@@ -31,6 +31,13 @@ public class HealthBar : MonoBehaviour
 		StartChange();
 	}
 
+	// Follows the health the agent is given after the bar was set up (its stats, the floor's carry-over).
+	void Update()
+	{
+		if (agent != null)
+			StartChange();
+	}
+
 	/// <summary>
 	/// Shows the agent's current health.
 	/// </summary>

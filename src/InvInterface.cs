@@ -54,11 +54,20 @@ public class InvInterface : MonoBehaviour
 		gc = GameController.gameController;
 		mainGUI = GetComponentInParent<MainGUI>();
 		agent = mainGUI.agent;
+		agent.inventory.invInterface = this;
 
 		foreach (InvSlot slot in GetComponentsInChildren<InvSlot>(true))
 		{
 			slot.invInterface = this;
 			Slots.Add(slot);
+		}
+
+		// ButtonHelper leaves the item buttons to their screen.
+		foreach (ButtonHelper itemButton in GetComponentsInChildren<ButtonHelper>(true))
+		{
+			itemButton.mainGUI = mainGUI;
+			itemButton.agent = agent;
+			itemButton.isItemButton = true;
 		}
 
 		draggedItem = transform.FindChild("DraggedItem").gameObject;
@@ -70,6 +79,12 @@ public class InvInterface : MonoBehaviour
 		HideDraggedItem();
 		HideTooltip();
 		HideCursorText();
+	}
+
+	void Update()
+	{
+		if (mainGUI != null && mainGUI.openedInventory)
+			RefreshSlots();
 	}
 
 	void LateUpdate()

@@ -9,7 +9,7 @@ using UnityEngine;
 /// InvItem field of a prefab's component (InvDatabase.money) is copied with it.
 /// </summary>
 [Serializable]
-public class InvItem
+public class InvItem : IComparable<InvItem>
 {
 	public GameController gc;
 	public Agent agent;
@@ -341,7 +341,7 @@ public class InvItem
 
 	/// <summary>
 	/// The owning agent uses the item: food and medicine heal and give their effect, syringes and
-	/// cocktails give their contents, weapons and armour are equipped (armour taken off again when
+	/// cocktails give their contents, weapons and armour are equipped (taken off again when
 	/// worn). Using an item with none left does nothing but say so.
 	/// </summary>
 	public void UseItem()
@@ -366,7 +366,14 @@ public class InvItem
 		}
 		if (isWeapon)
 		{
-			database.EquipWeapon(this);
+			if (equipped)
+			{
+				database.UnequipWeapon();
+			}
+			else
+			{
+				database.EquipWeapon(this);
+			}
 			return;
 		}
 		if (isArmor)
@@ -408,7 +415,7 @@ public class InvItem
 		if (itemType == "Food" || itemType == "Consumable")
 		{
 			int change = itemFunctions.DetermineHealthChange(this, agent);
-			if (change > 0 && agent.health >= agent.healthMax && string.IsNullOrEmpty(statusEffect))
+			if (healthChange > 0 && agent.health >= agent.healthMax && string.IsNullOrEmpty(statusEffect))
 			{
 				agent.SayDialogue("HealthFullCantUseItem");
 				gc.audioHandler.Play(agent, "CantDo");
@@ -517,6 +524,19 @@ public class InvItem
 			return true;
 		}
 		return ownerID != 0 && ownerID != myAgent.ownerID;
+	}
+
+	/// <summary>
+	/// Weapon lists sort in inventory order, so fists (in no inventory list) come first.
+	/// </summary>
+	public int CompareTo(InvItem other)
+	{
+		return InventoryIndex().CompareTo(other.InventoryIndex());
+	}
+
+	int InventoryIndex()
+	{
+		return database != null ? database.InvItemList.IndexOf(this) : -1;
 	}
 
 	/// <summary>

@@ -60,15 +60,11 @@ public class InvSlot : MonoBehaviour
 
 		if (invInterface.agent.worldSpaceGUI.openedUseOn && targetObject != null)
 		{
-			if (targetObject.playerHasUsableItem(item))
-				targetObject.UseItemOnObject(item, slotNum, "Combine", targetObject.useOnType);
+			if (!targetObject.UseItemOnObject(item, slotNum, "Combine", targetObject.useOnType))
+				gc.audioHandler.Play(invInterface.agent, "CantDo");
+			else if (targetObject.operatingAgent == invInterface.agent && invInterface.chestDatabase == null)
+				invInterface.mainGUI.HideInventory();
 		}
-		else if (item.isWeapon)
-			database.EquipWeapon(item);
-		else if (item.isArmor)
-			database.EquipArmor(item);
-		else if (item.isArmorHead)
-			database.EquipArmorHead(item);
 		else
 			item.UseItem();
 	}

@@ -107,6 +107,13 @@ public class Item : PlayfieldObject
 
 	void Land()
 	{
+		// A thrown grenade goes off where it comes down: Grenade a normal blast, GrenadeEMP and
+		// GrenadeDizzy their own kinds.
+		if (beingThrown && invItem != null && invItem.invItemName.StartsWith("Grenade") && gc.serverPlayer)
+		{
+			gc.spawnerMain.SpawnExplosion(this, tr.position, invItem.invItemName == "Grenade" ? "Normal" : invItem.invItemName.Substring(7));
+			DestroyMe();
+		}
 		beingThrown = false;
 		thrownAsWeapon = false;
 		canHitOwner = true;

@@ -231,6 +231,7 @@ public class LoadLevel : MonoBehaviour
 
 		Safely(gc.tileInfo.DeterminePrivateProperty, "DeterminePrivateProperty");
 		Safely(gc.tileInfo.DeterminePrisons, "DeterminePrisons");
+		Safely(gc.quests.SetupQuests, "SetupQuests");
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
 			Agent agent = gc.agentList[i];
@@ -288,8 +289,12 @@ public class LoadLevel : MonoBehaviour
 		{
 			gc.levelFeelingsScript.startFeeling = true;
 		}
+		gc.cinematics.enabled = true;
+		Safely(gc.clock.StartClock, "StartClock");
 		if (gc.levelType == "Tutorial" && gc.tutorial != null)
 		{
+			gc.tutorial.enabled = true;
+			yield return null;
 			Safely(gc.tutorial.StartCinematics, "StartCinematics");
 		}
 		Debug.Log("Level loaded: " + gc.floorName + " (" + gc.levelType + "), " + placed.Count + " chunks, " + gc.agentList.Count + " agents, " + gc.objectRealList.Count + " objects, " + gc.itemList.Count + " items");

@@ -246,8 +246,13 @@ public class MainGUI : MonoBehaviour
 		ShowCharacterSheet();
 		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(2f));
 		HideCharacterSheet();
+		gc.sessionData.Store(agent.isPlayer, agent);
 
 		if (agent == gc.playerAgent)
+		{
+			gc.sessionDataBig.curLevel++;
+			gc.sessionDataBig.nextLevelType = "Normal";
 			fader.FadedOut();
+		}
 	}
 }

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using Rewired.UI.ControlMapper;
 
 /// <summary>
-/// The main menu (or the demo's menu) of the MainGUI: opening it pauses the game. It also names the
+/// The main menu (or the demo's menu) of the MainGUI: opening it pauses the game; the select actions
+/// move the selection over its buttons, whose On Click calls StartNewGame or Quit. It also names the
 /// buttons of the player's controller for instruction texts, and describes the menu button under
 /// the cursor (InstructionText child).
 /// </summary>
@@ -41,6 +42,68 @@ public class MenuGUI : MonoBehaviour
 		curSelected = null;
 		gc.mainTimeScale = gc.selectedTimeScale;
 		gc.audioHandler.Play(gc.playerAgent, "CloseMenu");
+	}
+
+	void Update()
+	{
+		Agent agent = gc.playerAgent;
+
+		if (!onMenu || agent == null)
+			return;
+
+		if (gc.playerControl.pressButtonDown(gc.playerControl.selectDownStr[agent.isPlayer - 1], agent))
+			MoveSelection(1);
+		else if (gc.playerControl.pressButtonDown(gc.playerControl.selectUpStr[agent.isPlayer - 1], agent))
+			MoveSelection(-1);
+	}
+
+	/// <summary>
+	/// Moves the selection to the next (or previous) menu button, wrapping around.
+	/// </summary>
+	public void MoveSelection(int step)
+	{
+		MenuButtonHelper[] buttons = GetComponentsInChildren<MenuButtonHelper>();
+
+		if (buttons.Length == 0)
+			return;
+
+		int current = System.Array.FindIndex(buttons, button => button.selectable == curSelected);
+		curSelected = buttons[current < 0 ? 0 : (current + step + buttons.Length) % buttons.Length].selectable;
+		curSelected.Select();
+		gc.audioHandler.Play(gc.playerAgent, "MenuMove");
+	}
+
+	/// <summary>
+	/// The first button, labelled by MenuButtonHelper: on the tutorial floor it skips the tutorial
+	/// (the first floor is generated), in a cutscene it skips the cutscene, otherwise it ends the
+	/// game (the players die for good, as at the end of the last floor).
+	/// </summary>
+	public void StartNewGame()
+	{
+		HideMenu();
+
+		if (gc.levelType == "Tutorial")
+		{
+			gc.sessionDataBig.nextLevelType = "Normal";
+			gc.mainGUI.fader.FadedOut();
+		}
+		else if (gc.cinematic)
+		{
+			gc.cinematics.CinematicFade();
+		}
+		else
+		{
+			endedGame = true;
+			gc.playerAgent.Suicide();
+
+			if (gc.coopMode)
+				gc.playerAgent2.Suicide();
+		}
+	}
+
+	public void Quit()
+	{
+		Application.Quit();
 	}
 
 	/// <summary>

@@ -161,9 +161,14 @@ public class PlayerControl : MonoBehaviour
 		if (gc.menuGUI.onMenu)
 			return;
 
+		// Closing a chest's or a use-on inventory ends that object's interaction.
+		ObjectReal interactionObjectReal = agent.interactionHelper.interactionObjectReal;
+
 		if (pressButtonDown(inventoryStr[i], agent))
 		{
-			if (mainGUI.openedInventory)
+			if (mainGUI.openedInventory && interactionObjectReal != null)
+				interactionObjectReal.StopInteraction();
+			else if (mainGUI.openedInventory)
 				mainGUI.HideInventory();
 			else
 				mainGUI.ShowInventory();
@@ -189,8 +194,8 @@ public class PlayerControl : MonoBehaviour
 
 		if (pressButtonDown(cancelStr[i], agent))
 		{
-			if (agent.worldSpaceGUI.openedObjectButtons && agent.interactionHelper.interactionObjectReal != null)
-				agent.interactionHelper.interactionObjectReal.StopInteraction();
+			if ((agent.worldSpaceGUI.openedObjectButtons || mainGUI.openedInventory) && interactionObjectReal != null)
+				interactionObjectReal.StopInteraction();
 			else if (mainGUI.showingInterface)
 				mainGUI.HideEverything();
 		}
@@ -241,7 +246,7 @@ public class PlayerControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The agent's target follows the mouse (keyboard) or sits ahead of the right stick (gamepad).
+	/// The agent's target and its image follow the mouse (keyboard) or sit ahead of the right stick (gamepad).
 	/// </summary>
 	private void Aim(Agent agent)
 	{
@@ -263,6 +268,7 @@ public class PlayerControl : MonoBehaviour
 
 		agent.target.tr.position = new Vector3(aimPos.x, aimPos.y, agent.target.tr.position.z);
 		agent.target.magnitude = Vector2.Distance(agent.tr.position, aimPos);
+		agent.targetImage.tr.position = new Vector3(aimPos.x, aimPos.y, agent.targetImage.tr.position.z);
 	}
 
 	/// <summary>

@@ -59,7 +59,7 @@ public class PlayfieldObject : NetworkBehaviour
 	public bool chestReal;
 	public bool blocksView;
 	public bool burnt;
-	public bool destroyedByFire;
+	public Fire destroyedByFire;
 	public bool tempNoInteractions;
 	public bool tempNoMeleeHits;
 	public bool noMoreObjectActions;
@@ -137,6 +137,12 @@ public class PlayfieldObject : NetworkBehaviour
 	/// </summary>
 	protected virtual void LateUpdate()
 	{
+		// An object runs (traps, cameras, turrets...) while a player is within inactiveDistanceObjects.
+		ObjectReal objectReal = this as ObjectReal;
+		if (objectReal != null && gc != null)
+		{
+			objectReal.activeObject = gc.playerAgentList.Exists(player => player != null && Vector2.Distance(player.tr.position, tr.position) < Consts.inactiveDistanceObjects);
+		}
 		if (rb != null && tr != null)
 		{
 			Vector3 pos = tr.position;
@@ -642,7 +648,7 @@ public class PlayfieldObject : NetworkBehaviour
 
 	public virtual void Damage(PlayfieldObject damagerObject, bool fromClient)
 	{
-		destroyedByFire = damagerObject != null && damagerObject.playfieldObjectType == "Fire";
+		destroyedByFire = damagerObject as Fire;
 	}
 
 	public int FindDamage(Melee myMelee, bool generic, bool fromClient)

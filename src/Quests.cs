@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The floor's quests: the main quests the players have taken (mainQuestList), taking and handing
-/// in a quest, and whether the floor is complete, which the exit asks before it lets a player go.
-/// oneQuest names a single quest type that a level feeling forces on the floor.
+/// The floor's quests (mainQuestList, at most three): each is offered by a quest giver (an agent
+/// with a quest table, RandomQuests) and aims at a target in another chunk. Taking, finishing,
+/// failing and handing in a quest, and whether the floor is complete, which the exit asks before
+/// it lets a player go. oneQuest names a single quest type that a level feeling forces on the floor.
 /// </summary>
 public class Quests : MonoBehaviour
 {
@@ -13,6 +14,7 @@ public class Quests : MonoBehaviour
 	public List<Quest> mainQuestList = new List<Quest>();
 	public string oneQuest = string.Empty;
 	public bool floorComplete;
+	public GameObject questMarkerPrefab;
 
 	void Awake()
 	{
@@ -27,10 +29,113 @@ public class Quests : MonoBehaviour
 		floorComplete = false;
 	}
 
+	/// <summary>
+	/// Draws the floor's quests before it finishes loading. A drawn type that this floor cannot set
+	/// up (only Kill and Destroy targets are placed) is drawn again.
+	/// </summary>
+	public void SetupQuests()
+	{
+		if (gc.levelType != "Normal")
+			return;
+
+		foreach (Agent giver in new List<Agent>(gc.agentList))
+		{
+			if (mainQuestList.Count == 3 || giver.isPlayer != 0 || !gc.rnd.randomListTable.ContainsKey(giver.agentName + "Quests"))
+				continue;
+
+			Quest quest = new Quest { questGiver = giver, questEnder = giver, chunkQuestGiver = giver.startingChunk, chunkQuestEnder = giver.startingChunk,
+				totalTargets = 1, playerTally = new int[2], killedOnQuest = new bool[3], angeredOnQuest = new bool[3] };
+
+			for (int tries = 0; tries < 13 && quest.questTarget1 == null; tries++)
+			{
+				quest.questType = oneQuest != string.Empty ? oneQuest : gc.rnd.RandomSelect(giver.agentName + "Quests", "Quests");
+				List<PlayfieldObject> targets = new List<PlayfieldObject>();
+
+				if (quest.questType == "Kill")
+					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && a.startingChunk != giver.startingChunk && a.killForQuest == null && a.questGiverQuest == null && a.ownerID == 0));
+				else if (quest.questType == "Destroy")
+					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.startingChunk != giver.startingChunk));
+
+				if (targets.Count > 0)
+					quest.questTarget1 = targets[Random.Range(0, targets.Count)];
+			}
+
+			if (quest.questTarget1 == null)
+				continue;
+
+			if (quest.questTarget1 is Agent)
+				((Agent)quest.questTarget1).killForQuest = quest;
+			else
+				((ObjectReal)quest.questTarget1).destroyForQuest = ((ObjectReal)quest.questTarget1).useForQuest = quest;
+
+			quest.chunkTarget = quest.questTarget1.startingChunk;
+			quest.questTargetName1 = quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).agentRealName : ((ObjectReal)quest.questTarget1).objectRealRealName;
+			quest.questText = gc.nameDB.GetName(quest.questType + "Marker", "Interface") + " " + quest.questTargetName1;
+			quest.reward1 = new InvItem { invItemName = "Money", invItemCount = 50 * (gc.sessionDataBig.curLevel + 1) };
+			giver.questGiverQuest = giver.questEnderQuest = quest;
+			mainQuestList.Add(quest);
+			SpawnQuestMarker(giver, quest).giver = true;
+			SpawnQuestMarker(quest.questTarget1, quest).target = true;
+		}
+	}
+
+	QuestMarker SpawnQuestMarker(PlayfieldObject myObject, Quest quest)
+	{
+		QuestMarker questMarker = Instantiate(questMarkerPrefab, myObject.tr.position, Quaternion.identity, myObject.tr).GetComponent<QuestMarker>();
+		questMarker.quest = questMarker.questMarkerText.quest = quest;
+		questMarker.questMarkerText.playfieldObject = myObject;
+		questMarker.ender = myObject == quest.questEnder;
+		quest.lineQuestMarkers.Add(questMarker);
+		return questMarker;
+	}
+
+	/// <summary>
+	/// A quest in hand is completed once its targets are done by the players, and fails when its
+	/// target is gone otherwise or its giver dies.
+	/// </summary>
 	void Update()
 	{
-		if (gc.loadComplete)
-			floorComplete = IsFloorComplete();
+		if (!gc.loadComplete)
+			return;
+
+		foreach (Quest quest in mainQuestList)
+		{
+			if (quest.questStatus != "Accepted")
+				continue;
+
+			Agent targetAgent = quest.questTarget1 as Agent;
+
+			if (quest.playerTally[0] + quest.playerTally[1] >= quest.totalTargets)
+				quest.questStatus = "Completed";
+			else if (quest.questGiver.dead || (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed))
+			{
+				quest.questStatus = "Failed";
+				quest.failureReason = quest.questGiver.dead ? "QuestGiverDied" : "TargetGone";
+			}
+			else
+				continue;
+
+			questSheet.UpdateQuest();
+		}
+
+		floorComplete = IsFloorComplete();
+	}
+
+	/// <summary>
+	/// Talking to a giver whose quest is on offer or completed opens the quest sheet with it in the
+	/// last slot, where it is taken or handed in.
+	/// </summary>
+	public bool ShowQuestOffer(Agent giver, Agent player)
+	{
+		Quest quest = giver.questGiverQuest;
+
+		if (quest == null || player.isPlayer == 0 || (quest.questStatus != "NotAccepted" && quest.questStatus != "Completed"))
+			return false;
+
+		questSheet.quest = quest;
+		questSheet.otherAgent = giver;
+		player.mainGUI.ShowQuestSheet();
+		return true;
 	}
 
 	/// <summary>
@@ -52,6 +157,7 @@ public class Quests : MonoBehaviour
 		quest.player = agent;
 		quest.questStatus = "Accepted";
 		quest.wasAccepted = true;
+		agent.myQuests.Add(quest);
 
 		if (!mainQuestList.Contains(quest))
 			mainQuestList.Add(quest);

@@ -154,6 +154,8 @@ public class SessionData : MonoBehaviour
 
 			skillPoints = new int[20];
 			skillLevel = new int[20];
+			for (int i = 0; i < skillLevel.Length; i++)
+				skillLevel[i] = 1;
 
 			skinColor = new Color32[20];
 			hairColor = new Color32[20];
@@ -195,6 +197,47 @@ public class SessionData : MonoBehaviour
 			return GameController.gameController.playerAgent2;
 
 		return GameController.gameController.playerAgent;
+	}
+
+	/// <summary>
+	/// Keeps what the next floor's Agent.Start, RetrieveInventory and RetrieveStatusEffects read
+	/// back: name, health, stats, items (with their slots), equipment, status effects and traits,
+	/// and the random lists that RandomSelection.LoadRandomness then reuses.
+	/// </summary>
+	public void Store(int num, Agent myAgent)
+	{
+		agentName[num] = myAgent.agentName;
+		health[num] = myAgent.health;
+		healthMax[num] = myAgent.healthMax;
+		strengthStatMod[num] = myAgent.strengthStatMod;
+		enduranceStatMod[num] = myAgent.enduranceStatMod;
+		accuracyStatMod[num] = myAgent.accuracyStatMod;
+		speedStatMod[num] = myAgent.speedStatMod;
+		critChance[num] = myAgent.critChance;
+		modMeleeSkill[num] = myAgent.modMeleeSkill;
+		modGunSkill[num] = myAgent.modGunSkill;
+		modToughness[num] = myAgent.modToughness;
+		modVigilant[num] = myAgent.modVigilant;
+
+		InvDatabase inventory = myAgent.inventory;
+		invItemList[num] = new List<InvItem>();
+		for (int i = 0; i < inventory.InvItemList.Count; i++)
+		{
+			if (inventory.InvItemList[i].invItemName != null)
+			{
+				inventory.InvItemList[i].slotNum = i;
+				invItemList[num].Add(inventory.InvItemList[i]);
+			}
+		}
+		equippedWeapon[num] = inventory.equippedWeapon;
+		equippedArmor[num] = inventory.equippedArmor;
+		equippedArmorHead[num] = inventory.equippedArmorHead;
+		equippedSpecialAbility[num] = inventory.equippedSpecialAbility;
+
+		statusEffectList[num] = new List<StatusEffect>(myAgent.statusEffects.StatusEffectList);
+		traitList[num] = new List<Trait>(myAgent.statusEffects.TraitList);
+		randomListTable = GameController.gameController.rnd.randomListTable;
+		gotData = true;
 	}
 
 	/// <summary>

@@ -277,11 +277,18 @@ public class SpawnerMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An item thrown as a weapon, owned by the throwing agent.
+	/// An item thrown as a weapon, owned by the throwing agent: one unit of the stack, the rest
+	/// stays in the thrower's inventory.
 	/// </summary>
 	public Item SpawnItemWeapon(Vector3 pos, InvItem invItem, ObjectReal hoistingObject, Agent agent)
 	{
-		Item item = CreateItem(pos, invItem, gc.itemsNest);
+		InvItem one = new InvItem();
+		one.invItemName = invItem.invItemName;
+		one.invItemCount = 1;
+		one.contents = new List<string>(invItem.contents);
+		one.SetupDetails(true);
+		one.spriteName = invItem.spriteName;
+		Item item = CreateItem(pos, one, gc.itemsNest);
 		item.owner = agent;
 		if (hoistingObject != null)
 		{
@@ -520,6 +527,12 @@ public class SpawnerMain : MonoBehaviour
 		}
 		go.name = bulletType + "Bullet (" + bullet.bulletID + ")";
 		bullet.SetupBullet();
+		// A spray fired by an object (a fire spewer's flames) carries its particles as a gun's does.
+		if (bullet.particles == null && shooter is ObjectReal && (bulletType == "Fire" || bulletType == "LeafBlower"))
+		{
+			bullet.particles = SpawnParticleEffect(bulletType + "Bullet", bullet.tr.position, 0f);
+			bullet.particles.transform.SetParent(bullet.tr);
+		}
 		return bullet;
 	}
 

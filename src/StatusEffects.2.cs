@@ -177,8 +177,7 @@ public partial class StatusEffects : MonoBehaviour
             this.agent.hoistingObject = null;
         }
         // num2 tracks the slot index while the list is enumerated, so a spilled slot is replaced
-        // in place with an empty InvItem rather than removed. Removing it would invalidate the
-        // foreach.
+        // in place with an empty InvItem rather than removed, over a copy of the list.
         int num2 = 0;
         if (((this.agent.isPlayer == 0) && !this.agent.fellInHole) && !this.agent.resurrect)
         {
@@ -200,7 +199,7 @@ public partial class StatusEffects : MonoBehaviour
             }
             else
             {
-                foreach (InvItem item3 in this.agent.inventory.InvItemList)
+                foreach (InvItem item3 in new System.Collections.Generic.List<InvItem>(this.agent.inventory.InvItemList))
                 {
                     // Only items flagged doSpill with a non-null name drop from NPCs.
                     if ((item3.invItemName != null) && item3.doSpill)

@@ -30,6 +30,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		// Set by Quit; the host stops when it sees it.
+		public static bool quitRequested;
+
+		public static void Quit() { quitRequested = true; }
+
 		public static string persistentDataPath
 		{
 			get

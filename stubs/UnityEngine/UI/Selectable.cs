@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI's Selectable, Button, Scrollbar and InputField (headless): interactable,
-// selection (EventSystem.current's selected object), values; draw nothing.
+// selection (EventSystem.current's selected object), values, a button's onClick calls; draw nothing.
 using System;
 using UnityEngine.EventSystems;
 
@@ -28,7 +28,19 @@ namespace UnityEngine.UI
 		public virtual void OnDeselect(BaseEventData eventData) { }
 	}
 
-	public class Button : Selectable { }
+	// onClick: what the inspector's On Click list calls (the host adds the calls).
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent
+		{
+			readonly System.Collections.Generic.List<Events.UnityAction> calls = new System.Collections.Generic.List<Events.UnityAction>();
+
+			public void AddListener(Events.UnityAction call) { calls.Add(call); }
+			public void Invoke() { foreach (Events.UnityAction call in calls.ToArray()) call(); }
+		}
+
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
 
 	public class Scrollbar : Selectable
 	{

@@ -1,0 +1,169 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J10J16J17Tests
+{
+	static GameHost Start(string dataPath, StringWriter output)
+	{
+		GameHost host = new GameHost(new HostOptions { seed = 1, dataPath = dataPath, levelType = "Normal" }, output);
+		host.Start();
+		return host;
+	}
+
+	static string Button(GameRun run, string text)
+	{
+		string line = run.host.Screen().Split('\n').First(l => l.TrimEnd().EndsWith("] " + text));
+		return line.Substring(line.IndexOf('[') + 1, line.IndexOf(']') - line.IndexOf('[') - 1);
+	}
+
+	// J10: a door opens and closes on interaction; a locked door refuses without a key and a
+	// skeleton key's button unlocks and opens it.
+	[Fact]
+	public void DoorsOpenCloseAndALockedDoorNeedsAKey()
+	{
+		GameRun run = new GameRun();
+		Agent p = run.player;
+		Door door = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (70)");
+		p.tr.position = door.tr.position + new Vector3(0f, -0.9f, 0f);
+		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 30");
+		Assert.True(door.open);
+		run.Do("press InteractK", "wait 30");
+		Assert.False(door.open);
+
+		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		Assert.True(locked.locked);
+		// The prefab's DoorHelper marks the inside, from where a locked door opens; here the far side.
+		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
+		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
+		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
+		Assert.False(locked.open);
+		Assert.Contains("] Knock", run.host.Screen());
+		Assert.DoesNotContain("] Use", run.host.Screen());
+		run.Do("click " + Button(run, "Done"), "wait 30");
+
+		p.inventory.AddItem("SkeletonKey", 1);
+		run.Do("press InteractK", "wait 5");
+		run.Do("click " + Button(run, "UseSkeletonKey"), "wait 30");
+		Assert.False(locked.locked);
+		Assert.True(locked.open);
+	}
+
+	// J10: a lockpick's operating bar unlocks a locked door and is used up; a fist cracks a window;
+	// stepping on a floor switch sets off the traps tied to it.
+	[Fact]
+	public void LockpickWindowAndFloorSwitch()
+	{
+		GameRun run = new GameRun();
+		Agent p = run.player;
+		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
+		p.inventory.AddItem("Lockpick", 1);
+		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
+		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
+		run.Do("click " + Button(run, "UseLockpick (1)"), "wait 30");
+		Assert.True(locked.locked);
+		run.Do("wait 120");
+		Assert.False(locked.locked);
+		Assert.True(locked.open);
+		Assert.False(p.inventory.HasItem("Lockpick"));
+
+		Window window = Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
+		p.tr.position = window.tr.position + new Vector3(0f, -0.9f, 0f);
+		run.Do("hold MoveUpK 5", "aim " + window.tr.position.x + " " + window.tr.position.y, "wait 5", "press AttackK", "wait 30");
+		Assert.True(window.broken);
+
+		SwitchFloor floorSwitch = Object.FindObjectOfType<SwitchFloor>();
+		Assert.False(floorSwitch.switchOn);
+		p.tr.position = floorSwitch.tr.position + new Vector3(-1f, 0f, 0f);
+		run.Do("hold MoveRightK 20", "wait 30");
+		Assert.True(floorSwitch.switchOn);
+	}
+
+	// J16: the exit refuses while the floor's main quests are open; once they are done, walking
+	// into it ends the floor, and the next floor loads with the player's health, items and traits.
+	[Fact]
+	public void TheExitEndsTheFloorAndThePlayerCarriesOver()
+	{
+		GameRun run = new GameRun();
+		GameController gc = run.gc;
+		Agent p = run.player;
+		run.Do("wait 5");
+		p.inventory.AddItem("FirstAidKit", 3);
+		p.inventory.AddItem("Money", 50);
+		p.statusEffects.AddTrait("Strong");
+		p.health = 40f;
+		p.tr.position = gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
+		run.Do("hold MoveUpK 40", "wait 10");
+		Assert.False(gc.quests.floorComplete);
+		Assert.False(p.finishedLevel);
+		Assert.Contains("I have things to do on this floor first.", run.host.Screen());
+
+		foreach (Quest quest in gc.quests.mainQuestList)
+			quest.questStatus = "Done";
+		run.Do("hold MoveDownK 10", "hold MoveUpK 40", "wait 30");
+		Assert.True(p.finishedLevel);
+		run.Do("wait 300");
+
+		Assert.NotSame(gc, run.gc);
+		Assert.True(run.gc.loadComplete);
+		Assert.Equal(1, run.gc.sessionDataBig.curLevel);
+		Assert.Equal("1-1", run.gc.floorNameNum);
+		Assert.Contains("1-1", run.gc.sessionDataBig.generatingFloorText);
+		Agent next = run.player;
+		Assert.Equal(40f, next.health);
+		Assert.Equal(3, next.inventory.FindItem("FirstAidKit").invItemCount);
+		Assert.Equal(50, next.inventory.money.invItemCount);
+		Assert.True(next.statusEffects.hasTrait("Strong"));
+		Assert.DoesNotContain("Error", run.output.ToString());
+	}
+
+	// J17: settings and unlocks written to the data folder are read back at the next start; a
+	// damaged settings file is replaced by defaults.
+	[Fact]
+	public void SettingsAndUnlocksAreReadBackAndADamagedFileIsReplaced()
+	{
+		GameRun run = new GameRun();
+		GameController gc = run.gc;
+		gc.sessionDataBig.musicVolume = 25;
+		gc.saveLoad.SaveSettings();
+		Unlock unlock = gc.sessionDataBig.unlocks.First(u => !u.unlocked);
+		unlock.unlocked = true;
+		gc.unlocks.SaveUnlockData();
+
+		Start(run.dataPath, new StringWriter());
+		Assert.Equal(25, GameController.gameController.sessionDataBig.musicVolume);
+		Assert.Contains(GameController.gameController.sessionDataBig.unlocks, u => u.unlockName == unlock.unlockName && u.unlockType == unlock.unlockType && u.unlocked);
+
+		File.WriteAllText(Path.Combine(run.dataPath, "GameSettings.dat"), "not a settings file");
+		StringWriter output = new StringWriter();
+		Start(run.dataPath, output);
+		Assert.Contains("Failed to Load File, Creating New One", output.ToString());
+		Assert.Equal(60, GameController.gameController.sessionDataBig.musicVolume);
+	}
+
+	// J17: a run saved mid-game (the players' state as a floor's end stores it) is read back from
+	// SavedGame.dat at the next start; Invalidate marks the file unusable.
+	[Fact]
+	public void ASavedRunIsReadBackAtTheNextStart()
+	{
+		GameRun run = new GameRun();
+		GameController gc = run.gc;
+		run.player.inventory.AddItem("FirstAidKit", 3);
+		run.player.health = 33f;
+		gc.sessionData.Store(1, run.player);
+		gc.sessionDataBig.curLevel = 3;
+		gc.saveGame.Save();
+
+		Start(run.dataPath, new StringWriter());
+		gc = GameController.gameController;
+		Assert.True(gc.saveGame.IsValid());
+		gc.saveGame.Load();
+		Assert.Equal(3, gc.sessionDataBig.curLevel);
+		Assert.Equal(33f, gc.sessionData.health[1]);
+		Assert.Contains(gc.sessionData.invItemList[1], i => i.invItemName == "FirstAidKit" && i.invItemCount == 3);
+		gc.saveGame.Invalidate();
+		Assert.False(gc.saveGame.IsValid());
+	}
+}
