@@ -30,11 +30,11 @@ public static class Prefabs
 		GameObject agent = Tagged(Make("Agent", typeof(Agent), typeof(NetworkIdentity), typeof(ObjectMult), typeof(Rigidbody2D), typeof(CircleCollider2D),
 			typeof(Movement), typeof(Brain), typeof(Relationships), typeof(StatusEffects), typeof(Combat), typeof(InvDatabase), typeof(PathfindingAI),
 			typeof(Seeker), typeof(SkillPoints), typeof(AgentInteractions), typeof(GoalDetails), typeof(AgentCamera), typeof(SpecialAbilityIndicator)), "Agent");
-		agent.layer = 10;
+		agent.layer = 20;
 		Movement movement = agent.GetComponent<Movement>();
 		movement.myLayerMaskEfficient = (1 << 8) | (1 << 9);
 		movement.myLayerMaskItemsCanPass = movement.myLayerMaskAllObjectsAndDoors = (1 << 8) | (1 << 9) | (1 << 30);
-		movement.myLayerMask = movement.myLayerMaskAllObjects = (1 << 8) | (1 << 9) | (1 << 10) | (1 << 30);
+		movement.myLayerMask = movement.myLayerMaskAllObjects = (1 << 8) | (1 << 9) | (1 << 20) | (1 << 30);
 		Rigidbody2D rb = agent.GetComponent<Rigidbody2D>();
 		rb.mass = 0.5f;
 		rb.drag = 10f;
