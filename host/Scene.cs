@@ -48,8 +48,8 @@ public static class Scene
 		gcObject.GetComponent<Cinematics>().enabled = false;
 		gcObject.GetComponent<Tutorial>().enabled = false;
 
-		KeepBetweenFloors(Go("SessionData", (Transform)null, typeof(SessionData)));
-		KeepBetweenFloors(Go("SessionDataBig", (Transform)null, typeof(SessionDataBig)));
+		Go("SessionData", (Transform)null, typeof(SessionData));
+		Go("SessionDataBig", (Transform)null, typeof(SessionDataBig));
 		Go("Google2uDatabase", (Transform)null, typeof(AgentNameDB), typeof(ItemNameDB), typeof(ObjectNameDB), typeof(StatusEffectNameDB),
 			typeof(InterfaceNameDB), typeof(DialogueNameDB), typeof(DescriptionNameDB), typeof(UnlockNameDB));
 		Go("A*", (Transform)null, typeof(AstarPath));
@@ -100,11 +100,6 @@ public static class Scene
 			WorldSpaceGUI("WorldSpaceGUI2", player2GUI).SetActive(false);
 			NonClickableGUI("NonClickableGUI2", player2GUI).SetActive(false);
 		}
-	}
-
-	static void KeepBetweenFloors(GameObject go)
-	{
-		// The floors after the first find these already kept; the new copies remove themselves.
 	}
 
 	static void DialogueBox(string name)
