@@ -252,6 +252,7 @@ public class MainGUI : MonoBehaviour
 		{
 			gc.sessionDataBig.curLevel++;
 			gc.sessionDataBig.nextLevelType = "Normal";
+			gc.saveGame.Save();
 			fader.FadedOut();
 		}
 	}

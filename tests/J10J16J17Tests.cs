@@ -82,7 +82,8 @@ public class J10J16J17Tests
 	}
 
 	// J16: the exit refuses while the floor's main quests are open; once they are done, walking
-	// into it ends the floor, and the next floor loads with the player's health, items and traits.
+	// into it ends the floor, the run is saved, and the next floor loads with the player's health,
+	// items and traits.
 	[Fact]
 	public void TheExitEndsTheFloorAndThePlayerCarriesOver()
 	{
@@ -116,6 +117,7 @@ public class J10J16J17Tests
 		Assert.Equal(3, next.inventory.FindItem("FirstAidKit").invItemCount);
 		Assert.Equal(50, next.inventory.money.invItemCount);
 		Assert.True(next.statusEffects.hasTrait("Strong"));
+		Assert.True(run.gc.saveGame.IsValid());
 		Assert.DoesNotContain("Error", run.output.ToString());
 	}
 
