@@ -14,7 +14,6 @@ public class Agent : PlayfieldObject
 {
 	public static int gangCount;
 
-	// parts
 	public Movement movement;
 	public Brain brain;
 	public Relationships relationships;
@@ -57,7 +56,6 @@ public class Agent : PlayfieldObject
 	public QuestMarker nonQuestObjectMarker;
 	public TalkText talkTextTemplate;
 
-	// who and what
 	[SyncVar] public string agentName = "Playerr";
 	public string agentRealName;
 	public int agentID;
@@ -104,7 +102,6 @@ public class Agent : PlayfieldObject
 	public bool gotSlaveLegit;
 	public int killsForEmployer;
 
-	// health and stats
 	[SyncVar] public float health = 100f;
 	public float healthMax = 100f;
 	public float healthBeforeKnockout;
@@ -129,7 +126,6 @@ public class Agent : PlayfieldObject
 	public float hardToSeeFromDistance = 1f;
 	public float rotationThreshold = 5f;
 
-	// state
 	[SyncVar] public bool dead;
 	[SyncVar] public bool knockedOut;
 	[SyncVar] public bool sleeping;
@@ -193,7 +189,6 @@ public class Agent : PlayfieldObject
 	public Vector3 hitByRocket;
 	public Vector3 mostRecentLandPos2;
 
-	// other agents
 	public Agent opponent;
 	public Agent employer;
 	public Agent commander;
@@ -225,7 +220,6 @@ public class Agent : PlayfieldObject
 	public Door blockedByDoor;
 	public float blockedByDoorTime;
 
-	// thinking and moving
 	public bool inCombat;
 	public bool inFleeCombat;
 	public int pathing;
@@ -539,8 +533,6 @@ public class Agent : PlayfieldObject
 		}
 	}
 
-	// ---------------------------------------------------------------- thinking
-
 	/// <summary>
 	/// Ten times a second the agent looks at the others; every frame the brain's first goal is set
 	/// to what the agent wants now and its subgoals are processed. A goal that ran out of subgoals
@@ -843,8 +835,6 @@ public class Agent : PlayfieldObject
 		return wait;
 	}
 
-	// ---------------------------------------------------------------- stats
-
 	public void SetStrength(int mod)
 	{
 		strengthStatMod = mod;
@@ -945,8 +935,6 @@ public class Agent : PlayfieldObject
 			agentHealthBar.ChangeHealth();
 		}
 	}
-
-	// ---------------------------------------------------------------- damage and death
 
 	/// <summary>
 	/// The damager's harm (PlayfieldObject.FindDamage) is taken off the health; StatusEffects
@@ -1108,8 +1096,6 @@ public class Agent : PlayfieldObject
 		}
 		base.DestroyMe();
 	}
-
-	// ---------------------------------------------------------------- interaction
 
 	/// <summary>
 	/// Talking to an agent: AgentInteractions decides what it offers and shows the buttons.
@@ -1369,8 +1355,6 @@ public class Agent : PlayfieldObject
 		}
 	}
 
-	// ---------------------------------------------------------------- teleporting
-
 	/// <summary>
 	/// "Yes", or the name key of the reason the agent cannot teleport now.
 	/// </summary>
@@ -1451,8 +1435,6 @@ public class Agent : PlayfieldObject
 		gc.tileInfo.DirtyWalls();
 		teleporting = false;
 	}
-
-	// ---------------------------------------------------------------- network
 
 	public string NetworkagentName
 	{

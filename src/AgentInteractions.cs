@@ -357,8 +357,6 @@ public class AgentInteractions : MonoBehaviour
 		gc.audioHandler.Play(myAgent, "AgentJoin");
 	}
 
-	// ---------------------------------------------------------------- choosing where or whom
-
 	void StartTargeting(Agent myAgent, Agent interactingAgent, string type)
 	{
 		targeting = type;
@@ -480,8 +478,6 @@ public class AgentInteractions : MonoBehaviour
 		}
 		return best;
 	}
-
-	// ---------------------------------------------------------------- orders
 
 	/// <summary>
 	/// myAgent goes for enemyAgent on interactingAgent's word.

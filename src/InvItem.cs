@@ -18,7 +18,6 @@ public class InvItem : IComparable<InvItem>
 	public InvInterface invInterface;
 	public ItemFunctions itemFunctions;
 
-	// identity
 	public int invItemID;
 	public int itemNetID;
 	public string invItemName;
@@ -28,7 +27,6 @@ public class InvItem : IComparable<InvItem>
 	public Sprite itemIcon;
 	public ParticleSystem particleSystem;
 
-	// stack state
 	public int invItemCount;
 	public bool equipped;
 	public int slotNum = -1;
@@ -45,7 +43,6 @@ public class InvItem : IComparable<InvItem>
 	public bool used;
 	public bool addedToMoneyCount;
 
-	// properties from the item table
 	public string itemType;
 	public List<string> Categories = new List<string>();
 	public int itemValue;
@@ -101,8 +98,6 @@ public class InvItem : IComparable<InvItem>
 	static string[] tableHeader;
 	static Dictionary<string, string[]> table;
 	static readonly string[] syringeEffects = { "Poisoned", "Drunk", "Dizzy", "Confused", "Invisible", "Fast", "Strength", "RegenerateHealth", "Slow", "Weak" };
-
-	// ---------------------------------------------------------------- setup
 
 	/// <summary>
 	/// Full setup of an item that goes into an inventory: its database, its properties and a fresh
@@ -336,8 +331,6 @@ public class InvItem : IComparable<InvItem>
 		spriteName = newSpriteName;
 		itemIcon = Resources.Load<Sprite>(newSpriteName);
 	}
-
-	// ---------------------------------------------------------------- use
 
 	/// <summary>
 	/// The owning agent uses the item: food and medicine heal and give their effect, syringes and

@@ -83,8 +83,6 @@ public class LoadLevel : MonoBehaviour
 		halfChunkSize = chunkSize * tileSize / 2f;
 	}
 
-	// ---------------------------------------------------------------- Lighting and restart
-
 	/// <summary>
 	/// Sets the ambient light; 99 in every channel restores the level's own ambient.
 	/// </summary>
@@ -151,8 +149,6 @@ public class LoadLevel : MonoBehaviour
 		gc.sessionData.nextLevelFeeling = string.Empty;
 		SceneManager.LoadScene("MainGame");
 	}
-
-	// ---------------------------------------------------------------- Loading
 
 	public void loadStuff()
 	{
@@ -362,8 +358,6 @@ public class LoadLevel : MonoBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- Chunk data
-
 	private void ReadChunkData()
 	{
 		if (chunkDefs != null)
@@ -447,8 +441,6 @@ public class LoadLevel : MonoBehaviour
 			}
 		}
 	}
-
-	// ---------------------------------------------------------------- Layout
 
 	private class PlacedChunk
 	{
@@ -667,8 +659,6 @@ public class LoadLevel : MonoBehaviour
 		return new Vector3(x * tileSize, y * tileSize, 0f);
 	}
 
-	// ---------------------------------------------------------------- Tiles
-
 	private void SetWallTileData(int x, int y, string material, int chunkID)
 	{
 		TileData td = gc.tileInfo.tileArray[x, y];
@@ -873,8 +863,6 @@ public class LoadLevel : MonoBehaviour
 		}
 		return "S";
 	}
-
-	// ---------------------------------------------------------------- Contents
 
 	/// <summary>
 	/// Places what a chunk's legend letters name: objects at once, agents, items, lights and floors

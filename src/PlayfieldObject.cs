@@ -14,7 +14,6 @@ using Pathfinding;
 /// </summary>
 public class PlayfieldObject : NetworkBehaviour
 {
-	// pointers
 	public GameController gc;
 	public Transform tr;
 	public GameObject go;
@@ -37,7 +36,6 @@ public class PlayfieldObject : NetworkBehaviour
 	public Shader defaultShader;
 	public Color defaultColor;
 
-	// identity
 	public int UID;
 	public NetworkInstanceId objectNetID;
 	public string playfieldObjectType;
@@ -49,7 +47,6 @@ public class PlayfieldObject : NetworkBehaviour
 	public bool dontSpawn;
 	public bool spawnChanceSpecial;
 
-	// flags
 	public bool bulletsCanPass;
 	public bool meleeCanPass;
 	public bool mouseable = true;
@@ -67,17 +64,14 @@ public class PlayfieldObject : NetworkBehaviour
 	public string hazardType;
 	public float observeDistance;
 
-	// aiming and damage
 	public float aimAtAngle;
 	public float aimAtDistance;
 	public int damagedAmount;
 	public PlayfieldObject knockedByObject;
 
-	// countdowns
 	public float timer;
 	public int timeCountdownClock;
 
-	// interaction
 	public Agent interactingAgent;
 	public Agent counterAgent;
 	public Agent operatingAgent;
@@ -153,8 +147,6 @@ public class PlayfieldObject : NetworkBehaviour
 			}
 		}
 	}
-
-	// ---------------------------------------------------------------- interaction
 
 	public virtual void Interact(Agent agent)
 	{
@@ -307,8 +299,6 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- operating
-
 	/// <summary>
 	/// The agent works on this object for timeToUnlock seconds under an operating bar; moving
 	/// off, dying or stopping the interaction cancels it. At the end FinishedOperating runs.
@@ -455,8 +445,6 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- screens
-
 	/// <summary>
 	/// Opens the inventory so the player picks an item to use on this object; the inventory then
 	/// calls UseItemOnObject(item, slot, "Combine", useOnType).
@@ -571,8 +559,6 @@ public class PlayfieldObject : NetworkBehaviour
 		showingBigImage = true;
 	}
 
-	// ---------------------------------------------------------------- money
-
 	/// <summary>
 	/// Takes price from the interacting agent's money when it has enough; otherwise the agent says
 	/// so and nothing is taken.
@@ -638,8 +624,6 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 		return System.Math.Max(0, (int)price);
 	}
-
-	// ---------------------------------------------------------------- damage
 
 	public virtual void Damage(PlayfieldObject damagerObject)
 	{
@@ -757,8 +741,6 @@ public class PlayfieldObject : NetworkBehaviour
 		return tr.position;
 	}
 
-	// ---------------------------------------------------------------- object actions
-
 	/// <summary>
 	/// Starts every action clean; a subclass that handled the action sets noMoreObjectActions.
 	/// </summary>
@@ -817,8 +799,6 @@ public class PlayfieldObject : NetworkBehaviour
 		timer = 0f;
 		timeCountdownClock = 0;
 	}
-
-	// ---------------------------------------------------------------- removal
 
 	/// <summary>
 	/// Removes the key item (a key or safe combination) tied to this object's chunk from every
@@ -973,8 +953,6 @@ public class PlayfieldObject : NetworkBehaviour
 		Destroy(gameObject);
 	}
 
-	// ---------------------------------------------------------------- map
-
 	/// <summary>
 	/// Shows this object on the minimap once the level has loaded.
 	/// </summary>
@@ -1003,8 +981,6 @@ public class PlayfieldObject : NetworkBehaviour
 			gc.importantObjectList.Add(this);
 		}
 	}
-
-	// ---------------------------------------------------------------- network
 
 	void UNetVersion()
 	{

@@ -15,7 +15,6 @@ public class SpawnerMain : MonoBehaviour
 {
 	private GameController gc;
 
-	// Prefabs
 	public GameObject agentPrefab;
 	public GameObject itemPrefab;
 	public GameObject bulletPrefab;
@@ -39,7 +38,6 @@ public class SpawnerMain : MonoBehaviour
 	public List<GameObject> objectRealPrefabs = new List<GameObject>();
 	public List<GameObject> particleEffectPrefabs = new List<GameObject>();
 
-	// Materials and sprite collections
 	public Material agentsMaterial;
 	public Material bodiesMaterial;
 	public Material hairsMaterial;
@@ -137,8 +135,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 		return gc.tileInfo.GetTileData(pos).chunkID;
 	}
-
-	// ---------------------------------------------------------------- Agents
 
 	public Agent SpawnAgent(Vector3 pos, PlayfieldObject objectSource, string agentType)
 	{
@@ -240,8 +236,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 		SpawnParticleEffect("Spawn", agent.tr.position, 0f);
 	}
-
-	// ---------------------------------------------------------------- Items
 
 	private Item CreateItem(Vector3 pos, InvItem invItem, GameObject nest)
 	{
@@ -385,8 +379,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- Objects
-
 	public GameObject FindObjectRealPrefab(string objectName)
 	{
 		for (int i = 0; i < objectRealPrefabs.Count; i++)
@@ -490,8 +482,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- Bullets and explosions
-
 	/// <summary>
 	/// A bullet of the given type, credited to the shooting agent or object, facing as the shooter
 	/// faces.
@@ -578,8 +568,6 @@ public class SpawnerMain : MonoBehaviour
 		NetSpawn(go);
 		return bomb;
 	}
-
-	// ---------------------------------------------------------------- Fire, gas, holes, dangers
 
 	public Fire SpawnFire(PlayfieldObject source, GameObject burningObject)
 	{
@@ -837,8 +825,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 	}
 
-	// ---------------------------------------------------------------- Noises
-
 	/// <summary>
 	/// A noise agents within hearing may react to. type names the kind ("Alarm", "Attract",
 	/// "Normal"...), searchAgentSource the agent it betrays, targetAgent the one it concerns.
@@ -877,8 +863,6 @@ public class SpawnerMain : MonoBehaviour
 		}
 		return noise;
 	}
-
-	// ---------------------------------------------------------------- Lights and effects
 
 	public LightTemp SpawnLightTemp(Vector3 pos, PlayfieldObject source, string lightType)
 	{
