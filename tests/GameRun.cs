@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,5 +31,17 @@ public class GameRun
 	{
 		foreach (string command in commands)
 			host.Command(command);
+	}
+
+	// The typed command that points the mouse at a place in the world.
+	public static string Aim(Vector3 at)
+	{
+		return "aim " + at.x.ToString(CultureInfo.InvariantCulture) + " " + at.y.ToString(CultureInfo.InvariantCulture);
+	}
+
+	// The texts of the object buttons that are showing, joined with '|'.
+	public string Buttons()
+	{
+		return string.Join("|", player.worldSpaceGUI.objectButtonList.Where(b => b.gameObject.activeSelf).Select(b => b.myText.text));
 	}
 }

@@ -71,7 +71,7 @@ public class J10J16J17Tests
 
 		Window window = Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
 		p.tr.position = window.tr.position + new Vector3(0f, -0.9f, 0f);
-		run.Do("hold MoveUpK 5", "aim " + window.tr.position.x + " " + window.tr.position.y, "wait 5", "press AttackK", "wait 30");
+		run.Do("hold MoveUpK 5", GameRun.Aim(window.tr.position), "wait 5", "press AttackK", "wait 30");
 		Assert.True(window.broken);
 
 		SwitchFloor floorSwitch = Object.FindObjectOfType<SwitchFloor>();

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,7 +9,7 @@ public class J13J14J15Tests
 	static void Near(GameRun run, PlayfieldObject obj, float distance = 0.5f, int side = 0)
 	{
 		run.player.tr.position = obj.tr.position + Quaternion.Euler(0f, 0f, 90f * side) * new Vector3(-distance, 0f, 0f);
-		run.Do("wait 30", "aim " + obj.tr.position.x.ToString(CultureInfo.InvariantCulture) + " " + obj.tr.position.y.ToString(CultureInfo.InvariantCulture), "wait 2");
+		run.Do("wait 30", GameRun.Aim(obj.tr.position), "wait 2");
 	}
 
 	// Goes up to the agent from one side after another until it listens.

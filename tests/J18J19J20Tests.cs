@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -13,11 +12,6 @@ using Xunit;
 
 public class J18J19J20Tests
 {
-	static string At(Vector3 position)
-	{
-		return position.x.ToString(CultureInfo.InvariantCulture) + " " + position.y.ToString(CultureInfo.InvariantCulture);
-	}
-
 	// J18: the tutorial floor's dialogue box gives the first lesson, and each lesson done (walking,
 	// opening the door) brings the next.
 	[Fact]
@@ -33,7 +27,7 @@ public class J18J19J20Tests
 		Assert.Equal("InteractDoor", run.gc.tutorial.tutorialPart);
 
 		ObjectReal door = run.gc.objectRealList.Where(o => o.objectName == "Door").OrderBy(o => Vector2.Distance(o.tr.position, run.player.tr.position)).First();
-		run.Do("hold MoveDownK 40", "aim " + At(door.tr.position), "press InteractK", "wait 150");
+		run.Do("hold MoveDownK 40", GameRun.Aim(door.tr.position), "press InteractK", "wait 150");
 		Assert.Equal("RetrieveFromChest", run.gc.tutorial.tutorialPart);
 		Assert.StartsWith("Retrieve from the chest", run.gc.dialogueBox.myText.text);
 		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error") && l.Contains("at Tutorial."));

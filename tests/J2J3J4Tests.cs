@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,11 +5,6 @@ using Xunit;
 public class J2J3J4Tests
 {
 	const int Walls = (1 << 8) | (1 << 9);
-
-	static string Aim(Vector3 at)
-	{
-		return "aim " + at.x.ToString(CultureInfo.InvariantCulture) + " " + at.y.ToString(CultureInfo.InvariantCulture);
-	}
 
 	// A fresh stack of the item, lying on the floor where the player faces, taken as a player does.
 	static void PickUp(GameRun run, string itemName, int count)
@@ -86,7 +80,7 @@ public class J2J3J4Tests
 		Agent worker = Spawn(run, "Worker", 0.6f);
 		Assert.True(worker.inventory.HasItem("Wrench"));
 
-		run.Do(Aim(worker.tr.position), "press AttackK", "wait 4");
+		run.Do(GameRun.Aim(worker.tr.position), "press AttackK", "wait 4");
 		Assert.True(worker.health < worker.healthMax);
 		Assert.True(worker.rb.velocity.x > 3f);
 		Assert.Equal("Hateful", worker.relationships.GetRel(run.player));
@@ -95,14 +89,14 @@ public class J2J3J4Tests
 		for (int i = 0; i < 10 && !worker.dead; i++)
 		{
 			run.player.tr.position = worker.tr.position - new Vector3(0.5f, 0f, 0f);
-			run.Do(Aim(worker.tr.position), "press AttackK", "wait 30");
+			run.Do(GameRun.Aim(worker.tr.position), "press AttackK", "wait 30");
 		}
 		Assert.True(worker.dead);
 		Assert.False(worker.inventory.HasItem("Wrench"));
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Wrench" && Vector2.Distance(i.tr.position, worker.tr.position) < 2f);
 
 		ObjectReal trashCan = run.gc.spawnerMain.spawnObjectReal(run.player.tr.position + new Vector3(0f, -0.9f, 0f), null, "TrashCan");
-		run.Do("wait 2", Aim(trashCan.tr.position), "press AttackK", "wait 30");
+		run.Do("wait 2", GameRun.Aim(trashCan.tr.position), "press AttackK", "wait 30");
 		Assert.True(trashCan.destroyed);
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Wreckage");
 		Assert.Contains("TrashCan (broken)", run.host.Screen());
@@ -134,18 +128,18 @@ public class J2J3J4Tests
 		Assert.Equal("Pistol", player.inventory.equippedWeapon.invItemName);
 
 		ObjectReal trashCan = run.gc.spawnerMain.spawnObjectReal(player.tr.position + new Vector3(0f, -1.5f, 0f), null, "TrashCan");
-		run.Do("wait 2", Aim(trashCan.tr.position), "press AttackK", "wait 20");
+		run.Do("wait 2", GameRun.Aim(trashCan.tr.position), "press AttackK", "wait 20");
 		Assert.True(trashCan.destroyed);
 		Assert.Equal(2, player.inventory.equippedWeapon.invItemCount);
 
 		Agent worker = Spawn(run, "Worker", 2f);
-		run.Do(Aim(worker.tr.position), "press AttackK", "wait 20");
+		run.Do(GameRun.Aim(worker.tr.position), "press AttackK", "wait 20");
 		Assert.True(worker.health < worker.healthMax);
 		Assert.Equal("Hateful", worker.relationships.GetRel(player));
 		Assert.Equal(1, player.inventory.equippedWeapon.invItemCount);
 
 		RaycastHit2D wall = Physics2D.Raycast(player.tr.position, -Vector2.right, 30f, Walls);
-		run.Do(Aim(wall.point - new Vector2(3f, 0f)), "press AttackK");
+		run.Do(GameRun.Aim(wall.point - new Vector2(3f, 0f)), "press AttackK");
 		Bullet bullet = run.gc.bulletList.Single();
 		float farthest = bullet.tr.position.x;
 		for (int i = 0; i < 120 && bullet != null; i++)
@@ -195,7 +189,7 @@ public class J2J3J4Tests
 		Assert.Equal("Rock", run.player.inventory.equippedWeapon.invItemName);
 		Agent worker = Spawn(run, "Worker", 2.5f);
 
-		run.Do(Aim(worker.tr.position), "press AttackK");
+		run.Do(GameRun.Aim(worker.tr.position), "press AttackK");
 		Item rock = run.gc.itemList.Single(i => i != null && i.invItem.invItemName == "Rock" && i.thrower == run.player);
 		Assert.True(rock.beingThrown);
 		run.Do("wait 60");

@@ -14,12 +14,7 @@ public class J6J7Tests
 	{
 		Vector3 pos = run.player.tr.position + new Vector3(0.6f, 0f, 0f);
 		agent.Teleport(pos);
-		run.Do("aim " + pos.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + pos.y.ToString(System.Globalization.CultureInfo.InvariantCulture), "wait 3");
-	}
-
-	static string Buttons(GameRun run)
-	{
-		return string.Join("|", run.player.worldSpaceGUI.objectButtonList.Where(b => b.gameObject.activeSelf).Select(b => b.myText.text));
+		run.Do(GameRun.Aim(pos), "wait 3");
 	}
 
 	// Clicks the showing button whose text starts with text.
@@ -121,7 +116,7 @@ public class J6J7Tests
 		InFront(run, hobo);
 
 		run.Do("press InteractK");
-		Assert.Equal("Hire - $30|Done", Buttons(run));
+		Assert.Equal("Hire - $30|Done", run.Buttons());
 		run.Do("click ObjectButton1");
 		Assert.Null(hobo.employer);
 		Assert.Contains("Custom says: I need more cash.", run.host.Screen());
@@ -134,15 +129,15 @@ public class J6J7Tests
 		Assert.Equal("Aligned", hobo.relationships.GetRel(player));
 
 		run.Do("press InteractK");
-		Assert.Equal("Go Here|Cause a Ruckus|Attack|Let Go|Done", Buttons(run));
+		Assert.Equal("Go Here|Cause a Ruckus|Attack|Let Go|Done", run.Buttons());
 		Vector3 there = player.tr.position + new Vector3(-2f, 0f, 0f);
-		run.Do("click ObjectButton1", "aim " + there.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + there.y.ToString(System.Globalization.CultureInfo.InvariantCulture), "press Mouse0", "wait 120");
+		run.Do("click ObjectButton1", GameRun.Aim(there), "press Mouse0", "wait 120");
 		Assert.Equal("GoHere", hobo.job);
 		Assert.True(Vector2.Distance(hobo.tr.position, there) < 0.6f);
 
 		InFront(run, hobo);
 		run.Do("press InteractK");
-		Assert.Equal("Follow Me|Let Go|Done", Buttons(run));
+		Assert.Equal("Follow Me|Let Go|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 5");
 		Assert.Equal("Follow", hobo.job);
 		Assert.Same(player, hobo.following);
@@ -164,7 +159,7 @@ public class J6J7Tests
 		cop.relationships.SetStrikes(player, 1);
 		InFront(run, cop);
 		run.Do("press InteractK");
-		Assert.StartsWith("Bribe - $80", Buttons(run));
+		Assert.StartsWith("Bribe - $80", run.Buttons());
 		run.Do("click ObjectButton1", "wait 5");
 		Assert.Equal(20, player.inventory.money.invItemCount);
 		Assert.Equal(0f, cop.relationships.GetStrikes(player));
@@ -175,7 +170,7 @@ public class J6J7Tests
 		Agent owner = slave.slaveOwners[0];
 		InFront(run, slave);
 		run.Do("press InteractK");
-		Assert.Equal("Free Slave|Done", Buttons(run));
+		Assert.Equal("Free Slave|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 5");
 		Assert.Empty(slave.slaveOwners);
 		Assert.Equal("Hateful", slave.relationships.GetRel(owner));
@@ -193,10 +188,10 @@ public class J6J7Tests
 		Agent bartender = run.gc.agentList.First(a => a.agentName == "Bartender" && a.questGiverQuest == null);
 		InFront(run, bartender);
 		run.Do("press InteractK");
-		Assert.StartsWith("Buy|", Buttons(run));
+		Assert.StartsWith("Buy|", run.Buttons());
 		Click(run, "Buy");
-		Assert.Contains("Whiskey (Whiskey) - $25", Buttons(run));
-		Assert.Contains("Beer (Beer) - $10", Buttons(run));
+		Assert.Contains("Whiskey (Whiskey) - $25", run.Buttons());
+		Assert.Contains("Beer (Beer) - $10", run.Buttons());
 
 		Click(run, "Whiskey");
 		Assert.Equal(20, player.inventory.money.invItemCount);

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,7 +9,7 @@ public class J8J9J12Tests
 	static void Face(GameRun run, PlayfieldObject target)
 	{
 		Vector3 pos = target.tr.position;
-		run.Do("aim " + pos.x.ToString(CultureInfo.InvariantCulture) + " " + pos.y.ToString(CultureInfo.InvariantCulture));
+		run.Do(GameRun.Aim(pos));
 
 		foreach (Vector2 side in new[] { new Vector2(0f, -0.6f), new Vector2(0f, 0.6f), new Vector2(0.6f, 0f), new Vector2(-0.6f, 0f), new Vector2(0.16f, 0.64f), new Vector2(0f, 1.04f) })
 		{
@@ -39,11 +38,6 @@ public class J8J9J12Tests
 	static int Things(Agent agent)
 	{
 		return agent.inventory.InvItemList.Where(i => i.invItemName != null && i.invItemName != "Money").Sum(i => i.invItemCount);
-	}
-
-	static string Buttons(GameRun run)
-	{
-		return string.Join("|", run.player.worldSpaceGUI.objectButtonList.Where(b => b.gameObject.activeSelf).Select(b => b.myText.text));
 	}
 
 	// J8: an item picked up from the floor, used from the inventory (health goes up, the used-up kit
@@ -131,7 +125,7 @@ public class J8J9J12Tests
 		CapsuleMachine capsule = (CapsuleMachine)Object(run, "CapsuleMachine");
 		Face(run, capsule);
 		run.Do("press InteractK");
-		Assert.Equal("SpawnCapsuleItem - $" + capsule.myPrice + "|Done", Buttons(run));
+		Assert.Equal("SpawnCapsuleItem - $" + capsule.myPrice + "|Done", run.Buttons());
 		int things = Things(player);
 		run.Do("click ObjectButton1");
 		Assert.Equal("I need more cash.", player.talkText.myText.text);
@@ -196,7 +190,7 @@ public class J8J9J12Tests
 		Agent player = run.player;
 		Face(run, Object(run, "Computer"));
 		run.Do("press InteractK");
-		Assert.StartsWith("ReadEmail|", Buttons(run));
+		Assert.StartsWith("ReadEmail|", run.Buttons());
 		run.Do("click ObjectButton1");
 		Assert.Equal("Nothing new.", player.talkText.myText.text);
 		Assert.True(player.worldSpaceGUI.openedObjectButtons);
