@@ -182,12 +182,14 @@ public static class Scene
 			GameObject menu = Go(menuName, mainGUI, typeof(MenuGUI));
 			Text("InstructionText", menu);
 			MenuGUI menuGUI = menu.GetComponent<MenuGUI>();
-			foreach (string buttonName in new[] { "StartNewGame", "GiveFeedback", "Quit" })
+			foreach (string buttonName in new[] { "StartNewGame", "SettingsButton", "ReadThisButton", "GiveFeedback", "Quit" })
 				Button(buttonName, menu, typeof(MenuButtonHelper));
 			MenuButton(menu, "StartNewGame").onClick.AddListener(menuGUI.StartNewGame);
 			MenuButton(menu, "Quit").onClick.AddListener(menuGUI.Quit);
-			menu.GetComponent<MenuGUI>().controlMapper = Go("ControlMapper", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
-			menu.GetComponent<MenuGUI>().controlMapper2 = Go("ControlMapper2", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
+			menu.GetComponent<MenuGUI>().controlMapper = ControlMapperScreen("ControlMapper", menu);
+			menu.GetComponent<MenuGUI>().controlMapper2 = ControlMapperScreen("ControlMapper2", menu);
+			MenuButton(menu, "SettingsButton").onClick.AddListener(menuGUI.controlMapper.Open);
+			MenuButton(menu, "ReadThisButton").onClick.AddListener(MenuButton(menu, "ReadThisButton").GetComponent<MenuButtonHelper>().TriggerInstructions);
 			menu.SetActive(false);
 		}
 
@@ -203,6 +205,17 @@ public static class Scene
 	static Button MenuButton(GameObject menu, string name)
 	{
 		return menu.transform.Find(name).GetComponent<Button>();
+	}
+
+	// The key-remapping screen, shown over the menu while open, with its Done (close and keep) and
+	// ResetDefaults buttons.
+	static ControlMapper ControlMapperScreen(string name, GameObject menu)
+	{
+		ControlMapper controlMapper = Go(name, menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
+		Button("Done", controlMapper.gameObject, typeof(MenuButtonHelper)).GetComponent<Button>().onClick.AddListener(() => controlMapper.Close(true));
+		Button("ResetDefaults", controlMapper.gameObject, typeof(MenuButtonHelper));
+		controlMapper.gameObject.SetActive(false);
+		return controlMapper;
 	}
 
 	// The feedback form, opened from the main menu's GiveFeedback button in place of the menu.

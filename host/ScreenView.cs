@@ -144,6 +144,9 @@ public static class ScreenView
 
 			foreach (MenuButtonHelper button in gc.menuGUI.GetComponentsInChildren<MenuButtonHelper>())
 				text.AppendLine("  [" + button.name + "] " + button.myText.text + (gc.menuGUI.curSelected == button.selectable ? " (selected)" : string.Empty));
+
+			if (gc.menuGUI.instructionText.text != string.Empty)
+				text.AppendLine("  " + gc.menuGUI.instructionText.text);
 		}
 
 		FeedbackForm feedbackForm = mainGUI.GetComponentInChildren<FeedbackForm>();

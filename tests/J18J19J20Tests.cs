@@ -94,7 +94,7 @@ public class J18J19J20Tests
 		Assert.Equal(0f, run.gc.mainTimeScale);
 		Assert.Contains("[StartNewGame] End Game", run.host.Screen());
 
-		run.Do("press SelectDownK", "press SelectDownK");
+		run.Do("press SelectDownK", "press SelectDownK", "press SelectDownK", "press SelectDownK");
 		Assert.Equal("GiveFeedback", menu.curSelected.name);
 		run.Do("press SelectDownK", "press SelectDownK");
 		Assert.Equal("StartNewGame", menu.curSelected.name);

@@ -1,5 +1,5 @@
 // Stand-in for Rewired's ControlMapper (Rewired.UI.ControlMapper, the key-remapping screen; headless): it
-// draws nothing and only says whether it is open.
+// draws nothing; it says whether it is open, and its object (with its buttons) is active while it is.
 using UnityEngine;
 
 namespace Rewired.UI.ControlMapper
@@ -16,11 +16,13 @@ namespace Rewired.UI.ControlMapper
 		public void Open()
 		{
 			open = true;
+			gameObject.SetActive(true);
 		}
 
 		public void Close(bool save)
 		{
 			open = false;
+			gameObject.SetActive(false);
 		}
 	}
 }
