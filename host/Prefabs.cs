@@ -286,6 +286,13 @@ public static class Prefabs
 		GameObject statusText = Make("StatusText", typeof(Canvas), typeof(Animator), typeof(StatusText));
 		Text("Text", statusText);
 		spawnerMain.statusTextPrefab = statusText;
+		GameObject objectInfo = Make("ObjectInfo", typeof(Canvas), typeof(CanvasGroup), typeof(ObjectInfo));
+		GameObject objectInfoTexts = Go("ObjectInfoTexts", objectInfo);
+		foreach (string text in new[] { "ObjectInfoText", "ObjectInfoText2", "ObjectInfoText3" })
+			Text(text, objectInfoTexts, typeof(CanvasGroup));
+		foreach (string background in new[] { "Background", "Background2", "Background3" })
+			Go(background, objectInfoTexts, typeof(Image)).SetActive(background == "Background");
+		spawnerMain.objectInfoPrefab = objectInfo;
 		spawnerMain.stateIndicatorPrefab = Make("StateIndicator", typeof(MeshRenderer), typeof(Animator), typeof(StateIndicator));
 
 		GameObject lightTemp = Make("LightTemp", typeof(Light), typeof(Animator), typeof(MeshRenderer), typeof(LightTemp));

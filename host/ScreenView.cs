@@ -153,6 +153,9 @@ public static class ScreenView
 		if (feedbackForm != null && feedbackForm.gameObject.activeInHierarchy)
 			text.AppendLine("Feedback form: " + feedbackForm.transform.Find("FeedbackStatus").GetComponent<Text>().text);
 
+		foreach (ObjectInfo objectInfo in gc.objectInfoList.Where(o => o.myAgent == player && o.canvasGroup.alpha > 0f))
+			text.AppendLine("Label: " + objectInfo.myText.text + " " + objectInfo.myText2.text + " over " + At(objectInfo.playfieldObject.tr));
+
 		foreach (OperatingBar bar in gc.operatingBarNest.GetComponentsInChildren<OperatingBar>())
 			text.AppendLine("Operating bar: " + (bar.myText != null ? bar.myText.text : string.Empty) + " " + (bar.activeTime * 100f).ToString("0") + "%");
 

@@ -206,6 +206,10 @@ public class InteractionHelper : MonoBehaviour
 			SetHighlight(highlightedObject, false);
 			highlightedObject = best;
 			SetHighlight(highlightedObject, true);
+			if (highlightedObject != null)
+			{
+				gc.spawnerMain.SpawnObjectInfo(FindPlayfieldObject(highlightedObject), agent);
+			}
 		}
 	}
 

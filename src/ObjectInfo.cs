@@ -258,6 +258,7 @@ public class ObjectInfo : MonoBehaviour
 		else if(objectReal != null)
 		{
 			myText.text = objectReal.objectRealRealName;
+			myBackgroundRect = backgroundRect;
 		}
 
 		// Drawn at z -8 just below the object; curPosY slides it during the fade, e.g. -0.14 at
@@ -272,7 +273,7 @@ public class ObjectInfo : MonoBehaviour
 		{
 			myTextRectWidth = myTextRect2.rect.width;
 		}
-		// myBackgroundRect is null from OnEnable until a character's relationship first sets it.
+		// An object's label has the one-line background; a character's relationship picks its own.
 		myBackgroundRect.sizeDelta = new Vector2(myTextRectWidth * 0.5f + 30, myBackgroundRect.sizeDelta.y);
 	}
 

@@ -26,6 +26,7 @@ public class SpawnerMain : MonoBehaviour
 	public GameObject holePrefab;
 	public GameObject bombFallingPrefab;
 	public GameObject statusTextPrefab;
+	public GameObject objectInfoPrefab;
 	public GameObject stateIndicatorPrefab;
 	public GameObject lightTempPrefab;
 	public GameObject lightRealPrefab;
@@ -1021,6 +1022,27 @@ public class SpawnerMain : MonoBehaviour
 		gc.statusTextList.Add(statusText);
 		StartCoroutine(StatusTextLife(statusText));
 		return statusText;
+	}
+
+	/// <summary>
+	/// The label (name, and a person's attitude) over an agent or object that a player attends to, in
+	/// that player's ObjectInfoNest; one per player and thing, until it fades out of range.
+	/// </summary>
+	public ObjectInfo SpawnObjectInfo(PlayfieldObject myObject, Agent myAgent)
+	{
+		if (!(myObject is Agent || myObject is ObjectReal) || myObject.objectInfo[myAgent.isPlayer - 1] != null)
+		{
+			return null;
+		}
+		GameObject nest = myAgent.isPlayer == 2 ? gc.objectInfoNestP2 : gc.objectInfoNestP1;
+		ObjectInfo objectInfo = Instantiate(objectInfoPrefab, nest.transform).GetComponent<ObjectInfo>();
+		objectInfo.playfieldObject = myObject;
+		objectInfo.myAgent = myAgent;
+		objectInfo.otherAgent = myObject as Agent;
+		objectInfo.objectReal = myObject as ObjectReal;
+		myObject.objectInfo[myAgent.isPlayer - 1] = objectInfo;
+		gc.objectInfoList.Add(objectInfo);
+		return objectInfo;
 	}
 
 	private IEnumerator StatusTextLife(StatusText statusText)

@@ -23,4 +23,23 @@ public class Issue27Tests
 		run.Do("click ReadThisButton");
 		Assert.Contains("  " + run.gc.nameDB.GetName("ReadThisButtonInstr", "Interface"), run.host.Screen());
 	}
+
+	// J19: the thing in the player's reach gets a label with its name, which stays while the player
+	// is near and fades away once the player is past its range.
+	[Fact]
+	public void ALabelShowsOverTheThingThePlayerAttendsToUntilOutOfRange()
+	{
+		GameRun run = new GameRun();
+		run.Do("hold MoveUpK 12", "wait 10");
+		ObjectReal elevator = run.gc.objectRealList.Where(o => o.objectName == "Elevator").OrderBy(o => Vector2.Distance(o.tr.position, run.player.tr.position)).First();
+		Assert.Contains("Label: " + elevator.objectRealRealName + "  over " + ScreenView.At(elevator.tr), run.host.Screen());
+
+		run.Do("hold MoveRightK 150", "hold MoveDownK 300");
+		Assert.NotNull(elevator.objectInfo[0]);
+		run.Do("hold MoveUpK 300");
+		Assert.True(Vector2.Distance(run.player.tr.position, elevator.tr.position) > 13.44f);
+		Assert.Null(elevator.objectInfo[0]);
+		Assert.DoesNotContain("over " + ScreenView.At(elevator.tr), run.host.Screen());
+		Assert.DoesNotContain(run.host.log, l => l.Contains("at ObjectInfo."));
+	}
 }
