@@ -177,14 +177,18 @@ public class GameHost
 	}
 
 	/// <summary>
-	/// Types text into an input field that is showing, by its object's name.
+	/// Types text into an input field that is showing, by its object's name (clicked first, so it
+	/// has the focus until Return or another selection).
 	/// </summary>
 	public bool Type(string name, string text)
 	{
 		InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == name && f.gameObject.activeInHierarchy);
 
 		if (field != null)
+		{
+			field.Select();
 			field.text = text;
+		}
 
 		return field != null;
 	}

@@ -198,7 +198,7 @@ public static class Scene
 		GameObject chatlog = Go("Chatlog", mainGUI, typeof(Chatlog));
 		Text("ChatlogText", Go("ChatlogContent", Go("ChatlogScrollView", chatlog)));
 		Go("ChatlogScrollbar", chatlog, typeof(Scrollbar));
-		Go("ChatlogInput", chatlog, typeof(InputField));
+		Go("ChatlogInput", chatlog, typeof(InputField)).GetComponent<InputField>().onEndEdit.AddListener(text => chatlog.GetComponent<Chatlog>().PlayerEntersInput());
 		return mainGUI;
 	}
 

@@ -42,4 +42,20 @@ public class Issue27Tests
 		Assert.DoesNotContain("over " + ScreenView.At(elevator.tr), run.host.Screen());
 		Assert.DoesNotContain(run.host.log, l => l.Contains("at ObjectInfo."));
 	}
+
+	// J20: a line typed into the chat input is sent by Return and shows in the chat log; while typing,
+	// the keys do not play.
+	[Fact]
+	public void ATypedChatLineIsSentByReturn()
+	{
+		GameRun run = new GameRun();
+		run.Do("type ChatlogInput hello", "wait 1");
+		Assert.Equal(1, run.gc.playerControl.cantPressGameplayButtonsP[0]);
+		Assert.DoesNotContain("hello", run.gc.chatLog.chatlogText.text);
+
+		run.Do("press Return");
+		Assert.EndsWith(" hello", run.gc.chatLog.chatlogText.text);
+		Assert.Equal(string.Empty, run.gc.chatLog.inputField.text);
+		Assert.Equal(0, run.gc.playerControl.cantPressGameplayButtonsP[0]);
+	}
 }

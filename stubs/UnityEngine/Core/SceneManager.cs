@@ -17,6 +17,7 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
 }
 
 namespace UnityEngine.Serialization

@@ -49,11 +49,30 @@ namespace UnityEngine.UI
 		public float value { get { return val; } set { val = Mathf.Clamp01(value); } }
 	}
 
-	// Focused (typed into) from its selection until it is deselected.
+	// Focused (typed into) from its selection until it is deselected or Return ends the edit, which
+	// calls what the inspector's On End Edit list holds (onEndEdit; the host adds the calls).
 	public class InputField : Selectable
 	{
+		public class SubmitEvent
+		{
+			readonly System.Collections.Generic.List<Events.UnityAction<string>> calls = new System.Collections.Generic.List<Events.UnityAction<string>>();
+
+			public void AddListener(Events.UnityAction<string> call) { calls.Add(call); }
+			public void Invoke(string value) { foreach (Events.UnityAction<string> call in calls.ToArray()) call(value); }
+		}
+
 		public string text = "";
+		public SubmitEvent onEndEdit = new SubmitEvent();
 		bool focused;
+
+		void Update()
+		{
+			if (isFocused && Input.GetKeyDown(KeyCode.Return))
+			{
+				focused = false;
+				onEndEdit.Invoke(text);
+			}
+		}
 
 		public bool isFocused
 		{
