@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -49,12 +50,74 @@ public class GameHost
 		SessionData.sessionData = null;
 		SessionDataBig.sessionDataBig = null;
 		UnityEngine.Random.InitState(options.seed);
-		UnityEngine.Networking.NetworkServer.active = true;
-		UnityEngine.Networking.NetworkClient.active = true;
+		NetworkServer.active = true;
+		NetworkClient.active = true;
+		NetworkConnection.Reset();
 		Debug.logHandler = message => { log.Add(message); output.WriteLine("log: " + message); };
-		SceneManager.sceneLoader = sceneName => Scene.Build(sceneName, options);
+		SceneManager.sceneLoader = sceneName => { sceneStart = UnityEngine.Time.time; Scene.Build(sceneName, options); };
+		sceneStart = UnityEngine.Time.time;
 		Scene.Build("MainGame", options);
 		RunUntilLoaded();
+	}
+
+	// Online: the client played in this process, and what each side's process holds on its own.
+	public NetworkConnection client;
+	Side hostSide;
+	Side clientSide;
+	GameController spawnedFor;
+	float sceneStart;
+
+	class Side
+	{
+		public bool serverPlayer;
+		public Agent playerAgent;
+		public Agent playerAgent2;
+		public Chatlog chatLog;
+		public PlayerControl playerControl;
+	}
+
+	/// <summary>
+	/// The network manager's part, once the game controller has waited for its real start (online,
+	/// GameController leaves spawning the players to it): the game runs as host; player 1 is spawned
+	/// for the host's connection through CreateMultPlayerAgent, which makes player 2 (co-op's), and
+	/// player 2 becomes the client's, with the client's interfaces and input (Player2GUI).
+	/// </summary>
+	void SpawnPlayers()
+	{
+		spawnedFor = gc;
+		NetworkConnection.Reset();
+		gc.serverPlayer = true;
+		GameObject hostPlayer = (GameObject)UnityEngine.Object.Instantiate(gc.spawnerMain.agentPrefab, new Vector3(7.0f, 1.0f, -1.5f), Quaternion.Euler(0, 0, 270));
+		NetworkServer.AddPlayerForConnection(NetworkConnection.local, hostPlayer, 0);
+		gc.CreateMultPlayerAgent(hostPlayer, 1);
+
+		client = new NetworkConnection(1);
+		Chatlog clientChatlog = gc.mainGUI2.transform.Find("Chatlog").GetComponent<Chatlog>();
+		PlayerControl clientControl = GameObject.Find("Player2GUI").GetComponent<PlayerControl>();
+		hostSide = new Side { serverPlayer = true, playerAgent = gc.playerAgent, playerAgent2 = gc.playerAgent2, chatLog = gc.chatLog, playerControl = gc.playerControl };
+		clientSide = new Side { serverPlayer = false, playerAgent = gc.playerAgent2, playerAgent2 = gc.playerAgent, chatLog = clientChatlog, playerControl = clientControl };
+		NetworkConnection.onEnter = conn => EnterSide(conn == client ? clientSide : hostSide);
+		NetworkServer.AddPlayerForConnection(client, gc.playerAgent2.gameObject, 0);
+		client.Own(GameObject.Find("Player2GUI"));
+		EnterSide(hostSide);
+
+		NetworkConnection side = NetworkConnection.Enter(client);
+		clientControl.RealAwake();
+		clientControl.RealStart();
+		NetworkConnection.Enter(side);
+	}
+
+	void EnterSide(Side side)
+	{
+		gc.serverPlayer = side.serverPlayer;
+		gc.playerAgent = side.playerAgent;
+		gc.playerAgent2 = side.playerAgent2;
+		gc.chatLog = side.chatLog;
+		gc.playerControl = side.playerControl;
+		side.playerAgent.localPlayer = true;
+		side.playerAgent2.localPlayer = false;
+		side.playerAgent.GetComponent<NetworkIdentity>().isLocalPlayer = true;
+		side.playerAgent2.GetComponent<NetworkIdentity>().isLocalPlayer = false;
 	}
 
 	/// <summary>
@@ -102,6 +165,10 @@ public class GameHost
 		}
 
 		Engine.Step(frameTime);
+
+		// The game controller waits 0.1 s for its real start before players may come.
+		if (options.online && gc != null && gc != spawnedFor && UnityEngine.Time.time - sceneStart > 0.1f)
+			SpawnPlayers();
 	}
 
 	public void Step(int frames)
@@ -110,12 +177,15 @@ public class GameHost
 			Step();
 	}
 
-	// A name is a key (KeyCode), a mouse button (Mouse0..2) or a named button or action.
+	// A name is a key (KeyCode), a mouse button (Mouse0..2), a named button or action, or an axis
+	// with the value it is held at (P2:MoveXJ=-1).
 	void SetInput(string name, bool down)
 	{
 		KeyCode key;
 
-		if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
+		if (name.Contains("="))
+			Input.SetAxis(name.Substring(0, name.IndexOf('=')), down ? float.Parse(name.Substring(name.IndexOf('=') + 1), CultureInfo.InvariantCulture) : 0f);
+		else if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
 			Input.SetMouseButton(name[5] - '0', down);
 		else if (Enum.TryParse(name, out key))
 			Input.SetKey(key, down);
@@ -178,11 +248,12 @@ public class GameHost
 
 	/// <summary>
 	/// Types text into an input field that is showing, by its object's name (clicked first, so it
-	/// has the focus until Return or another selection).
+	/// has the focus until Return or another selection); "P2:" names player 2's.
 	/// </summary>
 	public bool Type(string name, string text)
 	{
-		InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == name && f.gameObject.activeInHierarchy);
+		InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => "P2:" + f.name == name == (f.transform.root.name == "Player2GUI")
+			&& f.name == name.Replace("P2:", string.Empty) && f.gameObject.activeInHierarchy);
 
 		if (field != null)
 		{
@@ -259,6 +330,8 @@ public class GameHost
 		Agent player = gc.playerAgent;
 		text.AppendLine("== " + gc.floorName + " (" + gc.levelType + "), time " + UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture));
 		text.AppendLine(ScreenView.Player(player));
+		if (options.online)
+			text.AppendLine(ScreenView.Player(gc.playerAgent2));
 		text.Append(ScreenView.Nearby(player, 4f));
 		text.Append(ScreenView.Interfaces(player));
 		return text.ToString();

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// What a player or the scene would set before the game starts: the seed, the data folder, the
-/// level type, co-op and debug mode.
+/// level type, co-op, debug mode and playing online (as network host, with a client in this process).
 /// </summary>
 public class HostOptions
 {
@@ -11,6 +11,7 @@ public class HostOptions
 	public string levelType = "Normal";
 	public bool coop;
 	public bool debug;
+	public bool online;
 	public string script;
 
 	public static HostOptions Parse(string[] args)
@@ -26,6 +27,7 @@ public class HostOptions
 				case "--level-type": options.levelType = args[++i]; break;
 				case "--coop": options.coop = true; break;
 				case "--debug": options.debug = true; break;
+				case "--online": options.online = true; break;
 				case "--script": options.script = args[++i]; break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 			}

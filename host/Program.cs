@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// The start: `dotnet run --project host -- [options]`, then typed commands on standard input, one a
-/// line (see README.md). Options: --seed N, --data DIR, --level-type NAME, --coop, --debug,
+/// line (see README.md). Options: --seed N, --data DIR, --level-type NAME, --coop, --debug, --online,
 /// --script FILE (commands read from a file before standard input).
 /// </summary>
 public static class Program

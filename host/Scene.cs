@@ -36,7 +36,9 @@ public static class Scene
 		gc.version = "1.0";
 		gc.versionDate = "2026";
 		gc.levelType = options.levelType;
-		gc.coopMode = options.coop;
+		// Online, player 2 is a client's, at this machine: its interfaces are co-op's player 2's.
+		gc.coopMode = options.coop || options.online;
+		gc.multiplayerMode = options.online;
 		gc.debugMode = options.debug;
 		gc.seedNum = options.seed;
 		gc.player1Joy = false;
@@ -93,9 +95,10 @@ public static class Scene
 		WorldSpaceGUI("WorldSpaceGUI", null);
 		NonClickableGUI("NonClickableGUI", null);
 
-		if (options.coop)
+		if (gc.coopMode)
 		{
-			GameObject player2GUI = Go("Player2GUI", (Transform)null);
+			// Online, the client's own input (its PlayerControl) sits with its interfaces.
+			GameObject player2GUI = Go("Player2GUI", (Transform)null, options.online ? new[] { typeof(PlayerControl) } : new Type[0]);
 			MainGUI("MainGUI2", player2GUI).SetActive(false);
 			WorldSpaceGUI("WorldSpaceGUI2", player2GUI).SetActive(false);
 			NonClickableGUI("NonClickableGUI2", player2GUI).SetActive(false);

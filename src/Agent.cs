@@ -377,6 +377,10 @@ public class Agent : PlayfieldObject
 	/// </summary>
 	void Start()
 	{
+		if (gc.multiplayerMode && GetComponent<NetworkIdentity>() != null)
+		{
+			objectNetID = GetComponent<NetworkIdentity>().netId;
+		}
 		if (isPlayer > 0)
 		{
 			SessionData sd = gc.sessionData;

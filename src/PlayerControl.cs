@@ -72,28 +72,30 @@ public class PlayerControl : MonoBehaviour
 			bool keyboard = player[i].controllerTypeSpecific == "Keyboard";
 			player[i].controllerType = keyboard ? "Keyboard" : "Gamepad";
 			string suffix = keyboard ? "K" : "J";
+			// By the player's number, as PlayerInput reads them (a client's own player is player 2 in slot 1).
+			int n = player[i].isPlayer - 1;
 
 			if (keyboard && keyboardPlayer == null)
 				keyboardPlayer = player[i];
 
-			attackStr[i] = "Attack" + suffix;
-			interactStr[i] = "Interact" + suffix;
-			inventoryStr[i] = "Inventory" + suffix;
-			questsStr[i] = "Quests" + suffix;
-			statsStr[i] = "Stats" + suffix;
-			menuJStr[i] = "Menu" + suffix;
-			cancelStr[i] = "Cancel" + suffix;
-			specialAbilityStr[i] = "SpecialAbility" + suffix;
-			useHealthStr[i] = "UseHealth" + suffix;
-			item1Str[i] = "Item1" + suffix;
-			item2Str[i] = "Item2" + suffix;
-			item3Str[i] = "Item3" + suffix;
-			item4Str[i] = "Item4" + suffix;
-			item5Str[i] = "Item5" + suffix;
-			selectUpStr[i] = "SelectUp" + suffix;
-			selectDownStr[i] = "SelectDown" + suffix;
-			selectLeftStr[i] = "SelectLeft" + suffix;
-			selectRightStr[i] = "SelectRight" + suffix;
+			attackStr[n] = "Attack" + suffix;
+			interactStr[n] = "Interact" + suffix;
+			inventoryStr[n] = "Inventory" + suffix;
+			questsStr[n] = "Quests" + suffix;
+			statsStr[n] = "Stats" + suffix;
+			menuJStr[n] = "Menu" + suffix;
+			cancelStr[n] = "Cancel" + suffix;
+			specialAbilityStr[n] = "SpecialAbility" + suffix;
+			useHealthStr[n] = "UseHealth" + suffix;
+			item1Str[n] = "Item1" + suffix;
+			item2Str[n] = "Item2" + suffix;
+			item3Str[n] = "Item3" + suffix;
+			item4Str[n] = "Item4" + suffix;
+			item5Str[n] = "Item5" + suffix;
+			selectUpStr[n] = "SelectUp" + suffix;
+			selectDownStr[n] = "SelectDown" + suffix;
+			selectLeftStr[n] = "SelectLeft" + suffix;
+			selectRightStr[n] = "SelectRight" + suffix;
 		}
 	}
 

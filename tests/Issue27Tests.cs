@@ -58,4 +58,45 @@ public class Issue27Tests
 		Assert.Equal(string.Empty, run.gc.chatLog.inputField.text);
 		Assert.Equal(0, run.gc.playerControl.cantPressGameplayButtonsP[0]);
 	}
+
+	// J20: started online, player 2 is a client in this process: it walks, picks an item up and
+	// breaks a trash can through commands that run on the host; chat typed on either side reaches
+	// the other's chat log through a command and the host's RPC.
+	[Fact]
+	public void OnlineTheClientPlaysThroughCommandsAndChatCrossesBothWays()
+	{
+		GameRun run = new GameRun(1, "Normal", true);
+		GameController gc = run.gc;
+		Agent host = gc.playerAgent;
+		Agent client = gc.playerAgent2;
+		Assert.True(gc.multiplayerMode && gc.serverPlayer);
+		Assert.False(client.GetComponent<NetworkIdentity>().isServer);
+		Chatlog clientChatlog = client.mainGUI.GetComponentInChildren<Chatlog>();
+		Vector3 start = client.tr.position;
+
+		run.Do("hold P2:MoveYJ=-1 20", "hold P2:MoveXJ=1 6", "wait 10");
+		Assert.True(client.tr.position.y < start.y - 1.5f);
+		run.Do("press P2:InteractJ", "wait 10");
+		Assert.Contains("log: CmdInteract", run.output.ToString());
+		Assert.NotNull(client.inventory.FindItem("Banana"));
+
+		ObjectReal trashCan = gc.objectRealList.First(o => o.objectName == "TrashCan" && Vector2.Distance(o.tr.position, client.tr.position) < 4f);
+		run.Do("hold P2:MoveXJ=-1 30", "press P2:AttackJ", "wait 30", "press P2:AttackJ", "wait 30");
+		Assert.Contains("log: CmdDamageObject - " + trashCan.name, run.output.ToString());
+		Assert.True(trashCan.destroyed);
+
+		Agent hobo = gc.spawnerMain.SpawnAgent(client.tr.position + new Vector3(-0.5f, 0f, 0f), null, "Hobo");
+		run.Do("wait 2", "press P2:InteractJ", "wait 5");
+		Assert.Same(client, hobo.interactingAgent);
+		Assert.Contains("  [ObjectButton1]", ScreenView.Interfaces(client));
+
+		run.Do("type ChatlogInput hello client", "press Return");
+		Assert.EndsWith(" hello client", gc.chatLog.chatlogText.text);
+		Assert.EndsWith(" hello client", clientChatlog.chatlogText.text);
+		run.Do("type P2:ChatlogInput hi host", "press Return");
+		Assert.EndsWith(" hi host", clientChatlog.chatlogText.text);
+		Assert.EndsWith(" hi host", gc.chatLog.chatlogText.text);
+		Assert.Same(host, gc.playerAgent);
+		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
+	}
 }

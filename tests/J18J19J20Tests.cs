@@ -199,28 +199,26 @@ public class J18J19J20Tests
 		return port;
 	}
 
-	// J20: with the player's object acting as a client, its commands are written as messages and
-	// run on the host's object (health changes, the chat line is shown); an RPC from the host
-	// reaches a client's object (an agent says its line there).
+	// J20: started online, player 2 is the client's: its commands are written as messages and run
+	// on the host's object (health changes, the chat line is shown); an RPC from the host reaches
+	// the client (an agent says its line there).
 	[Fact]
 	public void ACommandFromAClientRunsOnTheHostAndAnRpcReachesTheClients()
 	{
-		GameRun run = new GameRun();
+		GameRun run = new GameRun(1, "Normal", true);
 		GameController gc = run.gc;
-		ObjectMult objectMult = run.player.objectMult;
-		run.player.GetComponent<NetworkIdentity>().isServer = false;
+		Agent client = gc.playerAgent2;
+		Assert.False(client.GetComponent<NetworkIdentity>().isServer);
 
-		objectMult.CallCmdChangeHealth(-10f, "Fist", -10f);
-		Assert.Equal(50f, run.player.health);
+		client.objectMult.CallCmdChangeHealth(-10f, "Fist", -10f);
+		Assert.Equal(50f, client.health);
 
-		objectMult.CallCmdSendChatMessage("hello host");
+		client.objectMult.CallCmdSendChatMessage("hello host");
 		Assert.EndsWith(" hello host", gc.chatLog.chatlogText.text);
 		Assert.Contains("log: Custom: hello host", run.output.ToString());
 
 		Agent npc = gc.agentList.First(a => a.isPlayer == 0 && !a.objectAgent && !a.dead);
-		gc.serverPlayer = false;
 		npc.objectMult.CallRpcSayDialogue("ElevatorWontGoUp", true);
-		gc.serverPlayer = true;
 		Assert.True(npc.SomeoneSaying("ElevatorWontGoUp"));
 		Assert.True(npc.talkText.importantText);
 	}

@@ -51,7 +51,7 @@ namespace UnityEngine
 				RunMessage("FixedUpdate");
 				Physics2D.Simulate(fdt);
 				foreach (Coroutine co in coroutines.ToArray())
-					if (!co.done && co.wait is WaitForFixedUpdate && !co.owner.destroyed) co.Advance();
+					if (!co.done && co.wait is WaitForFixedUpdate && !co.owner.destroyed) Advance(co);
 				Time.EndFixedStep();
 			}
 
@@ -59,12 +59,12 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray())
 			{
 				if (co.owner.destroyed) co.Stop();
-				else if (co.ReadyInUpdate()) co.Advance();
+				else if (co.ReadyInUpdate()) Advance(co);
 			}
 			RunInvokes();
 			RunMessage("LateUpdate");
 			foreach (Coroutine co in coroutines.ToArray())
-				if (!co.done && co.wait is WaitForEndOfFrame && !co.owner.destroyed) co.Advance();
+				if (!co.done && co.wait is WaitForEndOfFrame && !co.owner.destroyed) Advance(co);
 
 			RunDestroys();
 			if (pendingScene != null) LoadPendingScene();
@@ -159,12 +159,23 @@ namespace UnityEngine
 			}
 		}
 
+		// The loop's messages, invokes and coroutine steps run on the side (the host's or a client's) of
+		// the object they belong to.
 		internal static void Call(MonoBehaviour mb, string message)
 		{
 			MethodInfo m = Message(mb.GetType(), message);
 			if (m == null) return;
+			Networking.NetworkConnection side = Networking.NetworkConnection.EnterFor(mb);
 			IEnumerator routine = Invoke(mb, m, null) as IEnumerator;
 			if (routine != null) StartCoroutine(mb, routine, null);
+			Networking.NetworkConnection.Leave(side);
+		}
+
+		static void Advance(Coroutine co)
+		{
+			Networking.NetworkConnection side = Networking.NetworkConnection.EnterFor(co.owner);
+			co.Advance();
+			Networking.NetworkConnection.Leave(side);
 		}
 
 		internal static bool SendMessage(GameObject go, string name, object value, SendMessageOptions options)
@@ -345,7 +356,9 @@ namespace UnityEngine
 						e.cancelled = true;
 						break;
 					}
+					Networking.NetworkConnection side = Networking.NetworkConnection.EnterFor(e.owner);
 					Invoke(e.owner, m, null);
+					Networking.NetworkConnection.Leave(side);
 				}
 			}
 		}

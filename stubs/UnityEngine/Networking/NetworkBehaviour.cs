@@ -51,7 +51,7 @@ namespace UnityEngine.Networking
 
 		public NetworkConnection connectionToClient
 		{
-			get { return NetworkServer.active ? NetworkConnection.local : null; }
+			get { return NetworkServer.active ? Identity.connectionToClient ?? NetworkConnection.local : null; }
 		}
 
 		NetworkIdentity Identity
@@ -99,10 +99,13 @@ namespace UnityEngine.Networking
 				Debug.LogError("Send command attempted with no client running: " + cmdName);
 				return;
 			}
+			NetworkConnection side = NetworkConnection.Enter(NetworkConnection.local);
 			Deliver(writer, CommandMessage, commandHandlers, cmdName);
+			NetworkConnection.Enter(side);
 		}
 
-		/// <summary>An RPC reaches every client; in one process that is the host's own client, if it runs.</summary>
+		/// <summary>An RPC reaches every client: the host's own, if it runs, and each client played in this
+		/// process, on its side.</summary>
 		protected void SendRPCInternal(NetworkWriter writer, int channelId, string rpcName)
 		{
 			if (!NetworkServer.active)
@@ -110,7 +113,16 @@ namespace UnityEngine.Networking
 				Debug.LogWarning("ClientRpc call with no server running: " + rpcName);
 				return;
 			}
-			if (NetworkClient.active) Deliver(writer, RpcMessage, rpcHandlers, rpcName);
+			if (NetworkClient.active) DeliverOn(NetworkConnection.local, writer, rpcName);
+			foreach (NetworkConnection client in NetworkConnection.clients.ToArray())
+				DeliverOn(client, writer, rpcName);
+		}
+
+		static void DeliverOn(NetworkConnection conn, NetworkWriter writer, string rpcName)
+		{
+			NetworkConnection side = NetworkConnection.Enter(conn);
+			Deliver(writer, RpcMessage, rpcHandlers, rpcName);
+			NetworkConnection.Enter(side);
 		}
 
 		protected void SendTargetRPCInternal(NetworkConnection conn, NetworkWriter writer, int channelId, string rpcName)
@@ -125,7 +137,7 @@ namespace UnityEngine.Networking
 				Debug.LogError("TargetRpc " + rpcName + " has no connection to send to");
 				return;
 			}
-			if (NetworkClient.active) Deliver(writer, RpcMessage, rpcHandlers, rpcName);
+			if (conn != NetworkConnection.local || NetworkClient.active) DeliverOn(conn, writer, rpcName);
 		}
 
 		static void Deliver(NetworkWriter writer, short expectedType, Dictionary<int, Handler> handlers, string name)

@@ -13,6 +13,8 @@ namespace UnityEngine.Networking
 		/// <summary>While a server runs, the object is the server's copy; false makes it act as a remote client's
 		/// copy, whose commands travel as messages.</summary>
 		public bool isServer = true;
+		/// <summary>The connection that owns the object as its player (null: the server's own object).</summary>
+		public NetworkConnection connectionToClient;
 
 		public NetworkInstanceId netId
 		{

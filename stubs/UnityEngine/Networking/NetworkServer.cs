@@ -23,6 +23,21 @@ namespace UnityEngine.Networking
 			NetworkInstanceId unused = identity.netId;
 		}
 
+		/// <summary>
+		/// The object becomes conn's player: spawned, owned by conn, its local player with authority; on
+		/// another connection than the host's own it is that client's object, whose commands travel.
+		/// </summary>
+		public static void AddPlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
+		{
+			Spawn(player);
+			NetworkIdentity identity = player.GetComponent<NetworkIdentity>();
+			identity.connectionToClient = conn;
+			identity.isServer = conn == NetworkConnection.local;
+			identity.isLocalPlayer = true;
+			identity.hasAuthority = true;
+			conn.Own(player);
+		}
+
 		public static GameObject FindLocalObject(NetworkInstanceId netId)
 		{
 			NetworkIdentity identity;
@@ -40,6 +55,7 @@ namespace UnityEngine.Networking
 		{
 			active = false;
 			objects.Clear();
+			NetworkConnection.Reset();
 			lastId = 0;
 		}
 

@@ -416,10 +416,17 @@ namespace UnityEngine
 		{
 			if (target.destroyed || target.go is null || target.go.destroyed) return;
 			GameObject go = target.go;
+			// On the side (the host's or a client's) of the object told.
+			Networking.NetworkConnection side = Networking.NetworkConnection.EnterFor(target);
 			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			Networking.NetworkConnection.Leave(side);
 			Rigidbody2D rb = target.attachedRigidbody;
 			if (!(rb is null) && !rb.destroyed && !(rb.gameObject is null) && rb.gameObject != go)
+			{
+				side = Networking.NetworkConnection.EnterFor(rb);
 				rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+				Networking.NetworkConnection.Leave(side);
+			}
 		}
 	}
 }
