@@ -61,7 +61,7 @@ public class GameHost
 	}
 
 	// Online: the client played in this process, and what each side's process holds on its own.
-	public NetworkConnection client;
+	NetworkConnection client;
 	Side hostSide;
 	Side clientSide;
 	GameController spawnedFor;
