@@ -54,6 +54,9 @@ public class GameHost
 		Debug.logHandler = message => { log.Add(message); output.WriteLine("log: " + message); };
 		SceneManager.sceneLoader = sceneName => Scene.Build(sceneName, options);
 		Scene.Build("MainGame", options);
+		// A new run's first floor is 1 (LoadLevel.RestartGame2); floor 0 is the lobby (HomeBase).
+		if (options.levelType == "Normal")
+			GameObject.Find("SessionDataBig").GetComponent<SessionDataBig>().curLevel = 1;
 		RunUntilLoaded();
 	}
 
@@ -102,6 +105,12 @@ public class GameHost
 		}
 
 		Engine.Step(frameTime);
+
+		// The HUD's weapon slot opens once its player exists.
+		if (gc != null)
+			foreach (NonClickableGUI gui in new[] { gc.nonClickableGUI, gc.nonClickableGUI2 })
+				if (gui != null && gui.agent != null)
+					gui.transform.Find("WeaponSlot").gameObject.SetActive(true);
 	}
 
 	public void Step(int frames)
@@ -252,9 +261,14 @@ public class GameHost
 	public string Screen()
 	{
 		StringBuilder text = new StringBuilder();
-		Agent player = gc.playerAgent;
+		Agent player = gc != null ? gc.playerAgent : null;
+
+		if (player == null)
+			return "== the floor is loading\n";
+
 		text.AppendLine("== " + gc.floorName + " (" + gc.levelType + "), time " + UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture));
 		text.AppendLine(ScreenView.Player(player));
+		text.Append(ScreenView.Hud(player));
 		text.Append(ScreenView.Nearby(player, 4f));
 		text.Append(ScreenView.Interfaces(player));
 		return text.ToString();

@@ -81,7 +81,10 @@ public static class Prefabs
 		GameObject healthBar = Go("AgentHealthBar", agent, typeof(Canvas), typeof(CanvasGroup), typeof(AgentHealthBar));
 		Go("HealthBarStatic", healthBar, typeof(Image));
 		Go("HealthBarDynamic", healthBar, typeof(Image));
-		Text("Text", Go("PlayerIndicator", agent, typeof(Canvas), typeof(CanvasGroup), typeof(PlayerIndicator)));
+		GameObject playerIndicator = Go("PlayerIndicator", agent, typeof(Canvas), typeof(CanvasGroup), typeof(PlayerIndicator));
+		Text("Text", playerIndicator);
+		// Shown only by Agent.DisplayPlayerIndicator.
+		playerIndicator.SetActive(false);
 
 		GameObject talkText = Go("TalkText", agent, typeof(Canvas), typeof(CanvasGroup), typeof(TalkText));
 		GameObject talkTextHolder = Go("TalkTextHolder", talkText);
@@ -176,7 +179,8 @@ public static class Prefabs
 		if (type == typeof(Door))
 		{
 			Door door = obj.GetComponent<Door>();
-			door.doorHelper = Get<DoorHelper>(DoorHelper(obj, "DoorHelper", typeof(DoorHelper)));
+			// The DoorHelper marks the door's inside (placed by the level), DoorHelper2 the door.
+			door.doorHelper = Get<DoorHelper>(Tagged(DoorHelper(obj, "DoorHelper", typeof(DoorHelper)), "DoorHelper"));
 			door.doorHelper2 = Get<DoorHelper2>(DoorHelper(obj, "DoorHelper2", typeof(DoorHelper2)));
 			((DoorHelper)door.doorHelper).door = door;
 			((DoorHelper2)door.doorHelper2).door = door;
@@ -193,9 +197,12 @@ public static class Prefabs
 
 	static GameObject DoorHelper(GameObject door, string name, Type type)
 	{
-		GameObject helper = Go(name, door, type, typeof(NetworkIdentity), typeof(ObjectMult), typeof(BoxCollider2D));
+		GameObject helper = Go(name, door, type, typeof(NetworkIdentity), typeof(ObjectMult), typeof(BoxCollider2D), typeof(GraphUpdateScene));
 		helper.GetComponent<BoxCollider2D>().isTrigger = true;
-		Tagged(Sprite("ObjectSprite", helper, typeof(BoxCollider2D), typeof(ObjectSprite)), "ObjectRealSprite").GetComponent<BoxCollider2D>().isTrigger = true;
+		helper.GetComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		BoxCollider2D spriteCollider = Tagged(Sprite("ObjectSprite", helper, typeof(BoxCollider2D), typeof(ObjectSprite)), "ObjectRealSprite").GetComponent<BoxCollider2D>();
+		spriteCollider.isTrigger = true;
+		spriteCollider.size = new Vector2(0.64f, 0.64f);
 		return helper;
 	}
 

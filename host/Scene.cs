@@ -24,6 +24,13 @@ public static class Scene
 			MainGame(options);
 
 		Engine.EndSceneLoad(typeof(GameController));
+
+		// The dialogue boxes, found by name as the game wakes, stay closed until the game opens them.
+		if (sceneName != "BetweenLevels")
+		{
+			GameObject.Find("DialogueBox").SetActive(false);
+			GameObject.Find("DialogueBox2").SetActive(false);
+		}
 	}
 
 	static void MainGame(HostOptions options)
@@ -292,6 +299,13 @@ public static class Scene
 		Text("Text", moneySlot);
 		GameObject equippedItemSlot = Go("EquippedItemSlot", Prefabs.holder, typeof(Image), typeof(EquippedItemSlot));
 		buffDisplay.GetComponent<BuffDisplay>().equippedItemSlotPrefab = equippedItemSlot;
+
+		// The equipped weapon: its icon (child 0) and count (child 1). It reads its player as it
+		// starts, so it opens once the player exists (GameHost.Step).
+		GameObject weaponSlot = Go("WeaponSlot", nonClickableGUI, typeof(WeaponSlot));
+		Go("Image", weaponSlot, typeof(Image));
+		Text("Text", weaponSlot);
+		weaponSlot.SetActive(false);
 
 		if (name == "NonClickableGUI")
 		{

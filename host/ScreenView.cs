@@ -60,8 +60,8 @@ public static class ScreenView
 
 		foreach (ObjectReal objectReal in gc.objectRealList)
 		{
-			if (objectReal != null && objectReal.gameObject.activeInHierarchy)
-				Add(found, player, objectReal.tr, "object " + objectReal.objectName + (objectReal.destroyed ? " (broken)" : string.Empty), range);
+			if (objectReal != null && objectReal.gameObject.activeInHierarchy && objectReal.objectName != string.Empty)
+				Add(found, player, objectReal.tr, "object " + objectReal.objectName + State(objectReal), range);
 		}
 
 		foreach (Item item in gc.itemList)
@@ -76,6 +76,57 @@ public static class ScreenView
 			text.AppendLine("  " + entry.Value);
 
 		return text.ToString();
+	}
+
+	// A door's open, locked or broken state, a window's cracked or broken one.
+	static string State(ObjectReal objectReal)
+	{
+		Door door = objectReal as Door;
+		Window window = objectReal as Window;
+
+		if (objectReal.destroyed)
+			return " (broken)";
+		if (door != null)
+			return " (" + (door.open ? "open" : "closed") + (door.locked ? ", locked" : string.Empty) + ")";
+		if (window != null && window.broken)
+			return " (cracked)";
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// The HUD's own texts, as the game sets them: health, money, the weapon and its count, the
+	/// clock when shown, the object labels and the pro tip panel when showing.
+	/// </summary>
+	public static string Hud(Agent player)
+	{
+		GameController gc = GameController.gameController;
+		Transform gui = (player.isPlayer == 2 ? gc.nonClickableGUI2 : gc.nonClickableGUI).transform;
+		string text = "HUD: health " + player.healthBar.healthText.text + ", money " + gui.Find("BuffDisplay/MoneySlot").GetChild(1).GetComponent<Text>().text;
+		WeaponSlot weaponSlot = gui.GetComponentInChildren<WeaponSlot>();
+
+		if (weaponSlot != null && weaponSlot.item != null)
+		{
+			Text count = weaponSlot.transform.GetChild(1).GetComponent<Text>();
+			text += ", weapon " + weaponSlot.item.invItemName + (count.enabled ? " " + count.text : string.Empty);
+		}
+
+		Clock clock = gui.GetComponentInChildren<Clock>();
+		if (clock != null && clock.clockText != null && clock.clockText.text != string.Empty)
+			text += ", clock " + clock.clockText.text;
+
+		text += "\n";
+
+		foreach (ObjectInfo info in Object.FindObjectsOfType<ObjectInfo>())
+		{
+			if (info.gameObject.activeInHierarchy && info.myText != null && info.myText.text != string.Empty)
+				text += "Label: " + string.Join(" ", new[] { info.myText, info.myText2, info.myText3 }.Where(t => t.text != string.Empty).Select(t => t.text)) + "\n";
+		}
+
+		ProTip proTip = gc.mainGUI.GetComponentInChildren<ProTip>();
+		if (proTip != null && proTip.myText != null)
+			text += "Pro tip: " + proTip.myText.text.Replace("\n\n", " | ") + "\n";
+
+		return text;
 	}
 
 	static void Add(List<KeyValuePair<float, string>> found, Agent player, Transform tr, string what, float range)

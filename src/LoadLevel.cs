@@ -831,9 +831,15 @@ public class LoadLevel : MonoBehaviour
 		return material != string.Empty;
 	}
 
+	private bool Indoors(int x, int y)
+	{
+		return gc.tileInfo.tilemapFloors.GetTile(x, y, 0) > 0;
+	}
+
 	/// <summary>
-	/// Doors and windows run along their wall (N when the wall runs east-west, E otherwise); other
-	/// objects face away from a wall beside them, south when free-standing.
+	/// Doors and windows face their inside, across the wall (N or S when the wall runs east-west,
+	/// E or W otherwise; N or E between two rooms); other objects face away from a wall beside
+	/// them, south when free-standing.
 	/// </summary>
 	private string FindDirection(int x, int y, string objectName)
 	{
@@ -841,9 +847,9 @@ public class LoadLevel : MonoBehaviour
 		{
 			if (WallOrOpening(x - 1, y) || WallOrOpening(x + 1, y))
 			{
-				return "N";
+				return Indoors(x, y - 1) && !Indoors(x, y + 1) ? "S" : "N";
 			}
-			return "E";
+			return Indoors(x - 1, y) && !Indoors(x + 1, y) ? "W" : "E";
 		}
 		if (WallOrOpening(x, y + 1))
 		{
@@ -1022,6 +1028,17 @@ public class LoadLevel : MonoBehaviour
 		objectReal.startingSector = pc.chunk.sector;
 		objectReal.owner = owner;
 		objectReal.direction = FindDirection(x, y, objectName);
+		// A door's DoorHelper and a window's helper mark the inside, a tile from it.
+		Vector3 inside = objectReal.direction == "N" ? new Vector3(0f, 0.64f, 0f) : objectReal.direction == "S" ? new Vector3(0f, -0.64f, 0f) : objectReal.direction == "E" ? new Vector3(0.64f, 0f, 0f) : new Vector3(-0.64f, 0f, 0f);
+		if (objectReal is Door)
+		{
+			((Door)objectReal).doorHelper.transform.localPosition = inside;
+		}
+		else if (objectReal is Window)
+		{
+			((Window)objectReal).windowHelper.transform.localPosition = inside;
+			((Window)objectReal).windowHelperDir = objectReal.direction;
+		}
 		if (objectName.StartsWith("Door") || objectName == "Window" || objectName == "StartingPoint" || objectName == "ExitPoint" || objectName == "Elevator")
 		{
 			pc.chunk.importantObjects.Add(objectReal);

@@ -34,8 +34,6 @@ public class J10J16J17Tests
 
 		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
 		Assert.True(locked.locked);
-		// The prefab's DoorHelper marks the inside, from where a locked door opens; here the far side.
-		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
 		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
 		Assert.False(locked.open);
@@ -58,7 +56,6 @@ public class J10J16J17Tests
 		GameRun run = new GameRun();
 		Agent p = run.player;
 		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
-		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
 		p.inventory.AddItem("Lockpick", 1);
 		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
@@ -109,9 +106,9 @@ public class J10J16J17Tests
 
 		Assert.NotSame(gc, run.gc);
 		Assert.True(run.gc.loadComplete);
-		Assert.Equal(1, run.gc.sessionDataBig.curLevel);
-		Assert.Equal("1-1", run.gc.floorNameNum);
-		Assert.Contains("1-1", run.gc.sessionDataBig.generatingFloorText);
+		Assert.Equal(2, run.gc.sessionDataBig.curLevel);
+		Assert.Equal("1-2", run.gc.floorNameNum);
+		Assert.Contains("1-2", run.gc.sessionDataBig.generatingFloorText);
 		Agent next = run.player;
 		Assert.Equal(40f, next.health);
 		Assert.Equal(3, next.inventory.FindItem("FirstAidKit").invItemCount);
