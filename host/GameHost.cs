@@ -119,12 +119,26 @@ public class GameHost
 			Step();
 	}
 
-	// A name is a key (KeyCode), a mouse button (Mouse0..2) or a named button or action.
+	// The stick's directions, which set the move axes that Movement reads for a gamepad player.
+	static readonly Dictionary<string, KeyValuePair<string, float>> stick = new Dictionary<string, KeyValuePair<string, float>>
+	{
+		{ "MoveLeftJ", new KeyValuePair<string, float>("MoveXJ", -1f) },
+		{ "MoveRightJ", new KeyValuePair<string, float>("MoveXJ", 1f) },
+		{ "MoveUpJ", new KeyValuePair<string, float>("MoveYJ", 1f) },
+		{ "MoveDownJ", new KeyValuePair<string, float>("MoveYJ", -1f) },
+	};
+
+	// A name is a key (KeyCode), a mouse button (Mouse0..2), a stick direction ("P2:MoveLeftJ") or a
+	// named button or action.
 	void SetInput(string name, bool down)
 	{
 		KeyCode key;
+		string prefix = name.Substring(0, name.IndexOf(':') + 1);
+		string action = name.Substring(prefix.Length);
 
-		if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
+		if (stick.ContainsKey(action))
+			Input.SetAxis(prefix + stick[action].Key, down ? stick[action].Value : 0f);
+		else if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
 			Input.SetMouseButton(name[5] - '0', down);
 		else if (Enum.TryParse(name, out key))
 			Input.SetKey(key, down);
