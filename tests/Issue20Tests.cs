@@ -20,4 +20,13 @@ public class Issue20Tests
 		host.Command("hold P2:MoveLeftJ 30");
 		Assert.True(p2.tr.position.x < start.x - 1f);
 	}
+
+	// Submit presses the menu button that the select actions chose.
+	[Fact]
+	public void SubmitPressesTheSelectedMenuButton()
+	{
+		GameRun run = new GameRun();
+		run.Do("press Menu", "press SelectDownK", "press SelectDownK", "press Submit");
+		Assert.Contains("Feedback form:", run.host.Screen());
+	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems (headless): EventSystem (current, selected object), the event data,
 // the handler interfaces, ExecuteEvents (calls a handler on each matching component of an object) and
-// the input modules. Pointer hits on the screen are not computed (nothing is drawn); the host or the game
+// the input modules (Submit to the selected object). Pointer hits on the screen are not computed (nothing is drawn); the host or the game
 // delivers events through ExecuteEvents.
 namespace UnityEngine.EventSystems
 {
@@ -48,10 +48,16 @@ namespace UnityEngine.EventSystems
 
 	public abstract class PointerInputModule : BaseInputModule { }
 
-	// Without drawing there is nothing under the pointer; Process has no pointer work to do.
+	// Without drawing there is nothing under the pointer; Process sends Submit (the input manager's
+	// "Submit" button) to the selected object.
 	public class StandaloneInputModule : PointerInputModule
 	{
-		public override void Process() { }
+		public override void Process()
+		{
+			GameObject selected = eventSystem.currentSelectedGameObject;
+			if (selected != null && Input.GetButtonDown("Submit"))
+				ExecuteEvents.Execute(selected, new BaseEventData(eventSystem), ExecuteEvents.submitHandler);
+		}
 	}
 
 	public class BaseEventData
@@ -76,6 +82,7 @@ namespace UnityEngine.EventSystems
 	public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
 	public static class ExecuteEvents
 	{
@@ -87,6 +94,7 @@ namespace UnityEngine.EventSystems
 		public static readonly EventFunction<IScrollHandler> scrollHandler = (h, d) => h.OnScroll((PointerEventData)d);
 		public static readonly EventFunction<ISelectHandler> selectHandler = (h, d) => h.OnSelect(d);
 		public static readonly EventFunction<IDeselectHandler> deselectHandler = (h, d) => h.OnDeselect(d);
+		public static readonly EventFunction<ISubmitHandler> submitHandler = (h, d) => h.OnSubmit(d);
 
 		// Calls the handler on every enabled component of the object that implements T; true if any did.
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler

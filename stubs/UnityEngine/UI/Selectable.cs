@@ -29,7 +29,7 @@ namespace UnityEngine.UI
 	}
 
 	// onClick: what the inspector's On Click list calls (the host adds the calls).
-	public class Button : Selectable
+	public class Button : Selectable, ISubmitHandler
 	{
 		public class ButtonClickedEvent
 		{
@@ -40,6 +40,13 @@ namespace UnityEngine.UI
 		}
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		// Submit presses the button, as a click does.
+		public virtual void OnSubmit(BaseEventData eventData)
+		{
+			if (IsActive() && interactable)
+				onClick.Invoke();
+		}
 	}
 
 	public class Scrollbar : Selectable
