@@ -29,4 +29,16 @@ public class Issue20Tests
 		run.Do("press Menu", "press SelectDownK", "press SelectDownK", "press Submit");
 		Assert.Contains("Feedback form:", run.host.Screen());
 	}
+
+	// The crusher that a floor switch sends pins the player against the wall: the push out of the
+	// block does not carry the player through the wall, and the crush lands.
+	[Fact]
+	public void TheFloorSwitchCrusherCrushesThePlayerAgainstTheWall()
+	{
+		GameRun run = new GameRun();
+		SwitchFloor floorSwitch = run.gc.objectRealList.OfType<SwitchFloor>().First();
+		run.player.Teleport(floorSwitch.tr.position);
+		run.Do("wait 60");
+		Assert.True(run.player.dead);
+	}
 }

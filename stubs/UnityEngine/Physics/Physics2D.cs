@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Physics2D (headless): queries over the live colliders of the scene (point,
 // circle, ray, line; layer masks; triggers are hit) and Simulate, which the engine loop calls each fixed
-// step: moves the bodies, pushes dynamic bodies out of solid colliders, and sends the trigger and
+// step: moves the bodies, pushes dynamic bodies out of solid colliders (never across another), and sends the trigger and
 // collision messages (Enter/Stay/Exit) to the objects of both colliders and of their bodies.
 using System;
 using System.Collections.Generic;
@@ -206,7 +206,26 @@ namespace UnityEngine
 			foreach (Entry e in parts) e.shape.Translate(d);
 		}
 
-		// Pushes one dynamic body's solid parts out of the static and kinematic solid colliders.
+		static readonly List<Entry> across = new List<Entry>();
+
+		// True when pushing a body's part by d out of the collider "from" would carry the part's centre
+		// through another solid collider (or out of one it is in), as out through a wall.
+		static bool Crosses(Rigidbody2D body, Entry e, Entry from, Vector2 d)
+		{
+			float len = d.magnitude;
+			if (len < 1E-09f) return false;
+			Near(e.shape, len, across);
+			foreach (Entry o in across)
+			{
+				if (o == from || o.body == body || ignored.Contains(Key(e.col, o.col))) continue;
+				float t; Vector2 n;
+				if (o.shape.Raycast(e.shape.c, d / len, len, out t, out n)) return true;
+			}
+			return false;
+		}
+
+		// Pushes one dynamic body's solid parts out of the static and kinematic solid colliders; a push
+		// that would carry a part's centre across another solid collider is left out.
 		static Vector2 ResolveStatic(Rigidbody2D body, List<Entry> parts, List<Entry> near)
 		{
 			Vector2 moved = Vector2.zero;
@@ -223,6 +242,7 @@ namespace UnityEngine
 						float depth = Shape2D.Depth(e.shape, o.shape, out n);
 						if (depth <= 0f) continue;
 						Vector2 d = n * depth;
+						if (Crosses(body, e, o, d)) continue;
 						MoveBody(parts, d);
 						moved += d;
 						float vn = Vector2.Dot(body.velocity, n);
