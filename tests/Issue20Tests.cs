@@ -41,4 +41,75 @@ public class Issue20Tests
 		run.Do("wait 60");
 		Assert.True(run.player.dead);
 	}
+
+	// A Normal start is the run's first floor, named as the game names it; the player indicator waits
+	// closed; show prints the HUD, a door's state, and no helper objects.
+	[Fact]
+	public void ANormalStartIsFloorOneAndShowPrintsTheHud()
+	{
+		GameRun run = new GameRun();
+		Assert.Contains("Loaded Normal floor 1 (" + run.gc.floorName + ")", run.output.ToString());
+		Assert.Equal("1-1", run.gc.floorNameNum);
+		Assert.False(run.player.playerIndicator.gameObject.activeSelf);
+
+		run.player.inventory.AddItem("Pistol", 12);
+		run.Do("wait 5");
+		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		run.player.Teleport(door.tr.position + new Vector3(0f, -1f, 0f));
+		run.Do("wait 3");
+		string screen = run.host.Screen();
+		Assert.Contains("HUD: health 60 / 60, money 0, weapon Pistol 12", screen);
+		Assert.Contains("object Door (closed, locked) at " + ScreenView.At(door.tr), screen);
+		Assert.DoesNotContain("object  at", screen);
+	}
+
+	// A tutorial start throws nothing before the player exists.
+	[Fact]
+	public void ATutorialStartThrowsNothing()
+	{
+		GameRun run = new GameRun(1, "Tutorial");
+		Assert.DoesNotContain("Exception", run.output.ToString());
+	}
+
+	// A locked outside door opens from inside without a key; a window offers rapping from outside;
+	// a door broken by fists goes without an exception.
+	[Fact]
+	public void DoorAndWindowHelpersMarkTheInside()
+	{
+		GameRun run = new GameRun();
+		Agent p = run.player;
+		Door locked = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		p.tr.position = locked.tr.position + new Vector3(0f, 0.9f, 0f);
+		run.Do("hold MoveDownK 5", "wait 5", "press InteractK", "wait 30");
+		Assert.True(locked.open);
+
+		Window window = UnityEngine.Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
+		Vector3 inside = window.windowHelper.tr.position - window.tr.position;
+		p.tr.position = window.tr.position - inside * 1.4f;
+		run.Do("hold " + (window.windowHelperDir == "N" ? "MoveUpK" : window.windowHelperDir == "S" ? "MoveDownK" : window.windowHelperDir == "E" ? "MoveRightK" : "MoveLeftK") + " 5", "wait 5", "press InteractK", "wait 5");
+		Assert.Contains("Rap", run.Buttons());
+
+		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (70)");
+		p.tr.position = door.tr.position + new Vector3(0f, -0.9f, 0f);
+		run.Do("press CancelK", "hold MoveUpK 5", GameRun.Aim(door.tr.position));
+		for (int i = 0; i < 10 && !door.destroyed; i++)
+			run.Do("press AttackK", "wait 20");
+		Assert.True(door.destroyed);
+		Assert.DoesNotContain("Exception", run.output.ToString());
+	}
+
+	// show while the next floor loads says so, and throws nothing.
+	[Fact]
+	public void ShowWhileTheNextFloorLoads()
+	{
+		GameRun run = new GameRun();
+		foreach (Quest quest in run.gc.quests.mainQuestList)
+			quest.questStatus = "Done";
+		run.player.tr.position = run.gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
+		run.Do("hold MoveUpK 40");
+		for (int i = 0; i < 160; i++)
+			run.Do("wait 1", "show");
+		Assert.Contains("== the floor is loading", run.output.ToString());
+		Assert.DoesNotContain("error:", run.output.ToString());
+	}
 }
