@@ -57,6 +57,9 @@ public class GameHost
 		SceneManager.sceneLoader = sceneName => { sceneStart = UnityEngine.Time.time; Scene.Build(sceneName, options); };
 		sceneStart = UnityEngine.Time.time;
 		Scene.Build("MainGame", options);
+		// A new run's first floor is 1 (LoadLevel.RestartGame2); floor 0 is the lobby (HomeBase).
+		if (options.levelType == "Normal")
+			GameObject.Find("SessionDataBig").GetComponent<SessionDataBig>().curLevel = 1;
 		RunUntilLoaded();
 	}
 
@@ -169,6 +172,12 @@ public class GameHost
 		// The game controller waits 0.1 s for its real start before players may come.
 		if (options.online && gc != null && gc != spawnedFor && UnityEngine.Time.time - sceneStart > 0.1f)
 			SpawnPlayers();
+
+		// The HUD's weapon slot opens once its player exists.
+		if (gc != null)
+			foreach (NonClickableGUI gui in new[] { gc.nonClickableGUI, gc.nonClickableGUI2 })
+				if (gui != null && gui.agent != null)
+					gui.transform.Find("WeaponSlot").gameObject.SetActive(true);
 	}
 
 	public void Step(int frames)
@@ -177,14 +186,25 @@ public class GameHost
 			Step();
 	}
 
-	// A name is a key (KeyCode), a mouse button (Mouse0..2), a named button or action, or an axis
-	// with the value it is held at (P2:MoveXJ=-1).
+	// The stick's directions, which set the move axes that Movement reads for a gamepad player.
+	static readonly Dictionary<string, KeyValuePair<string, float>> stick = new Dictionary<string, KeyValuePair<string, float>>
+	{
+		{ "MoveLeftJ", new KeyValuePair<string, float>("MoveXJ", -1f) },
+		{ "MoveRightJ", new KeyValuePair<string, float>("MoveXJ", 1f) },
+		{ "MoveUpJ", new KeyValuePair<string, float>("MoveYJ", 1f) },
+		{ "MoveDownJ", new KeyValuePair<string, float>("MoveYJ", -1f) },
+	};
+
+	// A name is a key (KeyCode), a mouse button (Mouse0..2), a stick direction ("P2:MoveLeftJ") or a
+	// named button or action.
 	void SetInput(string name, bool down)
 	{
 		KeyCode key;
+		string prefix = name.Substring(0, name.IndexOf(':') + 1);
+		string action = name.Substring(prefix.Length);
 
-		if (name.Contains("="))
-			Input.SetAxis(name.Substring(0, name.IndexOf('=')), down ? float.Parse(name.Substring(name.IndexOf('=') + 1), CultureInfo.InvariantCulture) : 0f);
+		if (stick.ContainsKey(action))
+			Input.SetAxis(prefix + stick[action].Key, down ? stick[action].Value : 0f);
 		else if (name.StartsWith("Mouse") && name.Length == 6 && char.IsDigit(name[5]))
 			Input.SetMouseButton(name[5] - '0', down);
 		else if (Enum.TryParse(name, out key))
@@ -327,9 +347,14 @@ public class GameHost
 	public string Screen()
 	{
 		StringBuilder text = new StringBuilder();
-		Agent player = gc.playerAgent;
+		Agent player = gc != null ? gc.playerAgent : null;
+
+		if (player == null)
+			return "== the floor is loading\n";
+
 		text.AppendLine("== " + gc.floorName + " (" + gc.levelType + "), time " + UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture));
 		text.AppendLine(ScreenView.Player(player));
+		text.Append(ScreenView.Hud(player));
 		if (options.online)
 			text.AppendLine(ScreenView.Player(gc.playerAgent2));
 		text.Append(ScreenView.Nearby(player, 4f));

@@ -74,14 +74,14 @@ public class Issue27Tests
 		Chatlog clientChatlog = client.mainGUI.GetComponentInChildren<Chatlog>();
 		Vector3 start = client.tr.position;
 
-		run.Do("hold P2:MoveYJ=-1 20", "hold P2:MoveXJ=1 6", "wait 10");
+		run.Do("hold P2:MoveDownJ 20", "hold P2:MoveRightJ 6", "wait 10");
 		Assert.True(client.tr.position.y < start.y - 1.5f);
 		run.Do("press P2:InteractJ", "wait 10");
 		Assert.Contains("log: CmdInteract", run.output.ToString());
 		Assert.NotNull(client.inventory.FindItem("Banana"));
 
 		ObjectReal trashCan = gc.objectRealList.First(o => o.objectName == "TrashCan" && Vector2.Distance(o.tr.position, client.tr.position) < 4f);
-		run.Do("hold P2:MoveXJ=-1 30", "press P2:AttackJ", "wait 30", "press P2:AttackJ", "wait 30");
+		run.Do("hold P2:MoveLeftJ 30", "press P2:AttackJ", "wait 30", "press P2:AttackJ", "wait 30");
 		Assert.Contains("log: CmdDamageObject - " + trashCan.name, run.output.ToString());
 		Assert.True(trashCan.destroyed);
 
