@@ -153,6 +153,9 @@ public static class ScreenView
 		foreach (OperatingBar bar in gc.operatingBarNest.GetComponentsInChildren<OperatingBar>())
 			text.AppendLine("Operating bar: " + (bar.myText != null ? bar.myText.text : string.Empty) + " " + (bar.activeTime * 100f).ToString("0") + "%");
 
+		if (mainGUI.proTip.gameObject.activeSelf)
+			text.AppendLine("Pro tip: " + mainGUI.proTip.myText.text.Replace("\n\n", " | "));
+
 		if (gc.dialogueBox.gameObject.activeSelf && gc.dialogueBox.myText != null)
 			text.AppendLine("Dialogue: " + gc.dialogueBox.myText.text);
 

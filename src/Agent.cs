@@ -1176,11 +1176,11 @@ public class Agent : PlayfieldObject
 	string DialogueText(string type)
 	{
 		string text = gc.nameDB.GetName(agentName + "_" + type, "Dialogue");
-		if (text == agentName + "_" + type)
+		if (text == "E_" + agentName + "_" + type)
 		{
 			text = gc.nameDB.GetName("NA_" + type, "Dialogue");
 		}
-		if (text == "NA_" + type)
+		if (text == "E_NA_" + type)
 		{
 			text = gc.nameDB.GetName(type, "Dialogue");
 		}

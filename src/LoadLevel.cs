@@ -293,6 +293,10 @@ public class LoadLevel : MonoBehaviour
 			yield return null;
 			Safely(gc.tutorial.StartCinematics, "StartCinematics");
 		}
+		for (int i = 0; i < gc.playerAgentList.Count; i++)
+		{
+			gc.playerAgentList[i].mainGUI.proTip.ClearProTip();
+		}
 		Debug.Log("Level loaded: " + gc.floorName + " (" + gc.levelType + "), " + placed.Count + " chunks, " + gc.agentList.Count + " agents, " + gc.objectRealList.Count + " objects, " + gc.itemList.Count + " items");
 	}
 

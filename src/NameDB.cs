@@ -42,7 +42,7 @@ public class NameDB : MonoBehaviour
 
 	/// <summary>
 	/// The English text for myName in the database of type. A name that the database doesn't hold
-	/// is shown as it is.
+	/// is shown with the "E_" mark before it (ProTip skips such names).
 	/// </summary>
 	public string GetName(string myName, string type)
 	{
@@ -80,7 +80,7 @@ public class NameDB : MonoBehaviour
 		}
 
 		if (row == null)
-			return myName;
+			return "E_" + myName;
 
 		return row[0];
 	}

@@ -45,7 +45,7 @@ public class J10J16J17Tests
 
 		p.inventory.AddItem("SkeletonKey", 1);
 		run.Do("press InteractK", "wait 5");
-		run.Do("click " + Button(run, "UseSkeletonKey"), "wait 30");
+		run.Do("click " + Button(run, "Use Skeleton Key"), "wait 30");
 		Assert.False(locked.locked);
 		Assert.True(locked.open);
 	}
@@ -62,7 +62,7 @@ public class J10J16J17Tests
 		p.inventory.AddItem("Lockpick", 1);
 		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
-		run.Do("click " + Button(run, "UseLockpick (1)"), "wait 30");
+		run.Do("click " + Button(run, "Use Lockpick (1)"), "wait 30");
 		Assert.True(locked.locked);
 		run.Do("wait 120");
 		Assert.False(locked.locked);

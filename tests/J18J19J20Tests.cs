@@ -67,8 +67,8 @@ public class J18J19J20Tests
 		Assert.Contains("says: Good Morning!", run.host.Screen());
 	}
 
-	// J18: leaving a floor shows the generating text and a pro tip, which the next floor keeps
-	// showing while it starts.
+	// J18: leaving a floor shows the generating text and a pro tip, one of the early tips (not a
+	// missing name), which is gone once the next floor has loaded.
 	[Fact]
 	public void AProTipShowsBetweenFloors()
 	{
@@ -76,10 +76,13 @@ public class J18J19J20Tests
 		run.gc.mainGUI.fader.FadedOut();
 		string shown = run.gc.mainGUI.proTip.myText.text;
 		Assert.StartsWith(run.gc.nameDB.GetName("GeneratingFloor", "Interface"), shown);
-		Assert.Contains(run.gc.nameDB.GetName("Protip", "Interface") + ": ", shown);
+		Assert.Contains(new[] { 1, 2, 3 }, i => shown.EndsWith(run.gc.nameDB.GetName("Protip", "Interface") + ": " + run.gc.nameDB.GetName("Protip_Early_" + i, "Dialogue")));
+		Assert.DoesNotContain("E_", shown);
+		Assert.Contains("Pro tip: " + shown.Replace("\n\n", " | "), run.host.Screen());
 
 		Assert.True(run.host.RunUntilLoaded());
-		Assert.Equal(shown, run.gc.mainGUI.proTip.myText.text);
+		Assert.DoesNotContain("Pro tip:", run.host.Screen());
+		Assert.False(run.gc.mainGUI.proTip.gameObject.activeSelf);
 	}
 
 	// J19: the menu key opens the main menu (the game pauses), the select keys move its selection,

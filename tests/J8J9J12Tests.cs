@@ -125,7 +125,7 @@ public class J8J9J12Tests
 		CapsuleMachine capsule = (CapsuleMachine)Object(run, "CapsuleMachine");
 		Face(run, capsule);
 		run.Do("press InteractK");
-		Assert.Equal("SpawnCapsuleItem - $" + capsule.myPrice + "|Done", run.Buttons());
+		Assert.Equal("Buy Capsule - $" + capsule.myPrice + "|Done", run.Buttons());
 		int things = Things(player);
 		run.Do("click ObjectButton1");
 		Assert.Equal("I need more cash.", player.talkText.myText.text);
@@ -190,7 +190,7 @@ public class J8J9J12Tests
 		Agent player = run.player;
 		Face(run, Object(run, "Computer"));
 		run.Do("press InteractK");
-		Assert.StartsWith("ReadEmail|", run.Buttons());
+		Assert.StartsWith("Read Email|", run.Buttons());
 		run.Do("click ObjectButton1");
 		Assert.Equal("Nothing new.", player.talkText.myText.text);
 		Assert.True(player.worldSpaceGUI.openedObjectButtons);
