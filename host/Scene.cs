@@ -156,7 +156,8 @@ public static class Scene
 		Text("InstructionText1", instructionText);
 		Go("InstructionTextImage1", instructionText, typeof(Image));
 
-		Go("CharacterSelect", mainGUI, typeof(CharacterSelect));
+		GameObject characterSelect = Go("CharacterSelect", mainGUI, typeof(CharacterSelect));
+		Button("StartGame", characterSelect).GetComponent<Button>().onClick.AddListener(characterSelect.GetComponent<CharacterSelect>().StartGame);
 		QuestSheet(mainGUI);
 
 		GameObject scrollingMenu = Go("ScrollingMenu", mainGUI, typeof(ScrollingMenu));

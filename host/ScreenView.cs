@@ -119,6 +119,14 @@ public static class ScreenView
 			text.AppendLine(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheet.transform.Find("ScrollView/Text").GetComponent<Text>().text, "<[^>]*>", string.Empty).TrimEnd());
 		}
 
+		if (mainGUI.openedCharacterSelect)
+		{
+			text.AppendLine("Character select open");
+
+			foreach (Button button in mainGUI.characterSelect.GetComponentsInChildren<Button>())
+				text.AppendLine("  [" + button.name + "] " + button.transform.Find("Text").GetComponent<Text>().text);
+		}
+
 		if (mainGUI.openedQuestSheet)
 		{
 			text.AppendLine("Quest sheet open");
