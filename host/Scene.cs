@@ -150,6 +150,7 @@ public static class Scene
 
 		GameObject characterSheet = Go("CharacterSheet", mainGUI, typeof(CharacterSheet));
 		characterSheet.GetComponent<CharacterSheet>().statsScreenGO = Go("StatsScreen", Prefabs.holder, typeof(StatsScreen));
+		Text("Text", characterSheet.GetComponent<CharacterSheet>().statsScreenGO);
 		Text("Text", Go("ScrollView", characterSheet, typeof(ScrollRect)));
 		Go("Scrollbar", characterSheet, typeof(Scrollbar));
 		GameObject instructionText = Go("InstructionText", characterSheet);

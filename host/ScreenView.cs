@@ -117,6 +117,7 @@ public static class ScreenView
 		{
 			text.AppendLine("Character sheet open: " + player.skillBar.transform.Find("SkillBarText").GetComponent<Text>().text);
 			text.AppendLine(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheet.transform.Find("ScrollView/Text").GetComponent<Text>().text, "<[^>]*>", string.Empty).TrimEnd());
+			text.Append(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheetScript.statsScreen.statsText.text, "<[^>]*>", string.Empty));
 		}
 
 		if (mainGUI.openedCharacterSelect)

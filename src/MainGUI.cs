@@ -235,14 +235,15 @@ public class MainGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The floor is over for this player: after a moment the stats of the floor are shown, then the
-	/// screen fades out and the next floor is generated.
+	/// The floor is over for this player: after a moment the stats of the floor are shown (and its
+	/// bonuses awarded), then the screen fades out and the next floor is generated.
 	/// </summary>
 	public IEnumerator ShowStatsScreenDelayed()
 	{
 		yield return new WaitForSeconds(1f);
 		HideEverything();
 		characterSheetScript.statsScreen.agent = agent;
+		characterSheetScript.statsScreen.ShowFloorTally();
 		ShowCharacterSheet();
 		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(2f));
 		HideCharacterSheet();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,16 @@ using Xunit;
 /// </summary>
 public class Issue25Tests
 {
+	// Ends the floor as a player does: the main quests done, the player walks into the exit.
+	static void WalkIntoTheExit(GameRun run)
+	{
+		foreach (Quest quest in run.gc.quests.mainQuestList)
+			quest.questStatus = "Done";
+		run.player.tr.position = run.gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
+		run.Do("hold MoveUpK 40", "wait 10");
+		Assert.True(run.player.finishedLevel);
+	}
+
 	// At the home base the elevator opens the character select, whose button starts the run on
 	// floor 1.
 	[Fact]
@@ -22,5 +33,28 @@ public class Issue25Tests
 		Assert.Equal("Normal", run.gc.levelType);
 		Assert.Equal(1, run.gc.sessionDataBig.curLevel);
 		Assert.StartsWith("== Slums 1 (Normal)", run.host.Screen());
+	}
+
+	// At a floor's end the stats screen shows the floor's counts and the bonuses earned, whose
+	// points are added.
+	[Fact]
+	public void AFloorsEndShowsTheTallyAndAddsTheBonuses()
+	{
+		GameRun run = new GameRun();
+		run.Do("wait 5");
+		run.player.statusEffects.ChangeHealth(-10f);
+		int points = run.gc.sessionData.skillPoints[1];
+		WalkIntoTheExit(run);
+		run.Do("wait 80");
+
+		string screen = run.host.Screen();
+		Assert.Contains("Damage Taken: 10\n", screen);
+		Assert.Contains("Killed: 0\n", screen);
+		Assert.Contains("No Kills\n", screen);
+		Assert.Contains("No Destruction\n", screen);
+		Assert.DoesNotContain("No Damage Taken", screen);
+		run.Do("wait 60");
+		int quests = run.gc.quests.mainQuestList.Count;
+		Assert.Equal(points + 100 + 100 + 200 + 100 + 200 * quests, run.gc.sessionData.skillPoints[1]);
 	}
 }

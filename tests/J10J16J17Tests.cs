@@ -95,6 +95,8 @@ public class J10J16J17Tests
 		p.inventory.AddItem("Money", 50);
 		p.statusEffects.AddTrait("Strong");
 		p.health = 40f;
+		// No level-up from the floor's bonuses, which would heal the player.
+		gc.sessionData.skillLevel[1] = 5;
 		p.tr.position = gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
 		run.Do("hold MoveUpK 40", "wait 10");
 		Assert.False(gc.quests.floorComplete);
