@@ -411,6 +411,11 @@ public class Agent : PlayfieldObject
 		else
 		{
 			SetupStats();
+			// A follower from the floor before keeps the health it had there.
+			if (npcFromPreviousLevel > 0)
+			{
+				health = gc.sessionData.health[npcFromPreviousLevel];
+			}
 		}
 		NetworkobjectName = agentName;
 		agentRealName = gc.nameDB != null ? gc.nameDB.GetName(agentName, "Agent") : agentName;

@@ -261,6 +261,7 @@ public class LoadLevel : MonoBehaviour
 
 		Safely(ScanPathfinding, "ScanPathfinding");
 		PlacePlayers(placed);
+		StartCoroutine(SpawnFollowers());
 		if (gc.minimap != null)
 		{
 			Safely(gc.minimap.UpdateMiniMap, "UpdateMiniMap");
@@ -312,6 +313,34 @@ public class LoadLevel : MonoBehaviour
 		catch (Exception e)
 		{
 			Debug.LogError(passName + " failed: " + e);
+		}
+	}
+
+	/// <summary>
+	/// The followers that came along from the floor before (SessionData.StoreFollowers) appear beside
+	/// their leader; once they have started, they are the leader's again, as a hired agent is.
+	/// </summary>
+	private IEnumerator SpawnFollowers()
+	{
+		List<Agent> followers = new List<Agent>();
+		for (int num = 3; num < gc.sessionData.employerNum.Length; num++)
+		{
+			if (gc.sessionData.gotData && gc.sessionData.employerNum[num] != 0)
+			{
+				Agent leader = gc.sessionData.employerNum[num] == 2 ? gc.playerAgent2 : gc.playerAgent;
+				Agent follower = gc.spawnerMain.SpawnAgent(leader.tr.position + new Vector3(0f, -0.64f, 0f), null, gc.sessionData.agentName[num]);
+				follower.npcFromPreviousLevel = num;
+				follower.canGoBetweenLevels = true;
+				follower.employer = leader;
+				followers.Add(follower);
+			}
+		}
+		yield return null;
+		foreach (Agent follower in followers)
+		{
+			follower.relationships.SetRel(follower.employer, "Aligned");
+			follower.employer.relationships.SetRel(follower, "Aligned");
+			follower.relationships.StartCoroutine(follower.relationships.joinPartyDelay(follower.employer));
 		}
 	}
 

@@ -236,7 +236,8 @@ public class MainGUI : MonoBehaviour
 
 	/// <summary>
 	/// The floor is over for this player: after a moment the stats of the floor are shown (and its
-	/// bonuses awarded), then the screen fades out and the next floor is generated.
+	/// bonuses awarded), the player and the followers that go along are stored, then the screen
+	/// fades out and the next floor is generated.
 	/// </summary>
 	public IEnumerator ShowStatsScreenDelayed()
 	{
@@ -248,6 +249,7 @@ public class MainGUI : MonoBehaviour
 		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(2f));
 		HideCharacterSheet();
 		gc.sessionData.Store(agent.isPlayer, agent);
+		gc.sessionData.StoreFollowers(agent);
 
 		if (agent == gc.playerAgent)
 		{

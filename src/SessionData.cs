@@ -241,6 +241,33 @@ public class SessionData : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Keeps the leader's followers that go along to the next floor (those that can go between
+	/// levels and want to exit) as numbers 3 and up, with the leader's number in employerNum;
+	/// the leader's followers of the floor before are dropped.
+	/// </summary>
+	public void StoreFollowers(Agent leader)
+	{
+		for (int num = 3; num < employerNum.Length; num++)
+		{
+			if (employerNum[num] == leader.isPlayer)
+				employerNum[num] = 0;
+		}
+
+		int followerNum = 3;
+		foreach (Agent follower in GameController.gameController.agentList)
+		{
+			if (follower.employer == leader && follower.canGoBetweenLevels && follower.wantsToExit && !follower.dead)
+			{
+				while (employerNum[followerNum] != 0)
+					followerNum++;
+
+				Store(followerNum, follower);
+				employerNum[followerNum] = leader.isPlayer;
+			}
+		}
+	}
+
+	/// <summary>
 	/// Puts the stored items back into their slots and equips what was equipped.
 	/// </summary>
 	public void RetrieveInventory(int num, Agent myAgent)

@@ -57,4 +57,37 @@ public class Issue25Tests
 		int quests = run.gc.quests.mainQuestList.Count;
 		Assert.Equal(points + 100 + 100 + 200 + 100 + 200 * quests, run.gc.sessionData.skillPoints[1]);
 	}
+
+	// A follower that can go between levels (as an escaped prisoner can) reaches the exit with
+	// the player and stands beside them on the next floor, with its health and items.
+	[Fact]
+	public void AFollowerComesAlongToTheNextFloor()
+	{
+		GameRun run = new GameRun();
+		Agent hobo = run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
+		run.player.inventory.AddItem("Money", 100);
+		hobo.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
+		run.Do(GameRun.Aim(hobo.tr.position), "wait 3", "press InteractK", "click ObjectButton1", "wait 5");
+		Assert.Same(run.player, hobo.employer);
+		hobo.canGoBetweenLevels = true;
+		hobo.inventory.AddItem("Banana", 2);
+
+		WalkIntoTheExit(run);
+		hobo.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
+		Assert.True(hobo.wantsToExit);
+		float health = hobo.health;
+		run.Do("wait 300");
+
+		Assert.True(run.gc.loadComplete);
+		Agent follower = run.gc.agentList.Single(a => a.npcFromPreviousLevel > 0);
+		Assert.Equal("Hobo", follower.agentName);
+		Assert.Same(run.player, follower.employer);
+		Assert.Equal("Follow", follower.job);
+		Assert.Equal("Aligned", follower.relationships.GetRel(run.player));
+		Assert.True(Vector2.Distance(follower.tr.position, run.player.tr.position) < 1.5f);
+		Assert.Equal(health, follower.health);
+		Assert.Equal(2, follower.inventory.FindItem("Banana").invItemCount);
+		Assert.Contains("agent Hobo (Aligned", run.host.Screen());
+		Assert.DoesNotContain("Error", run.output.ToString());
+	}
 }
