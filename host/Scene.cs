@@ -184,9 +184,10 @@ public static class Scene
 			GameObject menu = Go(menuName, mainGUI, typeof(MenuGUI));
 			Text("InstructionText", menu);
 			MenuGUI menuGUI = menu.GetComponent<MenuGUI>();
-			foreach (string buttonName in new[] { "StartNewGame", "GiveFeedback", "Quit" })
+			foreach (string buttonName in new[] { "StartNewGame", "ContinueGame", "GiveFeedback", "Quit" })
 				Button(buttonName, menu, typeof(MenuButtonHelper));
 			MenuButton(menu, "StartNewGame").onClick.AddListener(menuGUI.StartNewGame);
+			MenuButton(menu, "ContinueGame").onClick.AddListener(menuGUI.ContinueGame);
 			MenuButton(menu, "Quit").onClick.AddListener(menuGUI.Quit);
 			menu.GetComponent<MenuGUI>().controlMapper = Go("ControlMapper", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();
 			menu.GetComponent<MenuGUI>().controlMapper2 = Go("ControlMapper2", menu, typeof(ControlMapper)).GetComponent<ControlMapper>();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Rewired.UI.ControlMapper;
 
@@ -30,6 +31,7 @@ public class MenuGUI : MonoBehaviour
 	public void ShowMenu()
 	{
 		gameObject.SetActive(true);
+		transform.FindChild("ContinueGame").gameObject.SetActive(gc.saveGame.IsValid());
 		onMenu = true;
 		gc.mainTimeScale = 0f;
 		gc.audioHandler.Play(gc.playerAgent, "OpenMenu");
@@ -99,6 +101,21 @@ public class MenuGUI : MonoBehaviour
 			if (gc.coopMode)
 				gc.playerAgent2.Suicide();
 		}
+	}
+
+	/// <summary>
+	/// The ContinueGame button's On Click, shown when SavedGame.dat holds a valid run: that run's
+	/// players, items and followers are read back and its floor is generated, with this session's
+	/// random lists.
+	/// </summary>
+	public void ContinueGame()
+	{
+		HideMenu();
+		gc.saveGame.Load();
+		gc.sessionData.gotData = true;
+		gc.sessionData.randomListTable = gc.rnd.randomListTable;
+		gc.sessionDataBig.nextLevelType = "Normal";
+		SceneManager.LoadScene("MainGame");
 	}
 
 	public void Quit()

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -89,5 +90,35 @@ public class Issue25Tests
 		Assert.Equal(2, follower.inventory.FindItem("Banana").invItemCount);
 		Assert.Contains("agent Hobo (Aligned", run.host.Screen());
 		Assert.DoesNotContain("Error", run.output.ToString());
+	}
+
+	// After a floor's end (the run is saved) and a new start with the same data folder, the main
+	// menu's continue button brings the saved run back: its floor, items and money.
+	[Fact]
+	public void TheMenuContinuesTheSavedRun()
+	{
+		GameRun run = new GameRun();
+		run.player.inventory.AddItem("FirstAidKit", 3);
+		run.player.inventory.AddItem("Money", 50);
+		WalkIntoTheExit(run);
+		run.Do("wait 300");
+		int savedLevel = run.gc.sessionDataBig.curLevel;
+
+		StringWriter output = new StringWriter();
+		GameHost host = new GameHost(new HostOptions { seed = 1, dataPath = run.dataPath }, output);
+		host.Start();
+		GameController gc = GameController.gameController;
+		Assert.Equal(0, gc.playerAgent.inventory.money.invItemCount);
+		host.Command("press Menu");
+		Assert.Contains("[ContinueGame] Continue Game", host.Screen());
+		host.Command("click ContinueGame");
+		Assert.True(host.RunUntilLoaded());
+
+		gc = GameController.gameController;
+		Assert.Equal(savedLevel, gc.sessionDataBig.curLevel);
+		Assert.Equal(50, gc.playerAgent.inventory.money.invItemCount);
+		Assert.Equal(3, gc.playerAgent.inventory.FindItem("FirstAidKit").invItemCount);
+		Assert.Contains("money 50", host.Screen());
+		Assert.DoesNotContain("Error", output.ToString());
 	}
 }

@@ -147,27 +147,25 @@ public class J10J16J17Tests
 		Assert.Equal(60, GameController.gameController.sessionDataBig.musicVolume);
 	}
 
-	// J17: a run saved mid-game (the players' state as a floor's end stores it) is read back from
-	// SavedGame.dat at the next start; Invalidate marks the file unusable.
+	// J17: a run saved mid-game (the players' state as a floor's end stores it) is offered at the
+	// next start by the main menu's continue button (Issue25Tests continues one); once Invalidate
+	// marks SavedGame.dat unusable, it is not offered.
 	[Fact]
-	public void ASavedRunIsReadBackAtTheNextStart()
+	public void ASavedRunIsOfferedAtTheNextStartUntilInvalidated()
 	{
 		GameRun run = new GameRun();
 		GameController gc = run.gc;
 		run.player.inventory.AddItem("FirstAidKit", 3);
-		run.player.health = 33f;
 		gc.sessionData.Store(1, run.player);
-		gc.sessionDataBig.curLevel = 3;
 		gc.saveGame.Save();
 
-		Start(run.dataPath, new StringWriter());
-		gc = GameController.gameController;
-		Assert.True(gc.saveGame.IsValid());
-		gc.saveGame.Load();
-		Assert.Equal(3, gc.sessionDataBig.curLevel);
-		Assert.Equal(33f, gc.sessionData.health[1]);
-		Assert.Contains(gc.sessionData.invItemList[1], i => i.invItemName == "FirstAidKit" && i.invItemCount == 3);
-		gc.saveGame.Invalidate();
-		Assert.False(gc.saveGame.IsValid());
+		GameHost host = Start(run.dataPath, new StringWriter());
+		host.Command("press Menu");
+		Assert.Contains("[ContinueGame] Continue Game", host.Screen());
+		GameController.gameController.saveGame.Invalidate();
+
+		host = Start(run.dataPath, new StringWriter());
+		host.Command("press Menu");
+		Assert.DoesNotContain("ContinueGame", host.Screen());
 	}
 }
