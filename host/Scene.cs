@@ -160,13 +160,15 @@ public static class Scene
 
 		GameObject characterSheet = Go("CharacterSheet", mainGUI, typeof(CharacterSheet));
 		characterSheet.GetComponent<CharacterSheet>().statsScreenGO = Go("StatsScreen", Prefabs.holder, typeof(StatsScreen));
+		Text("Text", characterSheet.GetComponent<CharacterSheet>().statsScreenGO);
 		Text("Text", Go("ScrollView", characterSheet, typeof(ScrollRect)));
 		Go("Scrollbar", characterSheet, typeof(Scrollbar));
 		GameObject instructionText = Go("InstructionText", characterSheet);
 		Text("InstructionText1", instructionText);
 		Go("InstructionTextImage1", instructionText, typeof(Image));
 
-		Go("CharacterSelect", mainGUI, typeof(CharacterSelect));
+		GameObject characterSelect = Go("CharacterSelect", mainGUI, typeof(CharacterSelect));
+		Button("StartGame", characterSelect).GetComponent<Button>().onClick.AddListener(characterSelect.GetComponent<CharacterSelect>().StartGame);
 		QuestSheet(mainGUI);
 
 		GameObject scrollingMenu = Go("ScrollingMenu", mainGUI, typeof(ScrollingMenu));
@@ -192,9 +194,10 @@ public static class Scene
 			GameObject menu = Go(menuName, mainGUI, typeof(MenuGUI));
 			Text("InstructionText", menu);
 			MenuGUI menuGUI = menu.GetComponent<MenuGUI>();
-			foreach (string buttonName in new[] { "StartNewGame", "SettingsButton", "ReadThisButton", "GiveFeedback", "Quit" })
+			foreach (string buttonName in new[] { "StartNewGame", "ContinueGame", "SettingsButton", "ReadThisButton", "GiveFeedback", "Quit" })
 				Button(buttonName, menu, typeof(MenuButtonHelper));
 			MenuButton(menu, "StartNewGame").onClick.AddListener(menuGUI.StartNewGame);
+			MenuButton(menu, "ContinueGame").onClick.AddListener(menuGUI.ContinueGame);
 			MenuButton(menu, "Quit").onClick.AddListener(menuGUI.Quit);
 			menu.GetComponent<MenuGUI>().controlMapper = ControlMapperScreen("ControlMapper", menu);
 			menu.GetComponent<MenuGUI>().controlMapper2 = ControlMapperScreen("ControlMapper2", menu);

@@ -168,6 +168,15 @@ public static class ScreenView
 		{
 			text.AppendLine("Character sheet open: " + player.skillBar.transform.Find("SkillBarText").GetComponent<Text>().text);
 			text.AppendLine(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheet.transform.Find("ScrollView/Text").GetComponent<Text>().text, "<[^>]*>", string.Empty).TrimEnd());
+			text.Append(System.Text.RegularExpressions.Regex.Replace(mainGUI.characterSheetScript.statsScreen.statsText.text, "<[^>]*>", string.Empty));
+		}
+
+		if (mainGUI.openedCharacterSelect)
+		{
+			text.AppendLine("Character select open");
+
+			foreach (Button button in mainGUI.characterSelect.GetComponentsInChildren<Button>())
+				text.AppendLine("  [" + button.name + "] " + button.transform.Find("Text").GetComponent<Text>().text);
 		}
 
 		if (mainGUI.openedQuestSheet)
@@ -209,6 +218,9 @@ public static class ScreenView
 
 		foreach (OperatingBar bar in gc.operatingBarNest.GetComponentsInChildren<OperatingBar>())
 			text.AppendLine("Operating bar: " + (bar.myText != null ? bar.myText.text : string.Empty) + " " + (bar.activeTime * 100f).ToString("0") + "%");
+
+		if (mainGUI.proTip.gameObject.activeSelf)
+			text.AppendLine("Pro tip: " + mainGUI.proTip.myText.text.Replace("\n\n", " | "));
 
 		if (gc.dialogueBox.gameObject.activeSelf && gc.dialogueBox.myText != null)
 			text.AppendLine("Dialogue: " + gc.dialogueBox.myText.text);

@@ -415,6 +415,11 @@ public class Agent : PlayfieldObject
 		else
 		{
 			SetupStats();
+			// A follower from the floor before keeps the health it had there.
+			if (npcFromPreviousLevel > 0)
+			{
+				health = gc.sessionData.health[npcFromPreviousLevel];
+			}
 		}
 		NetworkobjectName = agentName;
 		agentRealName = gc.nameDB != null ? gc.nameDB.GetName(agentName, "Agent") : agentName;
@@ -1180,11 +1185,11 @@ public class Agent : PlayfieldObject
 	string DialogueText(string type)
 	{
 		string text = gc.nameDB.GetName(agentName + "_" + type, "Dialogue");
-		if (text == agentName + "_" + type)
+		if (text == "E_" + agentName + "_" + type)
 		{
 			text = gc.nameDB.GetName("NA_" + type, "Dialogue");
 		}
-		if (text == "NA_" + type)
+		if (text == "E_NA_" + type)
 		{
 			text = gc.nameDB.GetName(type, "Dialogue");
 		}

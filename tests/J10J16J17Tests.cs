@@ -43,7 +43,7 @@ public class J10J16J17Tests
 
 		p.inventory.AddItem("SkeletonKey", 1);
 		run.Do("press InteractK", "wait 5");
-		run.Do("click " + Button(run, "UseSkeletonKey"), "wait 30");
+		run.Do("click " + Button(run, "Use Skeleton Key"), "wait 30");
 		Assert.False(locked.locked);
 		Assert.True(locked.open);
 	}
@@ -59,7 +59,7 @@ public class J10J16J17Tests
 		p.inventory.AddItem("Lockpick", 1);
 		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
-		run.Do("click " + Button(run, "UseLockpick (1)"), "wait 30");
+		run.Do("click " + Button(run, "Use Lockpick (1)"), "wait 30");
 		Assert.True(locked.locked);
 		run.Do("wait 120");
 		Assert.False(locked.locked);
@@ -92,6 +92,8 @@ public class J10J16J17Tests
 		p.inventory.AddItem("Money", 50);
 		p.statusEffects.AddTrait("Strong");
 		p.health = 40f;
+		// No level-up from the floor's bonuses, which would heal the player.
+		gc.sessionData.skillLevel[1] = 5;
 		p.tr.position = gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
 		run.Do("hold MoveUpK 40", "wait 10");
 		Assert.False(gc.quests.floorComplete);
@@ -142,27 +144,25 @@ public class J10J16J17Tests
 		Assert.Equal(60, GameController.gameController.sessionDataBig.musicVolume);
 	}
 
-	// J17: a run saved mid-game (the players' state as a floor's end stores it) is read back from
-	// SavedGame.dat at the next start; Invalidate marks the file unusable.
+	// J17: a run saved mid-game (the players' state as a floor's end stores it) is offered at the
+	// next start by the main menu's continue button (Issue25Tests continues one); once Invalidate
+	// marks SavedGame.dat unusable, it is not offered.
 	[Fact]
-	public void ASavedRunIsReadBackAtTheNextStart()
+	public void ASavedRunIsOfferedAtTheNextStartUntilInvalidated()
 	{
 		GameRun run = new GameRun();
 		GameController gc = run.gc;
 		run.player.inventory.AddItem("FirstAidKit", 3);
-		run.player.health = 33f;
 		gc.sessionData.Store(1, run.player);
-		gc.sessionDataBig.curLevel = 3;
 		gc.saveGame.Save();
 
-		Start(run.dataPath, new StringWriter());
-		gc = GameController.gameController;
-		Assert.True(gc.saveGame.IsValid());
-		gc.saveGame.Load();
-		Assert.Equal(3, gc.sessionDataBig.curLevel);
-		Assert.Equal(33f, gc.sessionData.health[1]);
-		Assert.Contains(gc.sessionData.invItemList[1], i => i.invItemName == "FirstAidKit" && i.invItemCount == 3);
-		gc.saveGame.Invalidate();
-		Assert.False(gc.saveGame.IsValid());
+		GameHost host = Start(run.dataPath, new StringWriter());
+		host.Command("press Menu");
+		Assert.Contains("[ContinueGame] Continue Game", host.Screen());
+		GameController.gameController.saveGame.Invalidate();
+
+		host = Start(run.dataPath, new StringWriter());
+		host.Command("press Menu");
+		Assert.DoesNotContain("ContinueGame", host.Screen());
 	}
 }
