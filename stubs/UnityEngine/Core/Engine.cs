@@ -1,5 +1,5 @@
 // The Unity player loop, headless (no Unity counterpart; the host steps it): `Engine.Step(deltaTime)`
-// runs one frame (Start, FixedUpdate steps with Physics2D.Simulate, Update, coroutines, Invokes,
+// runs one frame (Start, FixedUpdate steps with Physics2D.Simulate, the mouse messages, Update, coroutines, Invokes,
 // LateUpdate, end-of-frame coroutines, deferred destroys, scene load); `Engine.Reset()` clears the world;
 // `BeginSceneLoad`/`EndSceneLoad` hold Awake back while the host lays out a scene.
 // Also the registries and the message machinery (found by reflection, cached per type) of the core types.
@@ -55,6 +55,7 @@ namespace UnityEngine
 				Time.EndFixedStep();
 			}
 
+			SendMouseEvents();
 			RunMessage("Update");
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -91,6 +92,7 @@ namespace UnityEngine
 			byName.Clear();
 			pendingScene = null;
 			sceneLoading = false;
+			mouseOver = null;
 			Time.Reset();
 			Input.Reset();
 			Resources.Reset();
@@ -183,6 +185,38 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 			return any;
+		}
+
+		// ---- mouse messages ----
+
+		static GameObject mouseOver;
+
+		// As Unity's player does before Update: the topmost collider under the mouse (the nearest to the main
+		// camera; at the same depth a child's before its parent's, then the first made) gets OnMouseDown when
+		// mouse button 0 goes down, OnMouseEnter when the mouse comes onto it and OnMouseOver each frame; the
+		// one it leaves gets OnMouseExit.
+		static void SendMouseEvents()
+		{
+			Camera camera = Camera.main;
+			Collider2D top = null;
+			if (camera != null)
+				foreach (Collider2D c in Physics2D.OverlapPointAll(camera.ScreenToWorldPoint(Input.mousePosition)))
+					if (top == null || c.transform.position.z < top.transform.position.z
+						|| (c.transform.position.z == top.transform.position.z && c.transform.IsChildOf(top.transform) && c.transform != top.transform))
+						top = c;
+			GameObject hit = top != null ? top.gameObject : null;
+			if (hit != null && Input.GetMouseButtonDown(0))
+				SendMessage(hit, "OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+			if (mouseOver != hit)
+			{
+				if (mouseOver != null)
+					SendMessage(mouseOver, "OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
+				if (hit != null)
+					SendMessage(hit, "OnMouseEnter", null, SendMessageOptions.DontRequireReceiver);
+				mouseOver = hit;
+			}
+			if (hit != null)
+				SendMessage(hit, "OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// ---- activation ----
