@@ -166,6 +166,16 @@ public class InvInterface : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Starts targeting with an item: the cursor picks the thing (or inventory item) to use it on.
+	/// </summary>
+	public void ShowTarget(InvItem item)
+	{
+		mainGUI.targetItem = item;
+		mainGUI.targetObject = null;
+		mainGUI.showingTarget = true;
+	}
+
+	/// <summary>
 	/// Ends targeting with an item or object (the cursor that picks where to use it).
 	/// </summary>
 	public void HideTarget()

@@ -427,6 +427,11 @@ public class InvItem : IComparable<InvItem>
 			used = true;
 			return;
 		}
+		if (itemType == "Combine")
+		{
+			agent.mainGUI.invInterface.ShowTarget(this);
+			return;
+		}
 		agent.SayDialogue("CantUseItem");
 		gc.audioHandler.Play(agent, "CantDo");
 	}
@@ -462,10 +467,19 @@ public class InvItem : IComparable<InvItem>
 			Agent previousAgent = targetObject.interactingAgent;
 			targetObject.interactingAgent = agent;
 			targetObject.playerInvDatabase = agent.inventory;
-			bool usable = targetObject.UseItemOnObject(this, slotNum, combineType, "UseItem");
-			if (combineType != "Combine")
+			bool hack = (invItemName == "Laptop" || invItemName == "HackingTool") && targetObject.hackable;
+			bool usable = hack || targetObject.UseItemOnObject(this, slotNum, combineType, "UseItem");
+			if (combineType != "Combine" || !usable)
 			{
 				targetObject.interactingAgent = previousAgent;
+			}
+			else if (hack)
+			{
+				Hack(targetObject);
+			}
+			else if (usable)
+			{
+				agent.mainGUI.invInterface.HideTarget();
 			}
 			return usable;
 		}
@@ -496,6 +510,54 @@ public class InvItem : IComparable<InvItem>
 			}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// A laptop or hacking tool hacks the machine from afar: the agent works on it under an operating
+	/// bar (its InteractFar) and its hack buttons show when that is done. A hacking tool is used up
+	/// one at a time.
+	/// </summary>
+	void Hack(ObjectReal targetObject)
+	{
+		agent.mainGUI.invInterface.HideTarget();
+		agent.interactingUsingItem = this;
+		agent.interactionHelper.interactionObject = targetObject.objectSprite.gameObject;
+		agent.interactionHelper.interactionObjectReal = targetObject;
+		agent.interactionHelper.interactingFar = true;
+		if (!gc.serverPlayer)
+		{
+			agent.objectMult.CallCmdInteractFar(targetObject.objectNetID);
+		}
+		targetObject.InteractFar(agent);
+		if (invItemName == "Laptop")
+		{
+			targetObject.LaptopHack(agent);
+		}
+		else
+		{
+			targetObject.HackingToolHack(agent);
+			database.SubtractFromItemCount(this, 1);
+		}
+	}
+
+	/// <summary>
+	/// This item, held as the target tool, is put onto otherItem in the inventory: a weapon mod goes
+	/// onto a gun (once) and is used up. False when they don't go together.
+	/// </summary>
+	public bool CombineItems(InvItem otherItem)
+	{
+		if (invItemName != "AccuracyMod" || otherItem.itemType != "WeaponProjectile" || otherItem.contents.Contains(invItemName))
+		{
+			return false;
+		}
+		otherItem.contents.Add(invItemName);
+		database.SubtractFromItemCount(this, 1);
+		agent.mainGUI.invInterface.HideTarget();
+		if (gc.levelType == "Tutorial")
+		{
+			gc.tutorial.CombineItems();
+		}
+		return true;
 	}
 
 	/// <summary>

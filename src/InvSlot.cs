@@ -39,15 +39,22 @@ public class InvSlot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player chose this slot.
+	/// The player chose this slot; with an item held as the target, the chosen item is combined with it.
 	/// </summary>
 	public void PressedSlot()
 	{
 		if (item == null || item.invItemName == null)
 			return;
 
+		InvItem targetItem = invInterface.mainGUI.targetItem;
+
 		if (slotType == "Chest")
 			MoveFromChestToInventory();
+		else if (invInterface.mainGUI.showingTarget && targetItem != null)
+		{
+			if (!targetItem.CombineItems(item))
+				gc.audioHandler.Play(invInterface.agent, "CantDo");
+		}
 		else
 			invInterface.selectedSlot = this;
 

@@ -4,9 +4,9 @@ using Rewired;
 /// <summary>
 /// Turns each local player's input into the player agent's actions, every frame: aim (the target
 /// follows the mouse or the right stick), attack with the equipped weapon, interact, the special
-/// ability, the toolbar items, and the inventory, character sheet, quest sheet and menu screens.
-/// Walking is read by Movement itself. Actions are Rewired action names: a keyboard player's end
-/// in "K", a gamepad player's in "J" (the ...Str arrays hold each player's names).
+/// ability, the toolbar items, weapon cycling, and the inventory, character sheet, quest sheet and
+/// menu screens. Walking is read by Movement itself. Actions are Rewired action names: a keyboard
+/// player's end in "K", a gamepad player's in "J" (the ...Str arrays hold each player's names).
 /// </summary>
 public class PlayerControl : MonoBehaviour
 {
@@ -34,6 +34,8 @@ public class PlayerControl : MonoBehaviour
 	public string[] selectDownStr = new string[2];
 	public string[] selectLeftStr = new string[2];
 	public string[] selectRightStr = new string[2];
+	public string[] cycleWeaponUpStr = new string[2];
+	public string[] cycleWeaponDownStr = new string[2];
 
 	public bool cantPressButtons;
 	public int[] cantPressGameplayButtonsP = new int[2];
@@ -94,6 +96,8 @@ public class PlayerControl : MonoBehaviour
 			selectDownStr[i] = "SelectDown" + suffix;
 			selectLeftStr[i] = "SelectLeft" + suffix;
 			selectRightStr[i] = "SelectRight" + suffix;
+			cycleWeaponUpStr[i] = "CycleWeaponUp" + suffix;
+			cycleWeaponDownStr[i] = "CycleWeaponDown" + suffix;
 		}
 	}
 
@@ -194,7 +198,9 @@ public class PlayerControl : MonoBehaviour
 
 		if (pressButtonDown(cancelStr[i], agent))
 		{
-			if ((agent.worldSpaceGUI.openedObjectButtons || mainGUI.openedInventory) && interactionObjectReal != null)
+			if (mainGUI.showingTarget)
+				mainGUI.invInterface.HideTarget();
+			else if ((agent.worldSpaceGUI.openedObjectButtons || mainGUI.openedInventory) && interactionObjectReal != null)
 				interactionObjectReal.StopInteraction();
 			else if (mainGUI.showingInterface)
 				mainGUI.HideEverything();
@@ -235,6 +241,12 @@ public class PlayerControl : MonoBehaviour
 
 		if (pressButtonDown(useHealthStr[i], agent))
 			agent.inventory.ChooseHealthItem();
+
+		if (pressButtonDown(cycleWeaponUpStr[i], agent))
+			agent.inventory.cycleWeapon("Up");
+
+		if (pressButtonDown(cycleWeaponDownStr[i], agent))
+			agent.inventory.cycleWeapon("Down");
 
 		string[][] itemStrs = new string[][] { item1Str, item2Str, item3Str, item4Str, item5Str };
 

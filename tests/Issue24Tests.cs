@@ -1,0 +1,183 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 24: an item used on a thing (the target cursor and the mouse click on the thing), hacking from
+// afar, combining in the inventory, and weapon cycling.
+public class Issue24Tests
+{
+	// Lays the item on the floor beside the player and picks it up with the interact key.
+	static InvItem PickUp(GameRun run, string name, int count)
+	{
+		InvItem invItem = new InvItem { invItemName = name, invItemCount = count };
+		invItem.SetupDetails(false);
+		return PickUp(run, run.gc.spawnerMain.SpawnItem(run.player.tr.position + new Vector3(0.4f, 0f, 0f), invItem));
+	}
+
+	static InvItem PickUp(GameRun run, Item item)
+	{
+		string name = item.invItem.invItemName;
+		run.player.Teleport(item.tr.position - new Vector3(0.4f, 0f, 0f));
+		run.player.movement.RotateToPosition(item.tr.position);
+		run.Do("wait 3", "press InteractK", "wait 2");
+		InvItem taken = run.player.inventory.FindItem(name);
+		Assert.NotNull(taken);
+		return taken;
+	}
+
+	// Chooses the item in the inventory and presses its use button, then closes the inventory.
+	static void UseFromInventory(GameRun run, InvItem item)
+	{
+		int slot = run.player.inventory.InvItemList.IndexOf(item) + 1;
+		run.Do("press InventoryK", "click InvSlot" + slot, "click ItemButton1", "press InventoryK");
+	}
+
+	// Stands the player below the thing, where the camera has come to rest.
+	static void StandBelow(GameRun run, ObjectReal thing)
+	{
+		run.player.Teleport(thing.tr.position + new Vector3(0f, -1.5f, 0f));
+		run.Do("wait 60");
+	}
+
+	static int CantDos(GameRun run)
+	{
+		return run.gc.audioHandler.soundsPlaying.Count(s => s == "CantDo");
+	}
+
+	// A hacking tool picked up and used from the inventory shows the target; a click on a television
+	// hacks it from afar: after the operating bar its buttons show, IncreaseVolume makes it blare
+	// (distracting noise; the button is gone while it does) and BlowUpTelevision blows it up. Each hack
+	// uses up one tool.
+	[Fact]
+	public void AHackingToolHacksATelevisionFromAfar()
+	{
+		GameRun run = new GameRun();
+		Television tv = (Television)run.gc.objectRealList.First(o => o.objectName == "Television");
+		StandBelow(run, tv);
+		InvItem tool = PickUp(run, "HackingTool", 3);
+		StandBelow(run, tv);
+
+		UseFromInventory(run, tool);
+		Assert.True(run.player.mainGUI.showingTarget);
+		Assert.Same(tool, run.player.mainGUI.targetItem);
+		run.Do(GameRun.Aim(tv.tr.position), "press Mouse0", "wait 30");
+		Assert.False(run.player.mainGUI.showingTarget);
+		Assert.Matches("Operating bar: Hacking [1-9][0-9]%", run.host.Screen());
+		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
+		run.Do("wait 100");
+		Assert.Equal("IncreaseVolume|BlowUpTelevision|Done", run.Buttons());
+		Assert.Equal(2, tool.invItemCount);
+
+		run.Do("click ObjectButton1", "wait 1");
+		Assert.Contains(run.gc.noiseList, n => n.playfieldObject == tv && n.distraction);
+		UseFromInventory(run, tool);
+		run.Do("press Mouse0", "wait 130");
+		Assert.Equal("BlowUpTelevision|Done", run.Buttons());
+		run.Do("click ObjectButton1", "wait 5");
+		Assert.True(tv.destroyed);
+		Assert.Equal(1, tool.invItemCount);
+		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error") && (l.Contains("at ObjectSprite.") || l.Contains("at InvItem.") || l.Contains("at Television.")));
+	}
+
+	// A laptop picked up and used on a capsule machine hacks it the same way: its hack button lowers
+	// the machine's price, which its buy button then asks.
+	[Fact]
+	public void ALaptopHacksAMachineFromAfar()
+	{
+		GameRun run = new GameRun();
+		CapsuleMachine machine = (CapsuleMachine)run.gc.objectRealList.First(o => o.objectName == "CapsuleMachine");
+		StandBelow(run, machine);
+		InvItem laptop = PickUp(run, "Laptop", 1);
+		StandBelow(run, machine);
+
+		UseFromInventory(run, laptop);
+		run.Do(GameRun.Aim(machine.tr.position), "press Mouse0", "wait 130");
+		Assert.Equal("LowerCapsuleMachinePrice|Done", run.Buttons());
+		run.Do("click ObjectButton1", "wait 2");
+		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
+		Assert.Equal(1, laptop.invItemCount);
+
+		run.player.Teleport(machine.tr.position + new Vector3(0f, -0.6f, 0f));
+		run.player.movement.RotateToPosition(machine.tr.position);
+		run.Do("wait 3", "press InteractK");
+		Assert.Equal("SpawnCapsuleItem - $45|Done", run.Buttons());
+	}
+
+	// A combine item clicked on a thing that doesn't take it (a hacking tool on a jukebox) is refused
+	// with "CantDo" and the target stays; the cancel key puts the target away.
+	[Fact]
+	public void AnItemOnAThingThatDoesNotTakeItIsRefused()
+	{
+		GameRun run = new GameRun();
+		ObjectReal jukebox = run.gc.objectRealList.First(o => o.objectName == "Jukebox");
+		StandBelow(run, jukebox);
+		InvItem tool = PickUp(run, "HackingTool", 3);
+		StandBelow(run, jukebox);
+
+		UseFromInventory(run, tool);
+		int cantDos = CantDos(run);
+		run.Do(GameRun.Aim(jukebox.tr.position), "press Mouse0", "wait 30");
+		Assert.Equal(cantDos + 1, CantDos(run));
+		Assert.DoesNotContain("Operating bar", run.host.Screen());
+		Assert.Null(jukebox.interactingAgent);
+		Assert.Equal(3, tool.invItemCount);
+		Assert.True(run.player.mainGUI.showingTarget);
+
+		run.Do("press CancelK");
+		Assert.False(run.player.mainGUI.showingTarget);
+		Assert.Null(run.player.mainGUI.targetItem);
+	}
+
+	// The tutorial's "Combine Items" lesson (from the step that hands out the accuracy mod): the mod,
+	// used from the inventory, is clicked onto the pistol; it goes onto the gun and the lesson moves on
+	// to the quest sheet.
+	[Fact]
+	public void TheTutorialsCombineLessonPasses()
+	{
+		GameRun run = new GameRun(1, "Tutorial");
+		Tutorial tutorial = run.gc.tutorial;
+		run.Do("wait 30");
+		tutorial.SpawnTutorialItem("Pistol", 18);
+		run.Do("wait 2");
+		InvItem pistol = PickUp(run, run.gc.itemList.Last(i => i.invItem.invItemName == "Pistol"));
+		tutorial.StartCoroutine(tutorial.TutorialOpenCharacterSheet());
+		run.Do("wait 40");
+		Assert.Equal("CombineItems", tutorial.tutorialPart);
+		InvItem mod = PickUp(run, run.gc.itemList.Last(i => i.invItem.invItemName == "AccuracyMod"));
+
+		int pistolSlot = run.player.inventory.InvItemList.IndexOf(pistol) + 1;
+		int modSlot = run.player.inventory.InvItemList.IndexOf(mod) + 1;
+		run.Do("press InventoryK", "click InvSlot" + modSlot, "click ItemButton1", "click InvSlot" + pistolSlot, "press InventoryK", "wait 120");
+		Assert.Contains("AccuracyMod", pistol.contents);
+		Assert.Null(run.player.inventory.FindItem("AccuracyMod"));
+		Assert.False(run.player.mainGUI.showingTarget);
+		Assert.Equal("OpenQuestSheet", tutorial.tutorialPart);
+		Assert.Equal("Open your quest sheet", run.gc.dialogueBox.myText.text);
+	}
+
+	// The cycle keys switch the held weapon through the weapon list, both ways (time runs slow while
+	// the weapon wheel shows), and pass the tutorial's "CycleWeapon" lesson.
+	[Fact]
+	public void CyclingWeaponsSwitchesTheHeldWeapon()
+	{
+		GameRun run = new GameRun(1, "Tutorial");
+		Tutorial tutorial = run.gc.tutorial;
+		run.Do("wait 30");
+		tutorial.StartCoroutine(tutorial.TutorialMeleeTargetWithWeapon());
+		run.Do("wait 40");
+		Assert.Equal("CycleWeapon", tutorial.tutorialPart);
+		PickUp(run, run.gc.itemList.Last(i => i.invItem.invItemName == "Pistol"));
+		run.player.inventory.AddItem("Knife", 100);
+		run.Do("wait 2");
+		Assert.Equal(new[] { "Fist", "Pistol", "Knife" }, run.player.inventory.weaponList.Select(w => w.invItemName));
+
+		string held = run.player.inventory.equippedWeapon.invItemName;
+		int index = run.player.inventory.weaponList.FindIndex(w => w.invItemName == held);
+		run.Do("press CycleWeaponDownK");
+		Assert.Equal(run.player.inventory.weaponList[(index + 1) % 3].invItemName, run.player.inventory.equippedWeapon.invItemName);
+		run.Do("press CycleWeaponUpK", "press CycleWeaponUpK");
+		Assert.Equal(run.player.inventory.weaponList[(index + 2) % 3].invItemName, run.player.inventory.equippedWeapon.invItemName);
+		run.Do("wait 150");
+		Assert.Equal("ShootTarget", tutorial.tutorialPart);
+	}
+}
