@@ -221,8 +221,6 @@ public class AgentInteractions : MonoBehaviour
 			return;
 		case "GoHere":
 		case "CauseRuckus":
-			StartTargeting(myAgent, interactingAgent, buttonText);
-			return;
 		case "Attack":
 		case "AllAttack":
 			allAttack = buttonText == "AllAttack";

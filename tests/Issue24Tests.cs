@@ -44,8 +44,8 @@ public class Issue24Tests
 		return run.gc.audioHandler.soundsPlaying.Count(s => s == "CantDo");
 	}
 
-	// A hacking tool picked up and used from the inventory shows the target; a click on a television
-	// hacks it from afar: after the operating bar its buttons show, IncreaseVolume makes it blare
+	// A hacking tool picked up and used from the inventory shows the target; the mouse over a
+	// television highlights it (it takes the tool) and names it; a click hacks it from afar: after the operating bar its buttons show, IncreaseVolume makes it blare
 	// (distracting noise; the button is gone while it does) and BlowUpTelevision blows it up. Each hack
 	// uses up one tool.
 	[Fact]
@@ -60,7 +60,10 @@ public class Issue24Tests
 		UseFromInventory(run, tool);
 		Assert.True(run.player.mainGUI.showingTarget);
 		Assert.Same(tool, run.player.mainGUI.targetItem);
-		run.Do(GameRun.Aim(tv.tr.position), "press Mouse0", "wait 30");
+		run.Do(GameRun.Aim(tv.tr.position), "wait 2");
+		Assert.True(run.player.mainGUI.invInterface.cursorHighlight);
+		Assert.Equal(tv.objectRealRealName, run.player.mainGUI.invInterface.cursorTextString.text);
+		run.Do("press Mouse0", "wait 30");
 		Assert.False(run.player.mainGUI.showingTarget);
 		Assert.Matches("Operating bar: Hacking [1-9][0-9]%", run.host.Screen());
 		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
@@ -103,25 +106,30 @@ public class Issue24Tests
 		Assert.Equal("SpawnCapsuleItem - $45|Done", run.Buttons());
 	}
 
-	// A combine item clicked on a thing that doesn't take it (a hacking tool on a jukebox) is refused
-	// with "CantDo" and the target stays; the cancel key puts the target away.
+	// A combine item clicked on a thing that doesn't take it (a lockpick on a television) is refused
+	// with "CantDo", no highlight, and the target stays; the mouse moved off takes the thing's name
+	// away; the cancel key puts the target away.
 	[Fact]
 	public void AnItemOnAThingThatDoesNotTakeItIsRefused()
 	{
 		GameRun run = new GameRun();
-		ObjectReal jukebox = run.gc.objectRealList.First(o => o.objectName == "Jukebox");
-		StandBelow(run, jukebox);
-		InvItem tool = PickUp(run, "HackingTool", 3);
-		StandBelow(run, jukebox);
+		ObjectReal tv = run.gc.objectRealList.First(o => o.objectName == "Television");
+		StandBelow(run, tv);
+		InvItem lockpick = PickUp(run, "Lockpick", 2);
+		StandBelow(run, tv);
 
-		UseFromInventory(run, tool);
+		UseFromInventory(run, lockpick);
 		int cantDos = CantDos(run);
-		run.Do(GameRun.Aim(jukebox.tr.position), "press Mouse0", "wait 30");
+		run.Do(GameRun.Aim(tv.tr.position), "press Mouse0", "wait 30");
 		Assert.Equal(cantDos + 1, CantDos(run));
 		Assert.DoesNotContain("Operating bar", run.host.Screen());
-		Assert.Null(jukebox.interactingAgent);
-		Assert.Equal(3, tool.invItemCount);
+		Assert.Null(tv.interactingAgent);
+		Assert.Equal(2, lockpick.invItemCount);
 		Assert.True(run.player.mainGUI.showingTarget);
+		Assert.False(run.player.mainGUI.invInterface.cursorHighlight);
+		Assert.Equal(tv.objectRealRealName, run.player.mainGUI.invInterface.cursorTextString.text);
+		run.Do(GameRun.Aim(run.player.tr.position), "wait 2");
+		Assert.Equal(string.Empty, run.player.mainGUI.invInterface.cursorTextString.text);
 
 		run.Do("press CancelK");
 		Assert.False(run.player.mainGUI.showingTarget);
