@@ -142,7 +142,7 @@ public class InvInterface : MonoBehaviour
 				break;
 			case 3:
 				thrownItem = item;
-				agent.inventory.ThrowItem(item, false);
+				agent.inventory.ThrowItem(item, true);
 				break;
 			case 4:
 				PutDraggedItemBack();

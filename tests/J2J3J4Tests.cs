@@ -7,7 +7,7 @@ public class J2J3J4Tests
 	const int Walls = (1 << 8) | (1 << 9);
 
 	// A fresh stack of the item, lying on the floor where the player faces, taken as a player does.
-	static void PickUp(GameRun run, string itemName, int count)
+	internal static void PickUp(GameRun run, string itemName, int count)
 	{
 		InvItem invItem = new InvItem();
 		invItem.invItemName = itemName;
@@ -17,7 +17,7 @@ public class J2J3J4Tests
 		run.Do("wait 2", "press InteractK", "wait 2");
 	}
 
-	static Agent Spawn(GameRun run, string agentType, float dx)
+	internal static Agent Spawn(GameRun run, string agentType, float dx)
 	{
 		Agent agent = run.gc.spawnerMain.SpawnAgent(run.player.tr.position + new Vector3(dx, 0f, 0f), null, agentType);
 		run.Do("wait 2");

@@ -1,0 +1,24 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class Issue22Tests
+{
+	// Item 1: the inventory's throw button throws one rock out of the stack; the thrown rock
+	// leaves the inventory.
+	[Fact]
+	public void TheThrowButtonThrowsOneUnitOutOfTheInventory()
+	{
+		GameRun run = new GameRun();
+		run.Do("hold MoveRightK 30");
+		J2J3J4Tests.PickUp(run, "Rock", 2);
+		Agent worker = J2J3J4Tests.Spawn(run, "Worker", 2.5f);
+
+		run.Do(GameRun.Aim(worker.tr.position), "press InventoryK");
+		InvSlot slot = run.player.mainGUI.invInterface.Slots.First(s => s.item != null && s.item.invItemName == "Rock");
+		run.Do("click " + slot.name, "click ItemButton3", "press InventoryK", "wait 60");
+
+		Assert.True(worker.health < worker.healthMax);
+		Assert.Equal(1, run.player.inventory.FindItem("Rock").invItemCount);
+	}
+}
