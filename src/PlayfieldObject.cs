@@ -609,7 +609,7 @@ public class PlayfieldObject : NetworkBehaviour
 	}
 
 	/// <summary>
-	/// What an item sells for: the value of the whole stack, or for a gun the share of its ammo.
+	/// What an item sells for: the value of one unit, or for a gun the share of its ammo.
 	/// </summary>
 	public int determineMoneyCostSelling(InvItem item, int cost)
 	{
@@ -617,10 +617,6 @@ public class PlayfieldObject : NetworkBehaviour
 		if (item.itemType == "WeaponProjectile" && item.maxAmmo > 0)
 		{
 			price = cost * Mathf.Clamp((float)item.invItemCount / item.maxAmmo, 0f, 1f);
-		}
-		else if (item.stackable && item.invItemCount > 1)
-		{
-			price = cost * item.invItemCount;
 		}
 		return System.Math.Max(0, (int)price);
 	}

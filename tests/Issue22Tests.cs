@@ -21,4 +21,18 @@ public class Issue22Tests
 		Assert.True(worker.health < worker.healthMax);
 		Assert.Equal(1, run.player.inventory.FindItem("Rock").invItemCount);
 	}
+
+	// Item 2: the pawn shop pays half the value of the one cigarette it takes out of a stack of three.
+	[Fact]
+	public void ThePawnShopPaysForTheOneUnitItTakes()
+	{
+		GameRun run = new GameRun();
+		Agent player = run.player;
+		player.inventory.AddItem("Cigarettes", 3);
+		J8J9J12Tests.Face(run, J8J9J12Tests.Object(run, "PawnShopMachine"));
+		run.Do("press InteractK", "click InvSlot1", "click ItemButton1");
+
+		Assert.Equal(2, J8J9J12Tests.Count(player, "Cigarettes"));
+		Assert.Equal(10 / 2, J8J9J12Tests.Count(player, "Money"));
+	}
 }

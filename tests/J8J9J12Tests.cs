@@ -6,7 +6,7 @@ public class J8J9J12Tests
 {
 	// Stands the player beside the target (the first free side), facing it with the mouse on it, so
 	// the interact press uses it.
-	static void Face(GameRun run, PlayfieldObject target)
+	internal static void Face(GameRun run, PlayfieldObject target)
 	{
 		Vector3 pos = target.tr.position;
 		run.Do(GameRun.Aim(pos));
@@ -24,12 +24,12 @@ public class J8J9J12Tests
 		Assert.Fail("Cannot reach " + target.name);
 	}
 
-	static ObjectReal Object(GameRun run, string name)
+	internal static ObjectReal Object(GameRun run, string name)
 	{
 		return run.gc.objectRealList.First(o => o.objectName == name);
 	}
 
-	static int Count(Agent agent, string itemName)
+	internal static int Count(Agent agent, string itemName)
 	{
 		InvItem item = agent.inventory.FindItem(itemName);
 		return item != null ? item.invItemCount : 0;
