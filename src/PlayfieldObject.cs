@@ -81,6 +81,7 @@ public class PlayfieldObject : NetworkBehaviour
 	public string useOnType;
 	bool showingBigImage;
 	bool showingScrollingMenu;
+	bool finishingOperating;
 	public List<string> buttons = new List<string>();
 	public List<int> buttonPrices = new List<int>();
 	public List<string> buttonsExtra = new List<string>();
@@ -292,7 +293,10 @@ public class PlayfieldObject : NetworkBehaviour
 		showingBigImage = false;
 		showingScrollingMenu = false;
 		interactingAgent = null;
-		operatingAgent = null;
+		if (!finishingOperating)
+		{
+			operatingAgent = null;
+		}
 		if (gc != null && gc.serverPlayer && someoneInteracting)
 		{
 			NetworksomeoneInteracting = false;
@@ -348,7 +352,14 @@ public class PlayfieldObject : NetworkBehaviour
 		{
 			interactingAgent = agent;
 		}
+		// The operating agent is kept while FinishedOperating runs, which may stop the interaction.
+		finishingOperating = true;
 		FinishedOperating();
+		finishingOperating = false;
+		if (interactingAgent == null)
+		{
+			operatingAgent = null;
+		}
 	}
 
 	public virtual void FinishedOperating()

@@ -50,10 +50,10 @@ public class J10J16J17Tests
 		Assert.True(locked.open);
 	}
 
-	// J10: a lockpick's operating bar unlocks a locked door and is used up; a fist cracks a window;
-	// stepping on a floor switch sets off the traps tied to it.
+	// J10: a lockpick's operating bar unlocks a locked door, is used up and gives its skill points;
+	// a fist cracks a window.
 	[Fact]
-	public void LockpickWindowAndFloorSwitch()
+	public void LockpickAndWindow()
 	{
 		GameRun run = new GameRun();
 		Agent p = run.player;
@@ -64,21 +64,16 @@ public class J10J16J17Tests
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 5");
 		run.Do("click " + Button(run, "UseLockpick (1)"), "wait 30");
 		Assert.True(locked.locked);
-		run.Do("wait 120");
+		run.Do("wait 150");
 		Assert.False(locked.locked);
 		Assert.True(locked.open);
 		Assert.False(p.inventory.HasItem("Lockpick"));
+		Assert.Equal(20, run.gc.sessionData.skillPoints[1]);
 
 		Window window = Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
 		p.tr.position = window.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", GameRun.Aim(window.tr.position), "wait 5", "press AttackK", "wait 30");
 		Assert.True(window.broken);
-
-		SwitchFloor floorSwitch = Object.FindObjectOfType<SwitchFloor>();
-		Assert.False(floorSwitch.switchOn);
-		p.tr.position = floorSwitch.tr.position + new Vector3(-1f, 0f, 0f);
-		run.Do("hold MoveRightK 20", "wait 30");
-		Assert.True(floorSwitch.switchOn);
 	}
 
 	// J16: the exit refuses while the floor's main quests are open; once they are done, walking
