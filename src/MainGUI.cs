@@ -172,6 +172,12 @@ public class MainGUI : MonoBehaviour
 		questSheetScript.HideSlotAgent();
 	}
 
+	public void ShowScrollingMenu()
+	{
+		ShowInterface(scrollingMenu);
+		openedScrollingMenu = true;
+	}
+
 	public void HideScrollingMenu()
 	{
 		HideInterface(scrollingMenu);

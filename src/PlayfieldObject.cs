@@ -527,8 +527,8 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 		if (menu != null)
 		{
+			interactingAgent.mainGUI.ShowScrollingMenu();
 			menu.OpenScrollingMenu(menuType, this, interactingAgent);
-			interactingAgent.mainGUI.openedScrollingMenu = true;
 			showingScrollingMenu = true;
 		}
 	}

@@ -35,4 +35,20 @@ public class Issue22Tests
 		Assert.Equal(2, J8J9J12Tests.Count(player, "Cigarettes"));
 		Assert.Equal(10 / 2, J8J9J12Tests.Count(player, "Money"));
 	}
+
+	// Item 4: the home base's unlocker menu is an interface: CancelK closes it and the player walks again.
+	[Fact]
+	public void TheUnlockerMenuClosesAndThePlayerWalksAgain()
+	{
+		GameRun run = new GameRun(1, "HomeBase");
+		J13J14J15Tests.Near(run, Object.FindObjectOfType<Unlocker>());
+		run.Do("press InteractK", "wait 50");
+		Assert.Contains("Menu: Items", run.host.Screen());
+
+		run.Do("press CancelK");
+		Assert.DoesNotContain("Menu: Items", run.host.Screen());
+		Vector3 at = run.player.tr.position;
+		run.Do("hold MoveLeftK 20");
+		Assert.True(run.player.tr.position.x < at.x - 0.5f);
+	}
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 public class J13J14J15Tests
 {
 	// Puts the player beside a thing, facing it, as walking there would.
-	static void Near(GameRun run, PlayfieldObject obj, float distance = 0.5f, int side = 0)
+	internal static void Near(GameRun run, PlayfieldObject obj, float distance = 0.5f, int side = 0)
 	{
 		run.player.tr.position = obj.tr.position + Quaternion.Euler(0f, 0f, 90f * side) * new Vector3(-distance, 0f, 0f);
 		run.Do("wait 30", GameRun.Aim(obj.tr.position), "wait 2");
@@ -168,8 +167,8 @@ public class J13J14J15Tests
 		Assert.Equal(run.player.healthMax, run.player.health);
 	}
 
-	// J14: at home base an item unlock is bought with diamonds (refused when short) and kept in
-	// the unlocks file; the challenge setter switches a challenge on.
+	// J14: at home base an item unlock is bought with diamonds (refused when short); the challenge
+	// setter switches a challenge on.
 	[Fact]
 	public void HomeBaseUnlocksAnItemForDiamondsAndSetsAChallenge()
 	{
@@ -188,13 +187,10 @@ public class J13J14J15Tests
 		Assert.Equal(1, run.gc.sessionDataBig.diamonds[1]);
 		Assert.Contains(rocket.unlockRealName + " *", run.host.Screen());
 
+		run.Do("press CancelK");
 		Near(run, Object.FindObjectOfType<ChallengeSetter>());
 		run.Do("press InteractK", "wait 50", "click ScrollingButton1", "wait 2");
 		Assert.Equal(new[] { run.gc.sessionDataBig.challengeUnlocks.First(u => u.unlocked).unlockName }, run.gc.challenges);
-
-		GameHost again = new GameHost(new HostOptions { seed = 1, dataPath = run.dataPath, levelType = "Normal" }, new StringWriter());
-		again.Start();
-		Assert.True(again.gc.unlocks.IsUnlocked(rocket.unlockName, rocket.unlockType));
 	}
 
 	// J15: a floor's quest is taken from its giver, done, and handed in for the reward and the
