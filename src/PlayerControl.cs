@@ -136,7 +136,7 @@ public class PlayerControl : MonoBehaviour
 
 			Agent agent = player[i];
 
-			if (agent != null && agent.localPlayer && !agent.dead)
+			if (agent != null && agent.localPlayer)
 				PlayerInput(agent);
 		}
 	}
@@ -158,7 +158,8 @@ public class PlayerControl : MonoBehaviour
 			return;
 		}
 
-		if (gc.menuGUI.onMenu)
+		// A dead player can only open and close the menu.
+		if (gc.menuGUI.onMenu || agent.dead)
 			return;
 
 		// Closing a chest's or a use-on inventory ends that object's interaction.

@@ -51,4 +51,18 @@ public class Issue22Tests
 		run.Do("hold MoveLeftK 20");
 		Assert.True(run.player.tr.position.x < at.x - 0.5f);
 	}
+
+	// Item 5: after End Game the dead player's Menu opens the menu again, and its Quit quits.
+	[Fact]
+	public void ADeadPlayerOpensTheMenuAndQuits()
+	{
+		GameRun run = new GameRun();
+		run.Do("press Menu", "click StartNewGame", "wait 90");
+		Assert.True(run.player.dead);
+
+		run.Do("press Menu");
+		Assert.Contains("[Quit] Quit", run.host.Screen());
+		run.Do("click Quit");
+		Assert.True(Application.quitRequested);
+	}
 }
