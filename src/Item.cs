@@ -108,10 +108,15 @@ public class Item : PlayfieldObject
 	void Land()
 	{
 		// A thrown grenade goes off where it comes down: Grenade a normal blast, GrenadeEMP and
-		// GrenadeDizzy their own kinds.
+		// GrenadeDizzy their own kinds. A thrown incendiary item sets a fire there.
 		if (beingThrown && invItem != null && invItem.invItemName.StartsWith("Grenade") && gc.serverPlayer)
 		{
 			gc.spawnerMain.SpawnExplosion(this, tr.position, invItem.invItemName == "Grenade" ? "Normal" : invItem.invItemName.Substring(7));
+			DestroyMe();
+		}
+		else if (beingThrown && invItem != null && invItem.incendiaryDamage > 0 && gc.serverPlayer)
+		{
+			gc.spawnerMain.SpawnFire(this, tr.position);
 			DestroyMe();
 		}
 		beingThrown = false;

@@ -65,4 +65,20 @@ public class Issue22Tests
 		run.Do("click Quit");
 		Assert.True(Application.quitRequested);
 	}
+
+	// Item 6: a thrown molotov cocktail sets a fire where it lands and is used up.
+	[Fact]
+	public void AThrownMolotovSetsAFireWhereItLands()
+	{
+		GameRun run = new GameRun();
+		J5J11Tests.PutPlayer(run, new Vector3(20f, 72.2f, 0f));
+		InvItem molotov = run.player.inventory.AddItem("MolotovCocktail", 2);
+		run.player.inventory.EquipWeapon(molotov);
+
+		run.Do("aim 24 72.2", "press AttackK", "wait 60");
+
+		Assert.Contains(run.gc.firesList, f => f != null && Vector2.Distance(f.tr.position, new Vector2(24f, 72.2f)) < 1.5f);
+		Assert.DoesNotContain(run.gc.itemList, i => i != null && i.invItem.invItemName == "MolotovCocktail");
+		Assert.Equal(1, molotov.invItemCount);
+	}
 }

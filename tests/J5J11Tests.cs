@@ -10,7 +10,7 @@ public class J5J11Tests
 	}
 
 	// The player is put beside a thing as the game moves agents (Agent.Teleport).
-	static void PutPlayer(GameRun run, Vector3 pos)
+	internal static void PutPlayer(GameRun run, Vector3 pos)
 	{
 		run.player.Teleport(pos);
 		run.Do("wait 3");
