@@ -27,7 +27,7 @@ public class RandomQuests
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"Retrieve",3);
 		// This name is spelt as it stands; any code drawing from this list must match the same
 		// string.
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"RestrieveDontKill",3);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"RetrieveDontKill",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"RoughUp",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"UseObject",3);
 
@@ -43,7 +43,7 @@ public class RandomQuests
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"PrisonBreak",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"Rescue",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"Retrieve",3);
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"RestrieveDontKill",3);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"RetrieveDontKill",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"RoughUp",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerQuests,"UseObject",3);
 
@@ -59,7 +59,7 @@ public class RandomQuests
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"PrisonBreak",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"Rescue",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"Retrieve",3);
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"RestrieveDontKill",3);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"RetrieveDontKill",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"RoughUp",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (gangbangerBQuests,"UseObject",3);
 
@@ -74,7 +74,7 @@ public class RandomQuests
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"PrisonBreak",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"Rescue",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"Retrieve",3);
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"RestrieveDontKill",3);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"RetrieveDontKill",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"RoughUp",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (shopkeeperQuests,"UseObject",3);
 
