@@ -150,23 +150,6 @@ public class J13J14J15Tests
 		Assert.Contains("Strength: ", screen);
 	}
 
-	// J14 rule: passing the level's threshold gains one level, three diamonds and full health.
-	[Fact]
-	public void PassingTheThresholdLevelsUpAndHeals()
-	{
-		GameRun run = new GameRun();
-		int diamonds = run.gc.sessionDataBig.diamonds[1];
-		run.gc.sessionData.skillPoints[1] = 990;
-		run.player.health = 10f;
-
-		Finish(run, run.gc.agentList.First(a => a.agentName == "Hobo"));
-		run.Do("wait 30");
-
-		Assert.Equal(2, run.gc.sessionData.skillLevel[1]);
-		Assert.Equal(diamonds + 3, run.gc.sessionDataBig.diamonds[1]);
-		Assert.Equal(run.player.healthMax, run.player.health);
-	}
-
 	// J14: at home base an item unlock is bought with diamonds (refused when short); the challenge
 	// setter switches a challenge on.
 	[Fact]

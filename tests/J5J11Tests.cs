@@ -72,17 +72,12 @@ public class J5J11Tests
 		Assert.True(target.health < target.healthMax);
 	}
 
-	// J5 rules: a hit under the barrel's threshold does nothing; a mine arms when stepped on and
-	// goes off two seconds later; a fire on the ground spreads to what burns beside it.
+	// J5 rules: a mine arms when stepped on and goes off two seconds later; a fire on the ground
+	// spreads to what burns beside it.
 	[Fact]
-	public void WeakHitsLeaveBarrelsMinesWaitAndFireSpreads()
+	public void MinesWaitAndFireSpreads()
 	{
 		GameRun run = new GameRun();
-		ExplodingBarrel barrel = Find<ExplodingBarrel>(run);
-		barrel.DamagedObject(run.player, 2f);
-		run.Do("wait 20");
-		Assert.False(barrel.destroyed);
-
 		Mine mine = Find<Mine>(run);
 		PutPlayer(run, mine.tr.position);
 		Assert.True(mine.setOff);

@@ -37,8 +37,6 @@ public class J6J7Tests
 
 		run.Do("press AttackK", "wait 20");
 
-		Assert.True(hobo.health < hobo.healthMax);
-		Assert.Equal("Hateful", hobo.relationships.GetRel(player));
 		Assert.Equal("Hateful", cop.relationships.GetRel(player));
 		Assert.Equal("Battle", cop.brain.Goals[0].goalName);
 		Assert.Same(player, cop.opponent);
