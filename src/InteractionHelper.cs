@@ -220,14 +220,7 @@ public class InteractionHelper : MonoBehaviour
 		{
 			return;
 		}
-		try
-		{
-			objectSprite.SetHighlight(on ? "Normal" : "Off", agent);
-		}
-		catch (System.Exception e)
-		{
-			Debug.LogWarning("Highlight of " + myObject.name + " failed: " + e.Message);
-		}
+		objectSprite.SetHighlight(on ? "Normal" : "Off", agent);
 	}
 
 	/// <summary>

@@ -195,28 +195,13 @@ public class LoadLevel : MonoBehaviour
 		List<Spawner> spawners = new List<Spawner>();
 		for (int i = 0; i < placed.Count; i++)
 		{
-			try
-			{
-				PlaceContents(placed[i], spawners);
-			}
-			catch (Exception e)
-			{
-				Debug.LogError("Chunk " + placed[i].def.name + " failed: " + e);
-			}
+			PlaceContents(placed[i], spawners);
 		}
 		for (int i = 0; i < spawners.Count; i++)
 		{
 			if (spawners[i] != null && !spawners[i].spawned && !spawners[i].destroyed)
 			{
-				try
-				{
-					spawners[i].DetermineSpawnType();
-				}
-				catch (Exception e)
-				{
-					Debug.LogError("Spawner " + spawners[i].name + " failed: " + e);
-					Destroy(spawners[i].gameObject);
-				}
+				spawners[i].DetermineSpawnType();
 			}
 		}
 
@@ -225,22 +210,15 @@ public class LoadLevel : MonoBehaviour
 		yield return null;
 		yield return null;
 
-		Safely(gc.tileInfo.DeterminePrivateProperty, "DeterminePrivateProperty");
-		Safely(gc.tileInfo.DeterminePrisons, "DeterminePrisons");
-		Safely(gc.quests.SetupQuests, "SetupQuests");
+		gc.tileInfo.DeterminePrivateProperty();
+		gc.tileInfo.DeterminePrisons();
+		gc.quests.SetupQuests();
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
 			Agent agent = gc.agentList[i];
 			if (agent != null && agent.isPlayer == 0 && !agent.isDummy && agent.inventory != null && !agent.objectAgent)
 			{
-				try
-				{
-					agent.inventory.FillAgent();
-				}
-				catch (Exception e)
-				{
-					Debug.LogError("Filling " + agent.name + " failed: " + e);
-				}
+				agent.inventory.FillAgent();
 			}
 		}
 		for (int i = 0; i < gc.chestList.Count; i++)
@@ -248,26 +226,19 @@ public class LoadLevel : MonoBehaviour
 			ObjectReal chest = gc.chestList[i];
 			if (chest != null && chest.objectInvDatabase != null && chest.objectInvDatabase.CompareTag("ObjectReal"))
 			{
-				try
-				{
-					chest.objectInvDatabase.FillChest();
-				}
-				catch (Exception e)
-				{
-					Debug.LogError("Filling " + chest.name + " failed: " + e);
-				}
+				chest.objectInvDatabase.FillChest();
 			}
 		}
 
-		Safely(ScanPathfinding, "ScanPathfinding");
+		ScanPathfinding();
 		PlacePlayers(placed);
 		if (gc.minimap != null)
 		{
-			Safely(gc.minimap.UpdateMiniMap, "UpdateMiniMap");
+			gc.minimap.UpdateMiniMap();
 		}
 		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
 		{
-			Safely(gc.levelFeelingsScript.StartLevelFeelings, "StartLevelFeelings");
+			gc.levelFeelingsScript.StartLevelFeelings();
 		}
 
 		// The exit checks for itself whether the floor is done, so it can be walked into from now on.
@@ -286,29 +257,14 @@ public class LoadLevel : MonoBehaviour
 			gc.levelFeelingsScript.startFeeling = true;
 		}
 		gc.cinematics.enabled = true;
-		Safely(gc.clock.StartClock, "StartClock");
+		gc.clock.StartClock();
 		if (gc.levelType == "Tutorial" && gc.tutorial != null)
 		{
 			gc.tutorial.enabled = true;
 			yield return null;
-			Safely(gc.tutorial.StartCinematics, "StartCinematics");
+			gc.tutorial.StartCinematics();
 		}
 		Debug.Log("Level loaded: " + gc.floorName + " (" + gc.levelType + "), " + placed.Count + " chunks, " + gc.agentList.Count + " agents, " + gc.objectRealList.Count + " objects, " + gc.itemList.Count + " items");
-	}
-
-	/// <summary>
-	/// Runs one level-wide pass, logging a failure instead of leaving the floor half loaded.
-	/// </summary>
-	private void Safely(Action pass, string passName)
-	{
-		try
-		{
-			pass();
-		}
-		catch (Exception e)
-		{
-			Debug.LogError(passName + " failed: " + e);
-		}
 	}
 
 	private void ScanPathfinding()
@@ -897,14 +853,7 @@ public class LoadLevel : MonoBehaviour
 				switch (key[0])
 				{
 					case "Object":
-						try
-						{
-							PlaceObject(pc, x, y, key[1], fields, IsLegendIndoor(c) ? pc.def.owner : 0);
-						}
-						catch (Exception e)
-						{
-							Debug.LogError("Object " + key[1] + " failed: " + e);
-						}
+						PlaceObject(pc, x, y, key[1], fields, IsLegendIndoor(c) ? pc.def.owner : 0);
 						break;
 					case "Agent":
 						spawners.Add(MakeSpawner<SpawnerAgent>(pc, pos, key[1], fields, -1.5f, IsLegendIndoor(c) ? pc.def.owner : 0));
