@@ -81,6 +81,7 @@ public class PlayfieldObject : NetworkBehaviour
 	public string useOnType;
 	bool showingBigImage;
 	bool showingScrollingMenu;
+	bool finishingOperating;
 	public List<string> buttons = new List<string>();
 	public List<int> buttonPrices = new List<int>();
 	public List<string> buttonsExtra = new List<string>();
@@ -292,7 +293,10 @@ public class PlayfieldObject : NetworkBehaviour
 		showingBigImage = false;
 		showingScrollingMenu = false;
 		interactingAgent = null;
-		operatingAgent = null;
+		if (!finishingOperating)
+		{
+			operatingAgent = null;
+		}
 		if (gc != null && gc.serverPlayer && someoneInteracting)
 		{
 			NetworksomeoneInteracting = false;
@@ -348,7 +352,14 @@ public class PlayfieldObject : NetworkBehaviour
 		{
 			interactingAgent = agent;
 		}
+		// The operating agent is kept while FinishedOperating runs, which may stop the interaction.
+		finishingOperating = true;
 		FinishedOperating();
+		finishingOperating = false;
+		if (interactingAgent == null)
+		{
+			operatingAgent = null;
+		}
 	}
 
 	public virtual void FinishedOperating()
@@ -516,8 +527,8 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 		if (menu != null)
 		{
+			interactingAgent.mainGUI.ShowScrollingMenu();
 			menu.OpenScrollingMenu(menuType, this, interactingAgent);
-			interactingAgent.mainGUI.openedScrollingMenu = true;
 			showingScrollingMenu = true;
 		}
 	}
@@ -609,7 +620,7 @@ public class PlayfieldObject : NetworkBehaviour
 	}
 
 	/// <summary>
-	/// What an item sells for: the value of the whole stack, or for a gun the share of its ammo.
+	/// What an item sells for: the value of one unit, or for a gun the share of its ammo.
 	/// </summary>
 	public int determineMoneyCostSelling(InvItem item, int cost)
 	{
@@ -617,10 +628,6 @@ public class PlayfieldObject : NetworkBehaviour
 		if (item.itemType == "WeaponProjectile" && item.maxAmmo > 0)
 		{
 			price = cost * Mathf.Clamp((float)item.invItemCount / item.maxAmmo, 0f, 1f);
-		}
-		else if (item.stackable && item.invItemCount > 1)
-		{
-			price = cost * item.invItemCount;
 		}
 		return System.Math.Max(0, (int)price);
 	}
