@@ -26,7 +26,7 @@ public class Issue20Tests
 	public void SubmitPressesTheSelectedMenuButton()
 	{
 		GameRun run = new GameRun();
-		run.Do("press Menu", "press SelectDownK", "press SelectDownK", "press Submit");
+		run.Do("press Menu", "press SelectDownK", "press SelectDownK", "press SelectDownK", "press SelectDownK", "press Submit");
 		Assert.Contains("Feedback form:", run.host.Screen());
 	}
 
