@@ -262,6 +262,7 @@ public class Agent : PlayfieldObject
 	float thinkTimer;
 	float lostOpponentTime;
 	float fleeRepathTime;
+	Agent searchFor;
 
 	protected override void Awake()
 	{
@@ -481,6 +482,9 @@ public class Agent : PlayfieldObject
 			wontFlee = true;
 			break;
 		}
+		// The money it carries (InvDatabase.FindMoneyAmt): none for the inhuman, beasts and slaves,
+		// little for the poor, more for the rich and the mob.
+		moneyTier = inhuman || agentName == "Gorilla" || agentName == "Slave" ? 0 : agentName == "Hobo" ? 1 : agentName == "UpperCruster" || agentName == "Mobster" ? 3 : 2;
 		SetEndurance(enduranceStatMod);
 		health = healthMax;
 	}
@@ -627,11 +631,21 @@ public class Agent : PlayfieldObject
 	}
 
 	/// <summary>
-	/// Battle against a hated agent it sees (or that just hit it), unless fleeing looks wiser;
-	/// followers follow; everyone else pursues the default goal.
+	/// Battle against a hated agent it sees (or that just hit it), unless fleeing looks wiser; one
+	/// that lost its opponent searches for it; followers follow; everyone else pursues the default
+	/// goal. One that wants to leave walks to the exit (and does nothing once there); a robot
+	/// follows the players.
 	/// </summary>
 	string ChooseGoal()
 	{
+		if (wantsToExit)
+		{
+			return reachedExit ? "DoNothing" : "WalkToExit";
+		}
+		if (agentName == "Robot")
+		{
+			return "RobotFollow";
+		}
 		if (opponent != null && (inCombat || inFleeCombat))
 		{
 			Relationship cur = relationships.RelDic.ContainsKey(opponent.UID) ? relationships.RelDic[opponent.UID] : null;
@@ -642,6 +656,7 @@ public class Agent : PlayfieldObject
 				{
 					return FightOrFlee(opponent, cur);
 				}
+				searchFor = opponent;
 			}
 			opponent = null;
 		}
@@ -654,7 +669,7 @@ public class Agent : PlayfieldObject
 			{
 				continue;
 			}
-			if (!rel.HasLOS(string.Empty) && rel.agent != justHitByAgent)
+			if (!rel.HasLOS(string.Empty) && (rel.agent != justHitByAgent || rel.agent == searchFor))
 			{
 				continue;
 			}
@@ -670,11 +685,25 @@ public class Agent : PlayfieldObject
 		{
 			opponent = foe;
 			lostOpponentTime = 0f;
+			searchFor = null;
 			return FightOrFlee(foe, foeRel);
 		}
 		if (FindDanger() != null)
 		{
 			return "FleeDanger";
+		}
+		if (FindDangerToWaitOut() != null)
+		{
+			return "WaitForDangerEnd";
+		}
+		if (searchFor != null)
+		{
+			// The search goes on until its places have all been looked at.
+			if (CanFight(searchFor) && relationships.GetRel(searchFor) == "Hateful" && (brain.Goals[0].goalName != "Search" || brain.Goals[0].SubGoals.Count > 0))
+			{
+				return "Search";
+			}
+			searchFor = null;
 		}
 		if (employer != null && !employer.dead && !string.IsNullOrEmpty(job))
 		{
@@ -696,6 +725,21 @@ public class Agent : PlayfieldObject
 		foreach (Danger danger in dangersAvoid)
 		{
 			if (danger != null && !danger.noFlee)
+			{
+				return danger;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// A danger in reach that is not to be fled (noFlee) is waited out, facing it.
+	/// </summary>
+	Danger FindDangerToWaitOut()
+	{
+		foreach (Danger danger in dangersAvoid)
+		{
+			if (danger != null && danger.noFlee)
 			{
 				return danger;
 			}
@@ -785,6 +829,28 @@ public class Agent : PlayfieldObject
 			return new GoalWander();
 		case "WanderFar":
 			return new GoalWanderFar();
+		case "Search":
+			// First to where the opponent was last seen, then the places it may have gone.
+			GoalPathToLastSawAgent lastSaw = new GoalPathToLastSawAgent();
+			lastSaw.pathToAgent = searchFor;
+			brain.AddSubgoal(brain.Goals[0], lastSaw);
+			GoalSearch search = new GoalSearch();
+			search.searchObject = searchFor;
+			return search;
+		case "WalkToExit":
+			GoalWalkToExit walk = new GoalWalkToExit();
+			walk.myObject = gc.exitPoint;
+			return walk;
+		case "DoNothing":
+			return new GoalDoNothing();
+		case "WaitForDangerEnd":
+			GoalWaitForDangerEnd wait = new GoalWaitForDangerEnd();
+			wait.danger = FindDangerToWaitOut();
+			return wait;
+		case "RobotFollow":
+			GoalRobotFollow follow = new GoalRobotFollow();
+			follow.followingAgent = gc.playerAgent;
+			return follow;
 		case "Sleep":
 			if (cantSleep)
 			{

@@ -89,7 +89,7 @@ public class AgentInteractions : MonoBehaviour
 			{
 				if (item != null && !string.IsNullOrEmpty(item.invItemName))
 				{
-					AddButton(myAgent, item.invItemName, ItemPrice(item), " (" + item.invItemRealName + ")");
+					AddButton(myAgent, item.invItemName, ItemPrice(item), string.Empty);
 				}
 			}
 			return;

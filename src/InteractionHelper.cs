@@ -63,10 +63,6 @@ public class InteractionHelper : MonoBehaviour
 				SetHighlight(highlightedObject, false);
 				highlightedObject = null;
 			}
-			if (otherGo == interactionObject && !interactingFar && !interactingCounter)
-			{
-				ExitRange(otherGo);
-			}
 		}
 	}
 

@@ -244,6 +244,10 @@ public class Melee : PlayfieldObject
 			canMove = false;
 			agent.movement.KnockForward(meleeContainerTr.rotation, 250f, true);
 		}
+		else if (attackObject != null && (agent.isPlayer == 0 || agent.outOfControl))
+		{
+			agent.movement.KnockForward(meleeContainerTr.rotation, 150f, true);
+		}
 		float swingTime = FindSwingTime(invItem);
 		agent.weaponCooldown = swingTime;
 		gc.audioHandler.Play(agent, invItem.invItemName == "Fist" ? "Punch" : "MeleeAttack");

@@ -217,16 +217,19 @@ public class Noise : MonoBehaviour
 		{
 			return;
 		}
+		Goal path = Trip();
 		if (main.SubGoals.Count > 0)
 		{
 			Goal current = main.SubGoals[0];
-			if (current.goalName == "PathTo" && agent.mostRecentGoal == "NoiseReact")
+			agent.brain.TerminateSubgoal(current);
+			if ((current.goalName == "PathTo" || current.goalName == "PathToObject") && agent.mostRecentGoal == "NoiseReact")
 			{
 				// Already on the way to a noise: just take the newer one.
-				((GoalPathTo)current).pathToPosition = tr.position;
+				agent.brain.AddSubgoal(main, path);
+				main.SubGoals.Remove(path);
+				main.SubGoals[0] = path;
 				return;
 			}
-			agent.brain.TerminateSubgoal(current);
 			current.goalState = "Inactive";
 		}
 		GoalPause look = new GoalPause();
@@ -234,8 +237,6 @@ public class Noise : MonoBehaviour
 		agent.brain.AddSubgoal(main, look);
 		main.SubGoals.Remove(look);
 		main.SubGoals.Insert(0, look);
-		GoalPathTo path = new GoalPathTo();
-		path.pathToPosition = tr.position;
 		agent.brain.AddSubgoal(main, path);
 		main.SubGoals.Remove(path);
 		main.SubGoals.Insert(0, path);
@@ -244,6 +245,23 @@ public class Noise : MonoBehaviour
 		{
 			gc.spawnerMain.SpawnStateIndicator(agent, "Search");
 		}
+	}
+
+	/// <summary>
+	/// The way to the noise: beside its source, as to any object (GoalPathToObject), so the trip
+	/// ends even where the source itself stands; to its place when it has none.
+	/// </summary>
+	Goal Trip()
+	{
+		if (playfieldObject != null)
+		{
+			GoalPathToObject toObject = new GoalPathToObject();
+			toObject.pathToObject = playfieldObject;
+			return toObject;
+		}
+		GoalPathTo path = new GoalPathTo();
+		path.pathToPosition = tr.position;
+		return path;
 	}
 
 	public void DestroyMe()

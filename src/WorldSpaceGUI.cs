@@ -66,7 +66,11 @@ public class WorldSpaceGUI : MonoBehaviour
 
 		for (int i = 0; i < buttons.Count && i < objectButtonList.Count - 1; i++)
 		{
-			string text = gc.nameDB.GetName(buttons[i], "Interface") + buttonsExtra[i];
+			// A button is an interface name, or an item's id (a shop's stock) shown by its name.
+			string text = gc.nameDB.GetName(buttons[i], "Interface");
+			if (text == buttons[i])
+				text = gc.nameDB.GetName(buttons[i], "Item");
+			text += buttonsExtra[i];
 
 			if (buttonPrices[i] > 0)
 				text += " - $" + buttonPrices[i];
