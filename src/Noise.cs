@@ -217,19 +217,20 @@ public class Noise : MonoBehaviour
 		{
 			return;
 		}
-		Goal path = Trip();
+		if (agent.mostRecentGoal == "NoiseReact")
+		{
+			// Already reacting: the trip to the last noise and its look end (terminated and
+			// removed, as finished goals are), so a newer noise does not stack another look.
+			foreach (Goal old in main.SubGoals.FindAll(g => g.goalName == "PathTo" || g.goalName == "Pause"))
+			{
+				agent.brain.TerminateSubgoal(old);
+				main.SubGoals.Remove(old);
+			}
+		}
 		if (main.SubGoals.Count > 0)
 		{
 			Goal current = main.SubGoals[0];
 			agent.brain.TerminateSubgoal(current);
-			if ((current.goalName == "PathTo" || current.goalName == "PathToObject") && agent.mostRecentGoal == "NoiseReact")
-			{
-				// Already on the way to a noise: just take the newer one.
-				agent.brain.AddSubgoal(main, path);
-				main.SubGoals.Remove(path);
-				main.SubGoals[0] = path;
-				return;
-			}
 			current.goalState = "Inactive";
 		}
 		GoalPause look = new GoalPause();
@@ -237,6 +238,8 @@ public class Noise : MonoBehaviour
 		agent.brain.AddSubgoal(main, look);
 		main.SubGoals.Remove(look);
 		main.SubGoals.Insert(0, look);
+		GoalPathTo path = new GoalPathTo();
+		path.pathToPosition = tr.position;
 		agent.brain.AddSubgoal(main, path);
 		main.SubGoals.Remove(path);
 		main.SubGoals.Insert(0, path);
@@ -245,23 +248,6 @@ public class Noise : MonoBehaviour
 		{
 			gc.spawnerMain.SpawnStateIndicator(agent, "Search");
 		}
-	}
-
-	/// <summary>
-	/// The way to the noise: beside its source, as to any object (GoalPathToObject), so the trip
-	/// ends even where the source itself stands; to its place when it has none.
-	/// </summary>
-	Goal Trip()
-	{
-		if (playfieldObject != null)
-		{
-			GoalPathToObject toObject = new GoalPathToObject();
-			toObject.pathToObject = playfieldObject;
-			return toObject;
-		}
-		GoalPathTo path = new GoalPathTo();
-		path.pathToPosition = tr.position;
-		return path;
 	}
 
 	public void DestroyMe()

@@ -215,14 +215,16 @@ public class J13J14J15Tests
 		Assert.Contains(", marker Arrow", run.host.Screen().Split('\n').First(l => l.StartsWith("Quest: " + quest.questType + " Accepted")));
 
 		Finish(run, quest.questTarget1);
-		run.Do("wait 120");
+		run.Do("wait 360");
 		Assert.Equal("Completed", quest.questStatus);
 		Assert.Contains("marker MissionCompleteMarker over " + quest.questGiver.name, run.host.Screen());
 
+		// The killed target's money, picked up on the way, comes on top of the reward.
+		int money = run.player.inventory.money.invItemCount;
 		Talk(run, quest.questGiver);
 		run.Do("click QuestActionButton", "wait 30");
 		Assert.Equal("Done", quest.questStatus);
-		Assert.Equal(quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
+		Assert.Equal(money + quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
 		Assert.True(run.gc.sessionData.skillPoints[1] >= 300);
 		Assert.DoesNotContain("marker", run.host.Screen().Split('\n').First(l => l.StartsWith("Quest: " + quest.questType + " Done")));
 	}

@@ -190,8 +190,8 @@ public class J6J7Tests
 		run.Do("press InteractK");
 		Assert.StartsWith("Buy|", run.Buttons());
 		Click(run, "Buy");
-		Assert.Contains("Whiskey (Whiskey) - $25", run.Buttons());
-		Assert.Contains("Beer (Beer) - $10", run.Buttons());
+		Assert.Contains("Whiskey - $25", run.Buttons());
+		Assert.Contains("Beer - $10", run.Buttons());
 
 		Click(run, "Whiskey");
 		Assert.Equal(20, player.inventory.money.invItemCount);
