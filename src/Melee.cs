@@ -246,6 +246,8 @@ public class Melee : PlayfieldObject
 		}
 		else if (attackObject != null && (agent.isPlayer == 0 || agent.outOfControl))
 		{
+			// An AI swings from a distance (Combat: up to 2.4 at a player) and is carried to its
+			// target by a push forward, shorter than a lunge's.
 			agent.movement.KnockForward(meleeContainerTr.rotation, 150f, true);
 		}
 		float swingTime = FindSwingTime(invItem);
