@@ -217,15 +217,19 @@ public class Noise : MonoBehaviour
 		{
 			return;
 		}
+		if (agent.mostRecentGoal == "NoiseReact")
+		{
+			// Already reacting: the trip to the last noise and its look end (terminated and
+			// removed, as finished goals are), so a newer noise does not stack another look.
+			foreach (Goal old in main.SubGoals.FindAll(g => g.goalName == "PathTo" || g.goalName == "Pause"))
+			{
+				agent.brain.TerminateSubgoal(old);
+				main.SubGoals.Remove(old);
+			}
+		}
 		if (main.SubGoals.Count > 0)
 		{
 			Goal current = main.SubGoals[0];
-			if (current.goalName == "PathTo" && agent.mostRecentGoal == "NoiseReact")
-			{
-				// Already on the way to a noise: just take the newer one.
-				((GoalPathTo)current).pathToPosition = tr.position;
-				return;
-			}
 			agent.brain.TerminateSubgoal(current);
 			current.goalState = "Inactive";
 		}
