@@ -68,7 +68,7 @@ public class WorldSpaceGUI : MonoBehaviour
 		{
 			// A button is an interface name, or an item's id (a shop's stock) shown by its name.
 			string text = gc.nameDB.GetName(buttons[i], "Interface");
-			if (text == buttons[i])
+			if (text == "E_" + buttons[i])
 				text = gc.nameDB.GetName(buttons[i], "Item");
 			text += buttonsExtra[i];
 
