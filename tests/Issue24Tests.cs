@@ -68,14 +68,14 @@ public class Issue24Tests
 		Assert.Matches("Operating bar: Hacking [1-9][0-9]%", run.host.Screen());
 		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
 		run.Do("wait 100");
-		Assert.Equal("IncreaseVolume|BlowUpTelevision|Done", run.Buttons());
+		Assert.Equal("Increase Volume|Blow Up Television|Done", run.Buttons());
 		Assert.Equal(2, tool.invItemCount);
 
 		run.Do("click ObjectButton1", "wait 1");
 		Assert.Contains(run.gc.noiseList, n => n.playfieldObject == tv && n.distraction);
 		UseFromInventory(run, tool);
 		run.Do("press Mouse0", "wait 130");
-		Assert.Equal("BlowUpTelevision|Done", run.Buttons());
+		Assert.Equal("Blow Up Television|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 5");
 		Assert.True(tv.destroyed);
 		Assert.Equal(1, tool.invItemCount);
@@ -89,13 +89,16 @@ public class Issue24Tests
 	{
 		GameRun run = new GameRun();
 		CapsuleMachine machine = (CapsuleMachine)run.gc.objectRealList.First(o => o.objectName == "CapsuleMachine");
+		// Unseen by the machine's owners, who would stop a hack they see.
+		foreach (Agent owner in run.gc.agentList.Where(a => a.isPlayer == 0 && Vector2.Distance(a.tr.position, machine.tr.position) < 8f))
+			owner.Teleport(new Vector3(1f, 1f, 0f));
 		StandBelow(run, machine);
 		InvItem laptop = PickUp(run, "Laptop", 1);
 		StandBelow(run, machine);
 
 		UseFromInventory(run, laptop);
 		run.Do(GameRun.Aim(machine.tr.position), "press Mouse0", "wait 130");
-		Assert.Equal("LowerCapsuleMachinePrice|Done", run.Buttons());
+		Assert.Equal("Lower Capsule Price|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 2");
 		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
 		Assert.Equal(1, laptop.invItemCount);
@@ -103,7 +106,7 @@ public class Issue24Tests
 		run.player.Teleport(machine.tr.position + new Vector3(0f, -0.6f, 0f));
 		run.player.movement.RotateToPosition(machine.tr.position);
 		run.Do("wait 3", "press InteractK");
-		Assert.Equal("SpawnCapsuleItem - $45|Done", run.Buttons());
+		Assert.Equal("Buy Capsule - $45|Done", run.Buttons());
 	}
 
 	// A combine item clicked on a thing that doesn't take it (a lockpick on a television) is refused
