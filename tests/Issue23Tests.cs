@@ -6,24 +6,11 @@ using Xunit;
 // Issue 23: fights that land, goals chosen, follower orders, money carried, shop labels, noise trips.
 public class Issue23Tests
 {
-	static Agent Hobo(GameRun run)
-	{
-		return run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
-	}
-
-	// Puts the agent just in front of the player and points the mouse at it.
-	static void InFront(GameRun run, Agent agent)
-	{
-		Vector3 pos = run.player.tr.position + new Vector3(0.6f, 0f, 0f);
-		agent.Teleport(pos);
-		run.Do(GameRun.Aim(pos), "wait 3");
-	}
-
 	// Punches the hobo with a patrolling cop looking on: both turn on the player. Returns the cop.
 	static Agent PunchHoboBeforeCop(GameRun run, Agent hobo)
 	{
 		Agent cop = run.gc.agentList.First(a => a.agentName == "Cop" && a.defaultGoal == "Patrol");
-		InFront(run, hobo);
+		J6J7Tests.InFront(run, hobo);
 		cop.Teleport(run.player.tr.position + new Vector3(2.5f, 1f, 0f));
 		run.Do("press AttackK", "wait 5");
 		return cop;
@@ -32,18 +19,12 @@ public class Issue23Tests
 	// Hires the hobo in front of the player.
 	static Agent Hire(GameRun run)
 	{
-		Agent hobo = Hobo(run);
+		Agent hobo = J6J7Tests.Hobo(run);
 		run.player.inventory.AddItem("Money", 100);
-		InFront(run, hobo);
+		J6J7Tests.InFront(run, hobo);
 		run.Do("press InteractK", "click ObjectButton1", "wait 5");
 		Assert.Same(run.player, hobo.employer);
 		return hobo;
-	}
-
-	// Clicks the showing button whose text starts with text.
-	static void Click(GameRun run, string text)
-	{
-		run.Do("click " + run.player.worldSpaceGUI.objectButtonList.First(b => b.gameObject.activeSelf && b.myText.text.StartsWith(text)).name);
 	}
 
 	// Item 1: the cop and the punched hobo swing at the player from their range and their blows land.
@@ -52,7 +33,7 @@ public class Issue23Tests
 	{
 		GameRun run = new GameRun();
 		Agent player = run.player;
-		Agent hobo = Hobo(run);
+		Agent hobo = J6J7Tests.Hobo(run);
 		Agent cop = PunchHoboBeforeCop(run, hobo);
 		HashSet<Agent> hitters = new HashSet<Agent>();
 		for (int i = 0; i < 60 && hitters.Count < 2; i++)
@@ -72,7 +53,7 @@ public class Issue23Tests
 	{
 		GameRun run = new GameRun();
 		Agent player = run.player;
-		Agent cop = PunchHoboBeforeCop(run, Hobo(run));
+		Agent cop = PunchHoboBeforeCop(run, J6J7Tests.Hobo(run));
 		run.Do("wait 30");
 		Assert.Equal("Battle", cop.brain.Goals[0].goalName);
 		Agent far = run.gc.agentList.Where(a => a.isPlayer == 0).OrderBy(a => -Vector2.Distance(a.startingPosition, cop.tr.position)).First();
@@ -134,9 +115,9 @@ public class Issue23Tests
 	{
 		GameRun run = new GameRun();
 		Agent shopkeeper = run.gc.agentList.First(a => a.agentName == "Bartender");
-		InFront(run, shopkeeper);
+		J6J7Tests.InFront(run, shopkeeper);
 		run.Do("press InteractK");
-		Click(run, "Buy");
+		J6J7Tests.Click(run, "Buy");
 		string buttons = run.Buttons();
 		List<InvItem> stock = shopkeeper.specialInvDatabase.InvItemList.Where(i => i != null && !string.IsNullOrEmpty(i.invItemName)).ToList();
 		Assert.NotEmpty(stock);

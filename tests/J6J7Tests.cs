@@ -4,13 +4,13 @@ using Xunit;
 
 public class J6J7Tests
 {
-	static Agent Hobo(GameRun run)
+	internal static Agent Hobo(GameRun run)
 	{
 		return run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
 	}
 
 	// Puts the agent just in front of the player and points the mouse at it.
-	static void InFront(GameRun run, Agent agent)
+	internal static void InFront(GameRun run, Agent agent)
 	{
 		Vector3 pos = run.player.tr.position + new Vector3(0.6f, 0f, 0f);
 		agent.Teleport(pos);
@@ -18,7 +18,7 @@ public class J6J7Tests
 	}
 
 	// Clicks the showing button whose text starts with text.
-	static void Click(GameRun run, string text)
+	internal static void Click(GameRun run, string text)
 	{
 		run.Do("click " + run.player.worldSpaceGUI.objectButtonList.First(b => b.gameObject.activeSelf && b.myText.text.StartsWith(text)).name);
 	}
