@@ -133,6 +133,9 @@ public class MainGUI : MonoBehaviour
 		ShowInterface(characterSheet);
 		openedCharacterSheet = true;
 		characterSheetScript.UpdateStats();
+
+		if (gc.levelType == "Tutorial")
+			gc.tutorial.OpenedInterface("CharacterSheet");
 	}
 
 	public void HideCharacterSheet()
@@ -161,6 +164,9 @@ public class MainGUI : MonoBehaviour
 		questSheetScript.lastOpenedByPlayer = agent;
 		questSheetScript.UpdateQuest();
 		StartCoroutine(questSheetScript.questSheetCoroutine());
+
+		if (gc.levelType == "Tutorial")
+			gc.tutorial.OpenedInterface("QuestSheet");
 	}
 
 	public void HideQuestSheet()
