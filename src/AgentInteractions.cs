@@ -148,6 +148,10 @@ public class AgentInteractions : MonoBehaviour
 		{
 			AddButton(myAgent, "Bribe", BribeCost(myAgent), string.Empty);
 		}
+		if (gc.levelType == "HomeBase" && myAgent.agentName == "Soldier")
+		{
+			AddButton(myAgent, "AboutMe", 0, string.Empty);
+		}
 	}
 
 	static void AddButton(Agent myAgent, string buttonName, int price, string extra)
@@ -237,6 +241,9 @@ public class AgentInteractions : MonoBehaviour
 		case "LetGo":
 			LetGo(myAgent, interactingAgent);
 			myAgent.StopInteraction();
+			return;
+		case "AboutMe":
+			gc.cinematics.AboutMeSoldier();
 			return;
 		}
 		if (shopMode)
