@@ -227,6 +227,12 @@ public class LoadLevel : MonoBehaviour
 
 		Safely(gc.tileInfo.DeterminePrivateProperty, "DeterminePrivateProperty");
 		Safely(gc.tileInfo.DeterminePrisons, "DeterminePrisons");
+		// The floor's feeling (which reads where the players stand) can force the floor's quest.
+		PlacePlayers(placed);
+		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
+		{
+			Safely(gc.levelFeelingsScript.StartLevelFeelings, "StartLevelFeelings");
+		}
 		Safely(gc.quests.SetupQuests, "SetupQuests");
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
@@ -260,14 +266,9 @@ public class LoadLevel : MonoBehaviour
 		}
 
 		Safely(ScanPathfinding, "ScanPathfinding");
-		PlacePlayers(placed);
 		if (gc.minimap != null)
 		{
 			Safely(gc.minimap.UpdateMiniMap, "UpdateMiniMap");
-		}
-		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
-		{
-			Safely(gc.levelFeelingsScript.StartLevelFeelings, "StartLevelFeelings");
 		}
 
 		// The exit checks for itself whether the floor is done, so it can be walked into from now on.

@@ -38,6 +38,12 @@ public class Quests : MonoBehaviour
 		if (gc.levelType != "Normal")
 			return;
 
+		if (oneQuest == "FindBombs")
+		{
+			SetupFindBombs();
+			return;
+		}
+
 		foreach (Agent giver in new List<Agent>(gc.agentList))
 		{
 			if (mainQuestList.Count == 3 || giver.isPlayer != 0 || !gc.rnd.randomListTable.ContainsKey(giver.agentName + "Quests"))
@@ -79,6 +85,43 @@ public class Quests : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A bomb floor's one quest, the players' own from the start (no giver): up to three
+	/// containers elsewhere each hold a BigBomb, which explodes there when the clock runs out
+	/// (LevelFeelings.FindBombsExplode); it is done once none of them holds its bomb.
+	/// </summary>
+	void SetupFindBombs()
+	{
+		List<ObjectReal> containers = gc.objectRealList.FindAll(o => o.chestReal && !o.destroyableForQuest && o.objectInvDatabase != null && o.startingChunk != gc.startingPoint.startingChunk);
+		Quest quest = new Quest { questType = oneQuest, playerTally = new int[2], killedOnQuest = new bool[3], angeredOnQuest = new bool[3] };
+
+		for (int i = 0; i < 3 && containers.Count > 0; i++)
+		{
+			ObjectReal container = containers[Random.Range(0, containers.Count)];
+			containers.Remove(container);
+			container.objectInvDatabase.AddItem("BigBomb", 1);
+			quest.totalTargets++;
+
+			if (i == 0)
+				quest.questTarget1 = container;
+			else if (i == 1)
+				quest.questTarget2 = container;
+			else
+				quest.questTarget3 = container;
+
+			SpawnQuestMarker(container, quest).target = true;
+		}
+
+		quest.chunkTarget = quest.questTarget1.startingChunk;
+		quest.questTargetName1 = ((ObjectReal)quest.questTarget1).objectRealRealName;
+		quest.questText = gc.nameDB.GetName(quest.questType + "Marker", "Interface");
+		quest.reward1 = new InvItem { invItemName = "Money", invItemCount = 50 * (gc.sessionDataBig.curLevel + 1) };
+		mainQuestList.Add(quest);
+
+		foreach (Agent player in gc.playerAgentList)
+			AddQuest(player, quest);
+	}
+
 	QuestMarker SpawnQuestMarker(PlayfieldObject myObject, Quest quest)
 	{
 		QuestMarker questMarker = Instantiate(questMarkerPrefab, myObject.tr.position, Quaternion.identity, myObject.tr).GetComponent<QuestMarker>();
@@ -105,20 +148,47 @@ public class Quests : MonoBehaviour
 
 			Agent targetAgent = quest.questTarget1 as Agent;
 
-			if (quest.playerTally[0] + quest.playerTally[1] >= quest.totalTargets)
+			if (TargetsDone(quest))
 				quest.questStatus = "Completed";
-			else if (quest.questGiver.dead || (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed))
+			else if ((quest.questGiver != null && quest.questGiver.dead) || (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
 			{
 				quest.questStatus = "Failed";
-				quest.failureReason = quest.questGiver.dead ? "QuestGiverDied" : "TargetGone";
+				quest.failureReason = quest.questGiver != null && quest.questGiver.dead ? "QuestGiverDied" : "TargetGone";
 			}
 			else
 				continue;
+
+			// A quest with no giver has no one to hand it in to: done is handed in.
+			if (quest.questStatus == "Completed" && quest.questGiver == null)
+				CompleteQuest(quest.player, quest);
 
 			questSheet.UpdateQuest();
 		}
 
 		floorComplete = IsFloorComplete();
+	}
+
+	/// <summary>
+	/// What each type counts as done: the players' tally of targets (killed, destroyed, used), or,
+	/// for the bombs, no target holding its bomb before the clock runs out (then the quest fails).
+	/// </summary>
+	bool TargetsDone(Quest quest)
+	{
+		if (quest.questType == "FindBombs")
+		{
+			if (gc.clock.reachedZero)
+				return false;
+
+			foreach (PlayfieldObject target in new PlayfieldObject[] { quest.questTarget1, quest.questTarget2, quest.questTarget3 })
+			{
+				if (target != null && target.objectInvDatabase.HasItem("BigBomb"))
+					return false;
+			}
+
+			return true;
+		}
+
+		return quest.playerTally[0] + quest.playerTally[1] >= quest.totalTargets;
 	}
 
 	/// <summary>

@@ -41,4 +41,75 @@ public class Issue26Tests
 		Assert.Null(soldier.interactingAgent);
 		Assert.Equal(run.gc.nameDB.GetName("Slavemaster_WontJoinB", "Dialogue"), run.gc.dialogueBox.myText.text);
 	}
+
+	// Goes down to the next floor through the exit, the floor's quests closed.
+	static void NextFloor(GameRun run)
+	{
+		foreach (Quest quest in run.gc.quests.mainQuestList)
+			quest.questStatus = "Done";
+		run.player.tr.position = run.gc.exitPoint.tr.position + new Vector3(0f, -1.2f, 0f);
+		run.Do("wait 5", "hold MoveUpK 40", "wait 300");
+	}
+
+	// A bomb floor offers its one quest, the bombs in containers elsewhere, taken out through the
+	// containers' inventories; when the clock runs out the one left goes off, the quest fails, and
+	// nothing throws.
+	[Fact]
+	public void ABombFloorOffersItsQuestAndItsTimerEnds()
+	{
+		GameRun run = new GameRun();
+		run.gc.sessionDataBig.curLevel = 5;
+		run.gc.sessionData.nextLevelFeeling = "FindBombs";
+		NextFloor(run);
+		GameController gc = run.gc;
+		Assert.Equal(6, gc.sessionDataBig.curLevel);
+		Assert.Equal("FindBombs", gc.levelFeeling);
+		Quest quest = Assert.Single(gc.quests.mainQuestList);
+		Assert.Equal("FindBombs", quest.questType);
+		Assert.Same(quest, run.player.myQuests[0]);
+		Assert.Equal(3, quest.totalTargets);
+		Assert.Contains("Quest: FindBombs Accepted", run.host.Screen());
+		Assert.True(gc.clock.countingDown);
+
+		ObjectReal[] containers = { (ObjectReal)quest.questTarget1, (ObjectReal)quest.questTarget2, (ObjectReal)quest.questTarget3 };
+		foreach (ObjectReal container in containers.Take(2))
+		{
+			Face(run, container);
+			int slot = container.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == "BigBomb") + 1;
+			run.Do("press InteractK", "wait 2");
+			Assert.Contains("[ChestSlot" + slot + "] Chest BigBomb", run.host.Screen());
+			run.Do("click ChestSlot" + slot, "press InventoryK", "wait 2");
+			Assert.False(container.objectInvDatabase.HasItem("BigBomb"));
+		}
+		Assert.Equal(2, run.player.inventory.InvItemList.Count(i => i.invItemName == "BigBomb"));
+		Assert.Equal("Accepted", quest.questStatus);
+
+		int explosions = run.host.log.Count(l => l == "SpawnExplosion");
+		gc.clock.timeLeft = 1f;
+		run.Do("wait 120");
+		Assert.True(gc.clock.reachedZero);
+		Assert.Equal("Failed", quest.questStatus);
+		Assert.Equal(explosions + 1, run.host.log.Count(l => l == "SpawnExplosion"));
+		Assert.False(containers[0].destroyed);
+		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
+	}
+
+	// Puts the player beside a thing, facing it, as walking there would.
+	static void Face(GameRun run, PlayfieldObject target)
+	{
+		Vector3 pos = target.tr.position;
+		run.Do(GameRun.Aim(pos));
+
+		foreach (Vector2 side in new[] { new Vector2(0f, -0.6f), new Vector2(0f, 0.6f), new Vector2(0.6f, 0f), new Vector2(-0.6f, 0f), new Vector2(0.16f, 0.64f), new Vector2(0f, 1.04f) })
+		{
+			run.player.Teleport(pos + (Vector3)side);
+			run.player.movement.RotateToPosition(pos);
+			run.Do("wait 3");
+
+			if (InteractionHelper.FindPlayfieldObject(run.player.interactionHelper.highlightedObject) == target)
+				return;
+		}
+
+		Assert.Fail("Cannot reach " + target.name);
+	}
 }
