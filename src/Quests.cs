@@ -15,6 +15,8 @@ public class Quests : MonoBehaviour
 	public string oneQuest = string.Empty;
 	public bool floorComplete;
 	public GameObject questMarkerPrefab;
+	// The quest items of the item names (planted, retrieved).
+	static readonly string[] questItems = { "CircuitBoard", "HardDrive", "Tooth", "Will", "Blueprints", "Evidence", "IncriminatingPhoto", "SignedBaseball", "MacguffinMuffin", "Briefcase" };
 
 	void Awake()
 	{
@@ -31,7 +33,7 @@ public class Quests : MonoBehaviour
 
 	/// <summary>
 	/// Draws the floor's quests before it finishes loading. A drawn type that this floor cannot set
-	/// up (only Kill and Destroy targets are placed) is drawn again.
+	/// up (no target for it, or a type whose completion nothing checks) is drawn again.
 	/// </summary>
 	public void SetupQuests()
 	{
@@ -61,6 +63,8 @@ public class Quests : MonoBehaviour
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && a.startingChunk != giver.startingChunk && a.killForQuest == null && a.questGiverQuest == null && a.ownerID == 0));
 				else if (quest.questType == "Destroy")
 					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.startingChunk != giver.startingChunk));
+				else if (quest.questType == "UseObject")
+					targets.AddRange(gc.objectRealList.FindAll(o => (o is SwitchBasic || o is WasteBasket) && o.useForQuest == null && o.startingChunk != giver.startingChunk));
 
 				if (targets.Count > 0)
 					quest.questTarget1 = targets[Random.Range(0, targets.Count)];
@@ -71,8 +75,14 @@ public class Quests : MonoBehaviour
 
 			if (quest.questTarget1 is Agent)
 				((Agent)quest.questTarget1).killForQuest = quest;
+			else if (quest.questType == "UseObject")
+				((ObjectReal)quest.questTarget1).useForQuest = quest;
 			else
 				((ObjectReal)quest.questTarget1).destroyForQuest = ((ObjectReal)quest.questTarget1).useForQuest = quest;
+
+			// A waste basket is used by planting in it the item the quest starts the player with.
+			if (quest.questTarget1 is WasteBasket)
+				quest.startingItem1 = new InvItem { invItemName = questItems[Random.Range(0, questItems.Length)], invItemCount = 1 };
 
 			quest.chunkTarget = quest.questTarget1.startingChunk;
 			quest.questTargetName1 = quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).agentRealName : ((ObjectReal)quest.questTarget1).objectRealRealName;
@@ -228,6 +238,9 @@ public class Quests : MonoBehaviour
 		quest.questStatus = "Accepted";
 		quest.wasAccepted = true;
 		agent.myQuests.Add(quest);
+
+		if (quest.startingItem1 != null)
+			agent.inventory.AddItem(quest.startingItem1.invItemName, quest.startingItem1.invItemCount);
 
 		if (!mainQuestList.Contains(quest))
 			mainQuestList.Add(quest);

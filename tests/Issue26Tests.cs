@@ -112,4 +112,78 @@ public class Issue26Tests
 
 		Assert.Fail("Cannot reach " + target.name);
 	}
+
+	// A run whose floor offers a quest of the type (from an unowned giver), over the first seeds.
+	static GameRun WithQuest(string questType, System.Func<Quest, bool> fits, out Quest quest)
+	{
+		for (int seed = 1; ; seed++)
+		{
+			GameRun run = new GameRun(seed);
+			quest = run.gc.quests.mainQuestList.FirstOrDefault(q => q.questType == questType && q.questGiver != null && q.questGiver.ownerID == 0 && fits(q));
+			if (quest != null || seed == 30)
+				return run;
+		}
+	}
+
+	// Goes up to the agent from one side after another until it listens.
+	static void Talk(GameRun run, Agent agent)
+	{
+		for (int side = 0; side < 4 && !run.player.mainGUI.openedQuestSheet && !run.player.worldSpaceGUI.openedObjectButtons; side++)
+		{
+			run.player.tr.position = agent.tr.position + Quaternion.Euler(0f, 0f, 90f * side) * new Vector3(-0.5f, 0f, 0f);
+			run.Do("wait 30", GameRun.Aim(agent.tr.position), "wait 2", "press InteractK", "wait 2");
+		}
+	}
+
+	// Takes the quest from its giver on the quest sheet.
+	static void Accept(GameRun run, Quest quest)
+	{
+		Talk(run, quest.questGiver);
+		Assert.Contains("[QuestSlot4] " + quest.questText + ", NotAccepted [QuestActionButton]", run.host.Screen());
+		run.Do("click QuestActionButton", "wait 2");
+		Assert.Equal("Accepted", quest.questStatus);
+	}
+
+	// Hands the completed quest in to its giver, for the reward.
+	static void HandIn(GameRun run, Quest quest)
+	{
+		run.Do("wait 10");
+		Assert.Equal("Completed", quest.questStatus);
+		Assert.Contains("marker MissionCompleteMarker over " + quest.questEnder.name, run.host.Screen());
+		Talk(run, quest.questEnder);
+		run.Do("click QuestActionButton", "wait 10");
+		Assert.Equal("Done", quest.questStatus);
+		Assert.Equal(quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
+	}
+
+	// UseObject: a switch elsewhere, used, does the quest; a waste basket is used by planting in it
+	// the item the quest gives.
+	[Fact]
+	public void AUseObjectQuestIsDoneByUsingTheSwitchOrPlantingInTheBasket()
+	{
+		Quest quest;
+		GameRun run = WithQuest("UseObject", q => q.questTarget1 is SwitchBasic, out quest);
+		SwitchBasic button = (SwitchBasic)quest.questTarget1;
+		Assert.Same(quest, button.useForQuest);
+		Accept(run, quest);
+		run.Do("wait 60");
+		Face(run, button);
+		run.Do("press InteractK", "wait 2");
+		Assert.True(button.switchOn);
+		HandIn(run, quest);
+
+		run = WithQuest("UseObject", q => q.questTarget1 is WasteBasket, out quest);
+		WasteBasket basket = (WasteBasket)quest.questTarget1;
+		Assert.Contains(run.gc.objectRealList, o => o is WasteBasket);
+		Accept(run, quest);
+		string planted = quest.startingItem1.invItemName;
+		Assert.True(run.player.inventory.FindItem(planted).questItem);
+		run.Do("wait 60");
+		Face(run, basket);
+		run.Do("press InteractK", "wait 2");
+		Assert.True(basket.itemPlanted);
+		Assert.Null(run.player.inventory.FindItem(planted));
+		Assert.True(basket.objectInvDatabase.HasItem(planted));
+		HandIn(run, quest);
+	}
 }

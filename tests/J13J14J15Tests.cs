@@ -203,7 +203,7 @@ public class J13J14J15Tests
 	public void AQuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = new GameRun();
-		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0);
+		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0 && (q.questType == "Kill" || q.questType == "Destroy"));
 		Assert.Contains("Quest: " + quest.questType + " NotAccepted " + quest.questTargetName1, run.host.Screen());
 		Assert.False(run.gc.quests.floorComplete);
 
@@ -233,7 +233,7 @@ public class J13J14J15Tests
 	public void AGoneTargetFailsTheQuestAndClosedQuestsCompleteTheFloor()
 	{
 		GameRun run = new GameRun();
-		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0);
+		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0 && (q.questType == "Kill" || q.questType == "Destroy"));
 		Talk(run, quest.questGiver);
 		run.Do("click QuestActionButton", "wait 20");
 		Talk(run, quest.questGiver);
@@ -270,7 +270,7 @@ public class J13J14J15Tests
 			Assert.Same(quest, quest.questGiver.questGiverQuest);
 			Assert.True(run.gc.rnd.randomListTable.ContainsKey(quest.questGiver.agentName + "Quests"));
 			Assert.NotEqual(quest.questGiver.startingChunk, quest.questTarget1.startingChunk);
-			Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest : ((ObjectReal)quest.questTarget1).destroyForQuest);
+			Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest : ((ObjectReal)quest.questTarget1).useForQuest);
 		}
 
 		Assert.Empty(new GameRun(1, "HomeBase").gc.quests.mainQuestList);
