@@ -63,6 +63,8 @@ public class Quests : MonoBehaviour
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && a.startingChunk != giver.startingChunk && a.killForQuest == null && a.questGiverQuest == null && a.ownerID == 0));
 				else if (quest.questType == "Destroy")
 					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.startingChunk != giver.startingChunk));
+				else if (quest.questType == "Rescue")
+					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && (a.prisoner > 0 || a.slaveOwners.Count > 0) && a.startingChunk != giver.startingChunk && a.rescueForQuest == null && a.killForQuest == null));
 				else if (quest.questType == "UseObject")
 					targets.AddRange(gc.objectRealList.FindAll(o => (o is SwitchBasic || o is WasteBasket) && o.useForQuest == null && o.startingChunk != giver.startingChunk));
 
@@ -73,7 +75,9 @@ public class Quests : MonoBehaviour
 			if (quest.questTarget1 == null)
 				continue;
 
-			if (quest.questTarget1 is Agent)
+			if (quest.questType == "Rescue")
+				((Agent)quest.questTarget1).rescueForQuest = quest;
+			else if (quest.questTarget1 is Agent)
 				((Agent)quest.questTarget1).killForQuest = quest;
 			else if (quest.questType == "UseObject")
 				((ObjectReal)quest.questTarget1).useForQuest = quest;
@@ -158,6 +162,10 @@ public class Quests : MonoBehaviour
 
 			Agent targetAgent = quest.questTarget1 as Agent;
 
+			// A captive to rescue is taken once it follows a player.
+			if (quest.questType == "Rescue" && targetAgent.employer != null && targetAgent.employer.isPlayer > 0)
+				quest.tookRetrieveTarget = true;
+
 			if (TargetsDone(quest))
 				quest.questStatus = "Completed";
 			else if ((quest.questGiver != null && quest.questGiver.dead) || (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
@@ -179,8 +187,9 @@ public class Quests : MonoBehaviour
 	}
 
 	/// <summary>
-	/// What each type counts as done: the players' tally of targets (killed, destroyed, used), or,
-	/// for the bombs, no target holding its bomb before the clock runs out (then the quest fails).
+	/// What each type counts as done: the players' tally of targets (killed, destroyed, used); a
+	/// captive taken along (following a player) within half a chunk of the ender; or, for the
+	/// bombs, no target holding its bomb before the clock runs out (then the quest fails).
 	/// </summary>
 	bool TargetsDone(Quest quest)
 	{
@@ -197,6 +206,9 @@ public class Quests : MonoBehaviour
 
 			return true;
 		}
+
+		if (quest.questType == "Rescue")
+			return quest.tookRetrieveTarget && Vector2.Distance(quest.questTarget1.tr.position, quest.questEnder.tr.position) < gc.loadLevel.halfChunkSize;
 
 		return quest.playerTally[0] + quest.playerTally[1] >= quest.totalTargets;
 	}

@@ -30,9 +30,10 @@ public class Issue26Tests
 		Agent soldier = run.gc.agentList.Single(a => a.agentName == "Soldier");
 		run.player.tr.position = soldier.tr.position + new Vector3(-0.5f, 0f, 0f);
 		run.Do("wait 10", GameRun.Aim(soldier.tr.position), "wait 2", "press InteractK", "wait 3");
-		Assert.Contains("AboutMe", run.Buttons());
+		string aboutMe = run.gc.nameDB.GetName("AboutMe", "Interface");
+		Assert.Contains(aboutMe, run.Buttons());
 
-		run.Do("click ObjectButton" + (run.Buttons().Split('|').ToList().IndexOf("AboutMe") + 1), "wait 3");
+		run.Do("click ObjectButton" + (run.Buttons().Split('|').ToList().IndexOf(aboutMe) + 1), "wait 3");
 		Assert.True(run.gc.cinematic);
 		Assert.Equal("AboutMeSoldier", run.gc.cinematics.currentCinematic);
 		Assert.False(run.gc.nonClickableGUI.gameObject.activeSelf);
@@ -184,6 +185,31 @@ public class Issue26Tests
 		Assert.True(basket.itemPlanted);
 		Assert.Null(run.player.inventory.FindItem(planted));
 		Assert.True(basket.objectInvDatabase.HasItem(planted));
+		HandIn(run, quest);
+	}
+
+	// Rescue: a captive elsewhere (a slave here) freed by the player follows; brought within half
+	// a chunk of the giver, the quest is done and handed in.
+	[Fact]
+	public void ARescueQuestIsDoneByBringingTheCaptiveBack()
+	{
+		Quest quest;
+		GameRun run = WithQuest("Rescue", q => ((Agent)q.questTarget1).slaveOwners.Count > 0, out quest);
+		Agent slave = (Agent)quest.questTarget1;
+		Assert.Same(quest, slave.rescueForQuest);
+		Accept(run, quest);
+		run.Do("wait 60");
+		Talk(run, slave);
+		string freeSlave = run.gc.nameDB.GetName("FreeSlave", "Interface");
+		Assert.Contains(freeSlave, run.Buttons());
+		run.Do("click ObjectButton" + (run.Buttons().Split('|').ToList().IndexOf(freeSlave) + 1), "wait 10");
+		Assert.Same(run.player, slave.employer);
+		Assert.True(quest.tookRetrieveTarget);
+		Assert.Equal("Accepted", quest.questStatus);
+
+		// The walk back to the giver, the slave in tow.
+		run.player.Teleport(quest.questGiver.tr.position + new Vector3(-0.5f, 0f, 0f));
+		slave.Teleport(quest.questGiver.tr.position + new Vector3(-1.5f, 0f, 0f));
 		HandIn(run, quest);
 	}
 }
