@@ -65,6 +65,8 @@ public class Quests : MonoBehaviour
 					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.startingChunk != giver.startingChunk));
 				else if (quest.questType == "Rescue")
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && (a.prisoner > 0 || a.slaveOwners.Count > 0) && a.startingChunk != giver.startingChunk && a.rescueForQuest == null && a.killForQuest == null));
+				else if (quest.questType == "Retrieve" || quest.questType == "RetrieveDontKill")
+					targets.AddRange(gc.objectRealList.FindAll(o => o.chestReal && !o.destroyableForQuest && o.objectInvDatabase != null && o.startingChunk != giver.startingChunk));
 				else if (quest.questType == "UseObject")
 					targets.AddRange(gc.objectRealList.FindAll(o => (o is SwitchBasic || o is WasteBasket) && o.useForQuest == null && o.startingChunk != giver.startingChunk));
 
@@ -81,8 +83,14 @@ public class Quests : MonoBehaviour
 				((Agent)quest.questTarget1).killForQuest = quest;
 			else if (quest.questType == "UseObject")
 				((ObjectReal)quest.questTarget1).useForQuest = quest;
-			else
+			else if (quest.questType == "Destroy")
 				((ObjectReal)quest.questTarget1).destroyForQuest = ((ObjectReal)quest.questTarget1).useForQuest = quest;
+			else
+				quest.targetItem = quest.questTarget1.objectInvDatabase.AddItem(questItems[Random.Range(0, questItems.Length)], 1);
+
+			// Killing anyone in the chunk of a quest that says not to is marked on the chunk's quest.
+			if (quest.questType == "RetrieveDontKill")
+				quest.questTarget1.startingChunkReal.finalQuest = quest;
 
 			// A waste basket is used by planting in it the item the quest starts the player with.
 			if (quest.questTarget1 is WasteBasket)
@@ -162,16 +170,23 @@ public class Quests : MonoBehaviour
 
 			Agent targetAgent = quest.questTarget1 as Agent;
 
-			// A captive to rescue is taken once it follows a player.
+			// A captive to rescue is taken once it follows a player, an item once the player has it.
 			if (quest.questType == "Rescue" && targetAgent.employer != null && targetAgent.employer.isPlayer > 0)
+				quest.tookRetrieveTarget = true;
+			else if (quest.targetItem != null && quest.player.inventory.HasItem(quest.targetItem.invItemName))
 				quest.tookRetrieveTarget = true;
 
 			if (TargetsDone(quest))
 				quest.questStatus = "Completed";
-			else if ((quest.questGiver != null && quest.questGiver.dead) || (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
+			else if ((quest.questGiver != null && quest.questGiver.dead) || (targetAgent != null ? targetAgent.dead : quest.targetItem == null && ((ObjectReal)quest.questTarget1).destroyed) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
 			{
 				quest.questStatus = "Failed";
 				quest.failureReason = quest.questGiver != null && quest.questGiver.dead ? "QuestGiverDied" : "TargetGone";
+			}
+			else if (quest.killedOnQuest[1] || quest.killedOnQuest[2])
+			{
+				quest.questStatus = "Failed";
+				quest.failureReason = "KilledOnQuest";
 			}
 			else
 				continue;
@@ -187,8 +202,8 @@ public class Quests : MonoBehaviour
 	}
 
 	/// <summary>
-	/// What each type counts as done: the players' tally of targets (killed, destroyed, used); a
-	/// captive taken along (following a player) within half a chunk of the ender; or, for the
+	/// What each type counts as done: the players' tally of targets (killed, destroyed, used); the
+	/// item to retrieve in the player's hands; a captive taken along (following a player) within half a chunk of the ender; or, for the
 	/// bombs, no target holding its bomb before the clock runs out (then the quest fails).
 	/// </summary>
 	bool TargetsDone(Quest quest)
@@ -206,6 +221,9 @@ public class Quests : MonoBehaviour
 
 			return true;
 		}
+
+		if (quest.targetItem != null)
+			return quest.tookRetrieveTarget;
 
 		if (quest.questType == "Rescue")
 			return quest.tookRetrieveTarget && Vector2.Distance(quest.questTarget1.tr.position, quest.questEnder.tr.position) < gc.loadLevel.halfChunkSize;
@@ -266,6 +284,10 @@ public class Quests : MonoBehaviour
 	public void CompleteQuest(Agent agent, Quest quest)
 	{
 		quest.questStatus = "Done";
+
+		// A retrieved item is handed over with the quest.
+		if (quest.targetItem != null && agent.inventory.HasItem(quest.targetItem.invItemName))
+			agent.inventory.DestroyItem(agent.inventory.FindItem(quest.targetItem.invItemName));
 
 		foreach (InvItem reward in new InvItem[] { quest.reward1, quest.reward2 })
 		{

@@ -75,11 +75,7 @@ public class Issue26Tests
 		ObjectReal[] containers = { (ObjectReal)quest.questTarget1, (ObjectReal)quest.questTarget2, (ObjectReal)quest.questTarget3 };
 		foreach (ObjectReal container in containers.Take(2))
 		{
-			Face(run, container);
-			int slot = container.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == "BigBomb") + 1;
-			run.Do("press InteractK", "wait 2");
-			Assert.Contains("[ChestSlot" + slot + "] Chest BigBomb", run.host.Screen());
-			run.Do("click ChestSlot" + slot, "press InventoryK", "wait 2");
+			TakeFrom(run, container, "BigBomb");
 			Assert.False(container.objectInvDatabase.HasItem("BigBomb"));
 		}
 		Assert.Equal(2, run.player.inventory.InvItemList.Count(i => i.invItemName == "BigBomb"));
@@ -211,5 +207,63 @@ public class Issue26Tests
 		run.player.Teleport(quest.questGiver.tr.position + new Vector3(-0.5f, 0f, 0f));
 		slave.Teleport(quest.questGiver.tr.position + new Vector3(-1.5f, 0f, 0f));
 		HandIn(run, quest);
+	}
+
+	// Opens the container and takes the item out of it, as the chest's inventory offers it.
+	static void TakeFrom(GameRun run, ObjectReal container, string itemName)
+	{
+		Face(run, container);
+		int slot = container.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == itemName) + 1;
+		run.Do("press InteractK", "wait 2");
+		Assert.Contains("[ChestSlot" + slot + "] Chest " + itemName, run.host.Screen());
+		run.Do("click ChestSlot" + slot, "press InventoryK", "wait 2");
+		Assert.True(run.player.inventory.HasItem(itemName));
+	}
+
+	// Retrieve: the quest item lies in a container elsewhere; taken, the quest is done and the
+	// item goes with it when handed in.
+	[Fact]
+	public void ARetrieveQuestIsDoneByTakingTheItem()
+	{
+		Quest quest;
+		GameRun run = WithQuest("Retrieve", q => q.questTarget1.objectName != "Safe", out quest);
+		ObjectReal container = (ObjectReal)quest.questTarget1;
+		string item = quest.targetItem.invItemName;
+		Assert.True(container.objectInvDatabase.HasItem(item));
+		Assert.True(quest.targetItem.questItem);
+		Accept(run, quest);
+		run.Do("wait 60");
+		TakeFrom(run, container, item);
+		Assert.True(quest.tookRetrieveTarget);
+		HandIn(run, quest);
+		Assert.False(run.player.inventory.HasItem(item));
+	}
+
+	// RetrieveDontKill: as Retrieve, but killing anyone in the item's chunk fails the quest.
+	[Fact]
+	public void ARetrieveDontKillQuestFailsOnAKillInItsChunk()
+	{
+		Quest quest;
+		GameRun run = WithQuest("RetrieveDontKill", q => InChunk(q) != null, out quest);
+		Assert.Same(quest, quest.questTarget1.startingChunkReal.finalQuest);
+		Assert.True(quest.questTarget1.objectInvDatabase.HasItem(quest.targetItem.invItemName));
+		Accept(run, quest);
+		Agent victim = InChunk(quest);
+		victim.health = 1f;
+		for (int i = 0; i < 8 && !victim.dead; i++)
+		{
+			run.player.tr.position = victim.tr.position + Quaternion.Euler(0f, 0f, 90f * i) * new Vector3(-0.5f, 0f, 0f);
+			run.Do("wait 10", GameRun.Aim(victim.tr.position), "press AttackK", "wait 30");
+		}
+		Assert.True(victim.dead);
+		run.Do("wait 2");
+		Assert.True(quest.killedOnQuest[1]);
+		Assert.Equal("Failed", quest.questStatus);
+	}
+
+	// Someone (not a giver) in the chunk of the quest's target.
+	static Agent InChunk(Quest quest)
+	{
+		return GameController.gameController.agentList.FirstOrDefault(a => a.isPlayer == 0 && !a.dead && !a.objectAgent && a.questGiverQuest == null && a.startingChunk == quest.questTarget1.startingChunk);
 	}
 }

@@ -270,7 +270,10 @@ public class J13J14J15Tests
 			Assert.Same(quest, quest.questGiver.questGiverQuest);
 			Assert.True(run.gc.rnd.randomListTable.ContainsKey(quest.questGiver.agentName + "Quests"));
 			Assert.NotEqual(quest.questGiver.startingChunk, quest.questTarget1.startingChunk);
-			Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest ?? ((Agent)quest.questTarget1).rescueForQuest : ((ObjectReal)quest.questTarget1).useForQuest);
+			if (quest.targetItem != null)
+				Assert.True(quest.questTarget1.objectInvDatabase.HasItem(quest.targetItem.invItemName));
+			else
+				Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest ?? ((Agent)quest.questTarget1).rescueForQuest : ((ObjectReal)quest.questTarget1).useForQuest);
 		}
 
 		Assert.Empty(new GameRun(1, "HomeBase").gc.quests.mainQuestList);
