@@ -59,10 +59,10 @@ public class Quests : MonoBehaviour
 				quest.questType = oneQuest != string.Empty ? oneQuest : gc.rnd.RandomSelect(giver.agentName + "Quests", "Quests");
 				List<PlayfieldObject> targets = new List<PlayfieldObject>();
 
-				if (quest.questType == "Kill")
+				if (quest.questType == "Kill" || quest.questType == "KillAndRetrieve")
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && a.startingChunk != giver.startingChunk && a.killForQuest == null && a.questGiverQuest == null && a.ownerID == 0));
-				else if (quest.questType == "Destroy")
-					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.startingChunk != giver.startingChunk));
+				else if (quest.questType == "Destroy" || quest.questType == "DestroyAndRetrieve")
+					targets.AddRange(gc.objectRealList.FindAll(o => o.destroyableForQuest && o.destroyForQuest == null && o.objectInvDatabase != null && o.startingChunk != giver.startingChunk));
 				else if (quest.questType == "Rescue")
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && (a.prisoner > 0 || a.slaveOwners.Count > 0) && a.startingChunk != giver.startingChunk && a.rescueForQuest == null && a.killForQuest == null));
 				else if (quest.questType == "Retrieve" || quest.questType == "RetrieveDontKill")
@@ -83,10 +83,12 @@ public class Quests : MonoBehaviour
 				((Agent)quest.questTarget1).killForQuest = quest;
 			else if (quest.questType == "UseObject")
 				((ObjectReal)quest.questTarget1).useForQuest = quest;
-			else if (quest.questType == "Destroy")
+			else if (quest.questType.StartsWith("Destroy"))
 				((ObjectReal)quest.questTarget1).destroyForQuest = ((ObjectReal)quest.questTarget1).useForQuest = quest;
-			else
-				quest.targetItem = quest.questTarget1.objectInvDatabase.AddItem(questItems[Random.Range(0, questItems.Length)], 1);
+
+			// The item to retrieve is held by the target: the container, or the one to kill.
+			if (quest.questType.Contains("Retrieve"))
+				quest.targetItem = (quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).inventory : quest.questTarget1.objectInvDatabase).AddItem(questItems[Random.Range(0, questItems.Length)], 1);
 
 			// Killing anyone in the chunk of a quest that says not to is marked on the chunk's quest.
 			if (quest.questType == "RetrieveDontKill")
@@ -178,7 +180,7 @@ public class Quests : MonoBehaviour
 
 			if (TargetsDone(quest))
 				quest.questStatus = "Completed";
-			else if ((quest.questGiver != null && quest.questGiver.dead) || (targetAgent != null ? targetAgent.dead : quest.targetItem == null && ((ObjectReal)quest.questTarget1).destroyed) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
+			else if ((quest.questGiver != null && quest.questGiver.dead) || (quest.playerTally[0] + quest.playerTally[1] == 0 && !quest.questType.StartsWith("Retrieve") && (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed)) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
 			{
 				quest.questStatus = "Failed";
 				quest.failureReason = quest.questGiver != null && quest.questGiver.dead ? "QuestGiverDied" : "TargetGone";
@@ -203,7 +205,7 @@ public class Quests : MonoBehaviour
 
 	/// <summary>
 	/// What each type counts as done: the players' tally of targets (killed, destroyed, used); the
-	/// item to retrieve in the player's hands; a captive taken along (following a player) within half a chunk of the ender; or, for the
+	/// item to retrieve in the player's hands (after the kill or destroy it takes); a captive taken along (following a player) within half a chunk of the ender; or, for the
 	/// bombs, no target holding its bomb before the clock runs out (then the quest fails).
 	/// </summary>
 	bool TargetsDone(Quest quest)
@@ -223,7 +225,7 @@ public class Quests : MonoBehaviour
 		}
 
 		if (quest.targetItem != null)
-			return quest.tookRetrieveTarget;
+			return quest.tookRetrieveTarget && (quest.questType.StartsWith("Retrieve") || quest.playerTally[0] + quest.playerTally[1] >= quest.totalTargets);
 
 		if (quest.questType == "Rescue")
 			return quest.tookRetrieveTarget && Vector2.Distance(quest.questTarget1.tr.position, quest.questEnder.tr.position) < gc.loadLevel.halfChunkSize;

@@ -266,4 +266,47 @@ public class Issue26Tests
 	{
 		return GameController.gameController.agentList.FirstOrDefault(a => a.isPlayer == 0 && !a.dead && !a.objectAgent && a.questGiverQuest == null && a.startingChunk == quest.questTarget1.startingChunk);
 	}
+
+	// Hits the target until it is killed or broken.
+	static void Finish(GameRun run, PlayfieldObject target)
+	{
+		if (target is Agent)
+			((Agent)target).health = 1f;
+		for (int i = 0; i < 8 && !(target is Agent ? ((Agent)target).dead : ((ObjectReal)target).destroyed); i++)
+		{
+			run.player.tr.position = target.tr.position + Quaternion.Euler(0f, 0f, 90f * i) * new Vector3(-0.5f, 0f, 0f);
+			run.Do("wait 10", GameRun.Aim(target.tr.position), "press AttackK", "wait 30");
+		}
+	}
+
+	// Picks up the quest's item where its holder dropped or spilled it.
+	static void PickUp(GameRun run, Quest quest)
+	{
+		Item item = run.gc.itemList.First(i => i != null && i.invItem.invItemName == quest.targetItem.invItemName);
+		Face(run, item);
+		run.Do("press InteractK", "wait 2");
+		Assert.True(run.player.inventory.HasItem(quest.targetItem.invItemName));
+	}
+
+	// KillAndRetrieve and DestroyAndRetrieve: the target holds the quest item; killed or broken by
+	// the player it drops it; picked up, the quest is done and handed in.
+	[Fact]
+	public void KillAndDestroyAndRetrieveQuestsAreDoneByTakingWhatTheTargetHeld()
+	{
+		foreach (string questType in new[] { "KillAndRetrieve", "DestroyAndRetrieve" })
+		{
+			Quest quest;
+			// (A gang member giver can be caught in the gangs' fight while the target is dealt with.)
+			GameRun run = WithQuest(questType, q => !q.questGiver.agentName.StartsWith("Gangbanger"), out quest);
+			Assert.True((quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).inventory : quest.questTarget1.objectInvDatabase).HasItem(quest.targetItem.invItemName));
+			Accept(run, quest);
+			run.Do("wait 60");
+			Finish(run, quest.questTarget1);
+			run.Do("wait 30");
+			Assert.Equal(1, quest.playerTally[0]);
+			Assert.Equal("Accepted", quest.questStatus);
+			PickUp(run, quest);
+			HandIn(run, quest);
+		}
+	}
 }
