@@ -206,6 +206,14 @@ public class Issue26Tests
 		// The walk back to the giver, the slave in tow.
 		run.player.Teleport(quest.questGiver.tr.position + new Vector3(-0.5f, 0f, 0f));
 		slave.Teleport(quest.questGiver.tr.position + new Vector3(-1.5f, 0f, 0f));
+		run.Do("wait 10");
+		Assert.Equal("Completed", quest.questStatus);
+
+		// Let go, so that the one talked to next is the giver.
+		Talk(run, slave);
+		string letGo = run.gc.nameDB.GetName("LetGo", "Interface");
+		run.Do("click ObjectButton" + (run.Buttons().Split('|').ToList().IndexOf(letGo) + 1), "wait 10");
+		Assert.Null(slave.employer);
 		HandIn(run, quest);
 	}
 

@@ -77,7 +77,8 @@ public class J5J11Tests
 	[Fact]
 	public void WeakHitsLeaveBarrelsMinesWaitAndFireSpreads()
 	{
-		GameRun run = new GameRun();
+		// A floor whose crate is kept for a Destroy quest (crates no quest needs are removed).
+		GameRun run = new GameRun(2);
 		ExplodingBarrel barrel = Find<ExplodingBarrel>(run);
 		barrel.DamagedObject(run.player, 2f);
 		run.Do("wait 20");
