@@ -52,9 +52,9 @@ public class Issue26Tests
 		run.Do("wait 5", "hold MoveUpK 40", "wait 300");
 	}
 
-	// A bomb floor offers its one quest, the bombs in containers elsewhere, taken out through the
-	// containers' inventories; when the clock runs out the one left goes off, the quest fails, and
-	// nothing throws.
+	// A bomb floor offers its one quest, the bombs in containers elsewhere; taken out through the
+	// containers' inventories, the quest is done and, having no giver, handed in at once; the clock
+	// then runs out with nothing left to go off, and nothing throws.
 	[Fact]
 	public void ABombFloorOffersItsQuestAndItsTimerEnds()
 	{
@@ -73,21 +73,23 @@ public class Issue26Tests
 		Assert.True(gc.clock.countingDown);
 
 		ObjectReal[] containers = { (ObjectReal)quest.questTarget1, (ObjectReal)quest.questTarget2, (ObjectReal)quest.questTarget3 };
-		foreach (ObjectReal container in containers.Take(2))
+		foreach (ObjectReal container in containers)
 		{
+			Assert.Equal("Accepted", quest.questStatus);
 			TakeFrom(run, container, "BigBomb");
 			Assert.False(container.objectInvDatabase.HasItem("BigBomb"));
+			run.Do("wait 2");
 		}
-		Assert.Equal(2, run.player.inventory.InvItemList.Count(i => i.invItemName == "BigBomb"));
-		Assert.Equal("Accepted", quest.questStatus);
+		Assert.Equal(3, run.player.inventory.InvItemList.Count(i => i.invItemName == "BigBomb"));
+		Assert.Equal("Done", quest.questStatus);
+		Assert.Equal(quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
 
 		int explosions = run.host.log.Count(l => l == "SpawnExplosion");
 		gc.clock.timeLeft = 1f;
 		run.Do("wait 120");
 		Assert.True(gc.clock.reachedZero);
-		Assert.Equal("Failed", quest.questStatus);
-		Assert.Equal(explosions + 1, run.host.log.Count(l => l == "SpawnExplosion"));
-		Assert.False(containers[0].destroyed);
+		Assert.Equal("Done", quest.questStatus);
+		Assert.Equal(explosions, run.host.log.Count(l => l == "SpawnExplosion"));
 		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
 	}
 
