@@ -205,8 +205,9 @@ public class Quests : MonoBehaviour
 
 	/// <summary>
 	/// What each type counts as done: the players' tally of targets (killed, destroyed, used); the
-	/// item to retrieve in the player's hands (after the kill or destroy it takes); a captive taken along (following a player) within half a chunk of the ender; or, for the
-	/// bombs, no target holding its bomb before the clock runs out (then the quest fails).
+	/// item to retrieve in the player's hands (after the kill or destroy it takes); a captive taken
+	/// along (following a player) within half a chunk of the ender; or, for the bombs, no target
+	/// holding its bomb before the clock runs out (then the quest fails).
 	/// </summary>
 	bool TargetsDone(Quest quest)
 	{
