@@ -212,6 +212,12 @@ public class LoadLevel : MonoBehaviour
 
 		gc.tileInfo.DeterminePrivateProperty();
 		gc.tileInfo.DeterminePrisons();
+		// The floor's feeling (which reads where the players stand) can force the floor's quest.
+		PlacePlayers(placed);
+		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
+		{
+			gc.levelFeelingsScript.StartLevelFeelings();
+		}
 		gc.quests.SetupQuests();
 		for (int i = 0; i < gc.agentList.Count; i++)
 		{
@@ -231,15 +237,10 @@ public class LoadLevel : MonoBehaviour
 		}
 
 		ScanPathfinding();
-		PlacePlayers(placed);
 		StartCoroutine(SpawnFollowers());
 		if (gc.minimap != null)
 		{
 			gc.minimap.UpdateMiniMap();
-		}
-		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
-		{
-			gc.levelFeelingsScript.StartLevelFeelings();
 		}
 
 		// The exit checks for itself whether the floor is done, so it can be walked into from now on.

@@ -182,7 +182,7 @@ public class J13J14J15Tests
 	public void AQuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = new GameRun();
-		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0);
+		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0 && (q.questType == "Kill" || q.questType == "Destroy"));
 		Assert.Contains("Quest: " + quest.questType + " NotAccepted " + quest.questTargetName1, run.host.Screen());
 		Assert.False(run.gc.quests.floorComplete);
 
@@ -214,7 +214,7 @@ public class J13J14J15Tests
 	public void AGoneTargetFailsTheQuestAndClosedQuestsCompleteTheFloor()
 	{
 		GameRun run = new GameRun();
-		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0);
+		Quest quest = run.gc.quests.mainQuestList.First(q => q.questGiver.ownerID == 0 && (q.questType == "Kill" || q.questType == "Destroy"));
 		Talk(run, quest.questGiver);
 		run.Do("click QuestActionButton", "wait 20");
 		Talk(run, quest.questGiver);
@@ -251,7 +251,10 @@ public class J13J14J15Tests
 			Assert.Same(quest, quest.questGiver.questGiverQuest);
 			Assert.True(run.gc.rnd.randomListTable.ContainsKey(quest.questGiver.agentName + "Quests"));
 			Assert.NotEqual(quest.questGiver.startingChunk, quest.questTarget1.startingChunk);
-			Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest : ((ObjectReal)quest.questTarget1).destroyForQuest);
+			if (quest.targetItem != null)
+				Assert.True(quest.questTarget1.objectInvDatabase.HasItem(quest.targetItem.invItemName));
+			else
+				Assert.Same(quest, quest.questTarget1 is Agent ? ((Agent)quest.questTarget1).killForQuest ?? ((Agent)quest.questTarget1).rescueForQuest : ((ObjectReal)quest.questTarget1).useForQuest);
 		}
 
 		Assert.Empty(new GameRun(1, "HomeBase").gc.quests.mainQuestList);

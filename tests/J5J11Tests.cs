@@ -77,7 +77,8 @@ public class J5J11Tests
 	[Fact]
 	public void MinesWaitAndFireSpreads()
 	{
-		GameRun run = new GameRun();
+		// A floor whose crate is kept for a Destroy quest (crates no quest needs are removed).
+		GameRun run = new GameRun(2);
 		Mine mine = Find<Mine>(run);
 		PutPlayer(run, mine.tr.position);
 		Assert.True(mine.setOff);
