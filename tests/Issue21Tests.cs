@@ -20,11 +20,11 @@ public class Issue21Tests
 
 	// Walks in through the chunk's outer door from outside: the door is opened on interaction, then
 	// the player walks up into the room.
-	static void WalkIn(GameRun run, string chunk)
+	static void WalkIn(GameRun run, string chunk, int frames = 40)
 	{
 		ObjectReal door = run.gc.objectRealList.Where(o => o.objectName == "Door" && o.startingChunkReal != null && o.startingChunkReal.name.EndsWith(" " + chunk)).OrderBy(o => o.tr.position.y).First();
 		PutPlayer(run, door.tr.position + new Vector3(0f, -0.9f, 0f));
-		run.Do(GameRun.Aim(door.tr.position), "hold MoveUpK 5", "press InteractK", "wait 20", "hold MoveUpK 40", "wait 60");
+		run.Do(GameRun.Aim(door.tr.position), "hold MoveUpK 5", "press InteractK", "wait 20", "hold MoveUpK " + frames, "wait 10");
 		Assert.True(run.player.tr.position.y > door.tr.position.y + 0.64f);
 	}
 
@@ -39,6 +39,7 @@ public class Issue21Tests
 		run.player.inventory.AddItem("Money", 20);
 
 		WalkIn(run, "Shop");
+		run.Do("wait 50");
 		Assert.Equal("Neutral", shopkeeper.relationships.GetRel(run.player));
 		PutPlayer(run, bartender.tr.position + new Vector3(1.28f, -1.92f, 0f));
 		run.Do("wait 60");
@@ -52,5 +53,92 @@ public class Issue21Tests
 		Assert.Equal(10, run.player.inventory.money.invItemCount);
 		Assert.NotNull(run.player.inventory.FindItem("Beer"));
 		Assert.Equal("Neutral", bartender.relationships.GetRel(run.player));
+	}
+
+	static ObjectReal InChunk(GameRun run, string objectName, string chunk)
+	{
+		return run.gc.objectRealList.First(o => o.objectName == objectName && o.startingChunkReal != null && o.startingChunkReal.name.EndsWith(" " + chunk));
+	}
+
+	// Item 2 (seed 1): a syringe of poison put into the House's air conditioner comes out of the
+	// House's gas vent as gas that poisons the one sleeping beside it.
+	[Fact]
+	public void PollutingTheHousesAirConditionerReleasesGasThatPoisons()
+	{
+		GameRun run = new GameRun(1);
+		ObjectReal airConditioner = InChunk(run, "AirConditioner", "House");
+		GasVent vent = (GasVent)InChunk(run, "GasVent", "House");
+		Agent sleeper = run.gc.agentList.First(a => a.agentName == "Worker" && a.startingChunk == vent.startingChunk);
+		InvItem syringe = run.player.inventory.AddItem("Syringe", 1);
+		syringe.contents[0] = "Poisoned";
+		PutPlayer(run, airConditioner.tr.position + new Vector3(-0.6f, 0f, 0f));
+		run.Do(GameRun.Aim(airConditioner.tr.position), "press InteractK", "wait 2");
+		Assert.Equal("InsertItem|Done", run.Buttons());
+		string slot = "InvSlot" + (run.player.inventory.InvItemList.IndexOf(syringe) + 1);
+		run.Do("click ObjectButton1", "click " + slot, "click ItemButton1", "wait 180");
+
+		Assert.Contains(run.gc.objectRealList.Concat<PlayfieldObject>(run.gc.playfieldObjectDic.Values), o => o.objectName == "Gas" && o.startingChunk == vent.startingChunk);
+		Assert.Contains(sleeper.statusEffects.StatusEffectList, e => e.statusEffectName == "Poisoned");
+		Assert.False(run.player.inventory.HasItem("Syringe"));
+	}
+
+	// Item 3 (seed 6): the player walks into the Yard's laser from the east; the laser trips and
+	// the trap it picks from the Yard's tied ones (here the crusher, whose lane the beam runs along)
+	// comes down on the player.
+	[Fact]
+	public void AYardTrapFiresOnWhoStepsIn()
+	{
+		GameRun run = new GameRun(6);
+		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Yard"));
+		Assert.Equal("Trap", emitter.securityType);
+		Assert.Contains("DartTrap", emitter.potentialTrapTypes);
+		Assert.Contains("Crusher", emitter.potentialTrapTypes);
+		Assert.Contains("TrapDoor", emitter.potentialTrapTypes);
+		Crusher crusher = run.gc.objectRealList.OfType<Crusher>().First(c => c.startingChunk == emitter.startingChunk && Mathf.Abs(c.tr.position.x - emitter.tr.position.x) < 0.1f);
+		PutPlayer(run, new Vector3(emitter.tr.position.x + 1.2f, emitter.otherLaserEmitter.tr.position.y + 0.56f, 0f));
+		run.Do("hold MoveLeftK 12", "wait 60");
+
+		Assert.False(emitter.emittingLaser);
+		Assert.True(crusher.crushing);
+		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.Contains(crusher.name));
+		Assert.True(run.player.dead);
+	}
+
+	// Item 4 (seed 1): the player walks into the Lab and its turret shoots at the player, but the
+	// lab's alarm laser and both its emitters stay whole, so no alarm goes off.
+	[Fact]
+	public void EnteringTheLabDoesNotSetOffTheAlarmByItself()
+	{
+		GameRun run = new GameRun(1);
+		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Lab"));
+		Assert.Equal("Noise", emitter.securityType);
+		WalkIn(run, "Lab", 15);
+		run.Do("wait 60");
+
+		Assert.True(emitter.emittingLaser);
+		Assert.False(emitter.destroyed || emitter.otherLaserEmitter.destroyed);
+		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.Contains("NormalBullet"));
+	}
+
+	// Item 5 (seed 19): the floor's chest holds an augmentation canister; taken from it, the
+	// augmentation booth turns it into a trait.
+	[Fact]
+	public void AFloorHoldsAnAugmentationCanisterForTheBooth()
+	{
+		GameRun run = new GameRun(19);
+		ObjectReal chest = run.gc.objectRealList.First(o => o.objectInvDatabase != null && o.objectInvDatabase.HasItem("AugmentationCanister"));
+		PutPlayer(run, chest.tr.position + new Vector3(0.6f, 0f, 0f));
+		run.Do(GameRun.Aim(chest.tr.position), "press InteractK");
+		int slot = chest.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == "AugmentationCanister") + 1;
+		run.Do("click ChestSlot" + slot, "press InventoryK");
+		Assert.True(run.player.inventory.HasItem("AugmentationCanister"));
+
+		ObjectReal booth = InChunk(run, "AugmentationBooth", "Lab");
+		PutPlayer(run, booth.tr.position + new Vector3(0.6f, 0f, 0f));
+		run.Do(GameRun.Aim(booth.tr.position), "wait 30", "press InteractK", "wait 2");
+		run.Do("click ObjectButton1", "wait 2");
+
+		Assert.Single(run.player.statusEffects.TraitList);
+		Assert.False(run.player.inventory.HasItem("AugmentationCanister"));
 	}
 }
