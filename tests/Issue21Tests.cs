@@ -141,4 +141,118 @@ public class Issue21Tests
 		Assert.Single(run.player.statusEffects.TraitList);
 		Assert.False(run.player.inventory.HasItem("AugmentationCanister"));
 	}
+
+	// The tutorial is at the lesson, and its line is showing (or still being typed out).
+	static void AtLesson(GameRun run, string part, string line)
+	{
+		Assert.Equal(part, run.gc.tutorial.tutorialPart);
+		Assert.True(run.gc.dialogueBox.myText.text.Length > 4);
+		Assert.StartsWith(run.gc.dialogueBox.myText.text, line);
+	}
+
+	// Stands beside the thing, points at it and steps toward it, so it is the one interacted with.
+	static void Face(GameRun run, PlayfieldObject thing, Vector3 side, string step)
+	{
+		PutPlayer(run, thing.tr.position + side);
+		run.Do(GameRun.Aim(thing.tr.position), "hold " + step + " 3", "wait 3");
+	}
+
+	// Item 6 (seed 1, --level-type Tutorial): the tutorial floor's lessons in order, as far as
+	// today's code goes. Two lessons need a stand-in for what the code does not do yet: the
+	// lockpick opens the locked door, but Door.FinishedOperating then throws (StopInteraction has
+	// cleared operatingAgent) before it calls Tutorial.OpenedDoor, so the test makes that call; the
+	// wall bypasser has no use in ItemFunctions, so the test puts the player past the wall the way
+	// it would. The lessons stop at "Cycle to choose the gun" (the cycle input has no caller yet);
+	// the laser zone and the guide's post lie where Tutorial.cs looks for them.
+	[Fact]
+	public void TheTutorialFloorFitsItsLessons()
+	{
+		GameRun run = new GameRun(1, "Tutorial");
+		Agent player = run.player;
+		run.Do("wait 60");
+		AtLesson(run, "FirstMove", "Move around");
+		run.Do("hold MoveRightK 80", "wait 60");
+		AtLesson(run, "InteractDoor", "Open the door");
+		run.Do("wait 120");
+		Assert.True(Vector2.Distance(run.gc.tutorial.tutorialAgent.tr.position, new Vector2(46.81f, 49.3f)) < 0.5f);
+
+		Door[] doors = run.gc.objectRealList.OfType<Door>().OrderByDescending(d => d.tr.position.y).ToArray();
+		Face(run, doors[0], new Vector3(0f, 0.9f, 0f), "MoveDownK");
+		run.Do("press InteractK", "wait 60");
+		AtLesson(run, "RetrieveFromChest", "Retrieve from the chest blah blah blah blah blah blah blah blah blah blah");
+
+		ObjectReal chest = run.gc.objectRealList.First(o => o.objectName == "ChestBasic");
+		Face(run, chest, new Vector3(0.6f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "click ChestSlot1", "press InventoryK", "wait 60");
+		AtLesson(run, "OpenDoor", "Unlock the door");
+
+		Door locked = doors[1];
+		Assert.True(locked.locked);
+		Face(run, locked, new Vector3(0f, 0.9f, 0f), "MoveDownK");
+		run.Do("press InteractK", "wait 3");
+		Assert.Equal("UseLockpick (1)|Done", run.Buttons());
+		run.Do("click ObjectButton1", "wait 200");
+		Assert.True(locked.open && !locked.locked);
+		run.gc.tutorial.OpenedDoor();
+		run.Do("wait 60");
+		AtLesson(run, "PurchaseItem", "Purchase an item");
+
+		Item money = run.gc.itemList.First(i => i.invItem.invItemName == "Money");
+		Face(run, money, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		Agent shopkeeper = run.gc.agentList.First(a => a.agentName == "Shopkeeper");
+		Face(run, shopkeeper, new Vector3(0.6f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3", "click ObjectButton1", "wait 3");
+		Assert.StartsWith("Laptop (Laptop) - $60|", run.Buttons());
+		run.Do("click ObjectButton1", "wait 60");
+		AtLesson(run, "TargetSomething", "Use the computer to unlock the door");
+
+		ObjectReal computer = run.gc.objectRealList.First(o => o.objectName == "Computer");
+		Door computerDoor = doors.First(d => d.wasLocked && d.startingChunk == computer.startingChunk && !d.open);
+		Face(run, computer, new Vector3(0f, -0.6f, 0f), "MoveUpK");
+		run.Do("press InteractK", "wait 3");
+		Assert.Equal("ReadEmail|OpenDoors|Done", run.Buttons());
+		run.Do("click ObjectButton2", "wait 60");
+		Assert.True(computerDoor.open);
+		AtLesson(run, "UseItemInToolbar", "Use an item in your toolbar");
+
+		// Behind the computer's door a corridor leads up to a wall; the range lies beyond it, at
+		// y >= 58.
+		PutPlayer(run, new Vector3(52.2f, 56.96f, 0f));
+		run.Do("hold MoveUpK 30");
+		Assert.True(player.tr.position.y < 58f);
+		PutPlayer(run, new Vector3(52.2f, 58.5f, 0f));
+		run.Do("wait 60");
+		AtLesson(run, "MeleeTarget", "Hit the target");
+
+		Agent target = run.gc.agentList.First(a => a.agentName == "Hobo");
+		Assert.True(target.tr.position.y >= 58f);
+		Face(run, target, new Vector3(-0.6f, 0f, 0f), "MoveRightK");
+		run.Do("press AttackK", "wait 60");
+		AtLesson(run, "MeleeTargetWithWeapon", "Hit the target with a weapon");
+		Item bat = run.gc.itemList.First(i => i.invItem.invItemName == "BaseballBat");
+		Face(run, bat, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		Assert.Equal("BaseballBat", player.inventory.equippedWeapon.invItemName);
+		Face(run, target, new Vector3(-0.6f, 0f, 0f), "MoveRightK");
+		run.Do("press AttackK", "wait 60");
+		AtLesson(run, "CycleWeapon", "Cycle to choose the gun");
+
+		// The laser zone (x > 58, y < 46.5) bars the way to the exit: stepping into it puts the
+		// player back on the corridor's floor at (59.5, 50), from where the laser is in throwing
+		// reach.
+		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter);
+		ObjectReal exit = run.gc.objectRealList.First(o => o.objectName == "ExitPoint");
+		Assert.True(emitter.laser.tr.position.x > 58f && emitter.laser.tr.position.y < 46.5f && exit.tr.position.y < emitter.laser.tr.position.y);
+		PutPlayer(run, new Vector3(59.5f, 47.4f, 0f));
+		run.Do("hold MoveDownK 14", "wait 60");
+		Assert.True(Vector2.Distance(player.tr.position, new Vector2(59.5f, 50f)) < 0.5f);
+		Assert.True(run.gc.dialogueBox.myText.text.Length > 4);
+		Assert.StartsWith(run.gc.dialogueBox.myText.text, "Stepped near the laser!");
+		Assert.True(emitter.emittingLaser);
+		InvItem rock = player.inventory.AddItem("Rock", 10);
+		player.inventory.EquipWeapon(rock);
+		run.Do(GameRun.Aim(emitter.laser.tr.position), "press AttackK", "wait 60");
+		Assert.False(emitter.emittingLaser);
+	}
 }
