@@ -58,10 +58,10 @@ public class RandomItems
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"FreezeRay",1);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"Flamethrower",1);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"TimeBomb",1);
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"Steroids",2);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"Steroids",1);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"Silencer",2);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"SniperRifle",1);
-		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"AugmentationCanister",2);
+		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (itemTier3,"AugmentationCanister",1);
 
 		RandomList food = GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomList ("Food", "Items", "Item");
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (food,"Banana",5);

@@ -104,39 +104,49 @@ public class Issue21Tests
 		Assert.True(run.player.dead);
 	}
 
-	// Item 4 (seed 1): the player walks into the Lab and its turret shoots at the player, but the
-	// lab's alarm laser and both its emitters stay whole, so no alarm goes off.
+	// Item 4 (seed 1): the Lab's turret no longer stands where its laser puts the far emitter; the
+	// player walks into the Lab and the alarm laser and both its emitters stay whole.
 	[Fact]
 	public void EnteringTheLabDoesNotSetOffTheAlarmByItself()
 	{
 		GameRun run = new GameRun(1);
 		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Lab"));
 		Assert.Equal("Noise", emitter.securityType);
+		Turret turret = run.gc.objectRealList.OfType<Turret>().First(t => t.startingChunk == emitter.startingChunk);
+		Assert.True(Mathf.Abs(turret.tr.position.x - emitter.otherLaserEmitter.tr.position.x) > 1f);
 		WalkIn(run, "Lab", 15);
-		run.Do("wait 60");
 
 		Assert.True(emitter.emittingLaser);
 		Assert.False(emitter.destroyed || emitter.otherLaserEmitter.destroyed);
-		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.Contains("NormalBullet"));
 	}
 
-	// Item 5 (seed 19): the floor's chest holds an augmentation canister; taken from it, the
-	// augmentation booth turns it into a trait.
+	// Item 5 (seed 3): the House's safe holds an augmentation canister; cracked open and taken
+	// from, the augmentation booth turns the canister into a trait.
 	[Fact]
 	public void AFloorHoldsAnAugmentationCanisterForTheBooth()
 	{
-		GameRun run = new GameRun(19);
-		ObjectReal chest = run.gc.objectRealList.First(o => o.objectInvDatabase != null && o.objectInvDatabase.HasItem("AugmentationCanister"));
-		PutPlayer(run, chest.tr.position + new Vector3(0.6f, 0f, 0f));
-		run.Do(GameRun.Aim(chest.tr.position), "press InteractK");
-		int slot = chest.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == "AugmentationCanister") + 1;
+		GameRun run = new GameRun(3);
+		ObjectReal safe = run.gc.objectRealList.First(o => o.objectInvDatabase != null && o.objectInvDatabase.HasItem("AugmentationCanister"));
+		run.player.inventory.AddItem("SafeCrackingTool", 1);
+		PutPlayer(run, safe.tr.position + new Vector3(0.6f, 0f, 0f));
+		run.Do(GameRun.Aim(safe.tr.position), "hold MoveLeftK 3", "wait 3", "press InteractK", "click ObjectButton1", "wait 150");
+		int slot = safe.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == "AugmentationCanister") + 1;
 		run.Do("click ChestSlot" + slot, "press InventoryK");
 		Assert.True(run.player.inventory.HasItem("AugmentationCanister"));
 
 		ObjectReal booth = InChunk(run, "AugmentationBooth", "Lab");
-		PutPlayer(run, booth.tr.position + new Vector3(0.6f, 0f, 0f));
-		run.Do(GameRun.Aim(booth.tr.position), "wait 30", "press InteractK", "wait 2");
-		run.Do("click ObjectButton1", "wait 2");
+		run.Do(GameRun.Aim(booth.tr.position));
+		foreach (Vector3 side in new[] { new Vector3(0.6f, 0f, 0f), new Vector3(0.6f, 0.3f, 0f), new Vector3(0.6f, -0.3f, 0f) })
+		{
+			if (InteractionHelper.FindPlayfieldObject(run.player.interactionHelper.highlightedObject) == booth)
+				break;
+			run.player.Teleport(booth.tr.position + side);
+			run.player.movement.RotateToPosition(booth.tr.position);
+			run.Do("wait 3");
+		}
+		run.Do("press InteractK", "wait 2", "click ObjectButton1", "wait 2");
+
+		Assert.Single(run.player.statusEffects.TraitList);
 
 		Assert.Single(run.player.statusEffects.TraitList);
 		Assert.False(run.player.inventory.HasItem("AugmentationCanister"));

@@ -25,14 +25,14 @@ public class J10J16J17Tests
 	{
 		GameRun run = new GameRun();
 		Agent p = run.player;
-		Door door = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (70)");
+		Door door = Object.FindObjectsOfType<Door>().First(d => d.startingChunkReal.name.EndsWith(" Shop"));
 		p.tr.position = door.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", "wait 5", "press InteractK", "wait 30");
 		Assert.True(door.open);
 		run.Do("press InteractK", "wait 30");
 		Assert.False(door.open);
 
-		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		Door locked = Object.FindObjectsOfType<Door>().First(d => d.locked && d.startingChunkReal.name.EndsWith(" House"));
 		Assert.True(locked.locked);
 		// The prefab's DoorHelper marks the inside, from where a locked door opens; here the far side.
 		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
@@ -57,7 +57,7 @@ public class J10J16J17Tests
 	{
 		GameRun run = new GameRun();
 		Agent p = run.player;
-		Door locked = Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		Door locked = Object.FindObjectsOfType<Door>().First(d => d.locked && d.startingChunkReal.name.EndsWith(" House"));
 		locked.doorHelper.tr.localPosition = new Vector3(0f, 1.28f, 0f);
 		p.inventory.AddItem("Lockpick", 1);
 		p.tr.position = locked.tr.position + new Vector3(0f, -0.9f, 0f);

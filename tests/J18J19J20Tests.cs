@@ -27,7 +27,8 @@ public class J18J19J20Tests
 		Assert.Equal("InteractDoor", run.gc.tutorial.tutorialPart);
 
 		ObjectReal door = run.gc.objectRealList.Where(o => o.objectName == "Door").OrderBy(o => Vector2.Distance(o.tr.position, run.player.tr.position)).First();
-		run.Do("hold MoveDownK 40", GameRun.Aim(door.tr.position), "press InteractK", "wait 150");
+		run.player.Teleport(door.tr.position + new Vector3(0f, 0.9f, 0f));
+		run.Do(GameRun.Aim(door.tr.position), "hold MoveDownK 5", "wait 5", "press InteractK", "wait 150");
 		Assert.Equal("RetrieveFromChest", run.gc.tutorial.tutorialPart);
 		Assert.StartsWith("Retrieve from the chest", run.gc.dialogueBox.myText.text);
 		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error") && l.Contains("at Tutorial."));
