@@ -128,6 +128,7 @@ public class J6J7Tests
 		Assert.Equal("Follow", hobo.job);
 		Assert.Equal("Aligned", hobo.relationships.GetRel(player));
 
+		InFront(run, hobo);
 		run.Do("press InteractK");
 		Assert.Equal("Go Here|Cause a Ruckus|Attack|Let Go|Done", run.Buttons());
 		Vector3 there = player.tr.position + new Vector3(-2f, 0f, 0f);
