@@ -129,8 +129,10 @@ public class Issue26Tests
 	{
 		for (int side = 0; side < 4 && !run.player.mainGUI.openedQuestSheet && !run.player.worldSpaceGUI.openedObjectButtons; side++)
 		{
+			// (After the wait: a wandering agent would have walked off from where it was.)
+			run.Do("wait 30");
 			run.player.tr.position = agent.tr.position + Quaternion.Euler(0f, 0f, 90f * side) * new Vector3(-0.5f, 0f, 0f);
-			run.Do("wait 30", GameRun.Aim(agent.tr.position), "wait 2", "press InteractK", "wait 2");
+			run.Do(GameRun.Aim(agent.tr.position), "wait 2", "press InteractK", "wait 2");
 		}
 	}
 
