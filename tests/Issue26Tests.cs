@@ -93,25 +93,6 @@ public class Issue26Tests
 		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
 	}
 
-	// Puts the player beside a thing, facing it, as walking there would.
-	static void Face(GameRun run, PlayfieldObject target)
-	{
-		Vector3 pos = target.tr.position;
-		run.Do(GameRun.Aim(pos));
-
-		foreach (Vector2 side in new[] { new Vector2(0f, -0.6f), new Vector2(0f, 0.6f), new Vector2(0.6f, 0f), new Vector2(-0.6f, 0f), new Vector2(0.16f, 0.64f), new Vector2(0f, 1.04f) })
-		{
-			run.player.Teleport(pos + (Vector3)side);
-			run.player.movement.RotateToPosition(pos);
-			run.Do("wait 3");
-
-			if (InteractionHelper.FindPlayfieldObject(run.player.interactionHelper.highlightedObject) == target)
-				return;
-		}
-
-		Assert.Fail("Cannot reach " + target.name);
-	}
-
 	// A run whose floor offers a quest of the type (from an unowned giver), over the first seeds.
 	static GameRun WithQuest(string questType, System.Func<Quest, bool> fits, out Quest quest)
 	{
@@ -168,7 +149,7 @@ public class Issue26Tests
 		Assert.Same(quest, button.useForQuest);
 		Accept(run, quest);
 		run.Do("wait 60");
-		Face(run, button);
+		J8J9J12Tests.Face(run, button);
 		run.Do("press InteractK", "wait 2");
 		Assert.True(button.switchOn);
 		HandIn(run, quest);
@@ -180,7 +161,7 @@ public class Issue26Tests
 		string planted = quest.startingItem1.invItemName;
 		Assert.True(run.player.inventory.FindItem(planted).questItem);
 		run.Do("wait 60");
-		Face(run, basket);
+		J8J9J12Tests.Face(run, basket);
 		run.Do("press InteractK", "wait 2");
 		Assert.True(basket.itemPlanted);
 		Assert.Null(run.player.inventory.FindItem(planted));
@@ -224,7 +205,7 @@ public class Issue26Tests
 	// Opens the container and takes the item out of it, as the chest's inventory offers it.
 	static void TakeFrom(GameRun run, ObjectReal container, string itemName)
 	{
-		Face(run, container);
+		J8J9J12Tests.Face(run, container);
 		int slot = container.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == itemName) + 1;
 		run.Do("press InteractK", "wait 2");
 		Assert.Contains("[ChestSlot" + slot + "] Chest " + itemName, run.host.Screen());
@@ -295,7 +276,7 @@ public class Issue26Tests
 	static void PickUp(GameRun run, Quest quest)
 	{
 		Item item = run.gc.itemList.First(i => i != null && i.invItem.invItemName == quest.targetItem.invItemName);
-		Face(run, item);
+		J8J9J12Tests.Face(run, item);
 		run.Do("press InteractK", "wait 2");
 		Assert.True(run.player.inventory.HasItem(quest.targetItem.invItemName));
 	}
