@@ -54,7 +54,7 @@ public class Issue20Tests
 
 		run.player.inventory.AddItem("Pistol", 12);
 		run.Do("wait 5");
-		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.locked && d.startingChunkReal.name.EndsWith(" House"));
 		run.player.Teleport(door.tr.position + new Vector3(0f, -1f, 0f));
 		run.Do("wait 3");
 		string screen = run.host.Screen();
@@ -78,7 +78,7 @@ public class Issue20Tests
 	{
 		GameRun run = new GameRun();
 		Agent p = run.player;
-		Door locked = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (34)");
+		Door locked = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.locked && d.startingChunkReal.name.EndsWith(" House"));
 		p.tr.position = locked.tr.position + new Vector3(0f, 0.9f, 0f);
 		run.Do("hold MoveDownK 5", "wait 5", "press InteractK", "wait 30");
 		Assert.True(locked.open);
@@ -89,7 +89,7 @@ public class Issue20Tests
 		run.Do("hold " + (window.windowHelperDir == "N" ? "MoveUpK" : window.windowHelperDir == "S" ? "MoveDownK" : window.windowHelperDir == "E" ? "MoveRightK" : "MoveLeftK") + " 5", "wait 5", "press InteractK", "wait 5");
 		Assert.Contains("Rap", run.Buttons());
 
-		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.name == "Door (70)");
+		Door door = UnityEngine.Object.FindObjectsOfType<Door>().First(d => d.startingChunkReal.name.EndsWith(" Shop"));
 		p.tr.position = door.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("press CancelK", "hold MoveUpK 5", GameRun.Aim(door.tr.position));
 		for (int i = 0; i < 10 && !door.destroyed; i++)
