@@ -73,7 +73,7 @@ public class Issue21Tests
 		syringe.contents[0] = "Poisoned";
 		PutPlayer(run, airConditioner.tr.position + new Vector3(-0.6f, 0f, 0f));
 		run.Do(GameRun.Aim(airConditioner.tr.position), "press InteractK", "wait 2");
-		Assert.Equal("InsertItem|Done", run.Buttons());
+		Assert.Equal("Insert Item|Done", run.Buttons());
 		string slot = "InvSlot" + (run.player.inventory.InvItemList.IndexOf(syringe) + 1);
 		run.Do("click ObjectButton1", "click " + slot, "click ItemButton1", "wait 180");
 
