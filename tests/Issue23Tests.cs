@@ -79,7 +79,7 @@ public class Issue23Tests
 		run.Do("press InteractK");
 		Assert.StartsWith("Go Here|", run.Buttons());
 		Vector3 there = player.tr.position + new Vector3(3f, 0f, 0f);
-		run.Do("click ObjectButton1", GameRun.Aim(there), "press Mouse0", "wait 3", GameRun.Aim(hobo.tr.position), "press InteractK");
+		run.Do("click ObjectButton1", GameRun.Aim(there), "press Mouse0", "wait 2", GameRun.Aim(hobo.tr.position), "press InteractK");
 		Assert.Equal("GoHere", hobo.job);
 		Assert.Equal("Follow Me|Let Go|Done", run.Buttons());
 		run.Do("wait 8");
