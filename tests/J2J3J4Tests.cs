@@ -71,11 +71,11 @@ public class J2J3J4Tests
 	}
 
 	// J3: a punch hurts, knocks back and angers the agent it reaches; the killing blow drops what
-	// it carried; a punched trash can breaks into wreckage.
+	// it carried; a punched trash can breaks into wreckage. (Seed 6: the worker spawned draws a wrench.)
 	[Fact]
 	public void PunchesHurtAndAngerAgentsKillAndBreakThings()
 	{
-		GameRun run = new GameRun();
+		GameRun run = new GameRun(6);
 		run.Do("hold MoveRightK 30");
 		Agent worker = Spawn(run, "Worker", 0.6f);
 		Assert.True(worker.inventory.HasItem("Wrench"));
