@@ -170,7 +170,8 @@ public class J5J11Tests
 		run.Do("wait 30");
 		Assert.Empty(cam.agentsInView);
 
-		PutPlayer(run, cam.tr.position + new Vector3(0f, -2.6f, 0f));
+		// On the open floor below the turret: below the camera stands the lab's row of machines.
+		PutPlayer(run, cam.tr.position + new Vector3(0.64f, -2.6f, 0f));
 		run.Do("wait 40");
 
 		Assert.Contains(run.player, cam.agentsInView);
