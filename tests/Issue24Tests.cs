@@ -33,9 +33,9 @@ public class Issue24Tests
 	}
 
 	// Stands the player below the thing, where the camera has come to rest.
-	static void StandBelow(GameRun run, ObjectReal thing)
+	static void StandBelow(GameRun run, ObjectReal thing, float below = 1.5f)
 	{
-		run.player.Teleport(thing.tr.position + new Vector3(0f, -1.5f, 0f));
+		run.player.Teleport(thing.tr.position + new Vector3(0f, -below, 0f));
 		run.Do("wait 60");
 	}
 
@@ -94,10 +94,13 @@ public class Issue24Tests
 			owner.Teleport(new Vector3(1f, 1f, 0f));
 		StandBelow(run, machine);
 		InvItem laptop = PickUp(run, "Laptop", 1);
-		StandBelow(run, machine);
+		run.player.Teleport(machine.tr.position + new Vector3(0f, -3.2f, 0f));
+		run.Do("wait 60");
+		System.Console.Error.WriteLine("SCRATCH0 " + run.host.Screen() + " indoors " + run.gc.tileInfo.IsIndoors(run.player.tr.position));
 
 		UseFromInventory(run, laptop);
 		run.Do(GameRun.Aim(machine.tr.position), "press Mouse0", "wait 130");
+		System.Console.Error.WriteLine("SCRATCH1 " + run.host.Screen() + string.Join("\n", run.host.log));
 		Assert.Equal("Lower Capsule Price|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 2");
 		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
