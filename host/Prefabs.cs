@@ -273,7 +273,7 @@ public static class Prefabs
 
 		GameObject fire = Make("Fire", typeof(Fire), typeof(NetworkIdentity), typeof(CircleCollider2D), typeof(GraphUpdateScene), typeof(ParticleSystem));
 		fire.GetComponent<CircleCollider2D>().isTrigger = true;
-		Go("OwnCheckWallHelper", fire, typeof(CircleCollider2D));
+		Go("OwnCheckWallHelper", fire);
 		spawnerMain.firePrefab = fire;
 
 		spawnerMain.gasPrefab = Make("Gas", typeof(Gas), typeof(NetworkIdentity), typeof(CircleCollider2D));

@@ -167,13 +167,12 @@ public class Issue21Tests
 		run.Do(GameRun.Aim(thing.tr.position), "hold " + step + " 3", "wait 3");
 	}
 
-	// Item 6 (seed 1, --level-type Tutorial): the tutorial floor's lessons in order, as far as
-	// today's code goes. Two lessons need a stand-in for what the code does not do yet: the
-	// lockpick opens the locked door, but Door.FinishedOperating then throws (StopInteraction has
-	// cleared operatingAgent) before it calls Tutorial.OpenedDoor, so the test makes that call; the
-	// wall bypasser has no use in ItemFunctions, so the test puts the player past the wall the way
-	// it would. The lessons stop at "Cycle to choose the gun" (the cycle input has no caller yet);
-	// the laser zone and the guide's post lie where Tutorial.cs looks for them.
+	// Item 6 (seed 1, --level-type Tutorial): the tutorial floor's lessons in order, through play,
+	// to its last ("Complete the mission"), then out by the exit. One stand-in is left: the wall
+	// bypasser has no use in ItemFunctions, so the test puts the player past the wall the way it
+	// would. Nothing calls Tutorial.CompleteMission (the tutorial sets up no quest), so the last
+	// lesson stays on as the player leaves; the laser zone and the guide's post lie where
+	// Tutorial.cs looks for them.
 	[Fact]
 	public void TheTutorialFloorFitsItsLessons()
 	{
@@ -200,10 +199,9 @@ public class Issue21Tests
 		Assert.True(locked.locked);
 		Face(run, locked, new Vector3(0f, 0.9f, 0f), "MoveDownK");
 		run.Do("press InteractK", "wait 3");
-		Assert.Equal("UseLockpick (1)|Done", run.Buttons());
+		Assert.Equal("Use Lockpick (1)|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 200");
 		Assert.True(locked.open && !locked.locked);
-		run.gc.tutorial.OpenedDoor();
 		run.Do("wait 60");
 		AtLesson(run, "PurchaseItem", "Purchase an item");
 
@@ -213,7 +211,7 @@ public class Issue21Tests
 		Agent shopkeeper = run.gc.agentList.First(a => a.agentName == "Shopkeeper");
 		Face(run, shopkeeper, new Vector3(0.6f, 0f, 0f), "MoveLeftK");
 		run.Do("press InteractK", "wait 3", "click ObjectButton1", "wait 3");
-		Assert.StartsWith("Laptop (Laptop) - $60|", run.Buttons());
+		Assert.StartsWith("Laptop - $60|", run.Buttons());
 		run.Do("click ObjectButton1", "wait 60");
 		AtLesson(run, "TargetSomething", "Use the computer to unlock the door");
 
@@ -221,7 +219,7 @@ public class Issue21Tests
 		Door computerDoor = doors.First(d => d.wasLocked && d.startingChunk == computer.startingChunk && !d.open);
 		Face(run, computer, new Vector3(0f, -0.6f, 0f), "MoveUpK");
 		run.Do("press InteractK", "wait 3");
-		Assert.Equal("ReadEmail|OpenDoors|Done", run.Buttons());
+		Assert.Equal("Read Email|Open Doors|Done", run.Buttons());
 		run.Do("click ObjectButton2", "wait 60");
 		Assert.True(computerDoor.open);
 		AtLesson(run, "UseItemInToolbar", "Use an item in your toolbar");
@@ -248,6 +246,57 @@ public class Issue21Tests
 		run.Do("press AttackK", "wait 60");
 		AtLesson(run, "CycleWeapon", "Cycle to choose the gun");
 
+		Item pistol = run.gc.itemList.First(i => i.invItem.invItemName == "Pistol");
+		Face(run, pistol, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		InvItem gun = player.inventory.FindItem("Pistol");
+		for (int n = 0; n < 3 && player.inventory.equippedWeapon != gun; n++)
+			run.Do("press CycleWeaponDownK", "wait 3");
+		Assert.Equal(gun, player.inventory.equippedWeapon);
+		run.Do("wait 150");
+		AtLesson(run, "ShootTarget", "Aim and attack");
+
+		PutPlayer(run, target.tr.position + new Vector3(-2f, 0f, 0f));
+		run.Do(GameRun.Aim(target.tr.position), "wait 3", "press AttackK", "wait 60");
+		AtLesson(run, "OpenCharacterSheet", "Open character sheet");
+		run.Do("press StatsK", "wait 2", "press StatsK", "wait 60");
+		AtLesson(run, "CombineItems", "Combine Items");
+
+		Item modItem = run.gc.itemList.First(i => i.invItem.invItemName == "AccuracyMod");
+		Face(run, modItem, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		InvItem mod = player.inventory.FindItem("AccuracyMod");
+		int gunSlot = player.inventory.InvItemList.IndexOf(gun) + 1;
+		int modSlot = player.inventory.InvItemList.IndexOf(mod) + 1;
+		run.Do("press InventoryK", "click InvSlot" + modSlot, "click ItemButton1", "click InvSlot" + gunSlot, "press InventoryK", "wait 60");
+		Assert.Contains("AccuracyMod", gun.contents);
+		AtLesson(run, "OpenQuestSheet", "Open your quest sheet");
+		run.Do("press QuestsK", "wait 2", "press QuestsK", "wait 60");
+		AtLesson(run, "LoseHealth", "Lose Health");
+
+		ObjectReal grate = run.gc.objectRealList.First(o => o.objectName == "FlameGrate");
+		PutPlayer(run, grate.tr.position + new Vector3(0f, 1.28f, 0f));
+		run.Do("hold MoveDownK 17", "wait 200");
+		Assert.True(player.health < player.healthMax);
+		AtLesson(run, "QuickHealth", "Use Quick Health");
+
+		float hurt = player.health;
+		Item burger = run.gc.itemList.First(i => i.invItem.invItemName == "BaconCheeseburger");
+		Face(run, burger, new Vector3(0f, 0.6f, 0f), "MoveDownK");
+		run.Do("press InteractK", "wait 3", "press UseHealthK", "wait 60");
+		Assert.True(player.health > hurt);
+		Assert.Null(player.inventory.FindItem("BaconCheeseburger"));
+		AtLesson(run, "ThrowItemAtTarget", "Throw item at target");
+
+		Item rocks = run.gc.itemList.First(i => i.invItem.invItemName == "Rock");
+		Face(run, rocks, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		InvItem rock = player.inventory.FindItem("Rock");
+		for (int n = 0; n < 3 && player.inventory.equippedWeapon != rock; n++)
+			run.Do("press CycleWeaponDownK", "wait 3");
+		Assert.Equal(rock, player.inventory.equippedWeapon);
+		run.Do("wait 120");
+
 		// The laser zone (x > 58, y < 46.5) bars the way to the exit: stepping into it puts the
 		// player back on the corridor's floor at (59.5, 50), from where the laser is in throwing
 		// reach.
@@ -260,9 +309,13 @@ public class Issue21Tests
 		Assert.True(run.gc.dialogueBox.myText.text.Length > 4);
 		Assert.StartsWith(run.gc.dialogueBox.myText.text, "Stepped near the laser!");
 		Assert.True(emitter.emittingLaser);
-		InvItem rock = player.inventory.AddItem("Rock", 10);
-		player.inventory.EquipWeapon(rock);
-		run.Do(GameRun.Aim(emitter.laser.tr.position), "press AttackK", "wait 60");
+		run.Do(GameRun.Aim(emitter.laser.tr.position), "press AttackK", "wait 90");
 		Assert.False(emitter.emittingLaser);
+		AtLesson(run, "CompleteMission", "Complete the mission");
+		Face(run, exit, new Vector3(0f, 0.9f, 0f), "MoveDownK");
+		run.Do("hold MoveDownK 20", "wait 60");
+		Assert.True(player.fakeDead && player.stopTime);
+		Assert.Contains("- Floor Stats -", run.host.Screen());
+		Assert.Equal("CompleteMission", run.gc.tutorial.tutorialPart);
 	}
 }
