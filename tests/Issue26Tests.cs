@@ -285,7 +285,7 @@ public class Issue26Tests
 		for (int i = 0; i < 8 && !(target is Agent ? ((Agent)target).dead : ((ObjectReal)target).destroyed); i++)
 		{
 			run.player.tr.position = target.tr.position + Quaternion.Euler(0f, 0f, 90f * i) * new Vector3(-0.5f, 0f, 0f);
-			run.Do("wait 10", GameRun.Aim(target.tr.position), "press AttackK", "wait 30");
+			run.Do("wait 2", GameRun.Aim(target.tr.position), "press AttackK", "wait 30");
 		}
 	}
 
