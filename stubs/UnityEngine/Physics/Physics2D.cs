@@ -207,6 +207,7 @@ namespace UnityEngine
 		}
 
 		static readonly List<Entry> across = new List<Entry>();
+		static readonly HashSet<Rigidbody2D> pinned = new HashSet<Rigidbody2D>();
 
 		// True when pushing a body's part by d out of the collider "from" would carry the part's centre
 		// through another solid collider (or out of one it is in), as out through a wall.
@@ -225,10 +226,12 @@ namespace UnityEngine
 		}
 
 		// Pushes one dynamic body's solid parts out of the static and kinematic solid colliders; a push
-		// that would carry a part's centre across another solid collider is left out.
+		// that would carry a part's centre across another solid collider pins the body where it is, for
+		// this push and the next, so a block that runs it against a solid keeps touching it.
 		static Vector2 ResolveStatic(Rigidbody2D body, List<Entry> parts, List<Entry> near)
 		{
 			Vector2 moved = Vector2.zero;
+			if (pinned.Remove(body)) return moved;
 			for (int pass = 0; pass < 2; pass++)
 				foreach (Entry e in parts)
 				{
@@ -242,7 +245,7 @@ namespace UnityEngine
 						float depth = Shape2D.Depth(e.shape, o.shape, out n);
 						if (depth <= 0f) continue;
 						Vector2 d = n * depth;
-						if (Crosses(body, e, o, d)) continue;
+						if (Crosses(body, e, o, d)) { pinned.Add(body); return moved; }
 						MoveBody(parts, d);
 						moved += d;
 						float vn = Vector2.Dot(body.velocity, n);
