@@ -147,9 +147,20 @@ public class Issue21Tests
 		run.Do("press InteractK", "wait 2", "click ObjectButton1", "wait 2");
 
 		Assert.Single(run.player.statusEffects.TraitList);
-
-		Assert.Single(run.player.statusEffects.TraitList);
 		Assert.False(run.player.inventory.HasItem("AugmentationCanister"));
+	}
+
+	// Picks the item up from its left and cycles weapons until it is held.
+	static InvItem TakeAndCycleTo(GameRun run, string itemName)
+	{
+		Item item = run.gc.itemList.First(i => i.invItem.invItemName == itemName);
+		Face(run, item, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		InvItem taken = run.player.inventory.FindItem(itemName);
+		for (int n = 0; n < 3 && run.player.inventory.equippedWeapon != taken; n++)
+			run.Do("press CycleWeaponDownK", "wait 3");
+		Assert.Equal(taken, run.player.inventory.equippedWeapon);
+		return taken;
 	}
 
 	// The tutorial is at the lesson, and its line is showing (or still being typed out).
@@ -246,13 +257,7 @@ public class Issue21Tests
 		run.Do("press AttackK", "wait 60");
 		AtLesson(run, "CycleWeapon", "Cycle to choose the gun");
 
-		Item pistol = run.gc.itemList.First(i => i.invItem.invItemName == "Pistol");
-		Face(run, pistol, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
-		run.Do("press InteractK", "wait 3");
-		InvItem gun = player.inventory.FindItem("Pistol");
-		for (int n = 0; n < 3 && player.inventory.equippedWeapon != gun; n++)
-			run.Do("press CycleWeaponDownK", "wait 3");
-		Assert.Equal(gun, player.inventory.equippedWeapon);
+		InvItem gun = TakeAndCycleTo(run, "Pistol");
 		run.Do("wait 150");
 		AtLesson(run, "ShootTarget", "Aim and attack");
 
@@ -288,13 +293,7 @@ public class Issue21Tests
 		Assert.Null(player.inventory.FindItem("BaconCheeseburger"));
 		AtLesson(run, "ThrowItemAtTarget", "Throw item at target");
 
-		Item rocks = run.gc.itemList.First(i => i.invItem.invItemName == "Rock");
-		Face(run, rocks, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
-		run.Do("press InteractK", "wait 3");
-		InvItem rock = player.inventory.FindItem("Rock");
-		for (int n = 0; n < 3 && player.inventory.equippedWeapon != rock; n++)
-			run.Do("press CycleWeaponDownK", "wait 3");
-		Assert.Equal(rock, player.inventory.equippedWeapon);
+		TakeAndCycleTo(run, "Rock");
 		run.Do("wait 120");
 
 		// The laser zone (x > 58, y < 46.5) bars the way to the exit: stepping into it puts the
