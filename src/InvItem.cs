@@ -477,7 +477,7 @@ public class InvItem : IComparable<InvItem>
 			{
 				Hack(targetObject);
 			}
-			else if (usable)
+			else
 			{
 				agent.mainGUI.invInterface.HideTarget();
 			}
