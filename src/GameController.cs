@@ -975,6 +975,7 @@ public class GameController : MonoBehaviour
 	{
         sessionData = SessionData.sessionData;
         sessionDataBig = SessionDataBig.sessionDataBig;
+        challenges = sessionDataBig.challenges;
 
         if (!coopMode)
 		{

@@ -86,6 +86,7 @@ public class MenuGUI : MonoBehaviour
 
 		if (gc.levelType == "Tutorial")
 		{
+			gc.sessionDataBig.curLevel = 1;
 			gc.sessionDataBig.nextLevelType = "Normal";
 			gc.mainGUI.fader.FadedOut();
 		}

@@ -171,7 +171,8 @@ public class PlayerControl : MonoBehaviour
 		// Closing a chest's or a use-on inventory ends that object's interaction.
 		ObjectReal interactionObjectReal = agent.interactionHelper.interactionObjectReal;
 
-		if (pressButtonDown(inventoryStr[i], agent))
+		// A cinematic's (or any) block on gameplay buttons keeps the inventory shut.
+		if (pressButtonDown(inventoryStr[i], agent) && cantPressGameplayButtonsP[i] == 0)
 		{
 			if (mainGUI.openedInventory && interactionObjectReal != null)
 				interactionObjectReal.StopInteraction();
@@ -206,7 +207,12 @@ public class PlayerControl : MonoBehaviour
 			else if ((agent.worldSpaceGUI.openedObjectButtons || mainGUI.openedInventory) && interactionObjectReal != null)
 				interactionObjectReal.StopInteraction();
 			else if (mainGUI.showingInterface)
+			{
 				mainGUI.HideEverything();
+
+				if (interactionObjectReal != null)
+					interactionObjectReal.StopInteraction();
+			}
 		}
 
 		if (mainGUI.showingInterface || agent.worldSpaceGUI.openedObjectButtons || cantPressButtons || cantPressGameplayButtonsP[i] > 0)

@@ -25,8 +25,6 @@ public class RandomQuests
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"PrisonBreak",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"Rescue",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"Retrieve",3);
-		// This name is spelt as it stands; any code drawing from this list must match the same
-		// string.
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"RetrieveDontKill",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"RoughUp",3);
 		GameObject.Find ("GameController").GetComponent <RandomSelection> ().CreateRandomElement (drugDealerQuests,"UseObject",3);

@@ -1026,11 +1026,13 @@ public class SpawnerMain : MonoBehaviour
 
 	/// <summary>
 	/// The label (name, and a person's attitude) over an agent or object that a player attends to, in
-	/// that player's ObjectInfoNest; one per player and thing, until it fades out of range.
+	/// that player's ObjectInfoNest; one per player and thing, until it fades out of range. An object
+	/// gets one only where the player can point at it (mouseable, and a real object).
 	/// </summary>
 	public ObjectInfo SpawnObjectInfo(PlayfieldObject myObject, Agent myAgent)
 	{
-		if (!(myObject is Agent || myObject is ObjectReal) || myObject.objectInfo[myAgent.isPlayer - 1] != null)
+		ObjectReal objectReal = myObject as ObjectReal;
+		if (!(myObject is Agent || (objectReal != null && objectReal.mouseable && !objectReal.notRealObject)) || myObject.objectInfo[myAgent.isPlayer - 1] != null)
 		{
 			return null;
 		}

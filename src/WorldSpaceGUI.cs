@@ -66,10 +66,12 @@ public class WorldSpaceGUI : MonoBehaviour
 
 		for (int i = 0; i < buttons.Count && i < objectButtonList.Count - 1; i++)
 		{
-			// A button is an interface name, or an item's id (a shop's stock) shown by its name.
+			// A button is an interface name, an item's id (a shop's stock) or a trait's (the augmentation booth's) shown by its name.
 			string text = gc.nameDB.GetName(buttons[i], "Interface");
 			if (text == "E_" + buttons[i])
 				text = gc.nameDB.GetName(buttons[i], "Item");
+			if (text == "E_" + buttons[i])
+				text = gc.nameDB.GetName(buttons[i], "StatusEffect");
 			text += buttonsExtra[i];
 
 			if (buttonPrices[i] > 0)
