@@ -355,10 +355,27 @@ public class GameHost
 		text.AppendLine("== " + gc.floorName + " (" + gc.levelType + "), time " + UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture));
 		text.AppendLine(ScreenView.Player(player));
 		text.Append(ScreenView.Hud(player));
-		if (options.online)
-			text.AppendLine(ScreenView.Player(gc.playerAgent2));
 		text.Append(ScreenView.Nearby(player, 4f));
 		text.Append(ScreenView.Interfaces(player));
+		if (options.online && client != null)
+		{
+			// The client's screen, read on its side: its player, HUD, interfaces and chat log.
+			text.AppendLine(Chat());
+			NetworkConnection side = NetworkConnection.Enter(client);
+			text.AppendLine("== the client's screen");
+			text.AppendLine(ScreenView.Player(gc.playerAgent));
+			text.Append(ScreenView.Hud(gc.playerAgent));
+			text.Append(ScreenView.Nearby(gc.playerAgent, 4f));
+			text.Append(ScreenView.Interfaces(gc.playerAgent));
+			text.AppendLine(Chat());
+			NetworkConnection.Enter(side);
+		}
 		return text.ToString();
+	}
+
+	// The side's chat log, its lines joined, without the markup.
+	string Chat()
+	{
+		return "Chat: " + System.Text.RegularExpressions.Regex.Replace(gc.chatLog.chatlogText.text, "<[^>]*>", string.Empty).Trim().Replace("\n", " | ");
 	}
 }

@@ -113,7 +113,7 @@ public class BulletHitbox : MonoBehaviour
 			// On the host, a bullet from a remote player is only shown here; the owning client
 			// reports the real hit. Contacts with anything that is not an object, agent or item
 			// end the call at once.
-			if (gc.multiplayerMode && gc.serverPlayer && myBullet.agent.localPlayer == false && myBullet.agent.isPlayer != 0 && !fromClient)
+			if (gc.multiplayerMode && gc.serverPlayer && myBullet.agent != null && myBullet.agent.localPlayer == false && myBullet.agent.isPlayer != 0 && !fromClient)
 			{
 				bool calcHit = true;
 				if (!hitObject.CompareTag("ObjectRealSprite") && !hitObject.CompareTag("AgentSprite") && !hitObject.CompareTag("ItemImage"))

@@ -50,10 +50,10 @@ public partial class ObjectMult : NetworkBehaviour {
     void ProvideWalkingToServer() {
         if (!gc.serverPlayer && agent.localPlayer) {
             if (agent.walking && !agent.previousWalking) {
-                CmdProvideWalkingToServer(true);
+                CallCmdProvideWalkingToServer(true);
                 agent.previousWalking = true;
             } else if (!agent.walking && agent.previousWalking) {
-                CmdProvideWalkingToServer(false);
+                CallCmdProvideWalkingToServer(false);
                 agent.previousWalking = false;
             }
         }
@@ -68,7 +68,7 @@ public partial class ObjectMult : NetworkBehaviour {
         if (agent.previousRotation != agent.tr.rotation && Quaternion.Angle(agent.tr.rotation, agent.previousRotation) > agent.rotationThreshold) {
             if (!gc.serverPlayer && agent.localPlayer) {
                 agent.previousRotation = agent.tr.rotation;
-                CmdProvideRotationToServer((int)agent.tr.eulerAngles.z);
+                CallCmdProvideRotationToServer((int)agent.tr.eulerAngles.z);
             } else if (gc.serverPlayer) {
                 if (agent.localPlayer || agent.isPlayer == 0) {
                     agent.NetworksyncRotation = (int)agent.tr.eulerAngles.z;
@@ -79,7 +79,7 @@ public partial class ObjectMult : NetworkBehaviour {
 
         if (agent.previousInfluenceAngle != agent.influenceAngle && !gc.serverPlayer && agent.localPlayer) {
             agent.previousInfluenceAngle = agent.influenceAngle;
-            CmdProvideInfluenceAngleToServer(agent.influenceAngle);
+            CallCmdProvideInfluenceAngleToServer(agent.influenceAngle);
         }
     }
 
@@ -97,9 +97,9 @@ public partial class ObjectMult : NetworkBehaviour {
         if (gc.multiplayerMode) {
             if (aimObject != null) {
                 if (gc.serverPlayer) {
-                    RpcAttackMeleeObject(aimObject.objectNetID, specialAbility);
+                    CallRpcAttackMeleeObject(aimObject.objectNetID, specialAbility);
                 } else {
-                    CmdAttackMeleeObject(aimObject.objectNetID, specialAbility);
+                    CallCmdAttackMeleeObject(aimObject.objectNetID, specialAbility);
                 }
             } else {
                 Vector2 attackPosition = Vector2.zero;
@@ -108,9 +108,9 @@ public partial class ObjectMult : NetworkBehaviour {
                 attackPosition = agent.melee.meleeContainer2Tr.position;
                 agent.melee.meleeContainer2Tr.localPosition = oldLocalPosition;
                 if (gc.serverPlayer) {
-                    RpcAttackMeleePos(attackPosition, specialAbility);
+                    CallRpcAttackMeleePos(attackPosition, specialAbility);
                 } else {
-                    CmdAttackMeleePos(attackPosition, specialAbility);
+                    CallCmdAttackMeleePos(attackPosition, specialAbility);
                 }
             }
         }
@@ -130,7 +130,7 @@ public partial class ObjectMult : NetworkBehaviour {
     [Command]
     public void CmdAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility) {
         AttackMeleeObject(attackObjectID, specialAbility);
-        RpcAttackMeleeObject(attackObjectID, specialAbility);
+        CallRpcAttackMeleeObject(attackObjectID, specialAbility);
     }
 
     [ClientRpc]
@@ -156,7 +156,7 @@ public partial class ObjectMult : NetworkBehaviour {
     [Command]
     public void CmdAttackMeleePos(Vector2 aimPosition, bool specialAbility) {
         AttackMeleePos(aimPosition, specialAbility);
-        RpcAttackMeleePos(aimPosition, specialAbility);
+        CallRpcAttackMeleePos(aimPosition, specialAbility);
     }
 
     [ClientRpc]
@@ -175,9 +175,9 @@ public partial class ObjectMult : NetworkBehaviour {
 
             if (aimObject != null) {
                 if (gc.serverPlayer) {
-                    RpcAttackProjectileObject(aimObject.objectNetID, specialAbility, bullet.bulletNetID);
+                    CallRpcAttackProjectileObject(aimObject.objectNetID, specialAbility, bullet.bulletNetID);
                 } else {
-                    CmdAttackProjectileObject(aimObject.objectNetID, specialAbility, bullet.bulletNetID);
+                    CallCmdAttackProjectileObject(aimObject.objectNetID, specialAbility, bullet.bulletNetID);
                 }
             } else {
                 Vector2 attackPosition = Vector2.zero;
@@ -187,9 +187,9 @@ public partial class ObjectMult : NetworkBehaviour {
                 bullet.dirHelper.localPosition = oldLocalPosition;
                 Debug.Log("MultAttackProjectile");
                 if (gc.serverPlayer) {
-                    RpcAttackProjectilePos(attackPosition, specialAbility, bullet.bulletNetID);
+                    CallRpcAttackProjectilePos(attackPosition, specialAbility, bullet.bulletNetID);
                 } else {
-                    CmdAttackProjectilePos(attackPosition, specialAbility, bullet.bulletNetID);
+                    CallCmdAttackProjectilePos(attackPosition, specialAbility, bullet.bulletNetID);
                 }
             }
         }
@@ -214,9 +214,9 @@ public partial class ObjectMult : NetworkBehaviour {
             }
 
             if (gc.serverPlayer) {
-                RpcAttackProjectilePosMore(attackPositionArray, specialAbility, bulletNetIDArray);
+                CallRpcAttackProjectilePosMore(attackPositionArray, specialAbility, bulletNetIDArray);
             } else {
-                CmdAttackProjectilePosMore(attackPositionArray, specialAbility, bulletNetIDArray);
+                CallCmdAttackProjectilePosMore(attackPositionArray, specialAbility, bulletNetIDArray);
             }
         }
     }
@@ -231,7 +231,7 @@ public partial class ObjectMult : NetworkBehaviour {
     public void CmdAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, int bulletNetID) {
         Debug.Log("CmdAttackProjectileObject " + bulletNetID);
         AttackProjectileObject(attackObjectID, specialAbility, bulletNetID);
-        RpcAttackProjectileObject(attackObjectID, specialAbility, bulletNetID);
+        CallRpcAttackProjectileObject(attackObjectID, specialAbility, bulletNetID);
     }
 
     [ClientRpc]
@@ -254,7 +254,7 @@ public partial class ObjectMult : NetworkBehaviour {
     public void CmdAttackProjectilePos(Vector2 aimPosition, bool specialAbility, int bulletNetID) {
         Debug.Log("CmdAttackProjectilePos "+ bulletNetID);
         AttackProjectilePos(aimPosition, specialAbility, bulletNetID);
-        RpcAttackProjectilePos(aimPosition, specialAbility, bulletNetID);
+        CallRpcAttackProjectilePos(aimPosition, specialAbility, bulletNetID);
     }
 
     [ClientRpc]
@@ -284,7 +284,7 @@ public partial class ObjectMult : NetworkBehaviour {
     public void CmdAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, int[] bulletNetID) {
         Debug.Log("CmdAttackProjectilePosMore " + bulletNetID[0]);
         AttackProjectilePosMore(aimPosition, specialAbility, bulletNetID);
-        RpcAttackProjectilePosMore(aimPosition, specialAbility, bulletNetID);
+        CallRpcAttackProjectilePosMore(aimPosition, specialAbility, bulletNetID);
     }
 
     [ClientRpc]
@@ -300,7 +300,7 @@ public partial class ObjectMult : NetworkBehaviour {
         if (gc.multiplayerMode) {
             if (aimObject != null) {
                 if (gc.serverPlayer) {
-                    RpcThrowItemAtObject(aimObject.objectNetID);
+                    CallRpcThrowItemAtObject(aimObject.objectNetID);
                 }
             } else {
                 Vector2 attackPosition = Vector2.zero;
@@ -318,9 +318,9 @@ public partial class ObjectMult : NetworkBehaviour {
                 }
                 
                 if (gc.serverPlayer) {
-                    RpcThrowItemAtPos(attackPosition);
+                    CallRpcThrowItemAtPos(attackPosition);
                 } else {
-                    CmdThrowItem(myItem.invItemName, attackPosition, myItem.itemNetID, noMoreLeft, throwDist);
+                    CallCmdThrowItem(myItem.invItemName, attackPosition, myItem.itemNetID, noMoreLeft, throwDist);
                 }
             }
         }

@@ -74,8 +74,8 @@ public class PlayerControl : MonoBehaviour
 			bool keyboard = player[i].controllerTypeSpecific == "Keyboard";
 			player[i].controllerType = keyboard ? "Keyboard" : "Gamepad";
 			string suffix = keyboard ? "K" : "J";
-			// By the player's number, as PlayerInput reads them (a client's own player is player 2 in slot 1).
-			int n = player[i].isPlayer - 1;
+			// By slot, as PlayerInput reads them (each machine's own player is in slot 0).
+			int n = i;
 
 			if (keyboard && keyboardPlayer == null)
 				keyboardPlayer = player[i];
@@ -149,7 +149,7 @@ public class PlayerControl : MonoBehaviour
 
 	private void PlayerInput(Agent agent)
 	{
-		int i = agent.isPlayer - 1;
+		int i = agent == player[0] ? 0 : 1;
 		MainGUI mainGUI = agent.mainGUI;
 
 		if (pressButtonDown(menuJStr[i], agent) || (agent.controllerType == "Keyboard" && Input.GetButtonDown("Menu")))
@@ -236,7 +236,7 @@ public class PlayerControl : MonoBehaviour
 			pressedSpecialAbilityTime[i] += Time.deltaTime;
 			agent.statusEffects.HeldSpecialAbility();
 		}
-		else if (pressedSpecialAbilityTime[i] > 0f || rewiredPlayer[i].GetButtonUp(specialAbilityStr[i]))
+		else if (pressedSpecialAbilityTime[i] > 0f || rewiredPlayer[agent.isPlayer - 1].GetButtonUp(specialAbilityStr[i]))
 		{
 			agent.statusEffects.ReleasedSpecialAbility();
 			pressedSpecialAbilityTime[i] = 0f;

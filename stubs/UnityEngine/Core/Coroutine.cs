@@ -37,6 +37,8 @@ namespace UnityEngine
 		internal object wait;
 		internal int waitFrame;
 		internal double resumeAt;
+		// The side (the host's or a client's) that started it, on which it resumes.
+		internal readonly Networking.NetworkConnection side = Networking.NetworkConnection.current;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
@@ -96,7 +98,7 @@ namespace UnityEngine
 		{
 			Stop();
 			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (!c.done && ReferenceEquals(c.wait, this) && !c.owner.destroyed) c.Advance();
+				if (!c.done && ReferenceEquals(c.wait, this) && !c.owner.destroyed) Engine.Advance(c);
 		}
 	}
 }

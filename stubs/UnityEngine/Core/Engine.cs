@@ -161,8 +161,8 @@ namespace UnityEngine
 			}
 		}
 
-		// The loop's messages, invokes and coroutine steps run on the side (the host's or a client's) of
-		// the object they belong to.
+		// The loop's messages and invokes run on the side (the host's or a client's) of the object they
+		// belong to; a coroutine's steps on the side that started it.
 		internal static void Call(MonoBehaviour mb, string message)
 		{
 			MethodInfo m = Message(mb.GetType(), message);
@@ -173,11 +173,11 @@ namespace UnityEngine
 			Networking.NetworkConnection.Leave(side);
 		}
 
-		static void Advance(Coroutine co)
+		internal static void Advance(Coroutine co)
 		{
-			Networking.NetworkConnection side = Networking.NetworkConnection.EnterFor(co.owner);
+			Networking.NetworkConnection side = Networking.NetworkConnection.Enter(co.side);
 			co.Advance();
-			Networking.NetworkConnection.Leave(side);
+			Networking.NetworkConnection.Enter(side);
 		}
 
 		internal static bool SendMessage(GameObject go, string name, object value, SendMessageOptions options)
