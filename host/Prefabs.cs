@@ -39,6 +39,8 @@ public static class Prefabs
 		rb.mass = 0.5f;
 		rb.drag = 10f;
 		agent.GetComponent<CircleCollider2D>().radius = 0.24f;
+		// A player's toolbar: one slot a key (Item1K..Item5K), after the backpack's slots.
+		agent.GetComponent<InvDatabase>().toolbarSlots = 5;
 
 		GameObject sprite = Tagged(Sprite("AgentSprite", agent, typeof(BoxCollider2D), typeof(ObjectSprite), typeof(AgentHitbox)), "AgentSprite");
 		sprite.GetComponent<BoxCollider2D>().size = new Vector2(0.48f, 0.48f);

@@ -180,7 +180,10 @@ public static class Scene
 		Text("Text", bigImage);
 		Go("Image", bigImage, typeof(Image));
 
-		Go("Toolbar", mainGUI);
+		// The toolbar: one slot a key (Item1K..Item5K); the inventory shows the player's items after the backpack's in them.
+		GameObject toolbar = Go("Toolbar", mainGUI);
+		for (int i = 1; i <= 5; i++)
+			Go("ItemImage", Go("ToolbarSlot" + i, toolbar, typeof(InvSlot)), typeof(Image));
 		Go("Fader", mainGUI, typeof(Image), typeof(Animator), typeof(Fader), typeof(FaderClips));
 		Go("Fader2", mainGUI, typeof(Image), typeof(Animator), typeof(Fader));
 		Text("Text", Go("ProTipPanel", Go("ProTip", mainGUI, typeof(ProTip)), typeof(Animator)));

@@ -56,7 +56,8 @@ public class InvInterface : MonoBehaviour
 		agent = mainGUI.agent;
 		agent.inventory.invInterface = this;
 
-		foreach (InvSlot slot in GetComponentsInChildren<InvSlot>(true))
+		// The HUD's toolbar slots come last, after the chest's.
+		foreach (InvSlot slot in mainGUI.GetComponentsInChildren<InvSlot>(true))
 		{
 			slot.invInterface = this;
 			Slots.Add(slot);

@@ -335,7 +335,8 @@ public class InvItem : IComparable<InvItem>
 	/// <summary>
 	/// The owning agent uses the item: food and medicine heal and give their effect, syringes and
 	/// cocktails give their contents, weapons and armour are equipped (taken off again when
-	/// worn). Using an item with none left does nothing but say so.
+	/// worn), a wall bypasser takes its user through the wall in front. Using an item with none
+	/// left does nothing but say so.
 	/// </summary>
 	public void UseItem()
 	{
@@ -426,6 +427,31 @@ public class InvItem : IComparable<InvItem>
 			database.SubtractFromItemCount(this, 1);
 			used = true;
 			return;
+		}
+		if (invItemName == "WallBypasser")
+		{
+			// The wall right in front is passed, to the first free tile beyond it, in half-tile steps.
+			bool passingWall = false;
+			for (int i = 1; i <= 16; i++)
+			{
+				Vector3 pos = agent.tr.position + agent.tr.right * (0.32f * i);
+				TileData tileData = gc.tileInfo.GetTileData(pos);
+				if (gc.tileInfo.WallExist(tileData.posX, tileData.posY))
+				{
+					passingWall = true;
+				}
+				else if (!passingWall && i >= 2)
+				{
+					break;
+				}
+				else if (passingWall && gc.tileInfo.FloorExist(tileData.posX, tileData.posY) && gc.tileInfo.PossibleToWalk(agent, pos))
+				{
+					agent.Teleport(new Vector3(tileData.posX * 0.64f, tileData.posY * 0.64f, 0f));
+					database.SubtractFromItemCount(this, 1);
+					used = true;
+					return;
+				}
+			}
 		}
 		if (itemType == "Combine")
 		{

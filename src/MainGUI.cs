@@ -91,6 +91,10 @@ public class MainGUI : MonoBehaviour
 	void LateUpdate()
 	{
 		preventClicks = false;
+
+		// The toolbar shows the player's toolbar items with the inventory closed too.
+		if (invInterface != null && invInterface.agent != null)
+			invInterface.RefreshSlots();
 	}
 
 	// Opening a screen closes the others and pauses the game; closing the last one resumes it.

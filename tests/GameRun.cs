@@ -39,6 +39,12 @@ public class GameRun
 		return "aim " + at.x.ToString(CultureInfo.InvariantCulture) + " " + at.y.ToString(CultureInfo.InvariantCulture);
 	}
 
+	// The name of the inventory (or toolbar) slot that shows the item.
+	public string Slot(InvItem item)
+	{
+		return player.mainGUI.invInterface.Slots.First(s => s.item == item).name;
+	}
+
 	// The texts of the object buttons that are showing, joined with '|'.
 	public string Buttons()
 	{

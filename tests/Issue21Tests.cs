@@ -179,11 +179,9 @@ public class Issue21Tests
 	}
 
 	// Item 6 (seed 1, --level-type Tutorial): the tutorial floor's lessons in order, through play,
-	// to its last ("Complete the mission"), then out by the exit. One stand-in is left: the wall
-	// bypasser has no use in ItemFunctions, so the test puts the player past the wall the way it
-	// would. Nothing calls Tutorial.CompleteMission (the tutorial sets up no quest), so the last
-	// lesson stays on as the player leaves; the laser zone and the guide's post lie where
-	// Tutorial.cs looks for them.
+	// to its last ("Complete the mission"), then out by the exit. Nothing calls
+	// Tutorial.CompleteMission (the tutorial sets up no quest), so the last lesson stays on as the
+	// player leaves; the laser zone and the guide's post lie where Tutorial.cs looks for them.
 	[Fact]
 	public void TheTutorialFloorFitsItsLessons()
 	{
@@ -233,15 +231,23 @@ public class Issue21Tests
 		Assert.Equal("Read Email|Open Doors|Done", run.Buttons());
 		run.Do("click ObjectButton2", "wait 60");
 		Assert.True(computerDoor.open);
+		Assert.Equal("Neutral", shopkeeper.relationships.GetRel(player));
 		AtLesson(run, "UseItemInToolbar", "Use an item in your toolbar");
+		Click(run, "Done");
 
 		// Behind the computer's door a corridor leads up to a wall; the range lies beyond it, at
-		// y >= 58.
-		PutPlayer(run, new Vector3(52.2f, 56.96f, 0f));
-		run.Do("hold MoveUpK 30");
-		Assert.True(player.tr.position.y < 58f);
-		PutPlayer(run, new Vector3(52.2f, 58.5f, 0f));
-		run.Do("wait 60");
+		// y >= 58. The bypassers go to the toolbar after the laptop, and their key takes the player
+		// through the wall.
+		Item bypassers = run.gc.itemList.First(i => i.invItem.invItemName == "WallBypasser");
+		Face(run, bypassers, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
+		run.Do("press InteractK", "wait 3");
+		InvItem bypasser = player.inventory.FindItem("WallBypasser");
+		Face(run, computerDoor, new Vector3(0f, -0.9f, 0f), "MoveUpK");
+		run.Do("hold MoveUpK 200");
+		Assert.True(player.tr.position.y > 56.5f && player.tr.position.y < 58f, player.tr.position + " door " + computerDoor.tr.position + " open " + computerDoor.open + run.host.Screen());
+		run.Do("press Item" + (player.inventory.InvItemList.IndexOf(bypasser) - player.inventory.playerInvSlots + 1) + "K", "wait 60");
+		Assert.True(player.tr.position.y >= 58f);
+		Assert.Equal(9, bypasser.invItemCount);
 		AtLesson(run, "MeleeTarget", "Hit the target");
 
 		Agent target = run.gc.agentList.First(a => a.agentName == "Hobo");
@@ -271,9 +277,7 @@ public class Issue21Tests
 		Face(run, modItem, new Vector3(0.3f, 0f, 0f), "MoveLeftK");
 		run.Do("press InteractK", "wait 3");
 		InvItem mod = player.inventory.FindItem("AccuracyMod");
-		int gunSlot = player.inventory.InvItemList.IndexOf(gun) + 1;
-		int modSlot = player.inventory.InvItemList.IndexOf(mod) + 1;
-		run.Do("press InventoryK", "click InvSlot" + modSlot, "click ItemButton1", "click InvSlot" + gunSlot, "press InventoryK", "wait 60");
+		run.Do("press InventoryK", "click " + run.Slot(mod), "click ItemButton1", "click " + run.Slot(gun), "press InventoryK", "wait 60");
 		Assert.Contains("AccuracyMod", gun.contents);
 		AtLesson(run, "OpenQuestSheet", "Open your quest sheet");
 		run.Do("press QuestsK", "wait 2", "press QuestsK", "wait 60");

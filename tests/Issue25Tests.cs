@@ -59,36 +59,42 @@ public class Issue25Tests
 		Assert.Equal(points + 100 + 100 + 200 + 100 + 200 * quests, run.gc.sessionData.skillPoints[1]);
 	}
 
-	// A follower that can go between levels (as an escaped prisoner can) reaches the exit with
-	// the player and stands beside them on the next floor, with its health and items.
+	// A prisoner freed from its cell (the police station's computer, hacked from outside with a
+	// laptop from the toolbar, opens the cells) and hired reaches the exit with the player and
+	// stands beside them on the next floor, with its health and items.
 	[Fact]
 	public void AFollowerComesAlongToTheNextFloor()
 	{
 		GameRun run = new GameRun();
-		Agent hobo = run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
+		Agent prisoner = run.gc.agentList.First(a => a.prisoner > 0 && a.ownerID == 0);
+		ObjectReal computer = run.gc.objectRealList.First(o => o.objectName == "Computer" && o.startingChunk == prisoner.startingChunk);
+		run.player.inventory.AddItem("Laptop", 1);
 		run.player.inventory.AddItem("Money", 100);
-		hobo.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
-		run.Do(GameRun.Aim(hobo.tr.position), "wait 3", "press InteractK", "click ObjectButton1", "wait 5");
-		Assert.Same(run.player, hobo.employer);
-		hobo.canGoBetweenLevels = true;
-		hobo.inventory.AddItem("Banana", 2);
+		run.player.Teleport(computer.tr.position + new Vector3(1.28f, 0f, 0f));
+		run.Do("wait 30", "press Item1K", GameRun.Aim(computer.tr.position), "press Mouse0", "wait 130", "click ObjectButton2", "press CancelK", "wait 30");
+		Assert.True(prisoner.canGoBetweenLevels);
+		run.player.Teleport(prisoner.tr.position + new Vector3(0f, -0.6f, 0f));
+		run.Do(GameRun.Aim(prisoner.tr.position), "hold MoveUpK 3", "wait 3", "press InteractK", "wait 3");
+		run.Do("click ObjectButton1", "wait 5");
+		Assert.Same(run.player, prisoner.employer);
+		prisoner.inventory.AddItem("Banana", 2);
 
 		WalkIntoTheExit(run);
-		hobo.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
-		Assert.True(hobo.wantsToExit);
-		float health = hobo.health;
+		prisoner.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
+		Assert.True(prisoner.wantsToExit);
+		float health = prisoner.health;
 		run.Do("wait 300");
 
 		Assert.True(run.gc.loadComplete);
 		Agent follower = run.gc.agentList.Single(a => a.npcFromPreviousLevel > 0);
-		Assert.Equal("Hobo", follower.agentName);
+		Assert.Equal("Thief", follower.agentName);
 		Assert.Same(run.player, follower.employer);
 		Assert.Equal("Follow", follower.job);
 		Assert.Equal("Aligned", follower.relationships.GetRel(run.player));
 		Assert.True(Vector2.Distance(follower.tr.position, run.player.tr.position) < 1.5f);
 		Assert.Equal(health, follower.health);
 		Assert.Equal(2, follower.inventory.FindItem("Banana").invItemCount);
-		Assert.Contains("agent Hobo (Aligned", run.host.Screen());
+		Assert.Contains("agent Thief (Aligned", run.host.Screen());
 		Assert.DoesNotContain("Error", run.output.ToString());
 	}
 
