@@ -180,7 +180,7 @@ public static class Scene
 		Text("Text", bigImage);
 		Go("Image", bigImage, typeof(Image));
 
-		// The toolbar: one slot a key (Item1K..Item5K); the inventory shows the player's items after the backpack's in them.
+		// The toolbar: one slot a key (Item1K..Item5K), showing the player's items after the backpack's.
 		GameObject toolbar = Go("Toolbar", mainGUI);
 		for (int i = 1; i <= 5; i++)
 			Go("ItemImage", Go("ToolbarSlot" + i, toolbar, typeof(InvSlot)), typeof(Image));

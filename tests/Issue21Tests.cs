@@ -74,7 +74,7 @@ public class Issue21Tests
 		PutPlayer(run, airConditioner.tr.position + new Vector3(-0.6f, 0f, 0f));
 		run.Do(GameRun.Aim(airConditioner.tr.position), "press InteractK", "wait 2");
 		Assert.Equal("Insert Item|Done", run.Buttons());
-		string slot = "InvSlot" + (run.player.inventory.InvItemList.IndexOf(syringe) + 1);
+		string slot = run.Slot(syringe);
 		run.Do("click ObjectButton1", "click " + slot, "click ItemButton1", "wait 180");
 
 		Assert.Contains(run.gc.objectRealList.Concat<PlayfieldObject>(run.gc.playfieldObjectDic.Values), o => o.objectName == "Gas" && o.startingChunk == vent.startingChunk);

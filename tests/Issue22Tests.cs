@@ -28,9 +28,9 @@ public class Issue22Tests
 	{
 		GameRun run = new GameRun();
 		Agent player = run.player;
-		player.inventory.AddItem("Cigarettes", 3);
+		InvItem cigarettes = player.inventory.AddItem("Cigarettes", 3);
 		J8J9J12Tests.Face(run, J8J9J12Tests.Object(run, "PawnShopMachine"));
-		run.Do("press InteractK", "click InvSlot1", "click ItemButton1");
+		run.Do("press InteractK", "click " + run.Slot(cigarettes), "click ItemButton1");
 
 		Assert.Equal(2, J8J9J12Tests.Count(player, "Cigarettes"));
 		Assert.Equal(10 / 2, J8J9J12Tests.Count(player, "Money"));

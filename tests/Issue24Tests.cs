@@ -28,8 +28,7 @@ public class Issue24Tests
 	// Chooses the item in the inventory and presses its use button, then closes the inventory.
 	static void UseFromInventory(GameRun run, InvItem item)
 	{
-		int slot = run.player.inventory.InvItemList.IndexOf(item) + 1;
-		run.Do("press InventoryK", "click InvSlot" + slot, "click ItemButton1", "press InventoryK");
+		run.Do("press InventoryK", "click " + run.Slot(item), "click ItemButton1", "press InventoryK");
 	}
 
 	// Stands the player below the thing, where the camera has come to rest.
@@ -159,9 +158,7 @@ public class Issue24Tests
 		Assert.Equal("CombineItems", tutorial.tutorialPart);
 		InvItem mod = PickUp(run, run.gc.itemList.Last(i => i.invItem.invItemName == "AccuracyMod"));
 
-		int pistolSlot = run.player.inventory.InvItemList.IndexOf(pistol) + 1;
-		int modSlot = run.player.inventory.InvItemList.IndexOf(mod) + 1;
-		run.Do("press InventoryK", "click InvSlot" + modSlot, "click ItemButton1", "click InvSlot" + pistolSlot, "press InventoryK", "wait 120");
+		run.Do("press InventoryK", "click " + run.Slot(mod), "click ItemButton1", "click " + run.Slot(pistol), "press InventoryK", "wait 120");
 		Assert.Contains("AccuracyMod", pistol.contents);
 		Assert.Null(run.player.inventory.FindItem("AccuracyMod"));
 		Assert.False(run.player.mainGUI.showingTarget);

@@ -45,9 +45,10 @@ public class J13J14J15Tests
 	{
 		GameRun run = new GameRun();
 		StatusEffects statusEffects = run.player.statusEffects;
-		run.player.inventory.AddItem("Cigarettes", 1);
+		InvItem cigarettes = run.player.inventory.AddItem("Cigarettes", 1);
 
-		run.Do("press InventoryK", "wait 2", "click InvSlot1", "click ItemButton1", "wait 2", "press InventoryK", "wait 2");
+		run.Do("press InventoryK", "wait 2");
+		run.Do("click " + run.Slot(cigarettes), "click ItemButton1", "wait 2", "press InventoryK", "wait 2");
 		Assert.Contains(statusEffects.StatusEffectList, s => s.statusEffectName == "Nicotine" && s.startTime == 2 && s.curTime == 1);
 		Assert.Equal(run.gc.nameDB.GetName("Nicotine", "StatusEffect") + " 1\n", statusEffects.myStatusEffectDisplay.displayText.text);
 		Assert.Contains("effects: Nicotine", run.host.Screen());

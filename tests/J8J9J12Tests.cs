@@ -55,26 +55,26 @@ public class J8J9J12Tests
 		Assert.DoesNotContain(kit, run.gc.itemList);
 
 		player.statusEffects.ChangeHealth(-30);
-		run.Do("press InventoryK", "click InvSlot1");
-		Assert.Contains("[InvSlot1] Player FirstAidKit x1 (chosen", run.host.Screen());
+		run.Do("press InventoryK", "click ToolbarSlot1");
+		Assert.Contains("[ToolbarSlot1] Player FirstAidKit x1 (chosen", run.host.Screen());
 		run.Do("click ItemButton1");
 		Assert.Equal(player.healthMax, player.health);
 		Assert.Null(player.inventory.FindItem("FirstAidKit"));
 
-		player.inventory.AddItem("BulletproofVest", 100);
-		player.inventory.AddItem("Knife", 100);
+		InvItem vest = player.inventory.AddItem("BulletproofVest", 100);
+		InvItem knife = player.inventory.AddItem("Knife", 100);
 		run.Do("wait 2");
 		Assert.Equal("Knife", player.inventory.equippedWeapon.invItemName);
 		Assert.Equal(0, player.speedStatMod);
-		run.Do("click InvSlot1", "click ItemButton1");
+		run.Do("click " + run.Slot(vest), "click ItemButton1");
 		Assert.Null(player.inventory.equippedArmor);
 		Assert.Equal(1, player.speedStatMod);
-		run.Do("click InvSlot1", "click ItemButton1", "click InvSlot2", "click ItemButton1");
+		run.Do("click " + run.Slot(vest), "click ItemButton1", "click " + run.Slot(knife), "click ItemButton1");
 		Assert.Equal("BulletproofVest", player.inventory.equippedArmor.invItemName);
 		Assert.Equal(0, player.speedStatMod);
 		Assert.Equal("Fist", player.inventory.equippedWeapon.invItemName);
 
-		run.Do("click InvSlot2", "click ItemButton2", "press InventoryK", "wait 2");
+		run.Do("click " + run.Slot(knife), "click ItemButton2", "press InventoryK", "wait 2");
 		Assert.Null(player.inventory.FindItem("Knife"));
 		Assert.Contains(run.gc.itemList, i => i.invItem.invItemName == "Knife" && Vector2.Distance(i.tr.position, player.tr.position) < 1f);
 		Assert.False(player.mainGUI.openedInventory);
@@ -148,23 +148,24 @@ public class J8J9J12Tests
 		InvItem pistol = player.inventory.AddItem("Pistol", 6);
 		player.inventory.AddItem("Money", 50);
 		Face(run, Object(run, "AmmoDispenser"));
-		run.Do("press InteractK", "click ObjectButton1", "click InvSlot1", "click ItemButton1");
+		run.Do("press InteractK", "click ObjectButton1", "click " + run.Slot(pistol), "click ItemButton1");
 		Assert.Equal(24, pistol.invItemCount);
 		Assert.Equal(50 - (60 - 6 * 60 / 24), Count(player, "Money"));
 
 		InvItem beer = player.inventory.AddItem("Beer", 1);
 		run.Do("press CancelK");
 		Face(run, Object(run, "PawnShopMachine"));
-		run.Do("press InteractK", "click InvSlot3", "click ItemButton1");
+		run.Do("press InteractK", "click " + run.Slot(beer), "click ItemButton1");
 		Assert.Null(player.inventory.FindItem("Beer"));
 		Assert.Equal(5 + 10 / 2, Count(player, "Money"));
 
 		run.Do("press CancelK");
 		Face(run, Object(run, "CloneMachine"));
-		run.Do("press InteractK", "click ObjectButton1", "click InvSlot1", "click ItemButton1");
+		run.Do("press InteractK", "click ObjectButton1", "click " + run.Slot(pistol), "click ItemButton1");
 		Assert.Equal(1, player.inventory.InvItemList.Count(i => i.invItemName == "Pistol"));
-		player.inventory.AddItem("Banana", 1);
-		run.Do("wait 1", "click InvSlot3", "click ItemButton1");
+		InvItem banana = player.inventory.AddItem("Banana", 1);
+		run.Do("wait 1");
+		run.Do("click " + run.Slot(banana), "click ItemButton1");
 		Assert.Equal("I need more cash.", player.talkText.myText.text);
 		Assert.Equal(1, Count(player, "Banana"));
 
@@ -196,9 +197,9 @@ public class J8J9J12Tests
 		Assert.True(player.worldSpaceGUI.openedObjectButtons);
 		run.Do("press CancelK");
 
-		player.inventory.AddItem("Cigarettes", 2);
+		InvItem cigarettes = player.inventory.AddItem("Cigarettes", 2);
 		Face(run, Object(run, "AirConditioner"));
-		run.Do("press InteractK", "click ObjectButton1", "click InvSlot1", "click ItemButton1", "wait 30");
+		run.Do("press InteractK", "click ObjectButton1", "click " + run.Slot(cigarettes), "click ItemButton1", "wait 30");
 		Assert.False(player.mainGUI.openedInventory);
 		Assert.Matches("Operating bar: Polluting [1-9][0-9]%", run.host.Screen());
 		run.Do("wait 120");
