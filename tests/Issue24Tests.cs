@@ -95,11 +95,9 @@ public class Issue24Tests
 		InvItem laptop = PickUp(run, "Laptop", 1);
 		run.player.Teleport(machine.tr.position + new Vector3(0f, -3.2f, 0f));
 		run.Do("wait 60");
-		System.Console.Error.WriteLine("SCRATCH0 " + run.host.Screen() + " indoors " + run.gc.tileInfo.IsIndoors(run.player.tr.position));
 
 		UseFromInventory(run, laptop);
 		run.Do(GameRun.Aim(machine.tr.position), "press Mouse0", "wait 130");
-		System.Console.Error.WriteLine("SCRATCH1 " + run.host.Screen() + string.Join("\n", run.host.log));
 		Assert.Equal("Lower Capsule Price|Done", run.Buttons());
 		run.Do("click ObjectButton1", "wait 2");
 		Assert.False(run.player.worldSpaceGUI.openedObjectButtons);
