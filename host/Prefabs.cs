@@ -15,6 +15,8 @@ using static Build;
 public static class Prefabs
 {
 	public static GameObject holder;
+	// Doors' own layer, which the pathfinding graph's mask leaves out: a closed door is passed by its tag.
+	public const int DoorLayer = 31;
 
 	public static GameObject Make(string name, params Type[] types)
 	{
@@ -33,8 +35,8 @@ public static class Prefabs
 		agent.layer = 20;
 		Movement movement = agent.GetComponent<Movement>();
 		movement.myLayerMaskEfficient = (1 << 8) | (1 << 9);
-		movement.myLayerMaskItemsCanPass = movement.myLayerMaskAllObjectsAndDoors = (1 << 8) | (1 << 9) | (1 << 30);
-		movement.myLayerMask = movement.myLayerMaskAllObjects = (1 << 8) | (1 << 9) | (1 << 20) | (1 << 30);
+		movement.myLayerMaskItemsCanPass = movement.myLayerMaskAllObjectsAndDoors = (1 << 8) | (1 << 9) | (1 << 30) | (1 << DoorLayer);
+		movement.myLayerMask = movement.myLayerMaskAllObjects = (1 << 8) | (1 << 9) | (1 << 20) | (1 << 30) | (1 << DoorLayer);
 		Rigidbody2D rb = agent.GetComponent<Rigidbody2D>();
 		rb.mass = 0.5f;
 		rb.drag = 10f;
@@ -54,7 +56,7 @@ public static class Prefabs
 		GameObject meleeHitbox = Tagged(Sprite("MeleeHitbox", meleeArm1, typeof(BoxCollider2D), typeof(MeleeHitbox), typeof(GraphUpdateScene)), "MeleeHitbox");
 		meleeHitbox.transform.localPosition = new Vector3(0.48f, 0f, 0f);
 		meleeHitbox.layer = 23;
-		meleeHitbox.GetComponent<MeleeHitbox>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
+		meleeHitbox.GetComponent<MeleeHitbox>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30) | (1 << DoorLayer);
 		Sprite("MeleeArm2", melee);
 		Sprite("MeleeHitboxH", Sprite("MeleeArm1H", melee));
 		Sprite("MeleeArm2H", melee);
@@ -73,7 +75,7 @@ public static class Prefabs
 		interactionHelper.GetComponent<CircleCollider2D>().radius = 0.48f;
 		interactionHelper.transform.localPosition = new Vector3(0.32f, 0f, 0f);
 		Go("WallDestroyDetector", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector)).GetComponent<CircleCollider2D>().isTrigger = true;
-		agent.GetComponentInChildren<WallDestroyDetector>(true).myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
+		agent.GetComponentInChildren<WallDestroyDetector>(true).myLayerMask = (1 << 8) | (1 << 9) | (1 << 30) | (1 << DoorLayer);
 		Go("WallDestroyDetector2", agent, typeof(CircleCollider2D), typeof(WallDestroyDetector2)).GetComponent<CircleCollider2D>().isTrigger = true;
 		Go("NoiseSeeker", agent, typeof(Seeker), typeof(NoiseSeeker));
 		Go("DangerDetector", agent, typeof(Seeker), typeof(CircleCollider2D), typeof(DangerDetector)).GetComponent<CircleCollider2D>().isTrigger = true;
@@ -158,7 +160,15 @@ public static class Prefabs
 		}
 
 		if (type == typeof(FireSpewer) || type == typeof(SwitchFloor))
-			Go("PathingHelper", obj, typeof(PlayfieldObject), typeof(BoxCollider2D), typeof(GraphUpdateScene)).GetComponent<BoxCollider2D>().isTrigger = true;
+		{
+			GameObject pathingHelper = Go("PathingHelper", obj, typeof(PlayfieldObject), typeof(BoxCollider2D), typeof(GraphUpdateScene));
+			pathingHelper.GetComponent<BoxCollider2D>().isTrigger = true;
+			pathingHelper.GetComponent<GraphUpdateScene>().modifyTag = true;
+		}
+
+		// The objects whose code sets their graph tag: the laser's beam (LaserEmitter) and the door.
+		if (type == typeof(Laser) || type == typeof(Door))
+			obj.GetComponent<GraphUpdateScene>().modifyTag = true;
 
 		if (type == typeof(Laser))
 			Go("LaserLight", obj, typeof(MeshRenderer), typeof(LightSprite));
@@ -167,7 +177,7 @@ public static class Prefabs
 		{
 			for (int i = 0; i < 8; i++)
 				Go("BeamDirHelper", Go("Beam" + i, obj));
-			obj.GetComponent<SecurityCam>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30);
+			obj.GetComponent<SecurityCam>().myLayerMask = (1 << 8) | (1 << 9) | (1 << 30) | (1 << DoorLayer);
 			obj.GetComponent<SecurityCam>().myLayerMaskEfficient = (1 << 8) | (1 << 9);
 		}
 
@@ -179,6 +189,7 @@ public static class Prefabs
 		if (type == typeof(Door))
 		{
 			Door door = obj.GetComponent<Door>();
+			obj.layer = DoorLayer;
 			// The DoorHelper marks the door's inside (placed by the level), DoorHelper2 the door.
 			door.doorHelper = Get<DoorHelper>(Tagged(DoorHelper(obj, "DoorHelper", typeof(DoorHelper)), "DoorHelper"));
 			door.doorHelper2 = Get<DoorHelper2>(DoorHelper(obj, "DoorHelper2", typeof(DoorHelper2)));
@@ -267,7 +278,7 @@ public static class Prefabs
 		explosion.GetComponent<CircleCollider2D>().isTrigger = true;
 		explosion.GetComponent<Rigidbody2D>().isKinematic = true;
 		explosion.GetComponent<Explosion>().myLayerMask = (1 << 8) | (1 << 9);
-		explosion.GetComponent<Explosion>().myLayerMaskOther = (1 << 8) | (1 << 9) | (1 << 30);
+		explosion.GetComponent<Explosion>().myLayerMaskOther = (1 << 8) | (1 << 9) | (1 << 30) | (1 << DoorLayer);
 		Go("ExplosionImage", explosion, typeof(Animator));
 		spawnerMain.explosionPrefab = explosion;
 
@@ -282,7 +293,7 @@ public static class Prefabs
 
 		GameObject hole = Tagged(Make("Hole", typeof(Hole), typeof(BoxCollider2D)), "Hole");
 		hole.GetComponent<BoxCollider2D>().isTrigger = true;
-		Go("NoWalkZone", hole, typeof(BoxCollider2D), typeof(MeshRenderer), typeof(GraphUpdateScene));
+		Go("NoWalkZone", hole, typeof(BoxCollider2D), typeof(MeshRenderer), typeof(GraphUpdateScene)).GetComponent<GraphUpdateScene>().modifyTag = true;
 		spawnerMain.holePrefab = hole;
 
 		GameObject bomb = Make("BombFalling", typeof(BombFalling), typeof(NetworkIdentity));

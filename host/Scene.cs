@@ -61,7 +61,8 @@ public static class Scene
 		Go("SessionDataBig", (Transform)null, typeof(SessionDataBig));
 		Go("Google2uDatabase", (Transform)null, typeof(AgentNameDB), typeof(ItemNameDB), typeof(ObjectNameDB), typeof(StatusEffectNameDB),
 			typeof(InterfaceNameDB), typeof(DialogueNameDB), typeof(DescriptionNameDB), typeof(UnlockNameDB));
-		Go("A*", (Transform)null, typeof(AstarPath));
+		// The graph scans no door: doors are passed or not by their tags.
+		Go("A*", (Transform)null, typeof(AstarPath)).GetComponent<AstarPath>().mask = ~((1 << 1) | (1 << 2) | (1 << Prefabs.DoorLayer));
 		Go("EventSystem", (Transform)null, typeof(EventSystem), typeof(MyInputModule));
 
 		foreach (string nest in new[] { "Agents", "Items", "Wreckages", "ObjectReals", "PatrolPoints", "Bullets", "Explosions", "Fires", "Gases",

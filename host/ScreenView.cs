@@ -45,7 +45,7 @@ public static class ScreenView
 	}
 
 	/// <summary>
-	/// Agents, objects and items within range, nearest first.
+	/// Agents, objects, items, fires and gas clouds within range, nearest first.
 	/// </summary>
 	public static string Nearby(Agent player, float range)
 	{
@@ -68,6 +68,19 @@ public static class ScreenView
 		{
 			if (item != null && item.gameObject.activeInHierarchy && item.invItem != null)
 				Add(found, player, item.tr, "item " + item.invItem.invItemName + " x" + item.invItem.invItemCount, range);
+		}
+
+		foreach (Fire fire in gc.firesList)
+		{
+			if (fire != null && !fire.destroying)
+				Add(found, player, fire.tr, "fire (generation " + fire.generation + (fire.fireHasSpread ? ", has spread" : string.Empty) + ")"
+					+ (fire.burningObject != null ? " on " + fire.burningObject.name : string.Empty), range);
+		}
+
+		foreach (Gas gas in gc.playfieldObjectDic.Values.OfType<Gas>())
+		{
+			if (gas != null && gas.gameObject.activeInHierarchy)
+				Add(found, player, gas.tr, "gas (" + string.Join(", ", gas.contents) + ", radius " + F(gas.gasCollider.radius) + ")", range);
 		}
 
 		StringBuilder text = new StringBuilder();

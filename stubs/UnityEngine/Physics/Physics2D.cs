@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Physics2D (headless): queries over the live colliders of the scene (point,
 // circle, ray, line; layer masks; triggers are hit) and Simulate, which the engine loop calls each fixed
-// step: moves the bodies, pushes dynamic bodies out of solid colliders (never across another), and sends the trigger and
+// step: moves the bodies, pushes dynamic bodies out of solid colliders (never across another; none on layer 1, where broken things go), and sends the trigger and
 // collision messages (Enter/Stay/Exit) to the objects of both colliders and of their bodies.
 using System;
 using System.Collections.Generic;
@@ -162,7 +162,7 @@ namespace UnityEngine
 			bigEntries.Clear();
 			foreach (Entry e in entries)
 			{
-				if (solidStaticOnly && (e.col.isTrigger || (!(e.body is null) && e.body.Dynamic))) continue;
+				if (solidStaticOnly && (e.col.isTrigger || e.col.go.layer == 1 || (!(e.body is null) && e.body.Dynamic))) continue;
 				int x0 = (int)Math.Floor(e.shape.minX / CellSize), x1 = (int)Math.Floor(e.shape.maxX / CellSize);
 				int y0 = (int)Math.Floor(e.shape.minY / CellSize), y1 = (int)Math.Floor(e.shape.maxY / CellSize);
 				if ((long)(x1 - x0 + 1) * (y1 - y0 + 1) > 64) { bigEntries.Add(e); continue; }
