@@ -45,8 +45,9 @@ public class Issue21Tests
 		run.Do("wait 60");
 		Assert.Equal("Neutral", bartender.relationships.GetRel(run.player));
 
-		PutPlayer(run, bartender.tr.position + new Vector3(0.6f, 0f, 0f));
-		run.Do(GameRun.Aim(bartender.tr.position), "press InteractK", "wait 2");
+		// (From the side where the bartender, back from a noise, is the one in reach.)
+		J8J9J12Tests.Face(run, bartender);
+		run.Do("press InteractK", "wait 2");
 		Assert.StartsWith("Buy|", run.Buttons());
 		Click(run, "Buy");
 		Click(run, "Beer");
@@ -82,13 +83,13 @@ public class Issue21Tests
 		Assert.False(run.player.inventory.HasItem("Syringe"));
 	}
 
-	// Item 3 (seed 40): the player walks into the Yard's laser from the east; the laser trips and
+	// Item 3 (seed 39): the player walks into the Yard's laser from the east; the laser trips and
 	// the trap it picks from the Yard's tied ones (here the crusher, whose lane the beam runs along)
 	// comes down on the player.
 	[Fact]
 	public void AYardTrapFiresOnWhoStepsIn()
 	{
-		GameRun run = new GameRun(40);
+		GameRun run = new GameRun(39);
 		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Yard"));
 		Assert.Equal("Trap", emitter.securityType);
 		Assert.Contains("DartTrap", emitter.potentialTrapTypes);

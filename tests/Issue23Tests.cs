@@ -103,7 +103,10 @@ public class Issue23Tests
 		for (int i = 0; i < 10 && !worker.dead; i++)
 		{
 			run.player.tr.position = worker.tr.position - new Vector3(0.5f, 0f, 0f);
-			run.Do(GameRun.Aim(worker.tr.position), "press AttackK", "wait 30");
+			// (Looked at as it lands: the player, standing by, would pick the money up on touching it.)
+			run.Do(GameRun.Aim(worker.tr.position), "press AttackK", "wait 5");
+			if (!worker.dead)
+				run.Do("wait 25");
 		}
 		Assert.True(worker.dead);
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Money" && i.invItem.invItemCount == money && Vector2.Distance(i.tr.position, worker.tr.position) < 4f);

@@ -96,7 +96,8 @@ public class J2J3J4Tests
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Wrench" && Vector2.Distance(i.tr.position, worker.tr.position) < 2f);
 
 		ObjectReal trashCan = run.gc.spawnerMain.spawnObjectReal(run.player.tr.position + new Vector3(0f, -0.9f, 0f), null, "TrashCan");
-		run.Do("wait 2", GameRun.Aim(trashCan.tr.position), "press AttackK", "wait 30");
+		// (The swing that killed ends first.)
+		run.Do("wait 40", GameRun.Aim(trashCan.tr.position), "press AttackK", "wait 30");
 		Assert.True(trashCan.destroyed);
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Wreckage");
 		Assert.Contains("TrashCan (broken)", run.host.Screen());
