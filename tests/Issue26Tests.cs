@@ -58,10 +58,18 @@ public class Issue26Tests
 	[Fact]
 	public void ABombFloorOffersItsQuestAndItsTimerEnds()
 	{
-		GameRun run = new GameRun();
-		run.gc.sessionDataBig.curLevel = 5;
-		run.gc.sessionData.nextLevelFeeling = "FindBombs";
-		NextFloor(run);
+		// (A floor whose bombs are in containers that open without a tool: no safe.)
+		GameRun run;
+		for (int seed = 1; ; seed++)
+		{
+			run = new GameRun(seed);
+			run.gc.sessionDataBig.curLevel = 5;
+			run.gc.sessionData.nextLevelFeeling = "FindBombs";
+			NextFloor(run);
+			Quest bombs = run.gc.quests.mainQuestList.FirstOrDefault();
+			if (bombs == null || !(bombs.questTarget1 is Safe || bombs.questTarget2 is Safe || bombs.questTarget3 is Safe) || seed == 10)
+				break;
+		}
 		GameController gc = run.gc;
 		Assert.Equal(6, gc.sessionDataBig.curLevel);
 		Assert.Equal("FindBombs", gc.levelFeeling);
@@ -175,7 +183,8 @@ public class Issue26Tests
 	public void ARescueQuestIsDoneByBringingTheCaptiveBack()
 	{
 		Quest quest;
-		GameRun run = WithQuest("Rescue", q => ((Agent)q.questTarget1).slaveOwners.Count > 0, out quest);
+		// (A giver a chunk or more from the captive, so that freeing it does not already bring it back.)
+		GameRun run = WithQuest("Rescue", q => ((Agent)q.questTarget1).slaveOwners.Count > 0 && Vector2.Distance(q.questGiver.tr.position, ((Agent)q.questTarget1).tr.position) > 10.24f, out quest);
 		Agent slave = (Agent)quest.questTarget1;
 		Assert.Same(quest, slave.rescueForQuest);
 		Accept(run, quest);
