@@ -712,6 +712,10 @@ public class Agent : PlayfieldObject
 			{
 				return "Search";
 			}
+			if (justHitByAgent == searchFor)
+			{
+				justHitByAgent = null;
+			}
 			searchFor = null;
 		}
 		if (employer != null && !employer.dead && !string.IsNullOrEmpty(job))

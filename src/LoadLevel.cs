@@ -202,6 +202,13 @@ public class LoadLevel : MonoBehaviour
 			if (spawners[i] != null && !spawners[i].spawned && !spawners[i].destroyed)
 			{
 				spawners[i].DetermineSpawnType();
+				// An item whose layout names no count comes with its own (InvItem.initCount).
+				SpawnerItem spawnerItem = spawners[i] as SpawnerItem;
+				if (spawnerItem != null && spawnerItem.spawned && spawnerItem.itemCount == 0)
+				{
+					InvItem invItem = gc.itemList[gc.itemList.Count - 1].invItem;
+					invItem.invItemCount = invItem.initCount;
+				}
 			}
 		}
 
@@ -472,6 +479,7 @@ public class LoadLevel : MonoBehaviour
 		}
 
 		string[,] names;
+		int gridOffsetX = 1, gridOffsetY = 1, tileOffset = 0;
 		string levelKey = gc.levelType;
 		if (gc.staticChunk != null && gc.staticChunk != string.Empty && chunkDefs.ContainsKey(gc.staticChunk))
 		{
@@ -494,6 +502,11 @@ public class LoadLevel : MonoBehaviour
 		{
 			LevelDef level = levelDefs.ContainsKey("Normal") ? levelDefs["Normal"] : new LevelDef();
 			names = RandomLayout(level.width, level.height);
+			// A random block lies in the grid's lower left corner, its tiles from 2 (its border wall on
+			// 1, as the tile passes skip the edge), so that levelSizePixels, counted from 0, is its size.
+			gridOffsetX = 0;
+			gridOffsetY = levelSizeAxis - level.height;
+			tileOffset = 2;
 		}
 
 		int width = names.GetLength(0);
@@ -501,6 +514,7 @@ public class LoadLevel : MonoBehaviour
 		levelSizeModifier = Mathf.Clamp((float)(width * height) / 25f, 0.2f, 1f);
 		List<PlacedChunk> placed = new List<PlacedChunk>();
 		int chunkID = 0;
+		int farTile = 0;
 		for (int y = 0; y < height; y++)
 		{
 			for (int x = 0; x < width; x++)
@@ -512,10 +526,10 @@ public class LoadLevel : MonoBehaviour
 				chunkID++;
 				PlacedChunk pc = new PlacedChunk();
 				pc.def = chunkDefs[names[x, y]];
-				pc.gridX = x + 1;
-				pc.gridY = y + 1;
-				pc.tileX = pc.gridX * chunkSize;
-				pc.tileY = (levelSizeAxis - 1 - pc.gridY) * chunkSize;
+				pc.gridX = x + gridOffsetX;
+				pc.gridY = y + gridOffsetY;
+				pc.tileX = pc.gridX * chunkSize + tileOffset;
+				pc.tileY = (levelSizeAxis - 1 - pc.gridY) * chunkSize + tileOffset;
 				pc.chunkID = chunkID;
 				pc.wallMaterial = Pick(pc.def.wall, "Walls");
 				pc.floorName = pc.def.floor;
@@ -554,8 +568,11 @@ public class LoadLevel : MonoBehaviour
 				chunk.difficultyLevel = Mathf.Max(1, gc.sessionDataBig.curLevel);
 				pc.chunk = chunk;
 				chunksPlaced.Add(chunk);
+				farTile = Mathf.Max(farTile, Mathf.Max(pc.tileX, pc.tileY) + chunkSize);
 			}
 		}
+		// The level reaches as far as the border wall one tile outside what is laid out.
+		levelSizePixels = (farTile + 1) * tileSize;
 		return placed;
 	}
 
@@ -899,7 +916,13 @@ public class LoadLevel : MonoBehaviour
 						spawners.Add(MakeSpawner<SpawnerAgent>(pc, pos, key[1], fields, -1.5f, IsLegendIndoor(c) ? pc.def.owner : 0));
 						break;
 					case "Item":
-						spawners.Add(MakeSpawner<SpawnerItem>(pc, pos, key[1], fields, -0.8f, IsLegendIndoor(c) ? pc.def.owner : 0));
+						SpawnerItem spawnerItem = MakeSpawner<SpawnerItem>(pc, pos, key[1], fields, -0.8f, IsLegendIndoor(c) ? pc.def.owner : 0);
+						// 0 marks a count the layout leaves to the item (given once it is spawned).
+						if (!fields.ContainsKey("itemCount"))
+						{
+							spawnerItem.itemCount = 0;
+						}
+						spawners.Add(spawnerItem);
 						break;
 					case "Light":
 						spawners.Add(MakeSpawner<SpawnerLight>(pc, pos, key[1], fields, -0.5f, 0));

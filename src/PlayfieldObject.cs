@@ -709,7 +709,7 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 		else if (damager is ObjectReal)
 		{
-			dmg = ((ObjectReal)damager).objectName == "Crusher" ? 200f : 20f;
+			dmg = ((ObjectReal)damager).hazardDamage;
 		}
 		int result = (int)Mathf.Round(dmg);
 		if (!generic)

@@ -66,7 +66,7 @@ public class Quests : MonoBehaviour
 				else if (quest.questType == "Rescue")
 					targets.AddRange(gc.agentList.FindAll(a => a.isPlayer == 0 && !a.objectAgent && !a.dead && (a.prisoner > 0 || a.slaveOwners.Count > 0) && a.startingChunk != giver.startingChunk && a.rescueForQuest == null && a.killForQuest == null));
 				else if (quest.questType == "Retrieve" || quest.questType == "RetrieveDontKill")
-					targets.AddRange(gc.objectRealList.FindAll(o => o.chestReal && !o.destroyableForQuest && o.objectInvDatabase != null && o.startingChunk != giver.startingChunk));
+					targets.AddRange(gc.objectRealList.FindAll(o => o.chestReal && !o.destroyableForQuest && o.objectInvDatabase != null && o.startingChunk != giver.startingChunk && !mainQuestList.Exists(q => q.questTarget1 == o)));
 				else if (quest.questType == "UseObject")
 					targets.AddRange(gc.objectRealList.FindAll(o => (o is SwitchBasic || o is WasteBasket) && o.useForQuest == null && o.startingChunk != giver.startingChunk));
 
@@ -158,7 +158,7 @@ public class Quests : MonoBehaviour
 
 	/// <summary>
 	/// A quest in hand is completed once its targets are done by the players, and fails when its
-	/// target is gone otherwise or its giver dies.
+	/// target is gone otherwise or its giver dies (a completed one too, before it is handed in).
 	/// </summary>
 	void Update()
 	{
@@ -167,7 +167,7 @@ public class Quests : MonoBehaviour
 
 		foreach (Quest quest in mainQuestList)
 		{
-			if (quest.questStatus != "Accepted")
+			if (quest.questStatus != "Accepted" && !(quest.questStatus == "Completed" && quest.questGiver != null && quest.questGiver.dead))
 				continue;
 
 			Agent targetAgent = quest.questTarget1 as Agent;
@@ -178,7 +178,7 @@ public class Quests : MonoBehaviour
 			else if (quest.targetItem != null && quest.player.inventory.HasItem(quest.targetItem.invItemName))
 				quest.tookRetrieveTarget = true;
 
-			if (TargetsDone(quest))
+			if (quest.questStatus == "Accepted" && TargetsDone(quest))
 				quest.questStatus = "Completed";
 			else if ((quest.questGiver != null && quest.questGiver.dead) || (quest.playerTally[0] + quest.playerTally[1] == 0 && !quest.questType.StartsWith("Retrieve") && (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed)) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
 			{

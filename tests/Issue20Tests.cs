@@ -31,7 +31,7 @@ public class Issue20Tests
 	}
 
 	// The crusher that a floor switch sends pins the player against the wall: the push out of the
-	// block does not carry the player through the wall, and the crush lands.
+	// block does not carry the player through the wall, and the crush lands with the crusher's damage.
 	[Fact]
 	public void TheFloorSwitchCrusherCrushesThePlayerAgainstTheWall()
 	{
@@ -39,7 +39,8 @@ public class Issue20Tests
 		SwitchFloor floorSwitch = run.gc.objectRealList.OfType<SwitchFloor>().First();
 		run.player.Teleport(floorSwitch.tr.position);
 		run.Do("wait 60");
-		Assert.True(run.player.dead);
+		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.EndsWith("(Crusher)"));
+		Assert.Equal(run.player.healthMax - run.gc.objectRealList.OfType<Crusher>().First().hazardDamage, run.player.health);
 	}
 
 	// A Normal start is the run's first floor, named as the game names it; the player indicator waits

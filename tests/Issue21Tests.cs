@@ -82,13 +82,13 @@ public class Issue21Tests
 		Assert.False(run.player.inventory.HasItem("Syringe"));
 	}
 
-	// Item 3 (seed 40): the player walks into the Yard's laser from the east; the laser trips and
+	// Item 3 (seed 41): the player walks into the Yard's laser from the east; the laser trips and
 	// the trap it picks from the Yard's tied ones (here the crusher, whose lane the beam runs along)
 	// comes down on the player.
 	[Fact]
 	public void AYardTrapFiresOnWhoStepsIn()
 	{
-		GameRun run = new GameRun(40);
+		GameRun run = new GameRun(41);
 		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Yard"));
 		Assert.Equal("Trap", emitter.securityType);
 		Assert.Contains("DartTrap", emitter.potentialTrapTypes);
@@ -101,7 +101,7 @@ public class Issue21Tests
 		Assert.False(emitter.emittingLaser);
 		Assert.True(crusher.crushing);
 		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.Contains(crusher.name));
-		Assert.True(run.player.dead);
+		Assert.Equal(run.player.healthMax - crusher.hazardDamage, run.player.health);
 	}
 
 	// Item 4 (seed 1): the Lab's turret no longer stands where its laser puts the far emitter; the

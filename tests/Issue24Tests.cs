@@ -91,7 +91,7 @@ public class Issue24Tests
 		CapsuleMachine machine = (CapsuleMachine)run.gc.objectRealList.First(o => o.objectName == "CapsuleMachine");
 		// Unseen by the machine's owners, who would stop a hack they see.
 		foreach (Agent owner in run.gc.agentList.Where(a => a.isPlayer == 0 && Vector2.Distance(a.tr.position, machine.tr.position) < 8f))
-			owner.Teleport(new Vector3(1f, 1f, 0f));
+			owner.Teleport(new Vector3(60f, 60f, 0f));
 		StandBelow(run, machine);
 		InvItem laptop = PickUp(run, "Laptop", 1);
 		run.player.Teleport(machine.tr.position + new Vector3(0f, -3.2f, 0f));

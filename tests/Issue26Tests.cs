@@ -94,7 +94,7 @@ public class Issue26Tests
 	}
 
 	// A run whose floor offers a quest of the type (from an unowned giver), over the first seeds.
-	static GameRun WithQuest(string questType, System.Func<Quest, bool> fits, out Quest quest)
+	internal static GameRun WithQuest(string questType, System.Func<Quest, bool> fits, out Quest quest)
 	{
 		for (int seed = 1; ; seed++)
 		{
@@ -118,7 +118,7 @@ public class Issue26Tests
 	}
 
 	// Takes the quest from its giver on the quest sheet.
-	static void Accept(GameRun run, Quest quest)
+	internal static void Accept(GameRun run, Quest quest)
 	{
 		Talk(run, quest.questGiver);
 		Assert.Contains("[QuestSlot4] " + quest.questText + ", NotAccepted [QuestActionButton]", run.host.Screen());
@@ -203,7 +203,7 @@ public class Issue26Tests
 	}
 
 	// Opens the container and takes the item out of it, as the chest's inventory offers it.
-	static void TakeFrom(GameRun run, ObjectReal container, string itemName)
+	internal static void TakeFrom(GameRun run, ObjectReal container, string itemName)
 	{
 		J8J9J12Tests.Face(run, container);
 		int slot = container.objectInvDatabase.InvItemList.FindIndex(i => i.invItemName == itemName) + 1;
@@ -261,7 +261,7 @@ public class Issue26Tests
 	}
 
 	// Hits the target until it is killed or broken.
-	static void Finish(GameRun run, PlayfieldObject target)
+	internal static void Finish(GameRun run, PlayfieldObject target)
 	{
 		if (target is Agent)
 			((Agent)target).health = 1f;
