@@ -84,7 +84,7 @@ public class Issue20Tests
 		run.Do("hold MoveDownK 5", "wait 5", "press InteractK", "wait 30");
 		Assert.True(locked.open);
 
-		Window window = UnityEngine.Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
+		Window window = UnityEngine.Object.FindObjectsOfType<Window>().First(w => w.startingChunkReal.name.EndsWith(" Shop"));
 		Vector3 inside = window.windowHelper.tr.position - window.tr.position;
 		p.tr.position = window.tr.position - inside * 1.4f;
 		run.Do("hold " + (window.windowHelperDir == "N" ? "MoveUpK" : window.windowHelperDir == "S" ? "MoveDownK" : window.windowHelperDir == "E" ? "MoveRightK" : "MoveLeftK") + " 5", "wait 5", "press InteractK", "wait 5");

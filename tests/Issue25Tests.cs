@@ -65,7 +65,7 @@ public class Issue25Tests
 	public void AFollowerComesAlongToTheNextFloor()
 	{
 		GameRun run = new GameRun();
-		Agent hobo = run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
+		Agent hobo = run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.startingChunkReal.name.EndsWith(" Shop"));
 		run.player.inventory.AddItem("Money", 100);
 		hobo.Teleport(run.player.tr.position + new Vector3(0.6f, 0f, 0f));
 		run.Do(GameRun.Aim(hobo.tr.position), "wait 3", "press InteractK", "click ObjectButton1", "wait 5");

@@ -58,7 +58,8 @@ public class Issue26Tests
 	[Fact]
 	public void ABombFloorOffersItsQuestAndItsTimerEnds()
 	{
-		GameRun run = new GameRun();
+		// (Seed 3's bomb floor hides its bombs in fridges and a chest; a safe would want cracking first.)
+		GameRun run = new GameRun(3);
 		run.gc.sessionDataBig.curLevel = 5;
 		run.gc.sessionData.nextLevelFeeling = "FindBombs";
 		NextFloor(run);

@@ -67,7 +67,7 @@ public class J10J16J17Tests
 		Assert.False(p.inventory.HasItem("Lockpick"));
 		Assert.Equal(20, run.gc.sessionData.skillPoints[1]);
 
-		Window window = Object.FindObjectsOfType<Window>().First(w => w.tr.position.y < 80f);
+		Window window = Object.FindObjectsOfType<Window>().First(w => w.startingChunkReal.name.EndsWith(" Shop"));
 		p.tr.position = window.tr.position + new Vector3(0f, -0.9f, 0f);
 		run.Do("hold MoveUpK 5", GameRun.Aim(window.tr.position), "wait 5", "press AttackK", "wait 30");
 		Assert.True(window.broken);

@@ -44,11 +44,11 @@ public class J2J3J4Tests
 		Assert.Equal(wall.point.x + 0.24f, stopped, 1);
 		Assert.Equal(stopped, player.tr.position.x, 3);
 
-		run.Do("aim 20 70");
-		Assert.Equal(new Vector2(20f, 70f), (Vector2)player.target.tr.position);
-		Assert.Equal(new Vector2(20f, 70f), (Vector2)player.targetImage.tr.position);
-		Assert.Equal(Vector2.Distance(player.tr.position, new Vector2(20f, 70f)), player.target.magnitude, 3);
-		Assert.Contains("aim (20.00, 70.00)", run.host.Screen());
+		run.Do("aim 10 10");
+		Assert.Equal(new Vector2(10f, 10f), (Vector2)player.target.tr.position);
+		Assert.Equal(new Vector2(10f, 10f), (Vector2)player.targetImage.tr.position);
+		Assert.Equal(Vector2.Distance(player.tr.position, new Vector2(10f, 10f)), player.target.magnitude, 3);
+		Assert.Contains("aim (10.00, 10.00)", run.host.Screen());
 	}
 
 	// J2 rules: opposite keys cancel each other, and an open inventory holds the player still.

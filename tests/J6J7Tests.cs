@@ -6,7 +6,7 @@ public class J6J7Tests
 {
 	internal static Agent Hobo(GameRun run)
 	{
-		return run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.tr.position.y < 80f);
+		return run.gc.agentList.First(a => a.agentName == "Hobo" && a.questGiverQuest == null && a.startingChunkReal.name.EndsWith(" Shop"));
 	}
 
 	// Puts the agent just in front of the player and points the mouse at it.
