@@ -102,7 +102,7 @@ public class Issue21Tests
 		Assert.False(emitter.emittingLaser);
 		Assert.True(crusher.crushing);
 		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.Contains(crusher.name));
-		Assert.True(run.player.dead);
+		Assert.Equal(run.player.healthMax - crusher.hazardDamage, run.player.health);
 	}
 
 	// Item 4 (seed 1): the Lab's turret no longer stands where its laser puts the far emitter; the
