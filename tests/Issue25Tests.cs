@@ -73,8 +73,8 @@ public class Issue25Tests
 		run.player.Teleport(computer.tr.position + new Vector3(1.28f, 0f, 0f));
 		run.Do("wait 30", "press Item1K", GameRun.Aim(computer.tr.position), "press Mouse0", "wait 130", "click ObjectButton2", "press CancelK", "wait 30");
 		Assert.True(prisoner.canGoBetweenLevels);
-		run.player.Teleport(prisoner.tr.position + new Vector3(0f, -0.6f, 0f));
-		run.Do(GameRun.Aim(prisoner.tr.position), "hold MoveUpK 3", "wait 3", "press InteractK", "wait 3");
+		J8J9J12Tests.Face(run, prisoner);
+		run.Do("press InteractK", "wait 3");
 		run.Do("click ObjectButton1", "wait 5");
 		Assert.Same(run.player, prisoner.employer);
 		prisoner.inventory.AddItem("Banana", 2);

@@ -45,8 +45,12 @@ public class J2J3J4Tests
 		Assert.Equal(stopped, player.tr.position.x, 3);
 
 		run.Do("aim 10 10");
-		Assert.Equal(new Vector2(10f, 10f), (Vector2)player.target.tr.position);
-		Assert.Equal(new Vector2(10f, 10f), (Vector2)player.targetImage.tr.position);
+		// (Through the camera's screen mapping and back: equal to a float's precision.)
+		foreach (Transform aimed in new[] { player.target.tr, player.targetImage.tr })
+		{
+			Assert.Equal(10f, aimed.position.x, 3);
+			Assert.Equal(10f, aimed.position.y, 3);
+		}
 		Assert.Equal(Vector2.Distance(player.tr.position, new Vector2(10f, 10f)), player.target.magnitude, 3);
 		Assert.Contains("aim (10.00, 10.00)", run.host.Screen());
 	}
