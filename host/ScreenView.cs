@@ -123,7 +123,7 @@ public static class ScreenView
 			text += ", weapon " + weaponSlot.item.invItemName + (count.enabled ? " " + count.text : string.Empty);
 		}
 
-		string toolbar = string.Join(", ", (player.isPlayer == 2 ? gc.mainGUI2 : gc.mainGUI).toolbar.GetComponentsInChildren<InvSlot>().Where(s => s.item != null && s.item.invItemName != null).Select(s => s.name + " " + s.item.invItemName + " x" + s.item.invItemCount));
+		string toolbar = string.Join(", ", player.mainGUI.toolbar.GetComponentsInChildren<InvSlot>().Where(s => s.item != null && s.item.invItemName != null).Select(s => s.name + " " + s.item.invItemName + " x" + s.item.invItemCount));
 		if (toolbar != string.Empty)
 			text += ", toolbar " + toolbar;
 

@@ -92,8 +92,9 @@ public class MainGUI : MonoBehaviour
 	{
 		preventClicks = false;
 
-		// The toolbar shows the player's toolbar items with the inventory closed too.
-		if (invInterface != null && invInterface.agent != null)
+		// The toolbar shows the player's toolbar items with the inventory closed too (open, the
+		// inventory refreshes them itself).
+		if (invInterface != null && invInterface.agent != null && !openedInventory)
 			invInterface.RefreshSlots();
 	}
 
