@@ -1524,15 +1524,10 @@ public class InvDatabase : MonoBehaviour {
 	
 	public void SubtractFromItemCount (InvItem invItem, int amount, bool toolbarMove) {
 		invItem.invItemCount -= amount;			
-		// An equipped water pistol is unequipped and reset on every use, not only when it runs
-		// empty.
-		if (invItem.equipped && invItem.invItemName == "WaterPistol") {
-			UnequipWeapon();
-			WaterPistolOut(invItem);
-		}
 		if (invItem.invItemCount < 1) {
 			if (invItem.equipped && invItem.isWeapon) {
 				UnequipWeapon();
+				WaterPistolOut(invItem);
 			}
 			if (invItem.equipped && invItem.isArmor) {
 				UnequipArmor();

@@ -167,6 +167,15 @@ public class Quests : MonoBehaviour
 
 		foreach (Quest quest in mainQuestList)
 		{
+			// A quest nobody took fails with its giver, as a taken one does.
+			if (quest.questStatus == "NotAccepted" && quest.questGiver != null && quest.questGiver.dead)
+			{
+				quest.questStatus = "Failed";
+				quest.failureReason = "QuestGiverDied";
+				questSheet.UpdateQuest();
+				continue;
+			}
+
 			if (quest.questStatus != "Accepted" && !(quest.questStatus == "Completed" && quest.questGiver != null && quest.questGiver.dead))
 				continue;
 

@@ -2121,9 +2121,7 @@ public class TileInfo : MonoBehaviour
 		
 		if (dangerPosition.x >= fleeingAgent.tr.position.x)
 		{
-			// The range is bounded by the danger's own coordinate, so the point can lie between
-			// the agent and the danger.
-			fleePointX = (int)(Random.Range(0.64f, dangerPosition.x)/0.64f)*0.64f;
+			fleePointX = (int)(Random.Range(0.64f, fleeingAgent.tr.position.x)/0.64f)*0.64f;
 		}
 		if (dangerPosition.x < fleeingAgent.tr.position.x)
 		{
@@ -2131,7 +2129,7 @@ public class TileInfo : MonoBehaviour
 		}
 		if (dangerPosition.y >= fleeingAgent.tr.position.y)
 		{
-			fleePointY = (int)(Random.Range(0.64f, dangerPosition.y)/0.64f)*0.64f;
+			fleePointY = (int)(Random.Range(0.64f, fleeingAgent.tr.position.y)/0.64f)*0.64f;
 		}
 		if (dangerPosition.y < fleeingAgent.tr.position.y)
 		{

@@ -17,10 +17,10 @@ public class GameRun
 	public StringWriter output = new StringWriter();
 	public string dataPath;
 
-	public GameRun(int seed = 1, string levelType = "Normal", bool online = false)
+	public GameRun(int seed = 1, string levelType = "Normal", bool online = false, bool debug = false)
 	{
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		host = new GameHost(new HostOptions { seed = seed, dataPath = dataPath, levelType = levelType, online = online }, output);
+		host = new GameHost(new HostOptions { seed = seed, dataPath = dataPath, levelType = levelType, online = online, debug = debug }, output);
 		host.Start();
 	}
 

@@ -83,13 +83,13 @@ public class Issue21Tests
 		Assert.False(run.player.inventory.HasItem("Syringe"));
 	}
 
-	// Item 3 (seed 41): the player walks into the Yard's laser from the east; the laser trips and
+	// Item 3 (seed 35): the player walks into the Yard's laser from the east; the laser trips and
 	// the trap it picks from the Yard's tied ones (here the crusher, whose lane the beam runs along)
 	// comes down on the player.
 	[Fact]
 	public void AYardTrapFiresOnWhoStepsIn()
 	{
-		GameRun run = new GameRun(41);
+		GameRun run = new GameRun(35);
 		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Yard"));
 		Assert.Equal("Trap", emitter.securityType);
 		Assert.Contains("DartTrap", emitter.potentialTrapTypes);

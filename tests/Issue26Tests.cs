@@ -140,10 +140,12 @@ public class Issue26Tests
 		run.Do("wait 10");
 		Assert.Equal("Completed", quest.questStatus);
 		Assert.Contains("marker MissionCompleteMarker over " + quest.questEnder.name, run.host.Screen());
+		// (Money picked up on the way, as a killed target's, comes on top of the reward.)
+		int money = run.player.inventory.money.invItemCount;
 		Talk(run, quest.questEnder);
 		run.Do("click QuestActionButton", "wait 10");
 		Assert.Equal("Done", quest.questStatus);
-		Assert.Equal(quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
+		Assert.Equal(money + quest.reward1.invItemCount, run.player.inventory.money.invItemCount);
 	}
 
 	// UseObject: a switch elsewhere, used, does the quest; a waste basket is used by planting in it

@@ -98,7 +98,8 @@ namespace Google2u
             Shack = 79,
             Shop = 80,
             SlaveShop = 81,
-            Empty = 82
+            Empty = 82,
+            Unlocker = 83
         }
         
         public ObjectNameDB() {}
@@ -122,7 +123,7 @@ namespace Google2u
         /// </summary>
         public string[] rowNames = new string[]
         {
-            "AmmoDispenser", "AirConditioner", "ArcadeGame", "Ash", "Bars", "BarStool", "Bathtub", "Bed", "CapsuleMachine", "Chair", "Chair2", "ChestBasic", "CloneMachine", "Computer", "Crate", "Crusher", "DartTrap", "Door", "DoorHard", "DoorLocked", "DoorHardLocked", "DoorNoEntry", "DoorArmed", "Elevator", "ExitPoint", "ExplodingBarrel", "Fan", "FireSpewer", "FlameGrate", "FlamingBarrel", "GasVent", "Generator", "Gravestone", "Jukebox", "Lamp", "Laser", "LaserEmitter", "Mine", "Plant", "PoolTable", "Refrigerator", "Safe", "Shelf", "Sign", "SecurityCam", "SlotMachine", "Speaker", "StartingPoint", "Stove", "SwitchBasic", "SwitchFloor", "Table", "TableBig", "Television", "Toilet", "Transmogrifier", "TrapDoor", "TrashCan", "Turret", "Window", "PawnShopMachine", "AugmentationBooth", "ChallengeSetter", "WasteBasket", "Apartments", "Armory", "Bank", "Bar", "Bathroom", "Casino", "DrugDen", "Graveyard", "Hideout", "Hospital", "House", "Lab", "OfficeBuilding", "PoliceStation", "Prison", "Shack", "Shop", "SlaveShop", "Empty"
+            "AmmoDispenser", "AirConditioner", "ArcadeGame", "Ash", "Bars", "BarStool", "Bathtub", "Bed", "CapsuleMachine", "Chair", "Chair2", "ChestBasic", "CloneMachine", "Computer", "Crate", "Crusher", "DartTrap", "Door", "DoorHard", "DoorLocked", "DoorHardLocked", "DoorNoEntry", "DoorArmed", "Elevator", "ExitPoint", "ExplodingBarrel", "Fan", "FireSpewer", "FlameGrate", "FlamingBarrel", "GasVent", "Generator", "Gravestone", "Jukebox", "Lamp", "Laser", "LaserEmitter", "Mine", "Plant", "PoolTable", "Refrigerator", "Safe", "Shelf", "Sign", "SecurityCam", "SlotMachine", "Speaker", "StartingPoint", "Stove", "SwitchBasic", "SwitchFloor", "Table", "TableBig", "Television", "Toilet", "Transmogrifier", "TrapDoor", "TrashCan", "Turret", "Window", "PawnShopMachine", "AugmentationBooth", "ChallengeSetter", "WasteBasket", "Apartments", "Armory", "Bank", "Bar", "Bathroom", "Casino", "DrugDen", "Graveyard", "Hideout", "Hospital", "House", "Lab", "OfficeBuilding", "PoliceStation", "Prison", "Shack", "Shop", "SlaveShop", "Empty", "Unlocker"
         };
         public List<ObjectNameDBRow> Rows = new List<ObjectNameDBRow>();
         
