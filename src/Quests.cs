@@ -158,7 +158,8 @@ public class Quests : MonoBehaviour
 
 	/// <summary>
 	/// A quest in hand is completed once its targets are done by the players, and fails when its
-	/// target is gone otherwise or its giver dies (a completed one too, before it is handed in).
+	/// target is gone otherwise or its giver dies (one not taken yet, or completed and not handed
+	/// in, too).
 	/// </summary>
 	void Update()
 	{
@@ -167,8 +168,8 @@ public class Quests : MonoBehaviour
 
 		foreach (Quest quest in mainQuestList)
 		{
-			// A quest nobody took fails with its giver, as a taken one does.
-			if (quest.questStatus == "NotAccepted" && quest.questGiver != null && quest.questGiver.dead)
+			// A quest not taken yet, or completed and not handed in, fails with its giver.
+			if ((quest.questStatus == "NotAccepted" || quest.questStatus == "Completed") && quest.questGiver != null && quest.questGiver.dead)
 			{
 				quest.questStatus = "Failed";
 				quest.failureReason = "QuestGiverDied";
@@ -176,7 +177,7 @@ public class Quests : MonoBehaviour
 				continue;
 			}
 
-			if (quest.questStatus != "Accepted" && !(quest.questStatus == "Completed" && quest.questGiver != null && quest.questGiver.dead))
+			if (quest.questStatus != "Accepted")
 				continue;
 
 			Agent targetAgent = quest.questTarget1 as Agent;
@@ -187,7 +188,7 @@ public class Quests : MonoBehaviour
 			else if (quest.targetItem != null && quest.player.inventory.HasItem(quest.targetItem.invItemName))
 				quest.tookRetrieveTarget = true;
 
-			if (quest.questStatus == "Accepted" && TargetsDone(quest))
+			if (TargetsDone(quest))
 				quest.questStatus = "Completed";
 			else if ((quest.questGiver != null && quest.questGiver.dead) || (quest.playerTally[0] + quest.playerTally[1] == 0 && !quest.questType.StartsWith("Retrieve") && (targetAgent != null ? targetAgent.dead : ((ObjectReal)quest.questTarget1).destroyed)) || (quest.questType == "FindBombs" && gc.clock.reachedZero))
 			{
