@@ -786,7 +786,7 @@ public class Agent : PlayfieldObject
 	void Flee()
 	{
 		fleeRepathTime -= Time.deltaTime;
-		if (fleeRepathTime <= 0f || Vector2.Distance(tr.position, finalDestPosition) < 0.64f)
+		if (fleeRepathTime <= 0f || (pathing == 1 && Vector2.Distance(tr.position, finalDestPosition) < 0.64f))
 		{
 			fleeRepathTime = pathing == 2 ? 0.5f : 3f;
 			Danger danger = inFleeCombat ? null : FindDanger();
@@ -796,7 +796,8 @@ public class Agent : PlayfieldObject
 			}
 			finalDestPosition = danger != null ? gc.tileInfo.FindFleeDangerLocation(this, danger, false) : gc.tileInfo.FindFleeAgentLocation(this, opponent);
 			finalDestObject = null;
-			pathing = 1;
+			// With nowhere better than where it stands, the agent waits for the next search.
+			pathing = Vector2.Distance(tr.position, finalDestPosition) < 0.64f ? 0 : 1;
 			hasFled = true;
 		}
 		tempRun = true;

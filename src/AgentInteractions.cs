@@ -347,7 +347,7 @@ public class AgentInteractions : MonoBehaviour
 		return count;
 	}
 
-	void JoinUp(Agent myAgent, Agent interactingAgent)
+	public void JoinUp(Agent myAgent, Agent interactingAgent)
 	{
 		string rel = myAgent.relationships.GetRel(interactingAgent);
 		if (rel != "Aligned" && rel != "Submissive")

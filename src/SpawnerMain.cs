@@ -207,17 +207,25 @@ public class SpawnerMain : MonoBehaviour
 		// once their parts have started.
 		if (gc.loadComplete && (objectSource == null || spawnType == "CloneMachine"))
 		{
-			StartCoroutine(FillAgentLater(agent));
+			StartCoroutine(FillAgentLater(agent, spawnType == "CloneMachine" ? cameFromAgent : null));
 		}
 		return agent;
 	}
 
-	private IEnumerator FillAgentLater(Agent agent)
+	/// <summary>
+	/// A kind with no weapon tables (the player's own, cloned) keeps what it has; a clone joins
+	/// the one who made it, as a hired agent does.
+	/// </summary>
+	private IEnumerator FillAgentLater(Agent agent, Agent joinAgent)
 	{
 		yield return null;
-		if (agent != null && agent.inventory != null && !agent.dead)
+		if (agent != null && agent.inventory != null && !agent.dead && gc.rnd.randomListTable.ContainsKey(agent.agentName + "Weapon1"))
 		{
 			agent.inventory.FillAgent();
+		}
+		if (agent != null && joinAgent != null && !agent.dead)
+		{
+			agent.agentInteractions.JoinUp(agent, joinAgent);
 		}
 	}
 
@@ -688,8 +696,9 @@ public class SpawnerMain : MonoBehaviour
 
 	/// <summary>
 	/// A zone agents avoid, following its object. Its size comes from dangerSize: Normal about a
-	/// tile around, Huge and ChunkSize about a chunk, HoleSize and Varied the object's own collider,
-	/// AnnoyedAgent the space around an agent, aimed at targetAgent.
+	/// tile around, Huge and ChunkSize about a chunk, HoleSize and Varied the object's own collider
+	/// or a tile, which the object's scale stretches (the danger is its child), AnnoyedAgent the
+	/// space around an agent, aimed at targetAgent.
 	/// </summary>
 	public Danger SpawnDanger(MonoBehaviour dangerObject, string dangerType, string dangerSize, Agent targetAgent)
 	{
@@ -765,13 +774,12 @@ public class SpawnerMain : MonoBehaviour
 				BoxCollider2D box = dangerObject != null ? dangerObject.GetComponent<BoxCollider2D>() : null;
 				if (box != null)
 				{
-					Vector3 scale = dangerObject.transform.localScale;
-					boxSize = new Vector2(box.size.x * Mathf.Abs(scale.x) + 0.32f, box.size.y * Mathf.Abs(scale.y) + 0.32f);
+					boxSize = new Vector2(box.size.x + 0.32f, box.size.y + 0.32f);
 					boxOffset = box.offset;
 				}
 				else
 				{
-					radius = 0.64f * Mathf.Max(Mathf.Abs(dangerObject.transform.localScale.x), Mathf.Abs(dangerObject.transform.localScale.y));
+					radius = 0.64f;
 				}
 				break;
 		}

@@ -36,7 +36,7 @@ public class Issue27Tests
 
 		run.Do("hold MoveRightK 150", "hold MoveDownK 300");
 		Assert.NotNull(elevator.objectInfo[0]);
-		run.Do("hold MoveUpK 300");
+		run.Do("hold MoveRightK 150");
 		Assert.True(Vector2.Distance(run.player.tr.position, elevator.tr.position) > 13.44f);
 		Assert.Null(elevator.objectInfo[0]);
 		Assert.DoesNotContain("over " + ScreenView.At(elevator.tr), run.host.Screen());
