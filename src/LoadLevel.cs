@@ -212,6 +212,8 @@ public class LoadLevel : MonoBehaviour
 			}
 		}
 
+		// The players stand at the floor's start before anything placed can start and meet them.
+		PlacePlayers(placed);
 		// One frame lets every placed thing wake and start (objects register as chests, agents
 		// build their parts) before the level-wide passes.
 		yield return null;
@@ -220,7 +222,6 @@ public class LoadLevel : MonoBehaviour
 		gc.tileInfo.DeterminePrivateProperty();
 		gc.tileInfo.DeterminePrisons();
 		// The floor's feeling (which reads where the players stand) can force the floor's quest.
-		PlacePlayers(placed);
 		if (gc.levelFeelingsScript != null && gc.levelType != "Tutorial" && gc.levelType != "HomeBase")
 		{
 			gc.levelFeelingsScript.StartLevelFeelings();
