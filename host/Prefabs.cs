@@ -154,6 +154,11 @@ public static class Prefabs
 		Sprite("AttachmentImage", obj);
 		Go("LightObstacleSprite", Go("LightObstacle", obj, typeof(SpriteRenderer)), typeof(LightObstacleSprite));
 
+		// The objects that move by their own code meet walls and body-less objects through a kinematic
+		// body: the moving fan, and the spewer and fridge once they move. Nothing pushes them.
+		if (type == typeof(FanMoving) || type == typeof(FireSpewer) || type == typeof(Refrigerator))
+			obj.AddComponent<Rigidbody2D>().isKinematic = true;
+
 		if (type == typeof(Crusher) || type == typeof(FireSpewer))
 		{
 			Go("MovingObjectItemCollider", obj, typeof(BoxCollider2D));
@@ -167,6 +172,12 @@ public static class Prefabs
 			pathingHelper.GetComponent<BoxCollider2D>().isTrigger = true;
 			pathingHelper.GetComponent<GraphUpdateScene>().modifyTag = true;
 		}
+
+		// The spewer's sprite hangs over its wall and its helpers reach across the room: each keeps its
+		// contacts to itself (a body of its own), so the spewer's own collider, sized for its slide, meets walls.
+		if (type == typeof(FireSpewer))
+			foreach (string part in new[] { "ObjectSprite", "DangerHelper", "PathingHelper" })
+				obj.transform.Find(part).gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 
 		// The objects whose code sets their graph tag: the laser's beam (LaserEmitter) and the door.
 		if (type == typeof(Laser) || type == typeof(Door))

@@ -114,6 +114,7 @@ public class ObjectReal : PlayfieldObject
 
     // collisions
     private List<Agent> AgentCollisions = new List<Agent>();
+    private int wallHitFrame = -1;
     public List<ObjectReal> potentialTraps = new List<ObjectReal>();
     public List<string> potentialTrapTypes = new List<string>();
 
@@ -300,8 +301,10 @@ public class ObjectReal : PlayfieldObject
         }
         else if (movingObject)
         {
-            if (collider2D.CompareTag("Wall"))
+            // Walls are laid tile by tile, so the tiles met in one frame are one wall hit.
+            if (collider2D.CompareTag("Wall") && wallHitFrame != Time.frameCount)
             {
+                wallHitFrame = Time.frameCount;
                 ObjectCollideWall(collider2D.gameObject, isTrigger);
             }
             else if (collider2D.CompareTag("ObjectRealSprite"))

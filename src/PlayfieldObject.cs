@@ -709,7 +709,9 @@ public class PlayfieldObject : NetworkBehaviour
 		}
 		else if (damager is ObjectReal)
 		{
-			dmg = ((ObjectReal)damager).hazardDamage;
+			// An object hit by an object (DestroyMeGeneric: a crusher's or a running fridge's hit, or
+			// the fridge's own at a wall) is broken outright; an agent takes the hazard's damage.
+			dmg = this is ObjectReal ? ((ObjectReal)this).damageThreshold : ((ObjectReal)damager).hazardDamage;
 		}
 		int result = (int)Mathf.Round(dmg);
 		if (!generic)

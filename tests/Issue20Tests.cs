@@ -32,11 +32,14 @@ public class Issue20Tests
 
 	// The crusher that a floor switch sends pins the player against the wall: the push out of the
 	// block does not carry the player through the wall, and the crush lands with the crusher's damage.
+	// The player waits beside the switch first, until the Yard's moving fan beside it has gone south.
 	[Fact]
 	public void TheFloorSwitchCrusherCrushesThePlayerAgainstTheWall()
 	{
 		GameRun run = new GameRun();
 		SwitchFloor floorSwitch = run.gc.objectRealList.OfType<SwitchFloor>().First();
+		run.player.Teleport(floorSwitch.tr.position + new Vector3(-1.5f, 0f, 0f));
+		run.Do("wait 40");
 		run.player.Teleport(floorSwitch.tr.position);
 		run.Do("wait 60");
 		Assert.Contains(run.host.log, l => l.StartsWith("ChangeHealth - Playerr") && l.EndsWith("(Crusher)"));

@@ -16,7 +16,7 @@ public class J5J11Tests
 		run.Do("wait 3");
 	}
 
-	static bool WallAt(GameRun run, Vector3 pos)
+	internal static bool WallAt(GameRun run, Vector3 pos)
 	{
 		int x, y;
 		run.gc.tileInfo.tilemapWalls.GetTileAtPosition(pos, out x, out y);
