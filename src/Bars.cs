@@ -107,7 +107,7 @@ public class Bars : ObjectReal
     {
         // The tile is cleared and nearby doors and windows go before the base destroy.
         TileData td = gc.tileInfo.GetTileData(tr.position);
-        td.wallMaterial = string.Empty;
+        td.wallSide = string.Empty;
         gc.tileInfo.DestroyDoorsWindowsNearWalls(tr.position.x, tr.position.y, lastHitByAgent);
 
         base.DestroyMe(damagerObject);
