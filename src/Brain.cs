@@ -236,7 +236,7 @@ public class Brain : MonoBehaviour
 
 	/// <summary>
 	/// Checks index 0 before the count, so an empty list throws. A non-empty list that doesn't
-	/// match recurses on the same list without end.
+	/// match follows the chain of front subgoals.
 	/// </summary>
 	public bool HasGoal2(List<Goal> myGoals, string goalName)
 	{
@@ -244,9 +244,9 @@ public class Brain : MonoBehaviour
 		{
 			return true;
 		}
-		if (myGoals.Count != 0)
+		if (myGoals[0].SubGoals.Count != 0)
 		{
-			return HasGoal2(myGoals, goalName);
+			return HasGoal2(myGoals[0].SubGoals, goalName);
 		}
 		return false;
 	}
