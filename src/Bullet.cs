@@ -491,6 +491,7 @@ public class Bullet : PlayfieldObject
             mySprite.SetSprite(mySprite.GetSpriteIdByName("Clear"));
             damage = 0;
             speed = 17;
+            particleStoppingPoint = FindParticleStoppingPoint();
             break;
 
         default:
