@@ -155,11 +155,12 @@ public class Clock : MonoBehaviour {
                 } else if (gc.challenges.Contains("TimeLimit") || gc.challenges.Contains("TimeLimit2")) {
                     this.timeLeft = 0f;
                     this.reachedZero = true;
-                    // Only player one is killed here; player two gets only the death labels.
+                    // Player one is killed here, and player two too in co-op mode.
                     this.gc.playerAgent.Suicide();
                     this.gc.playerAgent.deathMethod = "OutOfTime";
                     this.gc.playerAgent.deathKiller = "Self";
                     if (this.gc.coopMode) {
+                        this.gc.playerAgent2.Suicide();
                         this.gc.playerAgent2.deathMethod = "OutOfTime";
                         this.gc.playerAgent2.deathKiller = "Self";
                     }
