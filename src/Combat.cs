@@ -559,9 +559,9 @@ public class Combat : NetworkBehaviour
 		{
 			if (this.canSee)
 			{
-				// Gun range hysteresis is entered within 10 units and left beyond 8. This only
+				// Gun range hysteresis is entered within 8 units and left beyond 10. This only
 				// drops the flag outward, since the else branch below sets it for anything closer.
-				if (dist > this.distOffset * 10f && !this.inGunRange)
+				if (dist > this.distOffset * 8f && !this.inGunRange)
 				{
 					this.agent.finalDestObject = opponent;
 					this.agent.finalDestPosition = opponent.tr.position;
@@ -576,7 +576,7 @@ public class Combat : NetworkBehaviour
 					this.moveAwayFromInCombatAgent = null;
 					this.ShootFar(relationship, dist);
 				}
-				else if (dist > this.distOffset * 8f && this.inGunRange)
+				else if (dist > this.distOffset * 10f && this.inGunRange)
 				{
 					this.inGunRange = false;
 					this.agent.finalDestObject = opponent;
