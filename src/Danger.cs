@@ -145,6 +145,11 @@ public class Danger : MonoBehaviour
 			if (agent.dangersAvoid.Contains(this))
 				agent.dangersAvoid.Remove (this);
             colliderList.Remove(other);
+            for (int i = agent.dangerRels.Count - 1; i >= 0; i--)
+            {
+                if (agent.dangerRels[i].myDanger == this)
+                    agent.dangerRels.RemoveAt(i);
+            }
             // Clears both tempRun, which is set on entry, and tempDontMove.
             if (dangerType == "FireSpewer")
             {
