@@ -1271,7 +1271,10 @@ public class Door : ObjectReal
         doorDetonatorAgent = null;
         hasDetonator = false;
         attachmentImage.gameObject.SetActive(value: false);
-        FreeFromPrison("Door");
+        if (prisonObject > 0)
+        {
+            FreeFromPrison("Door");
+        }
     }
 
     public override void ObjectCollide(PlayfieldObject collidingObject, bool isTrigger)
