@@ -330,6 +330,7 @@ public class Fire : PlayfieldObject
 			// The second damaging touch puts the fire out.
 			if (this.timesDamaged >= 2)
 			{
+				this.mustDestroy = true;
 				this.DestroyMe();
 				return;
 			}

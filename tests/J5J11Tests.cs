@@ -98,6 +98,21 @@ public class J5J11Tests
 		Assert.True(crate.destroyed);
 	}
 
+	// J5: walking into a fire a second time puts it out: it burns once, then is gone from the floor.
+	[Fact]
+	public void AFireWalkedIntoTwiceGoesOut()
+	{
+		GameRun run = new GameRun();
+		Fire fire = run.gc.spawnerMain.SpawnFire(null, run.player.tr.position + new Vector3(1.28f, 0f, 0f));
+		run.Do("hold MoveRightK 20", "wait 10", "hold MoveRightK 20", "wait 10");
+		Assert.Equal(2, fire.timesDamaged);
+		Assert.Equal(run.player.healthMax - 20f, run.player.health);
+
+		run.Do("wait 70");
+		Assert.True(fire == null);
+		Assert.DoesNotContain(fire, run.gc.firesList);
+	}
+
 	// J5: a gas vent's gas spreads over those near it and poisons them.
 	[Fact]
 	public void GasFromAVentPoisonsWhoBreathesIt()
