@@ -712,7 +712,7 @@ public class FireSpewer : ObjectReal
 						break;
 					}
 
-					tr.Translate(movement * Time.deltaTime * 3);
+					tr.Translate(movement * Time.deltaTime * 3, Space.World);
 
 					//Set render depth
 					tr.position = new Vector3(tr.position.x, tr.position.y, -2 + ((tr.position.y * 100)/100000));
