@@ -480,6 +480,15 @@ public class GameController : MonoBehaviour
 		{
 			levelType = sessionDataBig.nextLevelType;
 			sessionDataBig.nextLevelType = string.Empty;
+
+			if (levelType == "Tutorial")
+			{
+				dialogueBox = GameObject.Find("DialogueBox2").GetComponent<DialogueBox>();
+			}
+			else
+			{
+				dialogueBox = GameObject.Find("DialogueBox").GetComponent<DialogueBox>();
+			}
 		}
 
 		// With no session data yet, both players default to gamepad input.
