@@ -127,6 +127,8 @@ public class LaserEmitter : ObjectReal
 					secTypeChoices.Add("Explosive");
 				}
 
+				secTypeChoices.Add("Trap");
+
 
 
 				if (securityType == string.Empty || securityType == null)

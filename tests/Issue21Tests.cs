@@ -105,12 +105,12 @@ public class Issue21Tests
 		Assert.Equal(run.player.healthMax - crusher.hazardDamage, run.player.health);
 	}
 
-	// Item 4 (seed 1): the Lab's turret no longer stands where its laser puts the far emitter; the
+	// Item 4 (seed 3): the Lab's turret no longer stands where its laser puts the far emitter; the
 	// player walks into the Lab and the alarm laser and both its emitters stay whole.
 	[Fact]
 	public void EnteringTheLabDoesNotSetOffTheAlarmByItself()
 	{
-		GameRun run = new GameRun(1);
+		GameRun run = new GameRun(3);
 		LaserEmitter emitter = run.gc.objectRealList.OfType<LaserEmitter>().First(l => !l.isOtherEmitter && l.startingChunkReal.name.EndsWith(" Lab"));
 		Assert.Equal("Noise", emitter.securityType);
 		Turret turret = run.gc.objectRealList.OfType<Turret>().First(t => t.startingChunk == emitter.startingChunk);
