@@ -65,8 +65,10 @@ public class LightTemp : MonoBehaviour {
 
     public void SetupLight() {
         wallsBlock=false;
-        // Runs before the null checks below, so a missing LightSprite child throws here.
-        fancyLight.transform.localPosition=Vector3.zero;
+        // Skipped when there is no LightSprite child, like the null checks below.
+        if (fancyLight!=null) {
+            fancyLight.transform.localPosition=Vector3.zero;
+        }
 
         switch (lightType) {
             case ("Item"):
