@@ -31,6 +31,7 @@ public class MenuButtonHelper : MonoBehaviour,IPointerExitHandler, IPointerEnter
     public bool isItemButton;
     public bool justOpened;
     public bool mouseEnteredSlot;
+    private bool selectedByGamepad;
 
     // Scrolling Menu Stuff
     public ScrollingMenu scrollingMenu;
@@ -205,6 +206,10 @@ public class MenuButtonHelper : MonoBehaviour,IPointerExitHandler, IPointerEnter
                 image.color = new Color32(60, 56, 204, 255);
                 if (agent.controllerType != "Keyboard")
                 {
+                    if (!mouseEnteredSlot)
+                    {
+                        selectedByGamepad = true;
+                    }
                     EnteredSlot();
                 }
                 // Interact is ignored while the quest sheet is open, so it doesn't also press a
@@ -215,15 +220,19 @@ public class MenuButtonHelper : MonoBehaviour,IPointerExitHandler, IPointerEnter
                 }
 
             }
-            else if (!mouseEnteredSlot)
+            else if (!mouseEnteredSlot || selectedByGamepad)
             {
                 // Alpha 0 makes the highlight invisible. It is skipped while the mouse is over the
                 // button.
+                selectedByGamepad = false;
+                ExitSlot();
                 image.color = new Color32(1, 0, 30, 0);
             }
         }
-        else if (!mouseEnteredSlot)
+        else if (!mouseEnteredSlot || selectedByGamepad)
         {
+            selectedByGamepad = false;
+            ExitSlot();
             image.color = new Color32(1, 0, 30, 0);
         }
     }
