@@ -263,7 +263,7 @@ public partial class ObjectMult : NetworkBehaviour {
 	[Command] public void CmdTakeItemFromShop (NetworkInstanceId agentID, string itemName) {
 		GameObject myAgentGob = NetworkServer.FindLocalObject (agentID);
 		Agent myAgent = myAgentGob.GetComponent <Agent>();
-		myAgent.specialInvDatabase.DestroyItem (myAgent.inventory.FindItem (itemName));
+		myAgent.specialInvDatabase.DestroyItem (myAgent.specialInvDatabase.FindItem (itemName));
 		CallRpcTakeItemFromShop (agentID, itemName);
 	}
 	
@@ -271,7 +271,7 @@ public partial class ObjectMult : NetworkBehaviour {
 		if (!gc.serverPlayer && !agent.localPlayer) {
 			GameObject myAgentGob = ClientScene.FindLocalObject (agentID);
 			Agent myAgent = myAgentGob.GetComponent <Agent>();
-			myAgent.specialInvDatabase.DestroyItem (myAgent.inventory.FindItem (itemName));
+			myAgent.specialInvDatabase.DestroyItem (myAgent.specialInvDatabase.FindItem (itemName));
 		}
 	}
 
