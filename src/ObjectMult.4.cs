@@ -55,17 +55,21 @@ public partial class ObjectMult : NetworkBehaviour
             // change, not every frame.
             if (opponentID != previousOpponentID)
             {
-                previousOpponentID = opponentID;
-
                 // Invalid means the server cleared the target, so the local reference is dropped
                 // too.
                 if (opponentID == NetworkInstanceId.Invalid)
                 {
                     agent.opponent = null;
+                    previousOpponentID = opponentID;
                 }
                 else
                 {
-                    agent.opponent = ClientScene.FindLocalObject(opponentID).GetComponent<Agent>();
+                    GameObject opponentObject = ClientScene.FindLocalObject(opponentID);
+                    if (opponentObject != null)
+                    {
+                        agent.opponent = opponentObject.GetComponent<Agent>();
+                        previousOpponentID = opponentID;
+                    }
                 }
             }
         }
