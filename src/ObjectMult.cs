@@ -136,7 +136,7 @@ public partial class ObjectMult : NetworkBehaviour {
     [ClientRpc]
     public void RpcAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility) {
         if (!isLocalPlayer) {
-            if (!gc.serverPlayer || agent.isPlayer != 0) {
+            if (!gc.serverPlayer) {
                 AttackMeleeObject(attackObjectID, specialAbility);
             }
         }
@@ -162,7 +162,7 @@ public partial class ObjectMult : NetworkBehaviour {
     [ClientRpc]
     public void RpcAttackMeleePos(Vector2 aimPosition, bool specialAbility) {
         if (!isLocalPlayer) {
-            if (!gc.serverPlayer || agent.isPlayer != 0) {
+            if (!gc.serverPlayer) {
                 AttackMeleePos(aimPosition, specialAbility);
             }
         }
