@@ -366,7 +366,7 @@ public class ObjectSprite : MonoBehaviour
 					{
 						// The tooltip is hidden only if its text still contains this sprite's
 						// name, so leaving one sprite does not clear another sprite's tooltip.
-						if(myInvInterface.cursorTextString.text.Contains(cursorObjectRealRealName))
+						if(!string.IsNullOrEmpty(cursorObjectRealRealName) && myInvInterface.cursorTextString.text.Contains(cursorObjectRealRealName))
 						{
 							SetHighlight("Off", myAgent);
 							myInvInterface.HideCursorText();
@@ -417,7 +417,7 @@ public class ObjectSprite : MonoBehaviour
 		
 		if(CompareTag("ObjectRealSprite"))
 		{
-			if(myInvInterface.cursorTextString.text.Contains(cursorObjectRealRealName))
+			if(!string.IsNullOrEmpty(cursorObjectRealRealName) && myInvInterface.cursorTextString.text.Contains(cursorObjectRealRealName))
 			{
 				SetHighlight("Off", myAgent);
 				myInvInterface.HideCursorText();
