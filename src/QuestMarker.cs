@@ -276,17 +276,23 @@ public class QuestMarker : MonoBehaviour
 				mySprite.SetSprite (targetSpriteBlue);
 				smallImage.sprite = targetSmallBlue;
 				smallImage2.sprite = targetSmallBlue;
-				questMarkerText.myText.color = Color.cyan;
+				if (questMarkerText != null) {
+					questMarkerText.myText.color = Color.cyan;
+				}
 			} else if (quest == gc.quests.questSheet.questSlot [2].myQuest) {
 				mySprite.SetSprite (targetSpriteMagenta);
 				smallImage.sprite = targetSmallMagenta;
 				smallImage2.sprite = targetSmallMagenta;
-				questMarkerText.myText.color = Color.magenta;
+				if (questMarkerText != null) {
+					questMarkerText.myText.color = Color.magenta;
+				}
 			} else {
 				mySprite.SetSprite (targetSpriteYellow);
 				smallImage.sprite = targetSmallYellow;
 				smallImage2.sprite = targetSmallYellow;
-				questMarkerText.myText.color = Color.yellow;
+				if (questMarkerText != null) {
+					questMarkerText.myText.color = Color.yellow;
+				}
 			}
 
 			if (quest.discovered) {
