@@ -151,7 +151,7 @@ public class QuestMarkerSmall : MonoBehaviour, IPointerDownHandler, IPointerExit
             string text = TeleportToMarker(gc.mainGUI.questSheetScript.lastOpenedByPlayer, true);
             if (text == "Yes")
             {
-                TeleportToMarker(gc.playerAgent, false);
+                TeleportToMarker(gc.mainGUI.questSheetScript.lastOpenedByPlayer, false);
             }
             else
             {
