@@ -591,10 +591,10 @@ public class Relationships : MonoBehaviour
 				{
 					if (relationship2.agent == this.agent)
 					{
-						relationship2.agent.objectMult.SetRel(this.agent, newRel);
+						relationship.agent.objectMult.SetRel(this.agent, newRel);
 						relationship2.relType = newRel;
 						relationship2.initialRelType = newRel;
-						this.CancelJob(relationship2.agent, newRel);
+						relationship.agent.relationships.CancelJob(this.agent, newRel);
 					}
 				}
 			}
@@ -1415,6 +1415,10 @@ public class Relationships : MonoBehaviour
 				// active last frame, the previous line-of-sight result is kept rather than
 				// recomputed.
 				bool nothingMoved = this.agent.previousPosition == this.agent.tr.position && this.agent.previousAngle == this.agent.tr.eulerAngles.z && this.agent.previousPreviousAngle == this.agent.tr.eulerAngles.z && otherAgent.previousPosition == otherAgent.tr.position && otherAgent.previousAngle == otherAgent.tr.eulerAngles.z && otherAgent.previousPreviousAngle == otherAgent.tr.eulerAngles.z && !this.gc.tileInfo.wallsDirtied && this.agent.previousActiveState && !this.agent.haterated;
+				if (nothingMoved && relationship.hasLOS)
+				{
+					flag = true;
+				}
 				if (!nothingMoved && this.agent.movement.HasLOSObjectNormal(otherAgent))
 				{
 					flag = true;
@@ -2272,7 +2276,7 @@ public class Relationships : MonoBehaviour
 			TileData tileData = this.gc.tileInfo.GetTileData(criminal.tr.position);
 			// If the attacker stands on its own property, the victim is treated as the intruder
 			// and gets the hate instead.
-			if ((criminal.ownerID != tileData.owner || criminal.startingChunk != tileData.chunkID) && !criminal.enforcer)
+			if ((criminal.ownerID == tileData.owner && criminal.startingChunk == tileData.chunkID) && !criminal.enforcer)
 			{
 				this.agent.relationships.SetRelHate(victim, 5);
 			}
