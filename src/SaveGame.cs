@@ -428,6 +428,9 @@ public class SaveGame : MonoBehaviour {
 			SaveGameData data = (SaveGameData)bf.Deserialize(file);
 			file.Close();
 			
+			gc.sessionData.randomSeedLetter = data.randomSeedLetter;
+			gc.sessionData.randomSeedNum = data.randomSeedNum;
+			
 			gc.sessionData.filled = data.filled;
 			
 			
