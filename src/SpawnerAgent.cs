@@ -82,9 +82,9 @@ public class SpawnerAgent : Spawner {
 			int tileY;
 			tilemapWalls.GetTileAtPosition(new Vector2(transform.position.x, transform.position.y), out tileX, out tileY);
 
-			// The neighbour checks below read up to two tiles out; past 157 the agent and the
+			// The neighbour checks below read up to two tiles out; below 2 or past 157 the agent and the
 			// spawner are both destroyed.
-			if (tileX > 157 || tileY > 157) {
+			if (tileX < 2 || tileY < 2 || tileX > 157 || tileY > 157) {
 				Debug.LogError(agent2 + " out of bounds in " + agent2.startingChunkReal);
 				spawned = true;
 				Destroy(gameObject); // Destroy the spawner
