@@ -747,7 +747,7 @@ public partial class StatusEffects : MonoBehaviour
 
     public string GiveRandomStatusEffect(Agent otherAgent, Agent causingAgent)
     {
-        string statusEffectName = this.GiveRandomStatusEffect();
+        string statusEffectName = this.gc.Choose<string>("Poisoned", "Slow", new string[] { "Fast", "Strength", "Weak", "Paralyzed", "Accurate", "RegenerateHealth", "DecreaseAllStats", "Confused" });
         // The victim only hates the other agent when it is a different, non-null agent.
         if ((this.agent != otherAgent) && (otherAgent != null))
         {
