@@ -658,7 +658,7 @@ public partial class StatusEffects : MonoBehaviour
 		{
 			base.StartCoroutine(this.ExchangeSlaveHelmet(formerBody, slaveHelmet));
 		}
-		for (int n = 0; n < this.agent.slaveOwners.Count; n++)
+		for (int n = 0; formerBody != null && n < this.agent.slaveOwners.Count; n++)
 		{
 			formerBody.slaveOwners.Add(this.agent.slaveOwners[n]);
 		}
