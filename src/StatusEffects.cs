@@ -693,7 +693,7 @@ public partial class StatusEffects : MonoBehaviour
 		}
 		// With blood disabled, Bloodlust heals 8 on each hit, because no gib happens to trigger
 		// the 10-point heal.
-		if (!gc.bloodEnabled && agent.lastHitByAgent != null && agent.lastHitByAgent.statusEffects.hasTrait("Bloodlust"))
+		if (!gc.bloodEnabled && healthNum < 0f && agent.lastHitByAgent != null && agent.lastHitByAgent.statusEffects.hasTrait("Bloodlust"))
 		{
 			agent.lastHitByAgent.statusEffects.ChangeHealth(8f);
 		}
