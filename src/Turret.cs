@@ -430,9 +430,10 @@ public class Turret : ObjectReal
 
     public void FindOpponent()
     {
+        agentsInView.Clear();
+
         if (functional && !destroyed)
         {
-            agentsInView.Clear();
             opponent = null;
 
             for (int i = 0; i < gc.agentList.Count; i++)
