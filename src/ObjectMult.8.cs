@@ -62,9 +62,9 @@ public partial class ObjectMult : NetworkBehaviour {
         writer.WritePackedUInt32( ( System.UInt32 ) itemCount );
         // These three helpers write the arrays in a fixed order: contents, then chunks, then
         // sectors. Swapping calls or parameters misaligns every field after them.
-        Unity.GeneratedNetworkCode.cuk( writer, contentsArray );
-        Unity.GeneratedNetworkCode.ctz( writer, chunksArray );
-        Unity.GeneratedNetworkCode.cua( writer, sectorsArray );
+        Unity.GeneratedNetworkCode._WriteArrayString_None( writer, contentsArray );
+        Unity.GeneratedNetworkCode._WriteArrayInt32_None( writer, chunksArray );
+        Unity.GeneratedNetworkCode._WriteArrayInt32_None( writer, sectorsArray );
         writer.WritePackedUInt32( ( System.UInt32 ) slotNumber );
         writer.Write( notNew );
         writer.Write( puttingBack );
@@ -102,7 +102,7 @@ public partial class ObjectMult : NetworkBehaviour {
         writer.Write( base.GetComponent<NetworkIdentity>().netId );
         writer.Write( itemName );
         // The content array is written after the name, so a client has to read the name first.
-        Unity.GeneratedNetworkCode.cun( writer, itemContent );
+        Unity.GeneratedNetworkCode._WriteArrayString_None( writer, itemContent );
         SendRPCInternal( writer, 0, "RpcEquipItemWithContent" );
     }
     /// <summary>
@@ -512,7 +512,7 @@ public partial class ObjectMult : NetworkBehaviour {
         writer.Write( base.GetComponent<NetworkIdentity>().netId );
         // This writes the whole destroyed-wall array in one message. A large array makes a large
         // message on channel 0.
-        Unity.GeneratedNetworkCode.ctw( writer, destroyedWallArray );
+        Unity.GeneratedNetworkCode._WriteArrayVector2_None( writer, destroyedWallArray );
         // SendTargetRPCInternal takes the connection as its first argument. Passing a connection
         // that belongs to a different player sends the wall list to that player.
         SendTargetRPCInternal( targetConnection, writer, 0, "TargetRetrieveDestroyedWalls" );

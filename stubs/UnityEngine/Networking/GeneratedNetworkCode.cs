@@ -1,6 +1,5 @@
 // Stand-in for the array readers and writers that UNET's code generator emits into Unity.GeneratedNetworkCode:
 // a ushort element count, then each element (ints packed). A null array goes out as empty and reads back empty.
-// ctw, ctz, cua, cuk and cun are the same writers under the names src/ObjectMult.8.cs calls.
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -66,11 +65,5 @@ namespace Unity
 			for (int i = 0; i < result.Length; i++) result[i] = reader.ReadBoolean();
 			return result;
 		}
-
-		public static void ctw(NetworkWriter writer, Vector2[] value) { _WriteArrayVector2_None(writer, value); }
-		public static void ctz(NetworkWriter writer, int[] value) { _WriteArrayInt32_None(writer, value); }
-		public static void cua(NetworkWriter writer, int[] value) { _WriteArrayInt32_None(writer, value); }
-		public static void cuk(NetworkWriter writer, string[] value) { _WriteArrayString_None(writer, value); }
-		public static void cun(NetworkWriter writer, string[] value) { _WriteArrayString_None(writer, value); }
 	}
 }
