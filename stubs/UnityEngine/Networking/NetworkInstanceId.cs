@@ -28,6 +28,6 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine.Networking.Types
 {
-	// The namespace is named by a `using` in src/ObjectMult.8.cs; nothing in it is used.
+	// The namespace is named by a `using` in src/ObjectMult.RpcCalls.cs; nothing in it is used.
 	public enum NetworkID : ulong { Invalid = ulong.MaxValue }
 }

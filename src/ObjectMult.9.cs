@@ -1,5 +1,0 @@
-using UnityEngine;
-using UnityEngine.Networking;
-
-public partial class ObjectMult : NetworkBehaviour {
-}
