@@ -1165,7 +1165,7 @@ public class TileInfo : MonoBehaviour
 		}
 
 		// Sanity Check
-		// Issue 17 Map Generator forms weird wall tops
+		// Map Generator forms weird wall tops
 		// Turns out this is a map generator issue
 		// But since there is the possibility of users generating a bad map with the same issue, it still bears looking into
 		int tileCheck = tileArray[x,y].wallTileBeforeOffset;
