@@ -140,7 +140,7 @@ public class J10J16J17Tests
 	}
 
 	// J17: a run saved mid-game (the players' state as a floor's end stores it) is offered at the
-	// next start by the main menu's continue button (Issue25Tests continues one); once Invalidate
+	// next start by the main menu's continue button (BetweenFloorsTests continues one); once Invalidate
 	// marks SavedGame.dat unusable, it is not offered.
 	[Fact]
 	public void ASavedRunIsOfferedAtTheNextStartUntilInvalidated()

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 45: what moves by its own code (the moving fan, a sprung fire spewer, a running fridge) meets walls.
-public class Issue45Tests
+// What moves by its own code (the moving fan, a sprung fire spewer, a running fridge) meets walls.
+public class MovingObjectsAndWallsTests
 {
 	// The times a path sampled along one axis goes back on itself.
 	static int Turns(List<float> path)

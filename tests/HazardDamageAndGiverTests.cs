@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 32: slips in the added game code found by playing.
-public class Issue32Tests
+// Slips in the added game code found by playing.
+public class HazardDamageAndGiverTests
 {
-	// Item 1 (seed 40): the player walks into the Yard's fan, which hurts by its own hazardDamage
+	// Seed 40: the player walks into the Yard's fan, which hurts by its own hazardDamage
 	// (5), not a made-up amount.
 	[Fact]
 	public void AFanHurtsByItsOwnHazardDamage()
@@ -19,20 +19,20 @@ public class Issue32Tests
 		Assert.Equal(run.player.healthMax - fan.hazardDamage, run.player.health);
 	}
 
-	// Item 4: a Retrieve quest whose item the player has taken is Completed; its giver then killed
+	// A Retrieve quest whose item the player has taken is Completed; its giver then killed
 	// before it is handed in, it fails (QuestGiverDied) and no longer holds the floor open.
 	[Fact]
 	public void ACompletedQuestFailsWhenItsGiverDies()
 	{
 		Quest quest;
-		GameRun run = Issue26Tests.WithQuest("Retrieve", q => q.questTarget1.objectName != "Safe", out quest);
-		Issue26Tests.Accept(run, quest);
+		GameRun run = QuestsAndLessonsTests.WithQuest("Retrieve", q => q.questTarget1.objectName != "Safe", out quest);
+		QuestsAndLessonsTests.Accept(run, quest);
 		run.Do("wait 60");
-		Issue26Tests.TakeFrom(run, (ObjectReal)quest.questTarget1, quest.targetItem.invItemName);
+		QuestsAndLessonsTests.TakeFrom(run, (ObjectReal)quest.questTarget1, quest.targetItem.invItemName);
 		run.Do("wait 10");
 		Assert.Equal("Completed", quest.questStatus);
 
-		Issue26Tests.Finish(run, quest.questGiver);
+		QuestsAndLessonsTests.Finish(run, quest.questGiver);
 		Assert.True(quest.questGiver.dead);
 		run.Do("wait 2");
 		Assert.Equal("Failed", quest.questStatus);

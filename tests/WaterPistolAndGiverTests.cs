@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 36: slips seen in play.
-public class Issue36Tests
+// Slips seen in play.
+public class WaterPistolAndGiverTests
 {
-	// Item 1 (seed 1, debug): the water pistol from the toolbar stays equipped after its first
+	// Seed 1, debug: the water pistol from the toolbar stays equipped after its first
 	// shot and fires a second.
 	[Fact]
 	public void AWaterPistolFiresASecondShot()
@@ -20,7 +20,7 @@ public class Issue36Tests
 		Assert.Equal(8, pistol.invItemCount);
 	}
 
-	// Item 3 (seed 9): quests whose givers are killed before they are taken fail; with every
+	// Seed 9: quests whose givers are killed before they are taken fail; with every
 	// giver dead the floor is complete and the exit lets the player through.
 	[Fact]
 	public void QuestsOfGiversKilledBeforeTheyWereTakenFailAndTheFloorEnds()
@@ -29,7 +29,7 @@ public class Issue36Tests
 		foreach (Quest quest in run.gc.quests.mainQuestList)
 		{
 			Assert.Equal("NotAccepted", quest.questStatus);
-			Issue26Tests.Finish(run, quest.questGiver);
+			QuestsAndLessonsTests.Finish(run, quest.questGiver);
 			run.Do("wait 2");
 			Assert.Equal("Failed", quest.questStatus);
 			Assert.Equal("QuestGiverDied", quest.failureReason);

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
 
-public class Issue27Tests
+public class MenusLabelsAndChatTests
 {
 	// J19: the menu's Settings button opens the key-remapping screen, whose Done closes it; Read This
 	// shows its instructions under the menu.

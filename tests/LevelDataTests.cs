@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 21: the level data (Chunks.txt and the item tables) as the game's code reads it.
-public class Issue21Tests
+// The level data (Chunks.txt and the item tables) as the game's code reads it.
+public class LevelDataTests
 {
 	// Puts the player at a place as the game moves agents (Agent.Teleport).
 	static void PutPlayer(GameRun run, Vector3 pos)
@@ -28,7 +28,7 @@ public class Issue21Tests
 		Assert.True(run.player.tr.position.y > door.tr.position.y + 0.64f);
 	}
 
-	// Item 1 (seed 1): the player walks into the shop and stands in the bar; their keepers stay
+	// Seed 1: the player walks into the shop and stands in the bar; their keepers stay
 	// neutral, and the bartender sells.
 	[Fact]
 	public void ShopkeepersStayNeutralWhenThePlayerWalksInAndSell()
@@ -61,7 +61,7 @@ public class Issue21Tests
 		return run.gc.objectRealList.First(o => o.objectName == objectName && o.startingChunkReal != null && o.startingChunkReal.name.EndsWith(" " + chunk));
 	}
 
-	// Item 2 (seed 1): a syringe of poison put into the House's air conditioner comes out of the
+	// Seed 1: a syringe of poison put into the House's air conditioner comes out of the
 	// House's gas vent as gas that poisons the one sleeping beside it.
 	[Fact]
 	public void PollutingTheHousesAirConditionerReleasesGasThatPoisons()
@@ -83,7 +83,7 @@ public class Issue21Tests
 		Assert.False(run.player.inventory.HasItem("Syringe"));
 	}
 
-	// Item 3 (seed 35): the player walks into the Yard's laser from the east; the laser trips and
+	// Seed 35: the player walks into the Yard's laser from the east; the laser trips and
 	// the trap it picks from the Yard's tied ones (here the crusher, whose lane the beam runs along)
 	// comes down on the player.
 	[Fact]
@@ -105,7 +105,7 @@ public class Issue21Tests
 		Assert.Equal(run.player.healthMax - crusher.hazardDamage, run.player.health);
 	}
 
-	// Item 4 (seed 3): the Lab's turret no longer stands where its laser puts the far emitter; the
+	// Seed 3: the Lab's turret no longer stands where its laser puts the far emitter; the
 	// player walks into the Lab and the alarm laser and both its emitters stay whole.
 	[Fact]
 	public void EnteringTheLabDoesNotSetOffTheAlarmByItself()
@@ -121,7 +121,7 @@ public class Issue21Tests
 		Assert.False(emitter.destroyed || emitter.otherLaserEmitter.destroyed);
 	}
 
-	// Item 5 (seed 3): the House's safe holds an augmentation canister; cracked open and taken
+	// Seed 3: the House's safe holds an augmentation canister; cracked open and taken
 	// from, the augmentation booth turns the canister into a trait.
 	[Fact]
 	public void AFloorHoldsAnAugmentationCanisterForTheBooth()
@@ -179,7 +179,7 @@ public class Issue21Tests
 		run.Do(GameRun.Aim(thing.tr.position), "hold " + step + " 3", "wait 3");
 	}
 
-	// Item 6 (seed 1, --level-type Tutorial): the tutorial floor's lessons in order, through play,
+	// Seed 1, --level-type Tutorial: the tutorial floor's lessons in order, through play,
 	// to its last ("Complete the mission"), then out by the exit. Nothing calls
 	// Tutorial.CompleteMission (the tutorial sets up no quest), so the last lesson stays on as the
 	// player leaves; the laser zone and the guide's post lie where Tutorial.cs looks for them.

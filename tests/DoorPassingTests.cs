@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue31Tests
+public class DoorPassingTests
 {
-	// Item 2: closed doors are no walls to the pathfinding: the Lab's scientist wanders out
+	// Closed doors are no walls to the pathfinding: the Lab's scientist wanders out
 	// through the Lab's closed door, which opens as the scientist walks into it.
 	[Fact]
 	public void AWalkerPathsThroughAClosedDoor()
@@ -20,7 +20,7 @@ public class Issue31Tests
 		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
 	}
 
-	// Item 1: a locked door broken by fists no longer blocks: the player walks through it.
+	// A locked door broken by fists no longer blocks: the player walks through it.
 	[Fact]
 	public void ThePlayerWalksThroughABrokenDoor()
 	{

@@ -5,9 +5,9 @@ using Xunit;
 
 /// <summary>
 /// Between floors: the home base's character select, the end-of-floor tally, followers that come
-/// along and continuing a saved run (issue 25).
+/// along and continuing a saved run.
 /// </summary>
-public class Issue25Tests
+public class BetweenFloorsTests
 {
 	// Ends the floor as a player does: the main quests done, the player walks into the exit.
 	static void WalkIntoTheExit(GameRun run)

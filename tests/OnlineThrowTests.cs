@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue30Tests
+public class OnlineThrowTests
 {
 	// J20: started online, player 2 picks up a rock and throws it: the throw crosses to the host as
 	// a command, whose thrown rock breaks a trash can there.

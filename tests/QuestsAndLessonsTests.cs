@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue26Tests
+public class QuestsAndLessonsTests
 {
 	// The tutorial's sheet lessons: opening the character sheet, then the quest sheet, brings the
 	// next lesson each.

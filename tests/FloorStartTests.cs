@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 42: the players stand at the floor's start before anything placed on the floor starts.
-public class Issue42Tests
+// The players stand at the floor's start before anything placed on the floor starts.
+public class FloorStartTests
 {
 	// Seed 70 lays floor 1's switch at (7, 1.28), beside the spot where player 1 is made: the floor loads
 	// with it unspent and its trap doors shut.

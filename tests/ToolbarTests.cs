@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 33: the toolbar keys. (The wall bypasser, the tutorial's computer lesson and the freed
-// prisoner are in Issue21Tests' tutorial test and Issue25Tests' follower test.)
-public class Issue33Tests
+// The toolbar keys. (The wall bypasser, the tutorial's computer lesson and the freed
+// prisoner are in LevelDataTests' tutorial test and BetweenFloorsTests' follower test.)
+public class ToolbarTests
 {
-	// Item 1 (seed 1): a beer picked up from the floor goes to the toolbar's first slot, and the
+	// Seed 1: a beer picked up from the floor goes to the toolbar's first slot, and the
 	// first toolbar key drinks it.
 	[Fact]
 	public void TheFirstToolbarKeyUsesTheFirstToolbarItem()

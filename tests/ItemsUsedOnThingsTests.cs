@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 24: an item used on a thing (the target cursor and the mouse click on the thing), hacking from
+// An item used on a thing (the target cursor and the mouse click on the thing), hacking from
 // afar, combining in the inventory, and weapon cycling.
-public class Issue24Tests
+public class ItemsUsedOnThingsTests
 {
 	// Lays the item on the floor beside the player and picks it up with the interact key.
 	static InvItem PickUp(GameRun run, string name, int count)

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 23: fights that land, goals chosen, follower orders, money carried, shop labels, noise trips.
-public class Issue23Tests
+// Fights that land, goals chosen, follower orders, money carried, shop labels, noise trips.
+public class FightsFollowersAndShopsTests
 {
 	// Punches the hobo with a patrolling cop looking on: both turn on the player. Returns the cop.
 	static Agent PunchHoboBeforeCop(GameRun run, Agent hobo)
@@ -27,7 +27,7 @@ public class Issue23Tests
 		return hobo;
 	}
 
-	// Item 1: the cop and the punched hobo swing at the player from their range and their blows land.
+	// The cop and the punched hobo swing at the player from their range and their blows land.
 	[Fact]
 	public void TheCopsAndTheVictimsBlowsHurtThePlayer()
 	{
@@ -47,7 +47,7 @@ public class Issue23Tests
 		Assert.Contains(hobo, hitters);
 	}
 
-	// Item 2: a cop that lost sight of the player walks to where it saw it last, then searches.
+	// A cop that lost sight of the player walks to where it saw it last, then searches.
 	[Fact]
 	public void AnAgentThatLosesSightOfThePlayerSearchesForIt()
 	{
@@ -68,7 +68,7 @@ public class Issue23Tests
 		Assert.Contains(main.SubGoals[0].SubGoals, g => g.goalName == "PathTo");
 	}
 
-	// Item 3: a follower given Go Here goes there; talked to as it walks off, its buttons stay open
+	// A follower given Go Here goes there; talked to as it walks off, its buttons stay open
 	// while it is in reach, though it has left the small trigger in front of the player.
 	[Fact]
 	public void AFollowerGivenGoHereGoesThere()
@@ -90,7 +90,7 @@ public class Issue23Tests
 		Assert.True(Vector2.Distance(hobo.tr.position, there) < 0.6f);
 	}
 
-	// Item 4: an agent carries money by its kind and drops it when killed.
+	// An agent carries money by its kind and drops it when killed.
 	[Fact]
 	public void AKilledAgentDropsMoney()
 	{
@@ -112,7 +112,7 @@ public class Issue23Tests
 		Assert.Contains(run.gc.itemList, i => i != null && i.invItem.invItemName == "Money" && i.invItem.invItemCount == money && Vector2.Distance(i.tr.position, worker.tr.position) < 4f);
 	}
 
-	// Item 5: a shop's buttons read each item's display name and its price.
+	// A shop's buttons read each item's display name and its price.
 	[Fact]
 	public void AShopsButtonsReadTheItemsNameAndPrice()
 	{
@@ -129,7 +129,7 @@ public class Issue23Tests
 		Assert.DoesNotContain("(", buttons);
 	}
 
-	// Item 6: an agent drawn from its post by a noise made every second for a while (as a ruckus
+	// An agent drawn from its post by a noise made every second for a while (as a ruckus
 	// makes) goes to look, and soon after the noise is over it is back at its post.
 	[Fact]
 	public void AgentsCalledByANoiseReturnToTheirPosts()

@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 39: the clone machine's clone follows its user; a crusher's danger covers its path, not the floor.
-public class Issue39Tests
+// The clone machine's clone follows its user; a crusher's danger covers its path, not the floor.
+public class ClonesAndCrusherDangerTests
 {
-	// Item 1 (seed 1, the lab's keepers and camera put down first): Clone Self takes $50 and the
+	// Seed 1, the lab's keepers and camera put down first: Clone Self takes $50 and the
 	// clone joins its user, following it as it walks away; with three followers the machine takes no
 	// money and makes no clone.
 	[Fact]
@@ -15,7 +15,7 @@ public class Issue39Tests
 		Agent player = run.player;
 		ObjectReal machine = J8J9J12Tests.Object(run, "CloneMachine");
 		foreach (PlayfieldObject keeper in run.gc.agentList.Where(a => a.ownerID == machine.owner && a.startingChunk == machine.startingChunk).Cast<PlayfieldObject>().Concat(run.gc.objectRealList.OfType<SecurityCam>().Where(o => o.startingChunk == machine.startingChunk)).ToArray())
-			Issue26Tests.Finish(run, keeper);
+			QuestsAndLessonsTests.Finish(run, keeper);
 		player.inventory.AddItem("Money", 200);
 		int money = player.inventory.money.invItemCount;
 		J8J9J12Tests.Face(run, machine);
@@ -40,7 +40,7 @@ public class Issue39Tests
 		Assert.Equal(money, player.inventory.money.invItemCount);
 	}
 
-	// Item 2 (seed 1): the floor switch sends its crusher; agents near its path take its danger in,
+	// Seed 1: the floor switch sends its crusher; agents near its path take its danger in,
 	// agents far from it don't.
 	[Fact]
 	public void AgentsFarFromARunningCrusherDontFleeIt()

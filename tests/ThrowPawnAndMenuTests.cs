@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue22Tests
+public class ThrowPawnAndMenuTests
 {
-	// Item 1: the inventory's throw button throws one rock out of the stack; the thrown rock
+	// The inventory's throw button throws one rock out of the stack; the thrown rock
 	// leaves the inventory.
 	[Fact]
 	public void TheThrowButtonThrowsOneUnitOutOfTheInventory()
@@ -22,7 +22,7 @@ public class Issue22Tests
 		Assert.Equal(1, run.player.inventory.FindItem("Rock").invItemCount);
 	}
 
-	// Item 2: the pawn shop pays half the value of the one cigarette it takes out of a stack of three.
+	// The pawn shop pays half the value of the one cigarette it takes out of a stack of three.
 	[Fact]
 	public void ThePawnShopPaysForTheOneUnitItTakes()
 	{
@@ -36,7 +36,7 @@ public class Issue22Tests
 		Assert.Equal(10 / 2, J8J9J12Tests.Count(player, "Money"));
 	}
 
-	// Item 4: the home base's unlocker menu is an interface: CancelK closes it and the player walks again.
+	// The home base's unlocker menu is an interface: CancelK closes it and the player walks again.
 	[Fact]
 	public void TheUnlockerMenuClosesAndThePlayerWalksAgain()
 	{
@@ -52,7 +52,7 @@ public class Issue22Tests
 		Assert.True(run.player.tr.position.x < at.x - 0.5f);
 	}
 
-	// Item 5: after End Game the dead player's Menu opens the menu again, and its Quit quits.
+	// After End Game the dead player's Menu opens the menu again, and its Quit quits.
 	[Fact]
 	public void ADeadPlayerOpensTheMenuAndQuits()
 	{
@@ -66,7 +66,7 @@ public class Issue22Tests
 		Assert.True(Application.quitRequested);
 	}
 
-	// Item 6: a thrown molotov cocktail sets a fire where it lands and is used up.
+	// A thrown molotov cocktail sets a fire where it lands and is used up.
 	[Fact]
 	public void AThrownMolotovSetsAFireWhereItLands()
 	{

@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 20: host and stand-in gaps found by playing the jobs.
+/// Host and stand-in gaps found by playing the jobs.
 /// </summary>
-public class Issue20Tests
+public class HostAndStandInTests
 {
 	// Player 2 walks from the typed stick directions.
 	[Fact]
