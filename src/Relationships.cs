@@ -1367,7 +1367,7 @@ public class Relationships : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool sees = false;
 		Relationship relationship = this.RelDic[otherAgent.UID];
 		relationship.didLOS360Check = false;
 		relationship.LOS360CheckResult = false;
@@ -1379,21 +1379,21 @@ public class Relationships : MonoBehaviour
 		{
 			if (this.agent.mostRecentGoal == "Battle" || this.agent.mostRecentGoal == "Flee" || this.agent.mostRecentGoal == "RobotFollow")
 			{
-				bool flag2 = false;
+				bool sees360 = false;
 				Relationship relationship2 = otherAgent.relationships.RelDic[this.agent.UID];
 				// Reuses the other side's cached 360 check from this frame, so each pair is
 				// raycast only once.
 				if (relationship2.didLOS360Check && relationship2.LOS360CheckResult)
 				{
-					flag2 = true;
+					sees360 = true;
 				}
 				else if (relationship2.didLOS360Check && !relationship2.LOS360CheckResult)
 				{
-					flag2 = false;
+					sees360 = false;
 				}
 				else if (this.agent.movement.HasLOSObject360(otherAgent))
 				{
-					flag2 = true;
+					sees360 = true;
 					relationship.didLOS360Check = true;
 					relationship.LOS360CheckResult = true;
 				}
@@ -1402,9 +1402,9 @@ public class Relationships : MonoBehaviour
 					relationship.didLOS360Check = true;
 					relationship.LOS360CheckResult = false;
 				}
-				if (flag2)
+				if (sees360)
 				{
-					flag = true;
+					sees = true;
 					relationship.hasLOS = true;
 					relationship.hasLOS360 = true;
 				}
@@ -1417,11 +1417,11 @@ public class Relationships : MonoBehaviour
 				bool nothingMoved = this.agent.previousPosition == this.agent.tr.position && this.agent.previousAngle == this.agent.tr.eulerAngles.z && this.agent.previousPreviousAngle == this.agent.tr.eulerAngles.z && otherAgent.previousPosition == otherAgent.tr.position && otherAgent.previousAngle == otherAgent.tr.eulerAngles.z && otherAgent.previousPreviousAngle == otherAgent.tr.eulerAngles.z && !this.gc.tileInfo.wallsDirtied && this.agent.previousActiveState && !this.agent.haterated;
 				if (nothingMoved && relationship.hasLOS)
 				{
-					flag = true;
+					sees = true;
 				}
 				if (!nothingMoved && this.agent.movement.HasLOSObjectNormal(otherAgent))
 				{
-					flag = true;
+					sees = true;
 					relationship.hasLOS = true;
 					relationship.hasLOS360 = false;
 					if (this.agent.haterated && !otherAgent.dead && !otherAgent.objectAgent)
@@ -1442,12 +1442,12 @@ public class Relationships : MonoBehaviour
 			{
 				if (relationship.relType == "Hateful" && (otherAgent.assignedObjectReal.blocksView || otherAgent.assignedObjectReal.objectName == "Door") && this.agent.movement.HasLOSObject(otherAgent, "Normal"))
 				{
-					flag = true;
+					sees = true;
 					relationship.hasLOS = true;
 					relationship.hasLOS360 = false;
 				}
 			}
-			if (flag)
+			if (sees)
 			{
 				relationship.lastSawPosition = otherAgent.tr.position;
 				relationship.lastSawAngle = otherAgent.tr.eulerAngles.z;
@@ -1467,14 +1467,14 @@ public class Relationships : MonoBehaviour
 		// agents that already have more than 1 strike and are Annoyed.
 		if (this.agent.modProtectsProperty == 2 && !otherAgent.dead && !otherAgent.invisible && !otherAgent.ghost)
 		{
-			if (flag || this.agent.brain.Goals[0].goalName == "Follow" || this.agent.answeringDoor)
+			if (sees || this.agent.brain.Goals[0].goalName == "Follow" || this.agent.answeringDoor)
 			{
 				this.ProtectOwnedLight(otherAgent);
 			}
 		}
 		else if (this.agent.modProtectsProperty == 0 && !otherAgent.dead && !otherAgent.invisible && !otherAgent.ghost && relationship.relType == "Annoyed" && relationship.relStrikes > 1f)
 		{
-			if (flag || this.agent.brain.Goals[0].goalName == "Follow" || this.agent.answeringDoor)
+			if (sees || this.agent.brain.Goals[0].goalName == "Follow" || this.agent.answeringDoor)
 			{
 				this.ProtectOwnedLight(otherAgent);
 			}
@@ -1487,7 +1487,7 @@ public class Relationships : MonoBehaviour
 			}
 			this.agent.justWarned = null;
 		}
-		if (!flag)
+		if (!sees)
 		{
 			relationship.hasLOS = false;
 			relationship.hasLOS360 = false;
@@ -2259,19 +2259,19 @@ public class Relationships : MonoBehaviour
 
 	public void EnforcerAlertAttack(Agent criminal, Agent victim, float noiseDist)
 	{
-		bool flag = false;
+		bool sawAttack = false;
 		if (noiseDist == 0f && this.agent.movement.HasLOSObjectNormal(criminal) && this.agent.movement.InVisionBounds(criminal))
 		{
 			if (this.agent.movement.HasLOSObjectNormal(criminal))
 			{
-				flag = true;
+				sawAttack = true;
 			}
 		}
 		else if (Vector2.Distance(criminal.tr.position, this.agent.tr.position) < noiseDist && this.agent.movement.InVisionBounds(criminal) && !criminal.invisible && !criminal.ghost && this.agent.movement.HasLOSObject360(criminal))
 		{
-			flag = true;
+			sawAttack = true;
 		}
-		if (flag && this.agent.relationships.GetRel(criminal) != "Hateful" && this.agent.relationships.GetRel(victim) != "Hateful")
+		if (sawAttack && this.agent.relationships.GetRel(criminal) != "Hateful" && this.agent.relationships.GetRel(victim) != "Hateful")
 		{
 			TileData tileData = this.gc.tileInfo.GetTileData(criminal.tr.position);
 			// If the attacker stands on its own property, the victim is treated as the intruder

@@ -440,9 +440,9 @@ public class Turret : ObjectReal
             {
                 // Here only agents with an active brain count. SetTargetRelationships ignores
                 // brain state.
-                bool test1 = isOpponent(gc.agentList[i], true);
+                bool isOpponentAgent = isOpponent(gc.agentList[i], true);
 
-                if (test1 && HasLOSObject360(gc.agentList[i]))
+                if (isOpponentAgent && HasLOSObject360(gc.agentList[i]))
                 {
                     agentsInView.Add(gc.agentList[i]);
                 }
