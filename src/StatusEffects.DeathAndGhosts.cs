@@ -747,7 +747,7 @@ public partial class StatusEffects : MonoBehaviour
 
     public string GiveRandomStatusEffect(Agent otherAgent, Agent causingAgent)
     {
-        string statusEffectName = this.gc.Choose<string>("Poisoned", "Slow", new string[] { "Fast", "Strength", "Weak", "Paralyzed", "Accurate", "RegenerateHealth", "DecreaseAllStats", "Confused" });
+        string statusEffectName = this.ChooseRandomStatusEffect();
         // The victim only hates the other agent when it is a different, non-null agent.
         if ((this.agent != otherAgent) && (otherAgent != null))
         {
@@ -762,9 +762,14 @@ public partial class StatusEffects : MonoBehaviour
     /// </summary>
     public string GiveRandomStatusEffect()
     {
-        string choice = this.gc.Choose<string>("Poisoned", "Slow", new string[] { "Fast", "Strength", "Weak", "Paralyzed", "Accurate", "RegenerateHealth", "DecreaseAllStats", "Confused" });
+        string choice = this.ChooseRandomStatusEffect();
         this.AddStatusEffect(choice);
         return choice;
+    }
+
+    private string ChooseRandomStatusEffect()
+    {
+        return this.gc.Choose<string>("Poisoned", "Slow", new string[] { "Fast", "Strength", "Weak", "Paralyzed", "Accurate", "RegenerateHealth", "DecreaseAllStats", "Confused" });
     }
 
     public string GiveRandomBadStatusEffect()
