@@ -238,6 +238,7 @@ public class SaveGame : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath + "/SavedGame.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SettingsSerializationBinder();
 			FileStream file = File.Open (Application.persistentDataPath + "/SavedGame.dat", FileMode.Open);
 			SaveGameData data = (SaveGameData)bf.Deserialize(file);
 			file.Close();
@@ -424,6 +425,7 @@ public class SaveGame : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath + "/SavedGame.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SettingsSerializationBinder();
 			FileStream file = File.Open (Application.persistentDataPath + "/SavedGame.dat", FileMode.Open);
 			SaveGameData data = (SaveGameData)bf.Deserialize(file);
 			file.Close();

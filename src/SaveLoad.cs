@@ -292,7 +292,7 @@ public class SaveLoad : MonoBehaviour {
 }
 
 /// <summary>
-/// Limits what BinaryFormatter may create from the settings file.
+/// Limits what BinaryFormatter may create from the settings, unlocks and saved game files.
 /// </summary>
 sealed class SettingsSerializationBinder : SerializationBinder {
   public override Type BindToType (string assemblyName, string typeName)
@@ -300,7 +300,7 @@ sealed class SettingsSerializationBinder : SerializationBinder {
     // An unresolvable type name yields null and is rejected below.
     Type type = Type.GetType (typeName + ", " + assemblyName);
     if (type == null || !IsAllowed (type))
-      throw new SerializationException ("Unexpected type in settings file: " + typeName);
+      throw new SerializationException ("Unexpected type in saved file: " + typeName);
     return type;
   }
 

@@ -90,6 +90,7 @@ public class Unlocks : MonoBehaviour
 		if (File.Exists(Application.persistentDataPath + "/GameUnlocks.dat"))
 		{
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
+			binaryFormatter.Binder = new SettingsSerializationBinder();
 			FileStream fileStream = File.Open(Application.persistentDataPath + "/GameUnlocks.dat", FileMode.Open);
 			UnlockSaveData unlockSaveData = (UnlockSaveData)binaryFormatter.Deserialize(fileStream);
 			this.tempUnlocks = unlockSaveData.unlocks;
