@@ -996,7 +996,8 @@ public class InvDatabase : MonoBehaviour {
 	/// silently lost. Pickup sounds are muted for each transfer.
 	/// </summary>
 	public void CopyAllFromOtherAgent (Agent otherAgent) {
-		foreach (InvItem item in otherAgent.inventory.InvItemList) {
+		// A copy of the list is walked, as dropping an item replaces its slot in the list.
+		foreach (InvItem item in new List<InvItem>(otherAgent.inventory.InvItemList)) {
 			if (item != null) {
 				if (item.invItemName != string.Empty && item.invItemName != null) {
 					if (!agent.inventory.hasEmptySlotForItem(item)) {

@@ -133,6 +133,23 @@ public class J13J14J15Tests
 		Assert.Equal(new[] { "ExtraLife" }, statusEffects.StatusEffectList.Select(s => s.statusEffectName));
 	}
 
+	// J13: possessing an agent takes over its things; what does not fit a full inventory is dropped.
+	[Fact]
+	public void PossessingAnAgentDropsWhatDoesNotFitAFullInventory()
+	{
+		GameRun run = new GameRun();
+		Agent hobo = run.gc.agentList.First(a => a.agentName == "Hobo" && a.inventory.HasItem("Money"));
+		for (int i = 0; i < 30 && run.player.inventory.InvItemList.Any(s => string.IsNullOrEmpty(s.invItemName)); i++)
+			run.player.inventory.AddItem("Knife", 1);
+		run.player.statusEffects.GiveSpecialAbility("Possess");
+
+		Near(run, hobo);
+		run.Do("press SpecialAbilityK", "wait 30");
+		Assert.True(run.player.possessing);
+		Assert.Equal(new[] { "Money", "Pistol" }, run.gc.itemList.Where(i => i != null && ReferenceEquals(i.owner, hobo)).Select(i => i.invItem.invItemName).OrderBy(n => n));
+		Assert.DoesNotContain(run.host.log, l => l.StartsWith("Error"));
+	}
+
 	// J14: a kill gives skill points and the character sheet shows them with the stats.
 	[Fact]
 	public void AKillGivesSkillPointsThatTheCharacterSheetShows()
