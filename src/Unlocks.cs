@@ -399,7 +399,11 @@ public class Unlocks : MonoBehaviour
 		unlock2 = this.AddUnlock(myUnlock2);
 		myUnlock2 = new Unlock("MachineGun", "Loadout", true);
 		unlock2 = this.AddUnlock(myUnlock2);
-		this.gc.sessionDataBig.diamonds[1] = 6;
+		// Only a profile with no saved unlocks starts with these; a saved count is kept.
+		if (this.tempUnlocks.Count == 0)
+		{
+			this.gc.sessionDataBig.diamonds[1] = 6;
+		}
 		Unlock myUnlock3 = new Unlock("HearingBlocker", "Item", true, 2);
 		Unlock unlock3 = this.AddUnlock(myUnlock3);
 		myUnlock3 = new Unlock("Haterator", "Item", true, 2);

@@ -115,8 +115,8 @@ public class J10J16J17Tests
 		Assert.DoesNotContain("Error", run.output.ToString());
 	}
 
-	// J17: settings and unlocks written to the data folder are read back at the next start; a
-	// damaged settings file is replaced by defaults.
+	// J17: settings and unlocks (with the diamonds) written to the data folder are read back at the
+	// next start; a damaged settings file is replaced by defaults.
 	[Fact]
 	public void SettingsAndUnlocksAreReadBackAndADamagedFileIsReplaced()
 	{
@@ -126,11 +126,13 @@ public class J10J16J17Tests
 		gc.saveLoad.SaveSettings();
 		Unlock unlock = gc.sessionDataBig.unlocks.First(u => !u.unlocked);
 		unlock.unlocked = true;
+		gc.sessionDataBig.diamonds[1] = 9;
 		gc.unlocks.SaveUnlockData();
 
 		Start(run.dataPath, new StringWriter());
 		Assert.Equal(25, GameController.gameController.sessionDataBig.musicVolume);
 		Assert.Contains(GameController.gameController.sessionDataBig.unlocks, u => u.unlockName == unlock.unlockName && u.unlockType == unlock.unlockType && u.unlocked);
+		Assert.Equal(9, GameController.gameController.sessionDataBig.diamonds[1]);
 
 		File.WriteAllText(Path.Combine(run.dataPath, "GameSettings.dat"), "not a settings file");
 		StringWriter output = new StringWriter();
