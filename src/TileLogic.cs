@@ -937,8 +937,8 @@ public class TileLogic : MonoBehaviour {
             ti.setWallOverN(x, y + 1, "E");
 			ti.setWallOverS(x, y + 1, "All");
         }
-		// This layout writes top 50 with wall piece 3, while the east-end group above uses 50 with
-		// wall 2. The wall piece and top are chosen per layout here, not derived from each other.
+		// This layout writes top 51 with wall piece 3, as the west-end group above does, and the
+		// next one 50 with wall 2, as the east-end group does; the door checks read them so.
 		if (ti.WallExist(x + 1, y, "SameType") == false &&
 				ti.WallExist(x - 1, y, "SameType") == true &&
 				ti.WallExist(x, y + 1, "SameType") == true &&
@@ -949,7 +949,7 @@ public class TileLogic : MonoBehaviour {
 				ti.WallExist(x + 1, y + 1, "SameType") == true)
 		{
 				ti.setWall(x, y, 3);
-			ti.setWallTop(x, y + 1, 50);
+			ti.setWallTop(x, y + 1, 51);
 			ti.setWallBorderN(x, y + 1, "W");
 			ti.setWallBorderS(x, y + 1, "W");
 			ti.setWallBorderE(x, y + 1, "MAll");
@@ -967,7 +967,7 @@ public class TileLogic : MonoBehaviour {
 				ti.WallExist(x + 1, y + 1, "SameType") == false)
 		{
 				ti.setWall(x, y, 2);
-			ti.setWallTop(x, y + 1, 51);
+			ti.setWallTop(x, y + 1, 50);
 			ti.setWallBorderN(x, y + 1, "E");
 			ti.setWallBorderS(x, y + 1, "E");
 			ti.setWallBorderE(x, y + 1, "MN");
