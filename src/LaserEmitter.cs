@@ -515,8 +515,12 @@ public class LaserEmitter : ObjectReal
 			else
 			{
 				// A client marks the laser off locally and asks the server to trip it through the
-				// causing agent.
+				// causing agent, or through its own player when there is none (a destroyed emitter).
 				emittingLaser = false;
+				if (myAgent == null)
+				{
+					myAgent = gc.playerAgent;
+				}
 				myAgent.objectMult.ObjectAction(objectNetID, "TripLaser");
 			}
 		}
