@@ -301,6 +301,8 @@ public partial class ObjectMult : NetworkBehaviour {
             if (aimObject != null) {
                 if (gc.serverPlayer) {
                     CallRpcThrowItemAtObject(aimObject.objectNetID);
+                } else {
+                    CallCmdThrowItem(myItem.invItemName, aimObject.tr.position, myItem.itemNetID, noMoreLeft, Vector2.Distance(agent.tr.position, aimObject.tr.position));
                 }
             } else {
                 Vector2 attackPosition = Vector2.zero;
