@@ -71,6 +71,8 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 
 		int[] tileArray = new int[6400];
 		int[] tileArray2 = new int[6400];
+		int[] tileArray3 = new int[6400];
+		int[] tileArray4 = new int[6400];
 
 		int counter = 0;
 		int counter2 = 0;
@@ -88,11 +90,15 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 				// This block covers tiles whose x and y both fall in 80..159, using the same i *
 				// 80 + j index. For example, tile (82, 85) lands at 165.
 				tileArray2[counter2] = tilemapToSend.GetTile (i + 80, j + 80, myLayer);
+				// The other two quarters, x 80..159 with y 0..79 and x 0..79 with y 80..159, use
+				// the same index.
+				tileArray3[counter2] = tilemapToSend.GetTile (i + 80, j, myLayer);
+				tileArray4[counter2] = tilemapToSend.GetTile (i, j + 80, myLayer);
 				counter2 ++;
 			}
 		}
 
-		StartCoroutine(SendTilemapArrayDelayed(tileArray, tileArray2, tilemapType, myLayer));
+		StartCoroutine(SendTilemapArrayDelayed(tileArray, tileArray2, tileArray3, tileArray4, tilemapType, myLayer));
 
 	}
 
@@ -102,6 +108,10 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 		int[] tileArray2 = new int[6400];
 		int[] tileArrayTops = new int[6400];
 		int[] tileArrayTops2 = new int[6400];
+		int[] tileArray3 = new int[6400];
+		int[] tileArray4 = new int[6400];
+		int[] tileArrayTops3 = new int[6400];
+		int[] tileArrayTops4 = new int[6400];
 
 		int counter = 0;
 		int counter2 = 0;
@@ -118,31 +128,39 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 			for(int j = 0; j < 80; j ++) {
 				tileArray2[counter2] = gc.tileInfo.tileArray[i + 80, j + 80].wallMaterialOffset;
 				tileArrayTops2[counter2] = gc.tileInfo.tileArray[i + 80, j + 80].wallMaterialOffsetTop;
+				tileArray3[counter2] = gc.tileInfo.tileArray[i + 80, j].wallMaterialOffset;
+				tileArrayTops3[counter2] = gc.tileInfo.tileArray[i + 80, j].wallMaterialOffsetTop;
+				tileArray4[counter2] = gc.tileInfo.tileArray[i, j + 80].wallMaterialOffset;
+				tileArrayTops4[counter2] = gc.tileInfo.tileArray[i, j + 80].wallMaterialOffsetTop;
 				counter2 ++;
 			}
 		}
 
-		StartCoroutine(SendWallMaterialOffsetsDelayed(tileArray, tileArray2, tileArrayTops, tileArrayTops2));
+		StartCoroutine(SendWallMaterialOffsetsDelayed(tileArray, tileArray2, tileArray3, tileArray4, tileArrayTops, tileArrayTops2, tileArrayTops3, tileArrayTops4));
 
 	} 
 
 	/// <summary>
-	/// Both halves go out as separate ClientRpc calls 0.25 s apart. Each half is 6400 ints, so the
-	/// two are never combined into one message on this fragmented channel.
+	/// The four quarters go out as separate ClientRpc calls 0.25 s apart. Each quarter is 6400 ints,
+	/// so they are never combined into one message on this fragmented channel.
 	/// </summary>
-	IEnumerator SendTilemapArrayDelayed (int[] tileArray, int[] tileArray2, string tilemapType, int myLayer) {
+	IEnumerator SendTilemapArrayDelayed (int[] tileArray, int[] tileArray2, int[] tileArray3, int[] tileArray4, string tilemapType, int myLayer) {
 		RpcSendTilemap (tileArray, tilemapType, myLayer);
 		Debug.Log ("SENDING " + tilemapType);
 		yield return new WaitForSeconds(0.25f);
 		RpcSendTilemap2 (tileArray2, tilemapType, myLayer);
 		Debug.Log ("SENDING  " + tilemapType + " 2");
+		yield return new WaitForSeconds(0.25f);
+		RpcSendTilemap3 (tileArray3, tilemapType, myLayer);
+		yield return new WaitForSeconds(0.25f);
+		RpcSendTilemap4 (tileArray4, tilemapType, myLayer);
 	}
 
 	/// <summary>
-	/// The wall and top offsets are sent as four 6400-int RPCs, 0.25 s apart, in the same order
+	/// The wall and top offsets are sent as eight 6400-int RPCs, 0.25 s apart, in the same order
 	/// that the receiving methods are declared.
 	/// </summary>
-	IEnumerator SendWallMaterialOffsetsDelayed (int[] tileArray, int[] tileArray2, int[] tileArrayTops, int[] tileArrayTops2) {
+	IEnumerator SendWallMaterialOffsetsDelayed (int[] tileArray, int[] tileArray2, int[] tileArray3, int[] tileArray4, int[] tileArrayTops, int[] tileArrayTops2, int[] tileArrayTops3, int[] tileArrayTops4) {
 
 		RpcSendWallMaterialOffsets (tileArray);
 		Debug.Log ("SENDING WallMaterialOffsets");
@@ -152,12 +170,24 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 		Debug.Log ("SENDING WallMaterialOffsets 2");
 		yield return new WaitForSeconds(0.25f);
 
+		RpcSendWallMaterialOffsets3 (tileArray3);
+		yield return new WaitForSeconds(0.25f);
+
+		RpcSendWallMaterialOffsets4 (tileArray4);
+		yield return new WaitForSeconds(0.25f);
+
 		RpcSendWallMaterialOffsetTops (tileArrayTops);
 		Debug.Log ("SENDING WallMaterialOffsetTops");
 		yield return new WaitForSeconds(0.25f);
 
 		RpcSendWallMaterialOffsetTops2 (tileArrayTops2);
 		Debug.Log ("SENDING WallMaterialOffsetTopss 2");
+		yield return new WaitForSeconds(0.25f);
+
+		RpcSendWallMaterialOffsetTops3 (tileArrayTops3);
+		yield return new WaitForSeconds(0.25f);
+
+		RpcSendWallMaterialOffsetTops4 (tileArrayTops4);
 
 	}
 
@@ -260,6 +290,44 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 	}
 
 	[ClientRpc]
+	public void RpcSendTilemap3 (int[] tilemapArray3, string tilemapType, int myLayer) {
+
+		if(!gc.serverPlayer) {
+			tk2dTileMap tilemapToChange = GetTilemapTypeReal (tilemapType);
+
+			int counter3 = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					tilemapToChange.SetTile(i + 80, j, myLayer, tilemapArray3[counter3]);
+					counter3 ++;
+				}
+			}
+			Debug.Log (tilemapType + " 3 Layer " + myLayer +  " Received");
+			tilemapToChange.Build();
+		}
+
+	}
+
+	[ClientRpc]
+	public void RpcSendTilemap4 (int[] tilemapArray4, string tilemapType, int myLayer) {
+
+		if(!gc.serverPlayer) {
+			tk2dTileMap tilemapToChange = GetTilemapTypeReal (tilemapType);
+
+			int counter4 = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					tilemapToChange.SetTile(i, j + 80, myLayer, tilemapArray4[counter4]);
+					counter4 ++;
+				}
+			}
+			Debug.Log (tilemapType + " 4 Layer " + myLayer +  " Received");
+			tilemapToChange.Build();
+		}
+
+	}
+
+	[ClientRpc]
 	public void RpcSendWallMaterialOffsets (int[] tilemapArray) {
 
 		if(!gc.serverPlayer) {
@@ -294,6 +362,40 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 	}
 
 	[ClientRpc]
+	public void RpcSendWallMaterialOffsets3 (int[] tilemapArray3) {
+
+		if(!gc.serverPlayer) {
+
+			int counter = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					gc.tileInfo.tileArray[i + 80, j].wallMaterialOffset = tilemapArray3[counter];
+					counter ++;
+				}
+			}
+			Debug.Log ("WallMaterialOffsets 3 Received");
+		}
+
+	}
+
+	[ClientRpc]
+	public void RpcSendWallMaterialOffsets4 (int[] tilemapArray4) {
+
+		if(!gc.serverPlayer) {
+
+			int counter = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					gc.tileInfo.tileArray[i, j + 80].wallMaterialOffset = tilemapArray4[counter];
+					counter ++;
+				}
+			}
+			Debug.Log ("WallMaterialOffsets 4 Received");
+		}
+
+	}
+
+	[ClientRpc]
 	public void RpcSendWallMaterialOffsetTops (int[] tilemapArrayTops) {
 
 		if(!gc.serverPlayer) {
@@ -323,6 +425,40 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 				}
 			}
 			Debug.Log ("WallMaterialOffsetTops 2 Received");
+		}
+
+	}
+
+	[ClientRpc]
+	public void RpcSendWallMaterialOffsetTops3 (int[] tilemapArrayTops3) {
+
+		if(!gc.serverPlayer) {
+
+			int counter = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					gc.tileInfo.tileArray[i + 80, j].wallMaterialOffsetTop = tilemapArrayTops3[counter];
+					counter ++;
+				}
+			}
+			Debug.Log ("WallMaterialOffsetTops 3 Received");
+		}
+
+	}
+
+	[ClientRpc]
+	public void RpcSendWallMaterialOffsetTops4 (int[] tilemapArrayTops4) {
+
+		if(!gc.serverPlayer) {
+
+			int counter = 0;
+			for(int i = 0; i < 80; i ++) {
+				for(int j = 0; j < 80; j ++) {
+					gc.tileInfo.tileArray[i, j + 80].wallMaterialOffsetTop = tilemapArrayTops4[counter];
+					counter ++;
+				}
+			}
+			Debug.Log ("WallMaterialOffsetTops 4 Received");
 		}
 
 	}
