@@ -151,14 +151,14 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 		RpcSendTilemap2 (tileArray2, tilemapType, myLayer);
 		Debug.Log ("SENDING  " + tilemapType + " 2");
 		yield return new WaitForSeconds(0.25f);
-		RpcSendTilemap3 (tileArray3, tilemapType, myLayer);
+		RpcSendTilemapQuarter (tileArray3, tilemapType, myLayer, 80, 0);
 		yield return new WaitForSeconds(0.25f);
-		RpcSendTilemap4 (tileArray4, tilemapType, myLayer);
+		RpcSendTilemapQuarter (tileArray4, tilemapType, myLayer, 0, 80);
 	}
 
 	/// <summary>
-	/// The wall and top offsets are sent as eight 6400-int RPCs, 0.25 s apart, in the same order
-	/// that the receiving methods are declared.
+	/// The wall and top offsets are sent as eight 6400-int RPCs, 0.25 s apart: for each, the two
+	/// halves in the order their receiving methods are declared, then the other two quarters.
 	/// </summary>
 	IEnumerator SendWallMaterialOffsetsDelayed (int[] tileArray, int[] tileArray2, int[] tileArray3, int[] tileArray4, int[] tileArrayTops, int[] tileArrayTops2, int[] tileArrayTops3, int[] tileArrayTops4) {
 
@@ -170,10 +170,10 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 		Debug.Log ("SENDING WallMaterialOffsets 2");
 		yield return new WaitForSeconds(0.25f);
 
-		RpcSendWallMaterialOffsets3 (tileArray3);
+		RpcSendWallMaterialOffsetsQuarter (tileArray3, false, 80, 0);
 		yield return new WaitForSeconds(0.25f);
 
-		RpcSendWallMaterialOffsets4 (tileArray4);
+		RpcSendWallMaterialOffsetsQuarter (tileArray4, false, 0, 80);
 		yield return new WaitForSeconds(0.25f);
 
 		RpcSendWallMaterialOffsetTops (tileArrayTops);
@@ -184,10 +184,10 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 		Debug.Log ("SENDING WallMaterialOffsetTopss 2");
 		yield return new WaitForSeconds(0.25f);
 
-		RpcSendWallMaterialOffsetTops3 (tileArrayTops3);
+		RpcSendWallMaterialOffsetsQuarter (tileArrayTops3, true, 80, 0);
 		yield return new WaitForSeconds(0.25f);
 
-		RpcSendWallMaterialOffsetTops4 (tileArrayTops4);
+		RpcSendWallMaterialOffsetsQuarter (tileArrayTops4, true, 0, 80);
 
 	}
 
@@ -290,44 +290,6 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 	}
 
 	[ClientRpc]
-	public void RpcSendTilemap3 (int[] tilemapArray3, string tilemapType, int myLayer) {
-
-		if(!gc.serverPlayer) {
-			tk2dTileMap tilemapToChange = GetTilemapTypeReal (tilemapType);
-
-			int counter3 = 0;
-			for(int i = 0; i < 80; i ++) {
-				for(int j = 0; j < 80; j ++) {
-					tilemapToChange.SetTile(i + 80, j, myLayer, tilemapArray3[counter3]);
-					counter3 ++;
-				}
-			}
-			Debug.Log (tilemapType + " 3 Layer " + myLayer +  " Received");
-			tilemapToChange.Build();
-		}
-
-	}
-
-	[ClientRpc]
-	public void RpcSendTilemap4 (int[] tilemapArray4, string tilemapType, int myLayer) {
-
-		if(!gc.serverPlayer) {
-			tk2dTileMap tilemapToChange = GetTilemapTypeReal (tilemapType);
-
-			int counter4 = 0;
-			for(int i = 0; i < 80; i ++) {
-				for(int j = 0; j < 80; j ++) {
-					tilemapToChange.SetTile(i, j + 80, myLayer, tilemapArray4[counter4]);
-					counter4 ++;
-				}
-			}
-			Debug.Log (tilemapType + " 4 Layer " + myLayer +  " Received");
-			tilemapToChange.Build();
-		}
-
-	}
-
-	[ClientRpc]
 	public void RpcSendWallMaterialOffsets (int[] tilemapArray) {
 
 		if(!gc.serverPlayer) {
@@ -357,40 +319,6 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 				}
 			}
 			Debug.Log ("WallMaterialOffsets 2 Received");
-		}
-
-	}
-
-	[ClientRpc]
-	public void RpcSendWallMaterialOffsets3 (int[] tilemapArray3) {
-
-		if(!gc.serverPlayer) {
-
-			int counter = 0;
-			for(int i = 0; i < 80; i ++) {
-				for(int j = 0; j < 80; j ++) {
-					gc.tileInfo.tileArray[i + 80, j].wallMaterialOffset = tilemapArray3[counter];
-					counter ++;
-				}
-			}
-			Debug.Log ("WallMaterialOffsets 3 Received");
-		}
-
-	}
-
-	[ClientRpc]
-	public void RpcSendWallMaterialOffsets4 (int[] tilemapArray4) {
-
-		if(!gc.serverPlayer) {
-
-			int counter = 0;
-			for(int i = 0; i < 80; i ++) {
-				for(int j = 0; j < 80; j ++) {
-					gc.tileInfo.tileArray[i, j + 80].wallMaterialOffset = tilemapArray4[counter];
-					counter ++;
-				}
-			}
-			Debug.Log ("WallMaterialOffsets 4 Received");
 		}
 
 	}
@@ -429,36 +357,46 @@ public class ObjectMultReliableFragmented : NetworkBehaviour {
 
 	}
 
+	/// <summary>
+	/// The quarters x 80..159 with y 0..79 and x 0..79 with y 80..159 arrive here with their
+	/// offsets, in the same i * 80 + j order as the halves.
+	/// </summary>
 	[ClientRpc]
-	public void RpcSendWallMaterialOffsetTops3 (int[] tilemapArrayTops3) {
+	public void RpcSendTilemapQuarter (int[] tilemapArray, string tilemapType, int myLayer, int offsetX, int offsetY) {
 
 		if(!gc.serverPlayer) {
+			tk2dTileMap tilemapToChange = GetTilemapTypeReal (tilemapType);
 
 			int counter = 0;
 			for(int i = 0; i < 80; i ++) {
 				for(int j = 0; j < 80; j ++) {
-					gc.tileInfo.tileArray[i + 80, j].wallMaterialOffsetTop = tilemapArrayTops3[counter];
+					tilemapToChange.SetTile(i + offsetX, j + offsetY, myLayer, tilemapArray[counter]);
 					counter ++;
 				}
 			}
-			Debug.Log ("WallMaterialOffsetTops 3 Received");
+			Debug.Log (tilemapType + " quarter " + offsetX + ", " + offsetY + " Layer " + myLayer +  " Received");
+			tilemapToChange.Build();
 		}
 
 	}
 
 	[ClientRpc]
-	public void RpcSendWallMaterialOffsetTops4 (int[] tilemapArrayTops4) {
+	public void RpcSendWallMaterialOffsetsQuarter (int[] tilemapArray, bool tops, int offsetX, int offsetY) {
 
 		if(!gc.serverPlayer) {
 
 			int counter = 0;
 			for(int i = 0; i < 80; i ++) {
 				for(int j = 0; j < 80; j ++) {
-					gc.tileInfo.tileArray[i, j + 80].wallMaterialOffsetTop = tilemapArrayTops4[counter];
+					if (tops) {
+						gc.tileInfo.tileArray[i + offsetX, j + offsetY].wallMaterialOffsetTop = tilemapArray[counter];
+					} else {
+						gc.tileInfo.tileArray[i + offsetX, j + offsetY].wallMaterialOffset = tilemapArray[counter];
+					}
 					counter ++;
 				}
 			}
-			Debug.Log ("WallMaterialOffsetTops 4 Received");
+			Debug.Log ("WallMaterialOffsets quarter " + offsetX + ", " + offsetY + " Received");
 		}
 
 	}
